@@ -1,0 +1,21 @@
+namespace Norlanex.Lottery.Entity
+{
+    /// <summary>
+    /// 审核状态
+    /// </summary>
+	public class ApplyState
+    {
+        /// <summary>
+        /// 等待处理
+        /// </summary>
+        public const string WaitAudit = "等待处理";
+        /// <summary>
+        /// 已同意
+        /// </summary>
+        public const string AuditPass = "已同意";
+        /// <summary>
+        /// 已拒绝
+        /// </summary>
+        public const string AuditReject = "已拒绝";
+    }
+}

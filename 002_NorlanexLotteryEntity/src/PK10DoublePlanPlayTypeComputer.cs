@@ -1,0 +1,151 @@
+using System.Collections.Generic;
+
+namespace Norlanex.Lottery.Entity
+{
+    public class PK10DoublePlanPlayTypeComputer : DoublePlanPlayTypeComputer
+    {
+        public const string LongHu = "龙虎";
+        List<string> allTypes = new List<string>();
+        /// <summary>
+        /// Filled on first read and shared across calls, so changes made by a caller stay in place
+        /// for later reads.
+        /// </summary>
+        public override List<string> AllTypes
+        {
+            get
+            {
+                if (allTypes.Count == 0)
+                {
+                    allTypes.Add("冠亚和");
+                    allTypes.Add("定位");
+                    allTypes.Add("冠亚大小");
+                    allTypes.Add("龙虎");
+                }
+                return allTypes;
+            }
+        }
+        /// <summary>
+        /// playType must match a case exactly. Any other value returns an empty list, never null.
+        /// Position only matters for 定位.
+        /// </summary>
+        public override List<string> GetChoseNumbers(string playType, string position)
+        {
+            List<string> list = new List<string>();
+            switch (playType)
+            {
+                case "大小":
+                    {
+                        List<string> listTemp = new List<string>();
+                        listTemp.Add("大");
+                        listTemp.Add("小");
+                        list = listTemp;
+                    }
+                    break;
+                case "冠亚小大":
+                    {
+                        List<string> listTemp = new List<string>();
+                        listTemp.Add("冠大");
+                        listTemp.Add("冠小");
+                        list = listTemp;
+                    }
+                    break;
+                case "定位":
+                    {
+                        List<string> listTemp = new List<string>();
+                        listTemp.Add("01");
+                        listTemp.Add("02");
+                        listTemp.Add("03");
+                        listTemp.Add("04");
+                        listTemp.Add("05");
+                        listTemp.Add("06");
+                        listTemp.Add("07");
+                        listTemp.Add("08");
+                        listTemp.Add("09");
+                        listTemp.Add("10");
+                        list = listTemp;
+                        // For the 冠亚和 position, the ten numbers are replaced with the sums 3
+                        // through 19. The loop stops before 20, which gives 17 options.
+                        if (position == "冠亚和")
+                        {
+                            list = new List<string>();
+                            for (int i = 3; i < 20; i++)
+                            {
+                                list.Add(i.ToString());
+                            }
+                        }
+                    }
+                    break;
+                case "冠军":
+                    {
+                        List<string> listTemp = new List<string>();
+                        listTemp.Add("龙");
+                        listTemp.Add("虎");
+                        list = listTemp;
+                    }
+                    break;
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// 大小, 单双 and 定位 use the ten finishing ranks. 冠亚大小 instead lists five combined options as
+        /// its positions. Other types get an empty list.
+        /// </summary>
+        public override List<string> GetPosition(string palyType)
+        {
+            List<string> list = new List<string>();
+            switch (palyType)
+            {
+                case "大小":
+                case "单双":
+                case "定位":
+                    {
+                        List<string> listTemp = new List<string>();
+                        listTemp.Add("冠军");
+                        listTemp.Add("亚军");
+                        listTemp.Add("第三名");
+                        listTemp.Add("第四名");
+                        listTemp.Add("第五名");
+                        listTemp.Add("第六名");
+                        listTemp.Add("第七名");
+                        listTemp.Add("第八名");
+                        listTemp.Add("第九名");
+                        listTemp.Add("第十名");
+                        list = listTemp;
+                    }
+                    break;
+                case "冠亚大小":
+                    {
+                        List<string> listTemp = new List<string>();
+                        listTemp.Add("冠亚和");
+                        listTemp.Add("冠亚大小");
+                        listTemp.Add("冠亚小大");
+                        listTemp.Add("冠亚单双");
+                        listTemp.Add("冠亚双单");
+                        list = listTemp;
+                    }
+                    break;
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// Position is not consulted, so 冠亚和 under 定位 also gets 9.6. 大小, 单双 and 冠亚大小 get 1.96, and
+        /// any other type gets 9.
+        /// </summary>
+        public override double GetDefaultPeiLv(string palyType, string position)
+        {
+            switch (palyType)
+            {
+                case "大小":
+                case "单双":
+                    return 1.96;
+                case "定位":
+                    return 9.6;
+                case "冠亚大小":
+                    return 1.96;
+            }
+            return 9;
+        }
+    }
+}

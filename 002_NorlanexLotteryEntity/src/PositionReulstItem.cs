@@ -1,0 +1,8 @@
+namespace Norlanex.Lottery.Entity {
+    /// <summary>
+    /// Plan result that also carries one predicted position; nothing here checks its range.
+    /// </summary>
+    public class PositionReulstItem : PlanResultItem {
+        public int Pisition { get; set; }
+    }
+}
