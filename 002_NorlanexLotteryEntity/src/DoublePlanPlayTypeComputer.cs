@@ -2,11 +2,29 @@ namespace Norlanex.Lottery.Entity
 {
     using System.Collections.Generic;
 
+    /// <summary>
+    /// Base for each game's bet tables. Subclasses supply the play types, positions, pickable
+    /// options and default odds, all looked up by exact string match.
+    /// </summary>
     public abstract class DoublePlanPlayTypeComputer
     {
         public const string DaXiao = "大小";
         public const string DanShuang = "单双";
         public const string DingWei = "定位";
+        public const string DaSmall = DaXiao;
+        public const string HeZhi = "和值";
+        public const string Da = "大";
+        public const string Small = "小";
+        public const string Long = "龙";
+        public const string Hu = "虎";
+        public const string Q1 = "第一位";
+        public const string Q2 = "第二位";
+        public const string Q3 = "第三位";
+        public const string Q4 = "第四位";
+        public const string Q5 = "第五位";
+        public const string Q6 = "第六位";
+        public const string Q7 = "第七位";
+        public const string Q8 = "第八位";
 
         public string Current { get; set; }
 
@@ -18,6 +36,10 @@ namespace Norlanex.Lottery.Entity
 
         public abstract double GetDefaultPeiLv(string palyType, string position);
 
+        /// <summary>
+        /// A subscribed GetPeiLv handler replaces the defaults entirely. With several subscribers,
+        /// only the last one's return value is used. With none, GetDefaultPeiLv decides.
+        /// </summary>
         protected double OnGetPeiLv(string palyType, string position)
         {
             // A subscribed handler fully replaces the default odds. If several handlers are
