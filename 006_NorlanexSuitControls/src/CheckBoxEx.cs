@@ -1,0 +1,117 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+
+namespace Norlanex.Suit.Controls
+{
+    /// <summary>
+    /// 复选框，可在右侧显示一个关闭按钮（"×"）：点击它时触发 Close。
+    /// 鼠标在关闭按钮上时 isMouseInCloseBox 为 true（该次点击也会切换 Checked，处理程序据此忽略）。
+    /// </summary>
+    public class CheckBoxEx : CheckBox
+    {
+        private Size closeBoxSize = new Size(20, 20);
+        private Size rightColseBoxOffset = Size.Empty;
+        private bool isCloseBoxVisible;
+
+        /// <summary>鼠标是否在关闭按钮上</summary>
+        public bool isMouseInCloseBox;
+
+        /// <summary>点击关闭按钮时发生</summary>
+        public event EventHandler Close;
+
+        public Size CloseBoxSize { get { return closeBoxSize; } set { closeBoxSize = value; AdjustSize(); Invalidate(); } }
+
+        /// <summary>关闭按钮相对右侧居中位置的偏移</summary>
+        public Size RightColseBoxOffset { get { return rightColseBoxOffset; } set { rightColseBoxOffset = value; Invalidate(); } }
+
+        [DefaultValue(false)]
+        public bool IsCloseBoxVisible { get { return isCloseBoxVisible; } set { isCloseBoxVisible = value; AdjustSize(); Invalidate(); } }
+
+        private void AdjustSize()
+        {
+            if (AutoSize)
+                Size = GetPreferredSize(Size.Empty);
+        }
+
+        /// <summary>Close box area in client coordinates (empty while hidden).</summary>
+        internal Rectangle CloseBoxRect
+        {
+            get
+            {
+                if (!IsCloseBoxVisible)
+                    return Rectangle.Empty;
+                return new Rectangle(ClientSize.Width - closeBoxSize.Width + rightColseBoxOffset.Width,
+                    (ClientSize.Height - closeBoxSize.Height) / 2 + rightColseBoxOffset.Height, closeBoxSize.Width, closeBoxSize.Height);
+            }
+        }
+
+        public override Size GetPreferredSize(Size proposedSize)
+        {
+            Size size = base.GetPreferredSize(proposedSize);
+            if (IsCloseBoxVisible)
+                size = new Size(size.Width + closeBoxSize.Width, Math.Max(size.Height, closeBoxSize.Height));
+            return size;
+        }
+
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            SetMouseInCloseBox(CloseBoxRect.Contains(e.Location));
+            base.OnMouseMove(e);
+        }
+
+        protected override void OnMouseLeave(EventArgs e)
+        {
+            SetMouseInCloseBox(false);
+            base.OnMouseLeave(e);
+        }
+
+        private void SetMouseInCloseBox(bool value)
+        {
+            if (isMouseInCloseBox == value)
+                return;
+            isMouseInCloseBox = value;
+            Invalidate();
+        }
+
+        protected override void OnClick(EventArgs e)
+        {
+            base.OnClick(e);
+            if (isMouseInCloseBox && IsCloseBoxVisible)
+            {
+                EventHandler handler = Close;
+                if (handler != null)
+                    handler(this, EventArgs.Empty);
+            }
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            Rectangle box = CloseBoxRect;
+            if (box.IsEmpty)
+                return;
+            Graphics g = e.Graphics;
+            // Clear the part of the default drawing under the box, then draw the "×".
+            using (var back = new SolidBrush(BackColor == Color.Transparent && Parent != null ? Parent.BackColor : BackColor))
+                g.FillRectangle(back, box);
+            Rectangle inner = Rectangle.Inflate(box, -4, -4);
+            using (new AntiAliasGraphics(g))
+            {
+                if (isMouseInCloseBox)
+                {
+                    using (var brush = new SolidBrush(Color.FromArgb(232, 17, 35)))
+                        g.FillEllipse(brush, inner);
+                }
+                Rectangle cross = Rectangle.Inflate(inner, -inner.Width / 4, -inner.Height / 4);
+                using (var pen = new Pen(isMouseInCloseBox ? Color.White : Color.Gray, 1.5f))
+                {
+                    g.DrawLine(pen, cross.Left, cross.Top, cross.Right, cross.Bottom);
+                    g.DrawLine(pen, cross.Right, cross.Top, cross.Left, cross.Bottom);
+                }
+            }
+        }
+    }
+}
