@@ -94,9 +94,6 @@ namespace Norlanex.Suit.Controls
             if (box.IsEmpty)
                 return;
             Graphics g = e.Graphics;
-            // Clear the part of the default drawing under the box, then draw the "×".
-            using (var back = new SolidBrush(BackColor == Color.Transparent && Parent != null ? Parent.BackColor : BackColor))
-                g.FillRectangle(back, box);
             Rectangle inner = Rectangle.Inflate(box, -4, -4);
             using (new AntiAliasGraphics(g))
             {
