@@ -24,6 +24,54 @@ namespace Norlanex.JiHua.Common
         /// <summary>
         /// 主窗口底部状态栏
         /// </summary>
-        MainFromBottomOtherStateText
+        MainFromBottomOtherStateText,
+        /// <summary>
+        /// 普通通知
+        /// </summary>
+        Normal,
+        /// <summary>
+        /// 开始（载入缓存后）
+        /// </summary>
+        Begin,
+        /// <summary>
+        /// 重置
+        /// </summary>
+        Reset,
+        /// <summary>
+        /// 返回结果
+        /// </summary>
+        Ret,
+        /// <summary>
+        /// 方案
+        /// </summary>
+        Plan,
+        /// <summary>
+        /// 刷新历史方案
+        /// </summary>
+        Plan_RefreshHistoryPlan,
+        /// <summary>
+        /// 刷新数据
+        /// </summary>
+        RefreshData,
+        /// <summary>
+        /// 重新载入数据
+        /// </summary>
+        ReloadData,
+        /// <summary>
+        /// 切换显示的模块
+        /// </summary>
+        ChangeControl,
+        /// <summary>
+        /// 合作用户刷新
+        /// </summary>
+        ComToClient_Cooperation_Refresh,
+        /// <summary>
+        /// 设置当前用户
+        /// </summary>
+        Set_Current_user,
+        /// <summary>
+        /// 程序设置改变
+        /// </summary>
+        T05_AppSetting
     }
 }

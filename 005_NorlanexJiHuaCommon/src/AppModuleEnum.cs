@@ -1,0 +1,41 @@
+/// <summary>
+/// 程序的功能模块（消息总线的目标/来源、主窗体的模块按钮）；在全局命名空间中，所有调用者都能直接使用
+/// </summary>
+public enum AppModuleEnum
+{
+    None,
+    Main,
+    MainControl,
+    Home,
+    SelectorCenter,
+    DataCenter,
+    NumberTendency,
+    NormTendency,
+    Skill,
+    DataChart,
+    AppManager,
+    AppOA,
+    AppQQShortData,
+    AppQQTrust,
+    Account,
+    CaiPiaoBasic,
+    ChatRoomConsole,
+    ChatRoomPlan,
+    Common,
+    ConsultUser,
+    CpInformation2,
+    HallApply,
+    HallSetting,
+    IMCoreMain,
+    JiHua,
+    MainMessageCenter,
+    MessageBox,
+    P2P,
+    Plan,
+    PlanChannel,
+    PlanHallManager,
+    Room,
+    ShrinkControl,
+    SoftwareUpgrade,
+    加载开奖
+}
