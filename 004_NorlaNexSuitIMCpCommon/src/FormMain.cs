@@ -721,7 +721,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                         // The first login for this user name gets a copy of the template database.
                         File.Copy(srcfilename, filename, true);
                         //--设置连接字符串
-                        connstr = string.Format(connstr, "user" + Norlanex.JiHua.Common.JiHuaApp.Cache.UserName + ".s3db");
+                        connstr = string.Format(connstr, @"Data\user" + Norlanex.JiHua.Common.JiHuaApp.Cache.UserName + ".s3db");
                     }
                     else
                     {

@@ -228,7 +228,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                     if (setting == null || !int.TryParse(setting.SettingValue ?? "", out testInt) ||
                         testInt != App.Room.CreateUserID)
                     {
-                        dal.InsertOrUpdate(JiHuaApp.Cache.UserID, JiHuaApp.Cache.ProductCode, "LOTTERY", App.Room.CreateUserID.ToString(), "");
+                        dal.InsertOrUpdate(JiHuaApp.Cache.UserID, JiHuaApp.Cache.ProductCode, "LOTTERY", App.Room.CreateUserID.ToString(), "HELPER");
                         //通知更改加载数据
                         JiHuaApp.Cache.SendMessage(this, AppModuleEnum.加载开奖, AppMessType.T05_AppSetting, "App_Setting_Changed",
                             AppModuleEnum.加载开奖, null);

@@ -286,7 +286,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                         List<PlanChannelHallRef> refs = new List<PlanChannelHallRef>();
                         foreach (PlanChannelHallRef item in hall.PlanRefs)
                         {
-                            if (item.IsCheck == true)
+                            if (item.IsCheck == "Y")
                             {
                                 refs.Add(item);
                             }
@@ -343,7 +343,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                     List<PlanChannelHallRef> refs = new List<PlanChannelHallRef>();
                     foreach (PlanChannelHallRef item in hall.PlanRefs)
                     {
-                        if (item.IsCheck == true)
+                        if (item.IsCheck == "Y")
                         {
                             refs.Add(item);
                         }
@@ -382,12 +382,12 @@ namespace NorlaNex.Suit.IM.CpCommon
                 // Any value other than false passes, so an unset flag counts as enabled if the
                 // property is nullable. The strategy must match the caller's string exactly, such
                 // as "定时发布" or "任一发布".
-                if (hall.IsOpenAutoPublish != false && hall.PlanPublishStrategy == planPublishStrategy)//运行开启自动发布 并且满足发布策略的才可以发布
+                if (hall.IsOpenAutoPublish != "N" && hall.PlanPublishStrategy == planPublishStrategy)//运行开启自动发布 并且满足发布策略的才可以发布
                 {
                     bool hasAutoPlan = false;
                     foreach (PlanChannelHallRef hallRef in hall.PlanRefs)
                     {
-                        if (hallRef.IsCheck == true)
+                        if (hallRef.IsCheck == "Y")
                         {
                             hasAutoPlan = true;
                             break;

@@ -81,8 +81,18 @@ namespace Norlanex.Suit.DbCommon
             using (DbCommand command = CreateCommand(sql, values))
             using (DbDataReader reader = command.ExecuteReader())
             {
+                // Filled row by row: DataTable.Load would apply the provider's key schema as constraints.
                 DataTable table = new DataTable();
-                table.Load(reader);
+                for (int i = 0; i < reader.FieldCount; i++)
+                {
+                    table.Columns.Add(reader.GetName(i), typeof(object));
+                }
+                while (reader.Read())
+                {
+                    object[] row = new object[reader.FieldCount];
+                    reader.GetValues(row);
+                    table.Rows.Add(row);
+                }
                 return table;
             }
         }
