@@ -1248,6 +1248,7 @@ namespace NorlaNex.Suit.IM.CpCommon
         private static PlanComputeArgs CreatePlanComputeArgs(PlanChannelHallRef hallRef)
         {
             PlanComputeArgs args = new PlanComputeArgs();
+            args.LotteryCode = JiHuaApp.Cache.LotteryCode;
             args.ResultNumberCount = hallRef.ResultNumberCount;
             args.StageRangeCount = hallRef.StageRangeCount;
             args.PlanPlayType = hallRef.PlanPlayType;

@@ -175,7 +175,7 @@ namespace Norlanex.Suit.Core.Plans
 		/// <param name="sourceList">号码分布区间,如1-5,6-10这种区间</param>
 		/// <param name="norepeatList">每一组不同的分布</param>
 		/// <returns></returns>
-		protected override List<int> GetPredictiveValueListForMultiGroup(Lottery.Entity.PlanComputeStage preSstage, List<int> sourceList, List<int> norepeatList)
+		protected override List<int> GetPredictiveValueListForMultiGroup(PlanComputeStage preSstage, List<int> sourceList, List<int> norepeatList)
 		{
 			if (ComputeArgs.PlanComputePosition == "冠亚和值")
 			{

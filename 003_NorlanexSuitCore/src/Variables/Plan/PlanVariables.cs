@@ -1,0 +1,4 @@
+// SyxwPlanComputer imports this namespace; the plan variables themselves are Norlanex.Suit.Core.Variables.IntComputeVariable.
+namespace Norlanex.Suit.Core.Variables.Plan
+{
+}
