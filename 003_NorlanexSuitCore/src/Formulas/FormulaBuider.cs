@@ -144,11 +144,20 @@ namespace Norlanex.Suit.Core.Formulas
                     {
                         return;
                     }
+                    // After the last pass the search counts as stopped before its notice is raised.
+                    bool last = !isLoop || exhausted;
+                    if (last)
+                    {
+                        run.Stopped = true;
+                    }
                     OnBuidThreadExecuting(new ThreadExecutingEventArgs(ExecutingNoticeType.OnceComputeCompleted,
                         exhausted ? "没有更多可搜索的公式" : "本轮搜索已超时"));
+                    if (last)
+                    {
+                        return;
+                    }
                 }
-                while (isLoop && !exhausted && !run.Stopped);
-                run.Stopped = true;
+                while (!run.Stopped);
             }
             catch (Exception ex)
             {

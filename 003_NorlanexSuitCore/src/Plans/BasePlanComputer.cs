@@ -119,9 +119,10 @@ namespace Norlanex.Suit.Core.Plans
         #region 计划计算
 
         /// <summary>
-        /// 计算计划：evaluates the formula over the newest lastStageCount stages of ComputeArgs.ComputeStageList
-        /// (StageNumberComputeCount stages when lastStageCount &lt;= 0). Several formulas separated by ',' or ';'
-        /// give one value each (multi-group prediction).
+        /// 计算计划：the windows cover the newest lastStageCount stages of ComputeArgs.ComputeStageList
+        /// (StageNumberComputeCount stages when lastStageCount &lt;= 0), the first one predicted from the stage
+        /// before them when the history has it. Several formulas separated by ',' or ';' give one value each
+        /// (multi-group prediction).
         /// </summary>
         /// <exception cref="ArgumentException">the formula is empty</exception>
         /// <exception cref="FormatException">the formula is not well formed</exception>
@@ -140,7 +141,8 @@ namespace Norlanex.Suit.Core.Plans
             }
             var history = ComputeArgs.ComputeStageList ?? new List<PlanComputeStage>();
             int take = lastStageCount > 0 ? lastStageCount : StageNumberComputeCount;
-            var stages = history.Take(take).Reverse().ToList();
+            // One stage more than counted: the stage before the first window only feeds its prediction.
+            var stages = history.Take(take + 1).Reverse().ToList();
             if (stages.Count == 0)
             {
                 throw new InvalidOperationException("没有可用于计算计划的开奖数据");
