@@ -1,5 +1,9 @@
 // Stand-in servers for the hosts the client talks to (see README, "Stand-ins"). Not the real servers.
 using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Threading;
+using JiHuaStubs.BackEnd;
 
 namespace JiHuaStubs
 {
@@ -7,13 +11,97 @@ namespace JiHuaStubs
     {
         public static int Main(string[] args)
         {
-            string command = args.Length > 0 ? args[0] : "";
-            switch (command)
+            var options = new Dictionary<string, string>();
+            var words = new List<string>();
+            for (int i = 0; i < args.Length; i++)
             {
-                default:
-                    Console.Error.WriteLine("usage: JiHuaStubs <command> ...");
-                    return 2;
+                if (args[i].StartsWith("--") && i + 1 < args.Length)
+                {
+                    options[args[i].Substring(2)] = args[++i];
+                }
+                else
+                {
+                    words.Add(args[i]);
+                }
             }
+            string command = words.Count > 0 ? words[0] : "";
+            string data;
+            if (!options.TryGetValue("data", out data))
+            {
+                data = "stubs/data";
+            }
+            string value;
+            try
+            {
+                switch (command)
+                {
+                    case "backend":
+                        // backend [--port 18080] [--data stubs/data]
+                        using (var server = new BackEndServer(data, options.TryGetValue("port", out value) ? int.Parse(value) : 18080))
+                        {
+                            server.Start();
+                            Console.WriteLine("back-end stand-in on {0}, data in {1}; Ctrl+C stops it", server.Url, server.Store.DataFolder);
+                            var stop = new ManualResetEvent(false);
+                            Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };
+                            stop.WaitOne();
+                        }
+                        return 0;
+                    case "adduser":
+                        // adduser <name> <password> <type> <dl 0|1> [--product ssc] [--lottery CQSSC] [--owner name]
+                        if (words.Count < 5)
+                        {
+                            break;
+                        }
+                        var account = new BackEndStore(data).CreateAccount(words[1], words[2], words[3], words[4] == "1",
+                            options.TryGetValue("product", out value) ? value : "ssc",
+                            options.TryGetValue("lottery", out value) ? value : null,
+                            options.TryGetValue("owner", out value) ? value : null);
+                        Console.WriteLine("account {0} ({1}) created, unpaid", account.UserName, account.UserID);
+                        return 0;
+                    case "adddraw":
+                        // adddraw <lottery> <stage> <values e.g. 1,2,3,4,5> [--time "yyyy-MM-dd HH:mm:ss"]
+                        if (words.Count < 4)
+                        {
+                            break;
+                        }
+                        var time = options.TryGetValue("time", out value) ? DateTime.Parse(value, CultureInfo.InvariantCulture) : DateTime.Now;
+                        var draw = new BackEndStore(data).AddDraw(words[1], int.Parse(words[2]), words[3], time);
+                        Console.WriteLine("draw {0}: {1}", draw.FullStageNumber, draw.StageOpenFullValue);
+                        return 0;
+                    case "gendraws":
+                        // gendraws <lottery> <count>
+                        if (words.Count < 3)
+                        {
+                            break;
+                        }
+                        foreach (var d in new BackEndStore(data).GenerateDraws(words[1], int.Parse(words[2])))
+                        {
+                            Console.WriteLine("draw {0}: {1}", d.FullStageNumber, d.StageOpenFullValue);
+                        }
+                        return 0;
+                    case "apply":
+                        // apply <from user> <to user> <remark>
+                        if (words.Count < 4)
+                        {
+                            break;
+                        }
+                        var apply = new BackEndStore(data).AddApply(words[1], words[2], words[3]);
+                        Console.WriteLine("apply {0} waiting", apply.ApplyID);
+                        return 0;
+                }
+            }
+            catch (ArgumentException ex)
+            {
+                Console.Error.WriteLine(ex.Message);
+                return 1;
+            }
+            Console.Error.WriteLine("usage: JiHuaStubs <command> ... [--data folder]");
+            Console.Error.WriteLine("  backend [--port 18080]                       the back-end stand-in (HTTP on 127.0.0.1)");
+            Console.Error.WriteLine("  adduser <name> <password> <type> <dl 0|1> [--product ssc] [--lottery code] [--owner name]");
+            Console.Error.WriteLine("  adddraw <lottery> <stage> <values> [--time \"yyyy-MM-dd HH:mm:ss\"]");
+            Console.Error.WriteLine("  gendraws <lottery> <count>");
+            Console.Error.WriteLine("  apply <from user> <to user> <remark>");
+            return 2;
         }
     }
 }
