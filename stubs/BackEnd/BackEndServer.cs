@@ -128,11 +128,7 @@ namespace JiHuaStubs.BackEnd
             }
             foreach (var server in servers)
             {
-                var account = server.Store.Read(s =>
-                {
-                    var session = s.Sessions.FirstOrDefault(x => x.SessionID == sessionId);
-                    return session == null ? null : s.FindAccount(session.UserID);
-                });
+                var account = server.Store.FindSessionUser(sessionId);
                 if (account != null)
                 {
                     return account;

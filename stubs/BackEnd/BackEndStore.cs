@@ -62,6 +62,19 @@ namespace JiHuaStubs.BackEnd
             }
         }
 
+        /// <summary>
+        /// The account signed in with this session id, or null when the session is unknown or logged off. Another
+        /// process (e.g. the IM stand-in) can open a store on the same data folder and ask this.
+        /// </summary>
+        public BackEndAccount FindSessionUser(string sessionId)
+        {
+            return Read(s =>
+            {
+                var session = s.Sessions.FirstOrDefault(x => x.SessionID == sessionId);
+                return session == null ? null : s.FindAccount(session.UserID);
+            });
+        }
+
         /// <summary>Creates an account, unpaid (its expiry is its creation time). Fails when the name is taken.</summary>
         public BackEndAccount CreateAccount(string userName, string password, string userType, bool hasDlUser,
             string productCode = "ssc", string lotteryCode = null, string ownerName = null)
