@@ -1,4 +1,5 @@
 // Back-end stand-in (not the real back end): every action the client sends, worked out on the stored state.
+// Draw rows go out as the client's UpdateHistoryStages reads them: issue, opencode, opentime.
 // Keys the client writes as opaque strings are matched as they are written, without meaning read into them.
 using System;
 using System.Collections.Generic;
@@ -237,7 +238,12 @@ namespace JiHuaStubs.BackEnd
             var query = System.Web.HttpUtility.ParseQueryString(request.Extra ?? "");
             string code = string.IsNullOrEmpty(query["scope"]) ? me.LotteryCode : query["scope"];
             var draws = DrawsAfter(s, code, query["classid"]);
-            var rows = new JArray(draws.Select(d => JObject.FromObject(d)));
+            var rows = new JArray(draws.Select(d => new JObject
+            {
+                ["issue"] = d.FullStageNumber.ToString(),
+                ["opencode"] = d.StageOpenFullValue,
+                ["opentime"] = d.OpenTime.ToString("yyyy-MM-dd HH:mm:ss"),
+            }));
             return new BackEndReply()
                 .With("our-data-check", "PER")
                 .With("our-data-issue1", draws.Count + "")
@@ -262,10 +268,10 @@ namespace JiHuaStubs.BackEnd
                 var rows = new XElement("rows");
                 foreach (var d in draws)
                 {
-                    rows.Add(new XElement("issue",
-                        new XAttribute("FullStageNumber", d.FullStageNumber),
-                        new XAttribute("StageOpenFullValue", d.StageOpenFullValue),
-                        new XAttribute("OpenTime", d.OpenTime.ToString("yyyy-MM-dd HH:mm:ss"))));
+                    rows.Add(new XElement("row",
+                        new XAttribute("issue", d.FullStageNumber),
+                        new XAttribute("opencode", d.StageOpenFullValue),
+                        new XAttribute("opentime", d.OpenTime.ToString("yyyy-MM-dd HH:mm:ss"))));
                 }
                 var reply = new BackEndReply().With("our-data-check", "PER").With("our-data-issue1", draws.Count + "");
                 reply.Elements.Add(rows);
@@ -569,12 +575,14 @@ namespace JiHuaStubs.BackEnd
 
         private static IEnumerable<BackEndMessageSession> MySessions(BackEndState s, BackEndAccount me)
         {
-            return s.MessageSessions.Where(x => x.UserRefs.Any(r => r.SenderID == me.UserID && !r.IsDelete));
+            return s.MessageSessions.Where(x => x.UserRefs.Any(r => r.SenderID == me.UserID && r.IsDelete != "Y"));
         }
 
         private BackEndReply DoUpdateMessageSession(BackEndState s, BackEndAccount me, BackEndRequest request)
         {
             var sent = request.Data.ToObject<BackEndMessageSession>();
+            sent.Messages = sent.Messages ?? new List<BackEndMessageDetail>();
+            sent.UserRefs = sent.UserRefs ?? new List<BackEndMessageUserRef>();
             var now = DateTime.Now;
             BackEndMessageSession session;
             if (sent.SessionID == 0)
@@ -612,7 +620,7 @@ namespace JiHuaStubs.BackEnd
                 var existing = session.UserRefs.FirstOrDefault(r => r.SenderID == userId);
                 if (existing != null)
                 {
-                    existing.IsDelete = false;
+                    existing.IsDelete = "N";
                     continue;
                 }
                 session.UserRefs.Add(new BackEndMessageUserRef
@@ -622,6 +630,7 @@ namespace JiHuaStubs.BackEnd
                     SenderID = userId,
                     DisplayName = account.UserName,
                     UserState = "N",
+                    IsDelete = "N",
                     CreateUserID = me.UserID,
                     CreateTime = now,
                     LotteryTypeID = session.LotteryTypeID,
@@ -655,7 +664,7 @@ namespace JiHuaStubs.BackEnd
             // a member who removed the session sees it again when a new message arrives
             foreach (var r in session.UserRefs)
             {
-                r.IsDelete = false;
+                r.IsDelete = "N";
             }
         }
 
@@ -721,8 +730,8 @@ namespace JiHuaStubs.BackEnd
             {
                 return BackEndReply.Fail("会话不存在！");
             }
-            session.UserRefs.First(r => r.SenderID == me.UserID).IsDelete = true;
-            if (session.UserRefs.All(r => r.IsDelete))
+            session.UserRefs.First(r => r.SenderID == me.UserID).IsDelete = "Y";
+            if (session.UserRefs.All(r => r.IsDelete == "Y"))
             {
                 s.MessageSessions.Remove(session);
             }

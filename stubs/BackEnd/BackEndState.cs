@@ -98,7 +98,8 @@ namespace JiHuaStubs.BackEnd
         public string DisplayName { get; set; }
         public string UserState { get; set; }
         public int MaxReadDetailID { get; set; }
-        public bool IsDelete { get; set; }
+        /// <summary>"Y" once the member removed the session from its list.</summary>
+        public string IsDelete { get; set; }
         public int CreateUserID { get; set; }
         public DateTime CreateTime { get; set; }
         public string LotteryTypeID { get; set; }
@@ -132,7 +133,8 @@ namespace JiHuaStubs.BackEnd
         public int TargetUserID { get; set; }
         public string Remark { get; set; }
         public DateTime CreateTime { get; set; }
-        public DateTime? UpdateTime { get; set; }
+        /// <summary>When it was last handled (its creation time until then).</summary>
+        public DateTime UpdateTime { get; set; }
     }
 
     /// <summary>Settings the back end hands to a signed-in client.</summary>

@@ -217,6 +217,7 @@ namespace JiHuaStubs.BackEnd
                     Remark = remark ?? "",
                     CreateTime = DateTime.Now,
                 };
+                apply.UpdateTime = apply.CreateTime;
                 s.Applies.Add(apply);
                 return apply;
             });

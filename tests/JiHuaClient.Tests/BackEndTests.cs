@@ -86,7 +86,7 @@ namespace JiHuaClient.Tests
             Assert.Equal("PER", check);
             var rows = JArray.Parse(e.KeyValues["eczimserjwqrgvdjrpse"]);
             Assert.Single(rows);
-            Assert.Equal(261214002, (int)rows[0]["FullStageNumber"]);
+            Assert.Equal(261214002, (int)rows[0]["issue"]);
 
             Call("xzjuhkaomtopqkqmdcoh", "");
             e = Call<string>("eczimserjwqrgvdjrpse", null, "classid=&scope=CQSSC");
