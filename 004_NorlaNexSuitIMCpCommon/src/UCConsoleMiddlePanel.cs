@@ -9,7 +9,6 @@ using NorlaNex.Suit.IM.Core.Enmu;
 using NorlaNex.Suit.IM.Core.Organization;
 using NorlaNex.Suit.IM.Core.Protocol;
 using NorlaNex.Suit.IM.Core.Utility;
-using NorlaNex.Suit.SqliteHelper.DataModel;
 using NorlaNex.Suit.UICommon;
 using NorlaNex.Suit.UICommon.Properties;
 using Norlanex.JiHua.Common;
