@@ -15,13 +15,13 @@ namespace Norlanex.Suit.DbCommon
 
         protected DbFactory(string connectString)
         {
-            ConnectString = connectString;
+            ConnectionString = connectString;
         }
 
         /// <summary>
         /// 创建时使用的连接字符串
         /// </summary>
-        public string ConnectString { get; private set; }
+        public string ConnectionString { get; private set; }
 
         protected abstract DbConnection CreateConnection();
 

@@ -24,15 +24,12 @@ namespace Norlanex.Suit.SqliteHelper
 
         protected override DbConnection CreateConnection()
         {
-            SqliteConnectionStringBuilder builder = new SqliteConnectionStringBuilder(base.ConnectString);
+            SqliteConnectionStringBuilder builder = new SqliteConnectionStringBuilder(ConnectionString);
             builder.DataSource = GetFilePath(builder.DataSource);
             return new SqliteConnection(builder.ConnectionString);
         }
 
-        /// <summary>
-        /// 连接字符串中的数据库文件的完整路径
-        /// </summary>
-        public static string GetFilePath(string dataSource)
+        private static string GetFilePath(string dataSource)
         {
             string path = dataSource.Replace('\\', Path.DirectorySeparatorChar);
             return Path.IsPathRooted(path) ? path : Path.Combine(CoreCache.Instance.RootPath, path);
