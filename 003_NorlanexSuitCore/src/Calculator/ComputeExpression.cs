@@ -26,14 +26,10 @@ namespace Norlanex.Suit.Core.Calculator
 
         private readonly List<Token> postfix;
 
-        private ComputeExpression(string text, List<Token> postfix)
+        private ComputeExpression(List<Token> postfix)
         {
-            Text = text;
             this.postfix = postfix;
         }
-
-        /// <summary>公式原文</summary>
-        public string Text { get; private set; }
 
         /// <summary>
         /// Compiles a formula against the variables it may use. Names and aliases are matched longest first,
@@ -143,7 +139,7 @@ namespace Norlanex.Suit.Core.Calculator
                 }
                 output.Add(new Token { IsOperator = true, Operator = (OperatorType)stack.Pop() });
             }
-            return new ComputeExpression(text, output);
+            return new ComputeExpression(output);
         }
 
         /// <summary>

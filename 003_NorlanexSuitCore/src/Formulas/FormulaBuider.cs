@@ -61,7 +61,7 @@ namespace Norlanex.Suit.Core.Formulas
 
         /// <summary>
         /// 公式判断：raised for every candidate's plan. The builder's own handler (subscribed first) sets IsPass
-        /// from the conditions; later handlers may change it.
+        /// from the conditions and MaxContinueNumber; later handlers may change it.
         /// </summary>
         public event EventHandler<CheckExpressionEventHandlerArgs> CheckExpression;
 
@@ -123,17 +123,13 @@ namespace Norlanex.Suit.Core.Formulas
                         }
                         var expression = candidates.Current;
                         var result = computer.Compute(expression, conditions.LastStageCount);
-                        if (MaxContinueNumber > 0 && result.MaxContinueFailCount > MaxContinueNumber)
-                        {
-                            continue;
-                        }
                         var args = new CheckExpressionEventHandlerArgs(conditions, result);
                         OnCheckExpression(args);
                         if (!args.IsPass || run.Stopped)
                         {
                             continue;
                         }
-                        OnFormulaBuidCompleted(new FormulaBuiderResult(expression, result));
+                        OnFormulaBuidCompleted(new FormulaBuiderResult(expression));
                         if (++found >= Math.Max(1, conditions.SearchCount))
                         {
                             run.Stopped = true;
@@ -150,8 +146,7 @@ namespace Norlanex.Suit.Core.Formulas
                     {
                         run.Stopped = true;
                     }
-                    OnBuidThreadExecuting(new ThreadExecutingEventArgs(ExecutingNoticeType.OnceComputeCompleted,
-                        exhausted ? "没有更多可搜索的公式" : "本轮搜索已超时"));
+                    OnBuidThreadExecuting(new ThreadExecutingEventArgs(ExecutingNoticeType.OnceComputeCompleted));
                     if (last)
                     {
                         return;
@@ -159,13 +154,13 @@ namespace Norlanex.Suit.Core.Formulas
                 }
                 while (!run.Stopped);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 // e.g. no draw history: the pass ends so that callers waiting for it go on.
                 if (!run.Stopped)
                 {
                     run.Stopped = true;
-                    OnBuidThreadExecuting(new ThreadExecutingEventArgs(ExecutingNoticeType.OnceComputeCompleted, ex.Message));
+                    OnBuidThreadExecuting(new ThreadExecutingEventArgs(ExecutingNoticeType.OnceComputeCompleted));
                 }
             }
         }
@@ -216,9 +211,12 @@ namespace Norlanex.Suit.Core.Formulas
             }
         }
 
+        /// <summary>
+        /// The builder's own check: every condition met and no longer run of failures than MaxContinueNumber.
+        /// </summary>
         private void CheckConditions(object sender, CheckExpressionEventHandlerArgs e)
         {
-            e.IsPass = e.Coditions.Check(e.Result);
+            e.IsPass = (MaxContinueNumber <= 0 || e.Result.MaxContinueFailCount <= MaxContinueNumber) && e.Coditions.Check(e.Result);
         }
 
         protected virtual void OnCheckExpression(CheckExpressionEventHandlerArgs e)

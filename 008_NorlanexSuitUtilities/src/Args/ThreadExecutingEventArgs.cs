@@ -18,16 +18,12 @@ namespace Norlanex.Suit.Utilities.Args
     /// </summary>
     public class ThreadExecutingEventArgs : EventArgs
     {
-        public ThreadExecutingEventArgs(ExecutingNoticeType noticeType, string message)
+        public ThreadExecutingEventArgs(ExecutingNoticeType noticeType)
         {
             NoticeType = noticeType;
-            Message = message;
         }
 
         /// <summary>通知类型</summary>
         public ExecutingNoticeType NoticeType { get; private set; }
-
-        /// <summary>通知内容</summary>
-        public string Message { get; private set; }
     }
 }

@@ -25,22 +25,6 @@ namespace Norlanex.Suit.Core.Calculator.Operators
         }
 
         /// <summary>
-        /// The character of an arithmetic operator.
-        /// </summary>
-        public static char GetSymbol(OperatorType type)
-        {
-            switch (type)
-            {
-                case OperatorType.Add: return '+';
-                case OperatorType.Subtract: return '-';
-                case OperatorType.Multiply: return '*';
-                case OperatorType.Divide: return '/';
-                case OperatorType.Mod: return '%';
-            }
-            throw new ArgumentException("不是算术运算符：" + type);
-        }
-
-        /// <summary>
         /// * / % bind tighter than + -.
         /// </summary>
         public static int GetPriority(OperatorType type)
