@@ -9,6 +9,8 @@ using System.Threading;
 using System.Windows.Forms;
 using Newtonsoft.Json;
 using Norlanex.JiHua.Common.ClientService;
+using Norlanex.Lottery.Entity;
+using Norlanex.Suit.Utilities;
 
 namespace Norlanex.JiHua.Common
 {
@@ -41,6 +43,11 @@ namespace Norlanex.JiHua.Common
         /// <summary>The window owning reminders and notices.</summary>
         private static Form MainWindow()
         {
+            Form main = JiHuaApp.Cache.MainForm;
+            if (main != null && !main.IsDisposed)
+            {
+                return main;
+            }
             try
             {
                 return Application.OpenForms.Cast<Form>().FirstOrDefault(f => !f.IsDisposed && f.IsHandleCreated && !(f.Tag is HelperWindowTag));
@@ -106,6 +113,33 @@ namespace Norlanex.JiHua.Common
                 Post(owner, work, false);
             }, null, Timeout.Infinite, Timeout.Infinite);
             timer.Change(delay, TimeSpan.FromMilliseconds(-1));
+        }
+
+        /// <summary>
+        /// Runs the action on the UI thread (the main window's) without waiting; on the UI thread itself it runs at
+        /// once when runNowOnUiThread is set, else it is queued behind the current work.
+        /// </summary>
+        public static void BeginInvoke(GJAction action, bool runNowOnUiThread = true)
+        {
+            Post(null, () => action(), runNowOnUiThread);
+        }
+
+        /// <summary>Runs the action on owner's UI thread without waiting (see the other overload).</summary>
+        public static void BeginInvoke(Control owner, GJAction action, bool runNowOnUiThread)
+        {
+            Post(owner, () => action(), runNowOnUiThread);
+        }
+
+        /// <summary>Runs the action on owner's UI thread (the main window's when owner is null) and waits for it.</summary>
+        public static void Invoke(GJAction action, Control owner)
+        {
+            Send(owner, () => action());
+        }
+
+        /// <summary>Runs the action on owner's UI thread after the given seconds.</summary>
+        public static void DelayAction(Control owner, GJAction action, int seconds)
+        {
+            PostDelayed(owner, () => action(), TimeSpan.FromSeconds(seconds));
         }
 
         /// <summary>Shows the control after the delay (it stays hidden meanwhile, so a half-built view does not flicker).</summary>
@@ -215,6 +249,20 @@ namespace Norlanex.JiHua.Common
                 timer.Start();
             }, true);
             return close;
+        }
+
+        /// <summary>Shows a reminder for ms milliseconds; the returned action closes it earlier (from any thread).</summary>
+        public static GJAction ShowRemindMessage(string message, int ms = 3000)
+        {
+            var close = Remind(message, ms);
+            return () => close();
+        }
+
+        /// <summary>Shows a progress window with the message; the returned action closes it (from any thread). With lockMainWindow the main window is disabled meanwhile.</summary>
+        public static GJAction ShowProcessDialog(string message, bool lockMainWindow = false)
+        {
+            var close = Progress(message, lockMainWindow);
+            return () => close();
         }
 
         /// <summary>A notice window (温馨提示) with the message and a close button; warnings in red.</summary>
@@ -458,6 +506,34 @@ namespace Norlanex.JiHua.Common
                 value = rule.Max.Value;
             }
             return value;
+        }
+
+        #endregion
+
+        #region permissions
+
+        /// <summary>
+        /// The trial gate: plans are shown in full only to a signed-in account the back end reports as not expired and
+        /// that is no trial (试玩) or lapsed type.
+        /// </summary>
+        public static bool CanShowRoomPlan()
+        {
+            var cache = JiHuaApp.Cache;
+            if (cache.UserID <= 0 || cache.UserInfo == null || cache.UserInfo.IsExpire)
+            {
+                return false;
+            }
+            switch (cache.UserType ?? EnumUserType.None)
+            {
+                case EnumUserType.None:
+                case EnumUserType.Guest:
+                case "Expire":
+                case "Guest":
+                case "Visitor":
+                    return false;
+                default:
+                    return true;
+            }
         }
 
         #endregion

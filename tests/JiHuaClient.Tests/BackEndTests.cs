@@ -1,17 +1,22 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using System.Xml;
 using JiHuaStubs.BackEnd;
 using Newtonsoft.Json.Linq;
 using Norlanex.JiHua.Common;
 using Norlanex.JiHua.Common.ClientService;
+using Norlanex.Lottery.Entity;
+using Norlanex.Lottery.Module;
+using Norlanex.Suit.SqliteHelper;
 using Xunit;
 
 namespace JiHuaClient.Tests
 {
-    /// <summary>Tests that use the Proxy's shared address and session run one at a time.</summary>
+    /// <summary>Tests that use the Proxy's shared address and session, JiHuaApp.Cache or the database setting run alone.</summary>
     [CollectionDefinition("BackEnd", DisableParallelization = true)]
     public class BackEndCollection
     {
@@ -23,6 +28,7 @@ namespace JiHuaClient.Tests
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), "jihua-backend-" + Guid.NewGuid().ToString("N"));
         private readonly BackEndServer server;
+        private readonly string connectString = SqliteDbFactory.ConnectString;
 
         public BackEndTests()
         {
@@ -35,15 +41,19 @@ namespace JiHuaClient.Tests
         public void Dispose()
         {
             server.Dispose();
+            JiHuaApp.Cache.UserID = 0;
+            JiHuaApp.Cache.UserInfo = null;
+            JiHuaApp.Cache.MainForm = null;
+            JiHuaApp.Cache.HistoryStages = new List<PlanComputeStage>();
+            SqliteDbFactory.ConnectString = connectString;
             Directory.Delete(folder, true);
         }
 
         private void SignIn(string name, string type = "User")
         {
             server.Store.CreateAccount(name, "pw-" + name, type, true);
-            var reply = Proxy.CustomService("Login", new { UserName = name, Password = "pw-" + name }, null, null, false);
-            Assert.True(reply.Result.Success, reply.Result.Message);
-            Proxy.SessionID = (string)JObject.Parse(reply.KeyValues["CustomResult"])["SessionID"];
+            string message;
+            Assert.True(JiHuaLogin.Login(name, "pw-" + name, out message), message);
         }
 
         /// <summary>Sends through the asynchronous path and waits for the shared event with this call's state.</summary>
@@ -74,19 +84,52 @@ namespace JiHuaClient.Tests
         }
 
         [Fact]
-        public void ClockAnswersDrawsAfterTheClassIdAndOutOnceLoggedOff()
+        public void SignInFillsTheCacheAndTheTrialGateFollowsThePaidState()
         {
+            server.Store.CreateAccount("alice", "secret", "User", true, "ssc", "CQSSC");
+            string message;
+            Assert.False(JiHuaLogin.Login("alice", "wrong", out message));
+            Assert.Equal("用户名或密码错误！", message);
+
+            Assert.True(JiHuaLogin.Login("alice", "secret", out message), message);
+            var cache = JiHuaApp.Cache;
+            Assert.True(cache.UserID > 0);
+            Assert.Equal("alice", cache.UserName);
+            Assert.Equal("User", cache.UserType);
+            Assert.Equal("CQSSC", cache.LotteryCode);
+            Assert.Equal("ssc", cache.ProductCode);
+            Assert.True(cache.HasDlUser);
+            Assert.Equal(cache.SessionID, Proxy.SessionID);
+            Assert.True(cache.UserInfo.IsExpire, "a new stand-in account is unpaid");
+            Assert.False(CommonHelper.CanShowRoomPlan());
+
+            server.Store.SetPaid("alice", DateTime.Now.AddDays(30));
+            Assert.True(JiHuaLogin.Login("alice", "secret", out message), message);
+            Assert.False(cache.UserInfo.IsExpire);
+            Assert.Equal("1", cache.UserInfo.ServiceState);
+            Assert.True(CommonHelper.CanShowRoomPlan());
+        }
+
+        [Fact]
+        public void ClockDrawsAfterTheClassIdAreStoredAndOutOnceLoggedOff()
+        {
+            string db = Path.Combine(folder, "user.s3db");
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "src.s3db"), db);
+            SqliteDbFactory.ConnectString = "Data Source=" + db;
             SignIn("clock");
+            JiHuaApp.Cache.HistoryStages = new List<PlanComputeStage>();
             server.Store.AddDraw("CQSSC", 261214001, "1,2,3,4,5", new DateTime(2026, 12, 14, 10, 0, 0));
             server.Store.AddDraw("CQSSC", 261214002, "6,7,8,9,0", new DateTime(2026, 12, 14, 10, 10, 0));
 
+            // FormMain's request: classid = two year digits + the last stage held
             var e = Call<string>("eczimserjwqrgvdjrpse", null, "classid=20261214001&scope=CQSSC");
             string check;
             Assert.True(e.TryGetValue("our-data-check", out check));
             Assert.Equal("PER", check);
-            var rows = JArray.Parse(e.KeyValues["eczimserjwqrgvdjrpse"]);
-            Assert.Single(rows);
-            Assert.Equal(261214002, (int)rows[0]["issue"]);
+            Assert.True(JiHuaApp.Cache.UpdateHistoryStages(JArray.Parse(e.KeyValues["eczimserjwqrgvdjrpse"])));
+            Assert.Equal(new[] { 261214002 }, JiHuaApp.Cache.HistoryStages.Select(s => s.FullStageNumber));
+            Assert.Equal(new[] { 6, 7, 8, 9, 0 }, JiHuaApp.Cache.HistoryStages[0].StageOpenValueList);
+            Assert.Equal(261214002, JiHuaBusiness.Cache.LoadHistoryStages().Single().FullStageNumber);
 
             Call("xzjuhkaomtopqkqmdcoh", "");
             e = Call<string>("eczimserjwqrgvdjrpse", null, "classid=&scope=CQSSC");
@@ -99,9 +142,9 @@ namespace JiHuaClient.Tests
         public void HallsCreateListUpdateDelete()
         {
             SignIn("owner");
-            var created = Call("AddCPPlanHall", new { PlanChannelHallName = "一号厅", OnceDisplayNumber = 5 });
+            var created = Call("AddCPPlanHall", new PlanChannelHall { PlanChannelHallName = "一号厅", OnceDisplayNumber = 5 });
             Assert.True(CommonHelper.CheckHttpResult(created, null, false));
-            int hallId = int.Parse(created.KeyValues["NewHallID"]);
+            var hall = created.GetResult<PlanChannelHall>();
 
             var state = new object();
             JiHuaHttpRequestResultEventArgs list = null;
@@ -111,55 +154,48 @@ namespace JiHuaClient.Tests
             Proxy.GetRoomPlanHallsAsync(state, "0", false);
             Assert.True(done.Wait(10000));
             Proxy.GetRoomPlanHallsRequestCompleted -= handler;
-            var halls = list.GetResult<JArray>();
-            Assert.Equal(hallId, (int)halls.Single()["PlanChannelHallID"]);
+            Assert.Equal(hall.PlanChannelHallID, list.GetResult<List<PlanChannelHall>>().Single().PlanChannelHallID);
             string version = list.GetVersion();
             Assert.False(string.IsNullOrEmpty(version));
 
-            var updated = Call("UpdateCPPlanHall", new { PlanChannelHallID = hallId, PlanChannelHallName = "二号厅", OnceDisplayNumber = 8 });
-            Assert.True(updated.Result.Success, updated.Result.Message);
-            Assert.NotEqual(version, updated.GetVersion());
+            hall.PlanChannelHallName = "二号厅";
+            var updated = Call("UpdateCPPlanHall", hall);
+            Assert.True(CommonHelper.ShowHttpResultMessage(updated, false));
+            // FormMain's periodic check hands the changed list back in a "wsdr" row
             var check = Call("outjhlidksk", "jsdkghksk", "|" + version);
-            var row = check.RootElement.SelectSingleNode("wsdr/row[@ckey='ckekljservice']") as System.Xml.XmlElement;
-            Assert.Equal("二号厅", (string)check.GetResult<JArray>(row.GetAttribute("data")).Single()["PlanChannelHallName"]);
+            var row = (XmlElement)check.RootElement.SelectSingleNode("wsdr/row[@ckey='ckekljservice']");
+            Assert.Equal("二号厅", check.GetResult<List<PlanChannelHall>>(row.GetAttribute("data")).Single().PlanChannelHallName);
+            Assert.Equal(updated.GetVersion(), row.GetAttribute("LastUpdateTick"));
 
-            Assert.True(Call("deleteplanchannelhall", new { PlanChannelHallID = hallId }).Result.Success);
-            Assert.Empty(Call("GetRoomPlanHallNewestRecords", hallId.ToString()).GetResult<JArray>());
-            var again = Call("deleteplanchannelhall", new { PlanChannelHallID = hallId });
-            Assert.False(CommonHelper.CheckHttpResult(again, null, false));
+            Assert.True(Call(JiHuaBusiness.CGConfiguration.CustomIntface_DelPlanChannelHall, hall).Result.Success);
+            Assert.False(CommonHelper.CheckHttpResult(Call("deleteplanchannelhall", hall), null, false));
         }
 
         [Fact]
         public void RecordsPublishAndNewestAndBeginStagesRoundTrip()
         {
             SignIn("publisher");
+            var hall = Call("AddCPPlanHall", new PlanChannelHall { PlanChannelHallName = "厅" }).GetResult<PlanChannelHall>();
+            var planRef = new PlanChannelHallRef { PlanChannelHallID = hall.PlanChannelHallID, PlanChannelName = "计划A", IsCheck = "Y" };
+            planRef.RefID = int.Parse(Call("AddCPHallRef", planRef).KeyValues["NewHallRefID"]);
+
+            var record = new PlanChannelHallRecord { PlanChannelHallID = hall.PlanChannelHallID, LotteryTypeID = "ssc", RecordContent = "第一条" };
+            Assert.False(Call("PlanChannelHallRecordV5", record).Result.Success, "an unpaid account may not publish");
             server.Store.SetPaid("publisher", DateTime.Now.AddDays(30));
-            int hallId = int.Parse(Call("AddCPPlanHall", new { PlanChannelHallName = "厅" }).KeyValues["NewHallID"]);
-            int refId = int.Parse(Call("AddCPHallRef", new { PlanChannelHallID = hallId, PlanChannelName = "计划A", IsCheck = "Y" }).KeyValues["NewHallRefID"]);
+            Assert.True(Call("PlanChannelHallRecordV5", record).Result.Success);
+            record.RecordContent = "第二条";
+            Assert.True(Call("PlanChannelHallRecordV5", record).Result.Success);
+            var newest = Call("GetRoomPlanHallNewestRecords", hall.PlanChannelHallID + ",999").GetResult<List<PlanChannelHallRecord>>();
+            Assert.Equal(new[] { "第二条", "第一条" }, newest.Select(r => r.RecordContent));
+            Assert.Equal("第二条", Call("GetPlanHallLastRecords", hall.PlanChannelHallID.ToString()).GetResult<List<PlanChannelHallRecord>>().Single().RecordContent);
 
-            Assert.True(Call("PlanChannelHallRecordV5", new { PlanChannelHallID = hallId, LotteryTypeID = "ssc", RecordContent = "第一条" }).Result.Success);
-            Assert.True(Call("PlanChannelHallRecordV5", new { PlanChannelHallID = hallId, LotteryTypeID = "ssc", RecordContent = "第二条" }).Result.Success);
-            var newest = Call("GetRoomPlanHallNewestRecords", hallId + ",999").GetResult<JArray>();
-            Assert.Equal(new[] { "第二条", "第一条" }, newest.Select(r => (string)r["RecordContent"]));
-            Assert.Equal("第二条", (string)Call("GetPlanHallLastRecords", hallId.ToString()).GetResult<JArray>().Single()["RecordContent"]);
-
-            // the first sync stores the client's stages; a later one gets the stored ones back; isInit resets them
-            string first = new JObject { ["procuctCode"] = "ssc", ["lotteryCode"] = "CQSSC", ["roomID"] = hallId, ["refsstring"] = refId + ",261214001" }.ToString();
-            var reply = Proxy.CustomService("getCPRoomRefbeginstages", first, null, null, false);
-            Assert.Equal(refId + "-261214001", (string)JObject.Parse(reply.KeyValues["reslutJo"])["valus"]);
-            string later = new JObject { ["procuctCode"] = "ssc", ["lotteryCode"] = "CQSSC", ["roomID"] = hallId, ["refsstring"] = refId + ",261214050" }.ToString();
-            Assert.Equal(refId + "-261214001", (string)JObject.Parse(Proxy.CustomService("getCPRoomRefbeginstages", later, null, null, false).KeyValues["reslutJo"])["valus"]);
-            string reset = new JObject { ["isclear"] = true, ["productcode"] = "ssc", ["lotterycode"] = "CQSSC", ["planchannelhallid"] = hallId, ["beginstages"] = refId + "-261214050" }.ToString();
-            Assert.Equal(refId + "-261214050", (string)Proxy.CustomService("getplanbeginstages", reset, null, null, false).GetResult<JObject>()["values"]);
-        }
-
-        [Fact]
-        public void PublishingIsRefusedWhileTheAccountIsUnpaid()
-        {
-            SignIn("unpaid");
-            int hallId = int.Parse(Call("AddCPPlanHall", new { PlanChannelHallName = "厅" }).KeyValues["NewHallID"]);
-            var e = Call("PlanChannelHallRecordV5", new { PlanChannelHallID = hallId, RecordContent = "x" });
-            Assert.False(e.Result.Success);
+            // the first sync stores the client's stages; a later one gets the stored ones back; a clear resets them
+            Func<string, string> sync = refs => (string)JObject.Parse(Proxy.CustomService("getCPRoomRefbeginstages",
+                new JObject { ["procuctCode"] = "ssc", ["lotteryCode"] = "CQSSC", ["roomID"] = hall.PlanChannelHallID, ["refsstring"] = refs }.ToString(), null, null, false).KeyValues["reslutJo"])["valus"];
+            Assert.Equal(planRef.RefID + "-261214001", sync(planRef.RefID + ",261214001"));
+            Assert.Equal(planRef.RefID + "-261214001", sync(planRef.RefID + ",261214050"));
+            string clear = new JObject { ["isclear"] = true, ["productcode"] = "ssc", ["lotterycode"] = "CQSSC", ["planchannelhallid"] = hall.PlanChannelHallID, ["beginstages"] = planRef.RefID + "-261214050" }.ToString();
+            Assert.Equal(planRef.RefID + "-261214050", (string)Proxy.CustomService("getplanbeginstages", clear, null, null, false).GetResult<JObject>()["values"]);
         }
 
         [Fact]
@@ -169,29 +205,30 @@ namespace JiHuaClient.Tests
             int friendId = server.Store.Read(s => s.FindAccount("friend").UserID);
             SignIn("boss", "OfficeAdmin");
 
-            var session = Call("UpdateMessageSession", new { SessionName = "你好", Messages = new[] { new { Message = "第一句" } }, UserRefs = new[] { new { SenderID = friendId } } });
-            Assert.True(session.Result.Success, session.Result.Message);
-            int sessionId = (int)session.GetResult<JObject>()["SessionID"];
-            Assert.True(Call("IM_SendMessage", new { SessionID = sessionId, Message = "第二句" }).Result.Success);
-            var all = Call("IM_GetCPMessages", "", "");
-            Assert.Equal(new[] { "第二句", "第一句" }, all.GetResult<JArray>().Single()["Messages"].Select(m => (string)m["Message"]));
-            int newestId = (int)all.GetResult<JArray>()[0]["Messages"][0]["DetailID"];
-            Assert.True(CommonHelper.CheckIgnoreResult(Call("IM_GetCPMessages", "", sessionId + "[JH]" + newestId)));
+            var session = new MessageSession { SessionName = "你好", MessageSessionType = Norlanex.JiHua.Common.Model.MessageSessionTypeString.Normal };
+            session.Messages.Add(new MessageDetail { Message = "第一句", SenderID = JiHuaApp.Cache.UserID });
+            session.UserRefs.Add(new MessageSessionUserRef { SenderID = friendId });
+            var created = Call("UpdateMessageSession", session);
+            Assert.True(CommonHelper.CheckHttpResult(created, null, false), created.Result.Message);
+            int sessionId = created.GetResult<MessageSession>().SessionID;
+            Assert.True(Call("IM_SendMessage", new MessageDetail { SessionID = sessionId, SenderID = JiHuaApp.Cache.UserID, Message = "第二句" }).Result.Success);
+            var all = Call("IM_GetCPMessages", "", "").GetResult<List<MessageSession>>();
+            Assert.Equal(new[] { "第二句", "第一句" }, all.Single().Messages.Select(m => m.Message));
+            Assert.True(CommonHelper.CheckIgnoreResult(Call("IM_GetCPMessages", "", sessionId + "[JH]" + all[0].Messages[0].DetailID)));
             Assert.True(Call("IM_RemoveMessageSession", sessionId.ToString()).Result.Success);
             Assert.True(CommonHelper.CheckIgnoreResult(Call("IM_GetCPMessages", "", "")));
 
-            int hallId = int.Parse(Call("AddCPPlanHall", new { PlanChannelHallName = "团队厅" }).KeyValues["NewHallID"]);
-            Assert.True(Call("AssignHalls", new { UserID = friendId, HallIds = new[] { hallId } }).Result.Success);
-            var members = Call("GetOfficeMemberAndHalls", "").GetResult<JArray>();
-            Assert.Contains(friendId, members.Select(m => (int)m["UserID"]));
+            var hall = Call("AddCPPlanHall", new PlanChannelHall { PlanChannelHallName = "团队厅" }).GetResult<PlanChannelHall>();
+            Assert.True(Call("AssignHalls", new { UserID = friendId, HallIds = new[] { hall.PlanChannelHallID } }).Result.Success);
+            Assert.Contains(friendId, Call("GetOfficeMemberAndHalls", "").GetResult<List<User>>().Select(m => m.UserID));
             Assert.True(Call("RemoveHallAssign", friendId).Result.Success);
-            Assert.True(Call("RemoveCooperationUser", new { UserID = friendId }).Result.Success);
-            Assert.DoesNotContain(friendId, Call("GetOfficeMemberAndHalls", "").GetResult<JArray>().Select(m => (int)m["UserID"]));
+            Assert.True(Call("RemoveCooperationUser", new User { UserID = friendId }).Result.Success);
+            Assert.DoesNotContain(friendId, Call("GetOfficeMemberAndHalls", "").GetResult<List<User>>().Select(m => m.UserID));
 
             var apply = server.Store.AddApply("friend", "boss", "邀请你加入");
-            Assert.Equal("S", (string)Call<string>("GetMyHallApplies", null).GetResult<JArray>().Single()["ApplyState"]);
-            Assert.Equal("A", (string)Call("AcceptHallApply", apply.ApplyID).GetResult<JArray>().Single()["ApplyState"]);
-            Assert.False(Call("DeleteHallApplies", apply.ApplyID.ToString()).Result.Success);
+            Assert.Equal("S", Call<string>("GetMyHallApplies", null).GetResult<List<HallApply>>().Single().ApplyState);
+            Assert.Equal("A", Call("AcceptHallApply", apply.ApplyID).GetResult<List<HallApply>>().Single().ApplyState);
+            Assert.False(Call("DeleteHallApplies", apply.ApplyID.ToString()).Result.Success, "only waiting applies may be deleted");
         }
 
         [Fact]
@@ -214,6 +251,26 @@ namespace JiHuaClient.Tests
                 Assert.Equal(500, CommonHelper.GetTextIntValue(box));
                 box.Text = "";
                 Assert.Equal(30, CommonHelper.GetTextIntValue(box));
+            }
+        }
+
+        [Fact]
+        public void BeginInvokeReachesTheUiThreadFromAWorker()
+        {
+            using (var form = new Form())
+            {
+                form.Show();
+                JiHuaApp.Cache.MainForm = form;
+                int uiThread = Thread.CurrentThread.ManagedThreadId;
+                int ranOn = -1;
+                ThreadPool.QueueUserWorkItem(_ => CommonHelper.BeginInvoke(() => ranOn = Thread.CurrentThread.ManagedThreadId, true));
+                var until = DateTime.Now.AddSeconds(10);
+                while (ranOn == -1 && DateTime.Now < until)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(10);
+                }
+                Assert.Equal(uiThread, ranOn);
             }
         }
     }
