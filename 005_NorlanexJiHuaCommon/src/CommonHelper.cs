@@ -163,6 +163,20 @@ namespace Norlanex.JiHua.Common
         {
         }
 
+        /// <summary>
+        /// Whether a window can be shown: there is a UI thread to show it on (a window, or a message loop on this
+        /// thread). Without one the text goes to the debug log instead.
+        /// </summary>
+        private static bool CanShowWindow(string text)
+        {
+            if (UiTarget(null) != null || Application.MessageLoop)
+            {
+                return true;
+            }
+            LogDebug("NoWindow", text);
+            return false;
+        }
+
         private static Form NewHelperWindow(string title, Size size)
         {
             var form = new Form
@@ -232,6 +246,10 @@ namespace Norlanex.JiHua.Common
         {
             Form toast = null;
             var close = Closer(() => toast);
+            if (!CanShowWindow(message))
+            {
+                return close;
+            }
             Post(null, () =>
             {
                 toast = NewHelperWindow("", new Size(320, 64));
@@ -268,6 +286,10 @@ namespace Norlanex.JiHua.Common
         /// <summary>A notice window (温馨提示) with the message and a close button; warnings in red.</summary>
         public static void ShowNotP(string message, bool isWarning = false)
         {
+            if (!CanShowWindow(message))
+            {
+                return;
+            }
             Post(null, () =>
             {
                 var form = NewHelperWindow("温馨提示", new Size(360, 160));
@@ -287,6 +309,10 @@ namespace Norlanex.JiHua.Common
             Form dialog = null;
             Form locked = null;
             var closeWindow = Closer(() => dialog);
+            if (!CanShowWindow(message))
+            {
+                return closeWindow;
+            }
             Post(null, () =>
             {
                 dialog = NewHelperWindow("请稍候", new Size(300, 110));

@@ -131,6 +131,21 @@ namespace JiHuaClient.Tests
             Assert.Equal(new[] { 6, 7, 8, 9, 0 }, JiHuaApp.Cache.HistoryStages[0].StageOpenValueList);
             Assert.Equal(261214002, JiHuaBusiness.Cache.LoadHistoryStages().Single().FullStageNumber);
 
+            // the other-site service at the signed-in data address answers XML rows
+            server.Store.AddDraw("CQSSC", 261214003, "1,1,1,1,1", new DateTime(2026, 12, 14, 10, 20, 0));
+            var state = new object();
+            JiHuaHttpRequestResultEventArgs xml = null;
+            var done = new ManualResetEventSlim();
+            EventHandler<JiHuaHttpRequestResultEventArgs> handler = (s, a) => { if (a.State == state) { xml = a; done.Set(); } };
+            Proxy.GetDataByClockServiceCompleted += handler;
+            Proxy.GetDataByClockServiceAsync(JiHuaApp.Cache.LoginIp, JiHuaApp.Cache.SessionID, "CQSSC", "ATU", "261214002", state);
+            Assert.True(done.Wait(10000));
+            Proxy.GetDataByClockServiceCompleted -= handler;
+            XmlElement root;
+            Assert.True(Norlanex.Suit.Utilities.Helpers.XmlElementHelper.TryGetXmlElement(xml.Result.Data, out root));
+            Assert.True(JiHuaApp.Cache.UpdateHistoryStages(new Norlanex.Suit.Utilities.Entities.DynamicItemList(root, "rows", new List<string> { "issue" }, true)));
+            Assert.Equal(261214003, JiHuaApp.Cache.HistoryStages[0].FullStageNumber);
+
             Call("xzjuhkaomtopqkqmdcoh", "");
             e = Call<string>("eczimserjwqrgvdjrpse", null, "classid=&scope=CQSSC");
             Assert.True(e.TryGetValue("our-data-check", out check));
