@@ -1,0 +1,347 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Threading;
+using System.Windows.Forms;
+using JiHuaStubs.IM;
+using NorlaNex.Suit.IM;
+using NorlaNex.Suit.IM.Core;
+using NorlaNex.Suit.IM.Core.ClientService;
+using NorlaNex.Suit.IM.Core.Enmu;
+using NorlaNex.Suit.IM.Core.Organization;
+using NorlaNex.Suit.IM.Core.Protocol;
+using Xunit;
+using Message = NorlaNex.Suit.IM.Core.Protocol.Message;
+
+namespace JiHuaClient.Tests
+{
+    /// <summary>The IM client (NorlaNex.Suit.IM) against the IM and image server stand-ins, in-process.</summary>
+    [Collection("IM")]
+    public class IMTests : IDisposable
+    {
+        private readonly Dictionary<string, ImAccount> sessions = new Dictionary<string, ImAccount>();
+        private readonly ImServer server;
+        private readonly ImImageServer images;
+        private readonly IPEndPoint serverEP, imageEP;
+        private readonly List<ImSession> opened = new List<ImSession>();
+
+        public IMTests()
+        {
+            server = new ImServer((sid, uid) => { lock (sessions) return sessions.TryGetValue(sid ?? "", out var a) && a.UserID == uid ? a : null; });
+            images = new ImImageServer();
+            serverEP = server.Start();
+            imageEP = images.Start();
+            Global.ImageServerEP = imageEP;
+            Global.PictureFolder = Path.Combine(Path.GetTempPath(), "imtests-" + Guid.NewGuid().ToString("N"));
+        }
+
+        public void Dispose()
+        {
+            foreach (var s in opened) s.Stop();
+            server.Dispose();
+            images.Dispose();
+        }
+
+        /// <summary>Waits (pumping the UI queue) until the condition holds.</summary>
+        internal static void WaitFor(Func<bool> condition, string what)
+        {
+            DateTime end = DateTime.Now.AddSeconds(10);
+            while (!condition())
+            {
+                if (DateTime.Now > end) throw new TimeoutException(what);
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        private ImSession SignIn(int userId, string name, Permission permission = null)
+        {
+            string sid = "S" + userId + "-" + Guid.NewGuid().ToString("N");
+            lock (sessions) sessions[sid] = new ImAccount { UserID = userId, UserName = name, IsExpire = true };
+            var s = new ImSession(permission) { UserID = userId, UserName = name, SessionID = sid, ServerEP = serverEP };
+            opened.Add(s);
+            s.Start();
+            WaitFor(() => s.Connected && s.UserInfo != null, name + " signs in");
+            return s;
+        }
+
+        /// <summary>Owner creates a team; returns it once the owner is in it.</summary>
+        private Room CreateRoom(ImSession owner, string name)
+        {
+            Assert.True(owner.ChangeRoomInfo(new ChangeRoom { type = type.Registory, RoomName = name, ProductCode = "ssc" }, ""));
+            WaitFor(() => owner.Room != null, "room created");
+            return owner.Room;
+        }
+
+        /// <summary>Owner invites the signed-in users; waits until every one is in the room.</summary>
+        private void Invite(ImSession owner, params ImSession[] members)
+        {
+            foreach (var m in members)
+            {
+                Assert.True(owner.InviteUser(m.UserName));
+                WaitFor(() => m.Room != null && owner.Room.UserIdList.Contains(m.UserID), m.UserName + " joins");
+            }
+        }
+
+        private static ChangeRoom ChangeOf(Room r)
+        {
+            return new ChangeRoom
+            {
+                type = type.ChangeRoom, RoomID = r.RoomID, RoomName = r.RoomName, UserIDs = r.UserIDs, SubManagers = r.SubManagers,
+                TemporaryUsers = r.TemporaryUsers, Notice = r.Notice, ProductCode = "ssc", RoomCode = r.RoomCode
+            };
+        }
+
+        [Fact]
+        public void ChatMessageReachesTheOtherMemberAndItsPictureUploadsAndArrives()
+        {
+            var owner = SignIn(11, "owner11");
+            var member = SignIn(12, "member12");
+            CreateRoom(owner, "聊天团队");
+            Invite(owner, member);
+            var received = new ConcurrentQueue<Tuple<Message, string>>();
+            member.ReciveRoomMsgComplated += (m, title) => received.Enqueue(Tuple.Create(m, title));
+
+            // The picture is kept under its upload name "<uid>--<md5>.bmp"; ImageInfo names it by its MD5.
+            string file = Path.Combine(Global.PictureFolder, "tmp.bmp");
+            using (var bmp = new Bitmap(4, 3)) { bmp.SetPixel(1, 1, Color.Red); bmp.Save(file); }
+            string md5 = NorlaNex.Suit.IM.Core.Security.Hasher.GetMD5Hash(file);
+            string upload = "11--" + md5 + ".bmp";
+            File.Move(file, Path.Combine(Global.PictureFolder, upload));
+            Assert.True(owner.SendMsgToGroup(new Message { MessageType = MessageType.chatMessage, Content = "你好", ImageInfo = "2," + md5 + "|" }, owner.Room));
+
+            WaitFor(() => received.Count == 1, "chat received");
+            received.TryPeek(out var got);
+            Assert.Equal(new object[] { "你好", 11, "owner11", "2," + md5 + "|" }, new object[] { got.Item1.Content, got.Item1.UserID, got.Item2, got.Item1.ImageInfo });
+            Assert.Single(server.GetRoomMessages(owner.Room.RoomID));
+
+            // The receiver shows a placeholder until the picture message; then the fetched picture replaces it.
+            var placeholder = new MyPicture { Name = md5, Image = NorlaNex.Suit.IM.Properties.Resources.Wait };
+            var waiting = new List<MyPicture> { placeholder };
+            member.GetNeedRecPicture = () => waiting;
+            FileTransmittedEventArgs sent = null;
+            var client = new ImageFileClient(imageEP, upload);
+            client.fileTransmitted += (o, e) => sent = e;
+            WaitFor(() => sent != null, "picture uploaded");
+            Assert.Equal(new object[] { md5, ".bmp", new FileInfo(Path.Combine(Global.PictureFolder, upload)).Length }, new object[] { sent.fileInfo.MD5, sent.fileInfo.Extension, sent.fileInfo.Length });
+            File.Delete(Path.Combine(Global.PictureFolder, upload)); // so the receiver must fetch it
+            Assert.True(owner.SendMsgToGroup(new ImageFileMsg { MessageType = MessageType.chatMessage, Name = "", MD5 = md5, Extension = ".bmp", Length = sent.fileInfo.Length }, owner.Room));
+
+            WaitFor(() => waiting.Count == 0, "picture received");
+            Assert.NotSame(NorlaNex.Suit.IM.Properties.Resources.Wait, placeholder.Image);
+            Assert.Equal(Color.Red.ToArgb(), ((Bitmap)placeholder.Image).GetPixel(1, 1).ToArgb());
+            Assert.Single(received);
+        }
+
+        [Fact]
+        public void RoomChangesReachEveryMemberAndOnlyTheCreatorsAreTaken()
+        {
+            var owner = SignIn(21, "owner21");
+            var a = SignIn(22, "a22");
+            var b = SignIn(23, "b23");
+            CreateRoom(owner, "管理团队");
+            Invite(owner, a, b);
+            var members = new[] { owner, a, b };
+            int noticeEvents = 0;
+            b.ChangeRoomNoticeComplated += x => Interlocked.Increment(ref noticeEvents);
+
+            // mute a, then make b a sub-manager and change the notice
+            var change = ChangeOf(owner.Room);
+            change.TemporaryUsers = "22";
+            Assert.True(owner.ChangeRoomInfo(change, ""));
+            WaitFor(() => members.All(m => m.Room.TemporaryUserIds.SequenceEqual(new[] { 22 })), "muted everywhere");
+            change = ChangeOf(owner.Room);
+            change.SubManagers = "23";
+            change.Notice = "新公告";
+            Assert.True(owner.ChangeRoomInfo(change, ""));
+            WaitFor(() => members.All(m => m.Room.Notice == "新公告" && m.Room.SubManagerUserIds.Contains(23)), "notice and sub-manager everywhere");
+            Assert.Equal(1, noticeEvents);
+
+            // a muted member's chat is refused
+            string refused = null;
+            a.ActionRefused += x => refused = x.GetResponseValue("memCount")["statusMessage"];
+            a.SendMsgToGroup(new Message { Content = "hi" }, a.Room);
+            WaitFor(() => refused != null, "chat refused");
+            Assert.Empty(server.GetRoomMessages(owner.Room.RoomID));
+
+            // a member (even a sub-manager) cannot change the room
+            refused = null;
+            b.ActionRefused += x => refused = x.GetResponseValue("memCount")["statusMessage"];
+            var byMember = ChangeOf(b.Room);
+            byMember.Notice = "成员的公告";
+            byMember.TemporaryUsers = "";
+            Assert.True(b.ChangeRoomInfo(byMember, ""));
+            WaitFor(() => refused != null, "member's change refused");
+            Assert.True(members.All(m => m.Room.Notice == "新公告" && m.Room.TemporaryUserIds.Contains(22)));
+
+            // unmute a, then kick b: b leaves the room, the others see it
+            change = ChangeOf(owner.Room);
+            change.TemporaryUsers = "";
+            Assert.True(owner.ChangeRoomInfo(change, ""));
+            WaitFor(() => members.All(m => m.Room.TemporaryUserIds.Count == 0), "unmuted everywhere");
+            change = ChangeOf(owner.Room);
+            change.UserIDs = "21,22";
+            change.SubManagers = "";
+            Assert.True(owner.ChangeRoomInfo(change, "RoomUser"));
+            WaitFor(() => b.Room == null && owner.Room.UserIdList.Count == 2 && a.Room.UserIdList.Count == 2, "kicked");
+            Assert.Equal(new[] { 21, 22 }, a.Room.Users.Keys.OrderBy(k => k));
+        }
+
+        [Fact]
+        public void TeamSearchByCodeCreateAndApplyNoticeToTheOwner()
+        {
+            var owner = SignIn(31, "owner31");
+            var other = SignIn(32, "other32");
+            var newcomer = SignIn(33, "new33");
+            Room room = CreateRoom(owner, "一号团队");
+            CreateRoom(other, "二号团队");
+            Assert.Equal("一号团队", room.RoomName);
+            Assert.Equal(31, room.CreateUserID);
+
+            Dictionary<string, string> Search(ImSession who, string code)
+            {
+                Dictionary<string, string> result = null;
+                IMSimpleActionEventHandler h = null;
+                h = x => { who.SearchRoomByNewUserComplated -= h; result = x.GetResponseValue("memCount"); };
+                who.SearchRoomByNewUserComplated += h;
+                Assert.True(who.SearchRoomByNewUser(code));
+                WaitFor(() => result != null, "search answered");
+                return result;
+            }
+            var found = Search(newcomer, room.RoomCode);
+            Assert.Equal(new[] { "1", "true", "一号团队", "owner31", room.RoomID.ToString(), "31" },
+                new[] { found["info_result_code"], found["isExis"], found["roomName"], found["bossName"], found["roomid"], found["bossId"] });
+            Assert.Equal("false", Search(other, room.RoomCode)["isExis"]);
+            Assert.Equal(((int)CodeType.信息不存在).ToString(), Search(newcomer, "99999")["info_result_code"]);
+
+            IMSimpleActionInfo notice = null;
+            owner.RoomApplyReceived += x => notice = x;
+            Assert.True(newcomer.SendRoomApply(found["roomid"], found["bossId"], found["applyName"], found["applyImg"], found["content"], ""));
+            WaitFor(() => notice != null, "apply notice reaches the owner");
+            Assert.Equal(new[] { "new33", "33", found["content"] }, new[] { notice.GetResponseValue("Apply")["applyName"], notice.GetResponseValue("Apply")["UserID"], notice.Args3 });
+
+            Assert.True(owner.AnswerRoomApply(notice.Args1, true));
+            WaitFor(() => newcomer.Room != null && owner.Room.Users.ContainsKey(33), "applicant joins");
+            Assert.Equal(ShowType.Online, owner.Room.Users[33].ShowType);
+        }
+
+        [Fact]
+        public void PublishedPlanReachesEveryMemberWithItsPlanResponse()
+        {
+            var owner = SignIn(41, "owner41");
+            var member = SignIn(42, "member42");
+            CreateRoom(owner, "计划团队");
+            Invite(owner, member);
+            var got = new ConcurrentDictionary<int, IMSimpleActionInfo>();
+            owner.PublishPlanComplated += x => got[41] = x;
+            member.PublishPlanComplated += x => got[42] = x;
+            string xml = Factory.CreateXMLMsg(new Message { Content = "五星: 12345", MessageType = MessageType.Normal });
+
+            Assert.True(owner.PublishPlan(xml, "7"));
+            WaitFor(() => got.Count == 2, "plan on every member");
+            foreach (var x in got.Values)
+            {
+                Assert.Equal(new[] { owner.Room.RoomCode, "7", xml, "41" }, new[] { x.Args1, x.Args2, x.Args3, x.GetResponseValue("Plan")["CreateUserID"] });
+                Assert.True((DateTime.Now - DateTime.Parse(x.GetResponseValue("Plan")["CreateTime"])).TotalMinutes < 1);
+            }
+
+            // a plain member may not publish
+            string refused = null;
+            member.ActionRefused += x => refused = x.Args1;
+            Assert.True(member.PublishPlan(xml, "7"));
+            WaitFor(() => refused != null, "member's plan refused");
+            Assert.Equal("PublishPlan", refused);
+        }
+
+        [Fact]
+        public void PresenceReachesTheRoomAndASecondSignInLogsTheFirstOff()
+        {
+            var owner = SignIn(51, "owner51");
+            var member = SignIn(52, "member52");
+            CreateRoom(owner, "状态团队");
+            Invite(owner, member);
+            exUser seen = owner.Room.Users[52];
+            int changes = 0;
+            seen.UserShowTypeChanged += o => changes++;
+            NorlaNex.Suit.IM.Core.Controls.ShowType.ShowTypeEventArgs own = null;
+            member.ShowTypeChanged += (o, e) => own = e;
+
+            Assert.True(member.ChangeShowType(ShowType.Away));
+            WaitFor(() => seen.ShowType == ShowType.Away && own != null, "away reaches the room");
+            Assert.Equal(ShowType.Away, own.ShowType);
+            Assert.Equal(1, changes);
+
+            bool forced = false, disconnected = false;
+            member.ForceLogoff += (o, e) => forced = true;
+            member.ConnectStateChanged += (o, e) => disconnected |= !e.Connected;
+            var again = SignIn(52, "member52");
+            WaitFor(() => forced && disconnected, "first sign-in logged off");
+            Assert.True(member.IsForcedLogoff);
+            Assert.NotNull(again.Room);
+            WaitFor(() => seen.ShowType == ShowType.Online, "online again");
+
+            again.Stop();
+            WaitFor(() => seen.ShowType == ShowType.OffLine, "offline when the link ends");
+        }
+
+        [Fact]
+        public void RefusedRightRaisesNoPermissionAndSendsNothing()
+        {
+            var permission = new Permission();
+            permission.Room["聊天室_发送文本"] = false;
+            string key = null;
+            permission.Room.NoPermission += (k, args) => key = k;
+            var owner = SignIn(61, "owner61", permission);
+            CreateRoom(owner, "权限团队");
+
+            Assert.False(owner.SendMsgToGroup(new Message { Content = "x" }, owner.Room));
+            Assert.Equal("聊天室_发送文本", key);
+            Assert.Empty(server.GetRoomMessages(owner.Room.RoomID));
+        }
+
+        [Fact]
+        public void FactoryRoundTripsEachMessageTypeAndReadsNullForOtherText()
+        {
+            var msg = new Message { MessageType = MessageType.chatMessage, from = "7", to = "3", UserID = 7, Content = "计划 a<b>&", Font = new Font("Arial", 12f, FontStyle.Bold), Color = Color.FromArgb(10, 20, 30), ImageInfo = "2,m1|" };
+            var back = (Message)Factory.CreateInstanceObject(Factory.CreateXMLMsg(msg));
+            Assert.Equal(new object[] { MessageType.chatMessage, "7", "3", 7, "计划 a<b>&", "2,m1|", 12f, FontStyle.Bold, Color.FromArgb(10, 20, 30).ToArgb() },
+                new object[] { back.MessageType, back.from, back.to, back.UserID, back.Content, back.ImageInfo, back.Font.SizeInPoints, back.Font.Style, back.Color.ToArgb() });
+
+            var file = (ImageFileMsg)Factory.CreateInstanceObject(Factory.CreateXMLMsg(new ImageFileMsg { MD5 = new string('a', 32), Extension = ".bmp", Length = 5000000000L, Name = "" }));
+            Assert.Equal(new object[] { new string('a', 32), ".bmp", 5000000000L }, new object[] { file.MD5, file.Extension, file.Length });
+
+            var change = (ChangeRoom)Factory.CreateInstanceObject(Factory.CreateXMLMsg(new ChangeRoom { type = type.Registory, RoomID = 4, UserIDs = "1,2", Notice = "公告" }));
+            Assert.Equal(new object[] { type.Registory, 4, "1,2", "公告" }, new object[] { change.type, change.RoomID, change.UserIDs, change.Notice });
+
+            var action = new IMSimpleActionInfo("PublishPlan", "10001", "12", "<x/>");
+            action.SetResponseValue("Plan")["CreateUserID"] = "5";
+            var actionBack = (IMSimpleActionInfo)Factory.CreateInstanceObject(Factory.CreateXMLMsg(action));
+            Assert.Equal("<x/>", actionBack.Args3);
+            Assert.Equal("5", actionBack.GetResponseValue("Plan")["CreateUserID"]);
+            Assert.Empty(actionBack.GetResponseValue("memCount"));
+
+            Assert.Null(Factory.CreateInstanceObject("plain plan text"));
+            Assert.Null(Factory.CreateInstanceObject("<NotAMessage/>"));
+            Assert.Null(Factory.CreateInstanceObject("<Message><UserID>x</UserID>"));
+            Assert.Null(Factory.CreateInstanceObject(null));
+        }
+
+        [Fact]
+        public void RoomIdListsAreParsedFromTheJoinedStringsAndKeptInStep()
+        {
+            var room = new Room { UserIDs = "5,8,,x,8, 9", SubManagers = "", TemporaryUsers = null };
+            Assert.Equal(new[] { 5, 8, 9 }, room.UserIdList);
+            Assert.Empty(room.SubManagerUserIds);
+            room.TemporaryUserIds.Add(8);
+            Assert.Equal("8", room.TemporaryUsers);
+            room.SubManagers = string.Join(Const.IDsSplitString, new[] { "9", "5" });
+            Assert.Equal(new[] { 9, 5 }, room.SubManagerUserIds);
+            var back = (Room)Factory.CreateInstanceObject(Factory.CreateXMLMsg(room));
+            Assert.Equal(new[] { "5,8,9", "9,5", "8" }, new[] { back.UserIDs, back.SubManagers, back.TemporaryUsers });
+        }
+    }
+}
