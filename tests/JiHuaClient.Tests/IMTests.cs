@@ -31,7 +31,8 @@ namespace JiHuaClient.Tests
 
         public IMTests()
         {
-            server = new ImServer((sid, uid) => { lock (sessions) return sessions.TryGetValue(sid ?? "", out var a) && a.UserID == uid ? a : null; });
+            server = new ImServer((sid, uid) => { lock (sessions) return sessions.TryGetValue(sid ?? "", out var a) && a.UserID == uid ? a : null; },
+                name => { lock (sessions) return sessions.Values.FirstOrDefault(a => a.UserName == name); });
             images = new ImImageServer();
             serverEP = server.Start();
             imageEP = images.Start();
@@ -94,6 +95,47 @@ namespace JiHuaClient.Tests
                 type = type.ChangeRoom, RoomID = r.RoomID, RoomName = r.RoomName, UserIDs = r.UserIDs, SubManagers = r.SubManagers,
                 TemporaryUsers = r.TemporaryUsers, Notice = r.Notice, ProductCode = "ssc", RoomCode = r.RoomCode
             };
+        }
+
+        [Fact]
+        public void TheImWindowSignsInWithTheAppSessionAndJoinsTheUsersRoom()
+        {
+            var owner = SignIn(71, "owner71");
+            CreateRoom(owner, "主页团队");
+            lock (sessions) sessions["app-session"] = new ImAccount { UserID = 72, UserName = "app72", RealName = "小王", Email = "a@b.c", IsExpire = true };
+            Assert.True(owner.InviteUser("app72"));
+            WaitFor(() => owner.Room.UserIdList.Contains(72), "invited");
+
+            Global.ServerEP = serverEP;
+            App.SessionID = "app-session";
+            App.Auth.UserID = 72;
+            App.Auth.UserName = "app72";
+            int uiThread = Thread.CurrentThread.ManagedThreadId;
+            var raisedOn = new List<int>();
+            bool connected = false;
+            EventHandler roomChanged = (o, e) => { if (App.Room != null) raisedOn.Add(Thread.CurrentThread.ManagedThreadId); };
+            EventHandler<NorlaNex.Suit.IM.Core.Net.TCP.ConnectStateChangedEventArgs> connectChanged = (o, e) => connected = e.Connected;
+            App.RoomInfoChanged += roomChanged;
+            App.ConnectStateChanged += connectChanged;
+            var form = new NorlaNex.Suit.IM.FormMain();
+            try
+            {
+                form.FormMain_Load(null, null);
+                WaitFor(() => raisedOn.Count > 0, "room joined");
+                Assert.True(connected);
+                Assert.Equal(uiThread, raisedOn[0]);
+                Assert.Equal(new object[] { "主页团队", 71, 2, ShowType.Online, "小王", "a@b.c", "小王" },
+                    new object[] { App.Room.RoomName, App.Room.CreateUserID, App.Room.Users.Count, App.Room.Users[71].ShowType, App.UserInfo.GetDisplayName(), App.UserInfo.Email, App.Auth.RealUserName });
+                Assert.Same(App.Session.Room, App.Room);
+            }
+            finally
+            {
+                App.RoomInfoChanged -= roomChanged;
+                App.ConnectStateChanged -= connectChanged;
+                form.Close();
+                form.Dispose();
+            }
+            Assert.Null(App.Room);
         }
 
         [Fact]
@@ -301,6 +343,46 @@ namespace JiHuaClient.Tests
             Assert.False(owner.SendMsgToGroup(new Message { Content = "x" }, owner.Room));
             Assert.Equal("聊天室_发送文本", key);
             Assert.Empty(server.GetRoomMessages(owner.Room.RoomID));
+        }
+
+        [Fact]
+        public void MessagePanelSendsTextWithFacesAndPicturesAndShowsThemInPlace()
+        {
+            if (!Global.ImageListFace.Images.ContainsKey("m1")) Global.ImageListFace.Images.Add("m1", new Bitmap(24, 24));
+            using (var form = new Form())
+            {
+                var sender = new NorlaNex.Suit.IM.Controls.MessagePanel { myUserID = 81, Dock = DockStyle.Top, Height = 200 };
+                var receiver = new NorlaNex.Suit.IM.Controls.MessagePanel { Dock = DockStyle.Bottom, Height = 200 };
+                form.Controls.Add(sender);
+                form.Controls.Add(receiver);
+                form.Show();
+                Message sent = null;
+                sender.CreateMsgAfter += (o, m) => sent = m;
+                sender.SendMsg();
+                Assert.Null(sent); // nothing to send
+
+                sender.MsgTextBox.AppendText("ab");
+                sender.MsgTextBox.addGifControl("m1", Global.ImageListFace.Images["m1"], PictureBoxSizeMode.AutoSize);
+                sender.MsgTextBox.AppendText("cd");
+                sender.MsgTextBox.Select(sender.MsgTextBox.TextLength, 0);
+                var pic = sender.AddPicture(new Bitmap(5, 5));
+                sender.SendMsg();
+                Assert.Equal("abcd", sent.Content);
+                Assert.Equal("2,m1|5," + pic.MD5 + "|", sent.ImageInfo);
+                Assert.True(File.Exists(Path.Combine(Global.PictureFolder, "81--" + pic.MD5 + ".bmp")));
+                Assert.Equal(new[] { "", pic.MD5 }, sender.GetSendPicture().Select(p => p.MD5));
+                sender.ClearMsgTextBox();
+                Assert.Empty(sender.GetSendPicture());
+
+                string unknown = new string('f', 32);
+                receiver.MsgToRichTextBox(new Message { Content = "abcd", ImageInfo = "2,m1|5," + unknown + "|", SendTime = new DateTime(2026, 1, 2, 3, 4, 5) }, false, "其他");
+                int title = "其他  03:04:05\n".Length;
+                Assert.Equal("其他  03:04:05\nabcd\n", receiver.RecordTextBox.Text);
+                Assert.Equal(string.Format("{0},m1|{1},{2}|", title + 2, title + 5, unknown), receiver.RecordTextBox.GetImageInfo());
+                Assert.Equal(new[] { unknown }, receiver.needRecPictures.Select(p => p.Name));
+                receiver.ClearRecordMsgTextBox();
+                Assert.Equal("", receiver.RecordTextBox.Text);
+            }
         }
 
         [Fact]

@@ -49,6 +49,12 @@ namespace NorlaNex.Suit.IM.Core
             }
         }
 
+        /// <summary>Length of the text in the box, the pictures' place-holders included (selection positions).</summary>
+        public override int TextLength
+        {
+            get { return (base.Text ?? "").Length; }
+        }
+
         /// <summary>The pictures in text order.</summary>
         public IList<MyPicture> Pictures
         {
