@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Threading;
 using JiHuaStubs.BackEnd;
+using JiHuaStubs.IM;
 
 namespace JiHuaStubs
 {
@@ -41,6 +42,20 @@ namespace JiHuaStubs
                         {
                             server.Start();
                             Console.WriteLine("back-end stand-in on {0}, data in {1}; Ctrl+C stops it", server.Url, server.Store.DataFolder);
+                            var stop = new ManualResetEvent(false);
+                            Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };
+                            stop.WaitOne();
+                        }
+                        return 0;
+                    case "im":
+                        // im [--port 8201] [--image-port 8202] [--data stubs/data]: the IM and image server stand-ins,
+                        // signing in with the sessions of the back-end stand-in's data folder
+                        using (var im = ImBackEnd.CreateServer(new BackEndStore(data)))
+                        using (var images = new ImImageServer())
+                        {
+                            var imAt = im.Start(options.TryGetValue("port", out value) ? int.Parse(value) : 8201);
+                            var imagesAt = images.Start(options.TryGetValue("image-port", out value) ? int.Parse(value) : 8202);
+                            Console.WriteLine("IM stand-in on {0}, image stand-in on {1}, sessions from {2}; Ctrl+C stops them", imAt, imagesAt, data);
                             var stop = new ManualResetEvent(false);
                             Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };
                             stop.WaitOne();
@@ -97,6 +112,7 @@ namespace JiHuaStubs
             }
             Console.Error.WriteLine("usage: JiHuaStubs <command> ... [--data folder]");
             Console.Error.WriteLine("  backend [--port 18080]                       the back-end stand-in (HTTP on 127.0.0.1)");
+            Console.Error.WriteLine("  im [--port 8201] [--image-port 8202]           the IM and image server stand-ins (TCP on 127.0.0.1)");
             Console.Error.WriteLine("  adduser <name> <password> <type> <dl 0|1> [--product ssc] [--lottery code] [--owner name]");
             Console.Error.WriteLine("  adddraw <lottery> <stage> <values> [--time \"yyyy-MM-dd HH:mm:ss\"]");
             Console.Error.WriteLine("  gendraws <lottery> <count>");

@@ -32,6 +32,8 @@ namespace JiHuaStubs.IM
         public bool IsExpire { get; set; }
         /// <summary>Remaining days text of the account's paid period.</summary>
         public string ExpireDays { get; set; }
+        /// <summary>The room owner the back end files the account under (its own id when none).</summary>
+        public int OwnerID { get; set; }
     }
 
     public class ImServer : IDisposable
@@ -55,6 +57,7 @@ namespace JiHuaStubs.IM
 
         private readonly Func<string, int, ImAccount> validateSession;
         private readonly Func<string, ImAccount> findAccount;
+        private readonly Action<int, int> membershipChanged;
         private readonly object sync = new object();
         private readonly Dictionary<int, ImAccount> accounts = new Dictionary<int, ImAccount>();
         private readonly Dictionary<int, ImConnection> online = new Dictionary<int, ImConnection>();
@@ -65,10 +68,12 @@ namespace JiHuaStubs.IM
 
         /// <param name="validateSession">(session id, user id) → the account signed in with that session, or null.</param>
         /// <param name="findAccount">account name → account (for invites); accounts seen at sign-in are found without it.</param>
-        public ImServer(Func<string, int, ImAccount> validateSession, Func<string, ImAccount> findAccount = null)
+        /// <param name="membershipChanged">(user id, room owner id or the user's own id when it left) after each change of a room's members.</param>
+        public ImServer(Func<string, int, ImAccount> validateSession, Func<string, ImAccount> findAccount = null, Action<int, int> membershipChanged = null)
         {
             this.validateSession = validateSession;
             this.findAccount = findAccount;
+            this.membershipChanged = membershipChanged;
         }
 
         /// <summary>Listens on 127.0.0.1 (port 0 = a free port) and returns the end point.</summary>
@@ -190,6 +195,13 @@ namespace JiHuaStubs.IM
             r["info_result_code"] = ((int)CodeType.成功).ToString();
             answer.SetResponseValue("User", UserValues(uid));
             c.Send(answer);
+            // The back end files the account under a room owner: the user joins that owner's room.
+            RoomState ownersRoom = acc.OwnerID != uid ? rooms.FirstOrDefault(x => x.CreateUserID == acc.OwnerID) : null;
+            if (RoomOf(uid) == null && ownersRoom != null)
+            {
+                ownersRoom.Members.Add(uid);
+                PushRoom(ownersRoom);
+            }
             PushShowType(uid);
             foreach (ApplyState a in applies.Where(a => a.State == "S" && RoomById(a.RoomID)?.CreateUserID == uid))
                 c.Send(ApplyNotice(a));
@@ -312,11 +324,12 @@ namespace JiHuaStubs.IM
                     Refuse(c, "ChangeRoom", "团队名称不能为空");
                     return;
                 }
-                int id = rooms.Count == 0 ? 1 : rooms.Max(x => x.RoomID) + 1;
+                // A user owns at most one room: its id and team code are the owner's user id (the RoomCode the
+                // back end gives the owner's members).
                 RoomState created = new RoomState
                 {
-                    RoomID = id,
-                    RoomCode = (10000 + id).ToString(CultureInfo.InvariantCulture),
+                    RoomID = uid,
+                    RoomCode = uid.ToString(CultureInfo.InvariantCulture),
                     RoomName = change.RoomName.Trim(),
                     ProductCode = change.ProductCode,
                     CreateUserID = uid,
@@ -325,6 +338,7 @@ namespace JiHuaStubs.IM
                 created.Members.Add(uid);
                 rooms.Add(created);
                 PushRoom(created);
+                Membership(uid, uid);
                 return;
             }
             RoomState r = RoomById(change.RoomID);
@@ -341,14 +355,17 @@ namespace JiHuaStubs.IM
             List<int> members = Room.ParseIds(change.UserIDs).Where(m => m == r.CreateUserID || r.Members.Contains(m) || RoomOf(m) == null).ToList();
             if (!members.Contains(r.CreateUserID)) members.Insert(0, r.CreateUserID);
             List<int> removed = r.Members.Except(members).ToList();
+            List<int> added = members.Except(r.Members).ToList();
             r.Members = members;
             r.SubManagers = Room.ParseIds(change.SubManagers).Where(m => members.Contains(m) && m != r.CreateUserID).ToList();
             r.Temporary = Room.ParseIds(change.TemporaryUsers).Where(m => members.Contains(m) && m != r.CreateUserID && !r.SubManagers.Contains(m)).ToList();
             if (!string.IsNullOrWhiteSpace(change.RoomName)) r.RoomName = change.RoomName.Trim();
             r.Notice = change.Notice ?? "";
             PushRoom(r);
+            foreach (int m in added) Membership(m, r.CreateUserID);
             foreach (int m in removed)
             {
+                Membership(m, m);
                 SendTo(m, RoomInfo(null));
                 SendTo(m, new IMSimpleActionInfo("ShowType", m.ToString(CultureInfo.InvariantCulture), ((int)PresenceOf(m)).ToString(CultureInfo.InvariantCulture)));
             }
@@ -462,6 +479,7 @@ namespace JiHuaStubs.IM
                 if (accept)
                 {
                     r.Members.Add(a.UserID);
+                    Membership(a.UserID, r.CreateUserID);
                     PushRoom(r);
                     PushShowType(a.UserID);
                 }
@@ -490,6 +508,7 @@ namespace JiHuaStubs.IM
             }
             accounts[acc.UserID] = acc;
             r.Members.Add(acc.UserID);
+            Membership(acc.UserID, r.CreateUserID);
             PushRoom(r);
             PushShowType(acc.UserID);
         }
@@ -546,6 +565,18 @@ namespace JiHuaStubs.IM
             v["info_result_code"] = ((int)CodeType.失败).ToString();
             v["statusMessage"] = message;
             c.Send(refused);
+        }
+
+        private void Membership(int uid, int ownerId)
+        {
+            try
+            {
+                membershipChanged?.Invoke(uid, ownerId);
+            }
+            catch (Exception ex)
+            {
+                Console.Error.WriteLine("IM stand-in: membership of {0} not filed: {1}", uid, ex.Message);
+            }
         }
 
         private void SendTo(int uid, object msg)

@@ -19,6 +19,15 @@ using Message = NorlaNex.Suit.IM.Core.Protocol.Message;
 
 namespace JiHuaClient.Tests
 {
+    /// <summary>
+    /// Runs alone: under Mono the WinForms synchronisation context posts to the thread that first used it, so
+    /// these window tests must not run beside other tests that rely on it.
+    /// </summary>
+    [CollectionDefinition("IM", DisableParallelization = true)]
+    public class IMCollection
+    {
+    }
+
     /// <summary>The IM client (NorlaNex.Suit.IM) against the IM and image server stand-ins, in-process.</summary>
     [Collection("IM")]
     public class IMTests : IDisposable
@@ -136,6 +145,51 @@ namespace JiHuaClient.Tests
                 form.Dispose();
             }
             Assert.Null(App.Room);
+        }
+
+        [Fact]
+        public void SignInAsksTheBackEndForTheSessionAndFilesRoomMembersThere()
+        {
+            var store = new JiHuaStubs.BackEnd.BackEndStore(Path.Combine(Path.GetTempPath(), "imbackend-" + Guid.NewGuid().ToString("N")));
+            var boss = store.CreateAccount("boss81", "pw", "0", true);
+            var worker = store.CreateAccount("worker82", "pw", "1", true);
+            string Session(int uid) => store.Write(st => { var x = new JiHuaStubs.BackEnd.BackEndSession { SessionID = Guid.NewGuid().ToString("N"), UserID = uid, LoginTime = DateTime.Now }; st.Sessions.Add(x); return x.SessionID; });
+            using (var im = ImBackEnd.CreateServer(store))
+            {
+                var ep = im.Start();
+                ImSession Open(int uid, string name, string sid)
+                {
+                    var x = new ImSession { UserID = uid, UserName = name, SessionID = sid, ServerEP = ep };
+                    opened.Add(x);
+                    x.Start();
+                    return x;
+                }
+                var refused = Open(worker.UserID, "worker82", "no-such-session");
+                bool? state = null;
+                refused.ConnectStateChanged += (o, e) => state = e.Connected;
+                WaitFor(() => state != null, "sign-in answered");
+                Assert.False(state.Value);
+                Assert.Equal("会话无效,请重新登录", refused.LastError);
+
+                var owner = Open(boss.UserID, "boss81", Session(boss.UserID));
+                WaitFor(() => owner.Connected, "owner signs in");
+                CreateRoom(owner, "店");
+                Assert.Equal(boss.UserID.ToString(), owner.Room.RoomCode);
+                Assert.True(owner.Room.IsExpire); // the owner's account is unpaid
+                Assert.True(owner.InviteUser("worker82"));
+                WaitFor(() => owner.Room.UserIdList.Contains(worker.UserID), "invited");
+                Assert.Equal(boss.UserID, store.Read(st => st.FindAccount(worker.UserID).OwnerID));
+
+                // kicked: filed under itself again; filed under the owner again: joins at sign-in
+                var change = ChangeOf(owner.Room);
+                change.UserIDs = boss.UserID.ToString();
+                owner.ChangeRoomInfo(change, "RoomUser");
+                WaitFor(() => store.Read(st => st.FindAccount(worker.UserID).OwnerID) == worker.UserID, "kick filed");
+                store.Write(st => st.FindAccount(worker.UserID).OwnerID = boss.UserID);
+                var member = Open(worker.UserID, "worker82", Session(worker.UserID));
+                WaitFor(() => member.Room != null, "member joins the owner's room");
+                Assert.Equal(boss.UserID, member.Room.CreateUserID);
+            }
         }
 
         [Fact]

@@ -30,14 +30,13 @@ namespace NorlaNex.Suit.IM.Core.ClientService
     /// <summary>
     /// 图片上传: uploads one picture file to the image server (request "PutImage" over the IM wire format)
     /// and raises fileTransmitted once the server has stored it. A file name without a folder is looked up
-    /// in Global.PictureFolder. The upload starts in the constructor; fileTransmitted is raised on the
-    /// creating thread's UI context when it has one, and also reaches a handler added after the upload
-    /// ended. Download fetches a picture by its MD5.
+    /// in Global.PictureFolder. The upload starts in the constructor; fileTransmitted also reaches a handler
+    /// added after the upload
+    /// ended; it runs on the upload's worker thread. Download fetches a picture by its MD5.
     /// </summary>
     public class ImageFileClient : IDisposable
     {
         private readonly object sync = new object();
-        private readonly SynchronizationContext context;
         private EventHandler<FileTransmittedEventArgs> handlers;
         private FileTransmittedEventArgs result;
         private bool raised;
@@ -45,7 +44,6 @@ namespace NorlaNex.Suit.IM.Core.ClientService
 
         public ImageFileClient(IPEndPoint endPoint, string fileName)
         {
-            context = SynchronizationContext.Current;
             string path = Path.IsPathRooted(fileName) ? fileName : Path.Combine(Global.PictureFolder, fileName);
             ThreadPool.QueueUserWorkItem(delegate { Upload(endPoint, path); });
         }
@@ -110,10 +108,7 @@ namespace NorlaNex.Suit.IM.Core.ClientService
                 h = handlers;
                 e = result;
             }
-            if (context != null)
-                context.Post(_ => h(this, e), null);
-            else
-                h(this, e);
+            h(this, e);
         }
 
         /// <summary>
