@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Threading;
 using JiHuaStubs.BackEnd;
+using JiHuaStubs.QQ;
 
 namespace JiHuaStubs
 {
@@ -41,6 +42,17 @@ namespace JiHuaStubs
                         {
                             server.Start();
                             Console.WriteLine("back-end stand-in on {0}, data in {1}; Ctrl+C stops it", server.Url, server.Store.DataFolder);
+                            var stop = new ManualResetEvent(false);
+                            Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };
+                            stop.WaitOne();
+                        }
+                        return 0;
+                    case "qq":
+                        // qq [--port 18091] [--data stubs/data]: the QQ client stand-in, one folder per group under <data>/qq
+                        using (var qq = new QQClientStandIn(System.IO.Path.Combine(data, "qq"), options.TryGetValue("port", out value) ? int.Parse(value) : 18091))
+                        {
+                            qq.Start();
+                            Console.WriteLine("QQ client stand-in on {0}, received items in {1}; Ctrl+C stops it", qq.Url, qq.DataFolder);
                             var stop = new ManualResetEvent(false);
                             Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };
                             stop.WaitOne();
@@ -97,6 +109,7 @@ namespace JiHuaStubs
             }
             Console.Error.WriteLine("usage: JiHuaStubs <command> ... [--data folder]");
             Console.Error.WriteLine("  backend [--port 18080]                       the back-end stand-in (HTTP on 127.0.0.1)");
+            Console.Error.WriteLine("  qq [--port 18091]                             the QQ client stand-in (HTTP on 127.0.0.1, a folder per group)");
             Console.Error.WriteLine("  adduser <name> <password> <type> <dl 0|1> [--product ssc] [--lottery code] [--owner name]");
             Console.Error.WriteLine("  adddraw <lottery> <stage> <values> [--time \"yyyy-MM-dd HH:mm:ss\"]");
             Console.Error.WriteLine("  gendraws <lottery> <count>");
