@@ -15,13 +15,13 @@ namespace Norlanex.Suit.DbCommon
 
         protected DbFactory(string connectString)
         {
-            ConnectString = connectString;
+            ConnectionString = connectString;
         }
 
         /// <summary>
         /// 创建时使用的连接字符串
         /// </summary>
-        public string ConnectString { get; private set; }
+        public string ConnectionString { get; private set; }
 
         protected abstract DbConnection CreateConnection();
 
@@ -81,8 +81,18 @@ namespace Norlanex.Suit.DbCommon
             using (DbCommand command = CreateCommand(sql, values))
             using (DbDataReader reader = command.ExecuteReader())
             {
+                // Filled row by row: DataTable.Load would apply the provider's key schema as constraints.
                 DataTable table = new DataTable();
-                table.Load(reader);
+                for (int i = 0; i < reader.FieldCount; i++)
+                {
+                    table.Columns.Add(reader.GetName(i), typeof(object));
+                }
+                while (reader.Read())
+                {
+                    object[] row = new object[reader.FieldCount];
+                    reader.GetValues(row);
+                    table.Rows.Add(row);
+                }
                 return table;
             }
         }

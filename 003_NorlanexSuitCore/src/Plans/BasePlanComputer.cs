@@ -4,6 +4,7 @@ using System.Linq;
 using Norlanex.Lottery.Entity;
 using Norlanex.Suit.Core.Calculator;
 using Norlanex.Suit.Core.Variables;
+using Norlanex.Suit.Utilities.Entities;
 
 namespace Norlanex.Suit.Core.Plans
 {
@@ -15,7 +16,7 @@ namespace Norlanex.Suit.Core.Plans
     /// formula evaluated on the stage just before the window; the window hits at the first stage that
     /// matches and the next window starts after the stage that decided it. The last window is still open.
     /// </summary>
-    public partial class BasePlanComputer
+    public class BasePlanComputer
     {
         private int stageNumberComputeCount = 120;
 
@@ -59,8 +60,52 @@ namespace Norlanex.Suit.Core.Plans
             ComputeArgs = args;
         }
 
+        /// <summary>
+        /// 以数据源创建计算器：dataSource holds the draws in any order, one row each with the keys the back end's
+        /// draw rows carry (as JiHuaAppCache.UpdateHistoryStages reads them): issue (full stage number),
+        /// opencode ("01,02,03") and opentime.
+        /// </summary>
+        public BasePlanComputer(string lotteryCode, DynamicItemList dataSource, string planPlayType, string planComputeType, string planComputePosition, int resultNumberCount, int stageRangeCount)
+            : this(new PlanComputeArgs(lotteryCode)
+            {
+                PlanPlayType = planPlayType,
+                PlanComputeType = planComputeType,
+                PlanComputePosition = planComputePosition,
+                ResultNumberCount = resultNumberCount,
+                StageRangeCount = stageRangeCount,
+                ComputeStageList = ToComputeStages(dataSource)
+            })
+        {
+        }
+
         /// <summary>计算参数</summary>
         public PlanComputeArgs ComputeArgs { get; private set; }
+
+        /// <summary>
+        /// The draws of a data source, newest first; a row without a stage number or open values is left out.
+        /// </summary>
+        private static List<PlanComputeStage> ToComputeStages(DynamicItemList dataSource)
+        {
+            var stages = new List<PlanComputeStage>();
+            if (dataSource == null)
+            {
+                return stages;
+            }
+            foreach (var row in dataSource)
+            {
+                var stage = new PlanComputeStage()
+                {
+                    FullStageNumber = row.GetValue<int>("issue", 0),
+                    StageOpenFullValue = row.GetStringValue("opencode"),
+                    OpenTime = row.GetValue<DateTime>("opentime", DateTime.MinValue)
+                };
+                if (stage.FullStageNumber > 0 && stage.StageOpenValueList.Count > 0)
+                {
+                    stages.Add(stage);
+                }
+            }
+            return stages.OrderByDescending(s => s.FullStageNumber).ToList();
+        }
 
         #region 彩种属性
 
