@@ -91,6 +91,19 @@ namespace JiHuaStubs
                             Console.WriteLine("draw {0}: {1}", d.FullStageNumber, d.StageOpenFullValue);
                         }
                         return 0;
+                    case "addchannel":
+                        // addchannel <lottery> <name> <compute type> <position> <play type> [--notes 1] [--results 5] [--range 3] [--expression e]
+                        if (words.Count < 6)
+                        {
+                            break;
+                        }
+                        var channel = new BackEndPlanChannels(data).Add(words[1], words[2], words[3], words[4], words[5],
+                            options.TryGetValue("notes", out value) ? int.Parse(value) : 1,
+                            options.TryGetValue("results", out value) ? int.Parse(value) : 5,
+                            options.TryGetValue("range", out value) ? int.Parse(value) : 3,
+                            options.TryGetValue("expression", out value) ? value : "null");
+                        Console.WriteLine("channel {0}: {1}", channel.PlanChannelID, channel.PlanChannelName);
+                        return 0;
                     case "apply":
                         // apply <from user> <to user> <remark>
                         if (words.Count < 4)
@@ -113,6 +126,7 @@ namespace JiHuaStubs
             Console.Error.WriteLine("  adduser <name> <password> <type> <dl 0|1> [--product ssc] [--lottery code] [--owner name]");
             Console.Error.WriteLine("  adddraw <lottery> <stage> <values> [--time \"yyyy-MM-dd HH:mm:ss\"]");
             Console.Error.WriteLine("  gendraws <lottery> <count>");
+            Console.Error.WriteLine("  addchannel <lottery> <name> <compute type> <position> <play type> [--notes n] [--results n] [--range n] [--expression e]");
             Console.Error.WriteLine("  apply <from user> <to user> <remark>");
             return 2;
         }

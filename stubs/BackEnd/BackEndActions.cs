@@ -10,7 +10,7 @@ using Newtonsoft.Json.Linq;
 
 namespace JiHuaStubs.BackEnd
 {
-    public class BackEndActions
+    public partial class BackEndActions
     {
         // Action keys of the client (FormMain, hall/records/messages/members screens, the sign-in).
         public const string Login = "Login";
@@ -109,7 +109,7 @@ namespace JiHuaStubs.BackEnd
                     case GetMyApplies: return MyApplies(s, me);
                     case AcceptApply: return DoAcceptApply(s, me, request);
                     case DeleteApplies: return DoDeleteApplies(s, me, request);
-                    default: return BackEndReply.Fail("未知的服务: " + request.Action);
+                    default: return ExecuteChannelAction(s, me, request) ?? BackEndReply.Fail("未知的服务: " + request.Action);
                 }
             });
         }
@@ -825,7 +825,11 @@ namespace JiHuaStubs.BackEnd
             foreach (var hall in s.Halls.Where(h => (int)h["CreateUserID"] == me.UserID))
             {
                 var refs = ArrayOf(hall["UserRefs"]);
-                hall["UserRefs"] = refs;
+                if (refs.Parent == null)
+                {
+                    // Json.NET attaches a copy of a token that already has a parent: only a new list is set.
+                    hall["UserRefs"] = refs;
+                }
                 var existing = refs.FirstOrDefault(r => IntOf(r["User"]?["UserID"]) == target.UserID);
                 bool wanted = hallIds.Contains((int)hall["PlanChannelHallID"]);
                 if (wanted && existing == null)
