@@ -62,7 +62,7 @@ namespace Norlanex.JiHua.Common
             // 
             this.lstQun.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.lstQun.FormattingEnabled = true;
-            this.lstQun.ItemHeight = 12;
+            this.lstQun.ItemHeight = 16;
             this.lstQun.Location = new System.Drawing.Point(19, 36);
             this.lstQun.Name = "lstQun";
             this.lstQun.Size = new System.Drawing.Size(170, 146);

@@ -57,7 +57,7 @@ namespace Norlanex.JiHua.Common.Controls
             // 
             this.lstChannels.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.lstChannels.FormattingEnabled = true;
-            this.lstChannels.ItemHeight = 12;
+            this.lstChannels.ItemHeight = 16;
             this.lstChannels.Location = new System.Drawing.Point(19, 56);
             this.lstChannels.Name = "lstChannels";
             this.lstChannels.Size = new System.Drawing.Size(352, 146);
