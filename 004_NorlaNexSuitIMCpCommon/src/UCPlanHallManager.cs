@@ -526,7 +526,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                         lbEmptyRemind = new LabelEx();
                         panelContent.Controls.Add(lbEmptyRemind);
                         lbEmptyRemind.Font = new Font(lbEmptyRemind.Font.FontFamily, 16, FontStyle.Bold);
-                        lbEmptyRemind.ForeColor = Theme.ColorMap.GetInstance(ColorDefine.BackGround_Tome100_Text_Transparent).Value;
+                        lbEmptyRemind.ForeColor = ColorMap.GetInstance(ColorDefine.BackGround_Tome100_Text_Transparent).Value;
                         lbEmptyRemind.Text = "没有计划厅可供当前用户使用";
                         using (Graphics g = this.CreateGraphics())
                         {
