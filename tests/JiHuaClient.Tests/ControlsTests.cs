@@ -60,6 +60,16 @@ namespace JiHuaClient.Tests
                 base.WmNcHitTest(ref m);
             }
 
+            public void Drag(Point from, Size by)
+            {
+                Cursor.Position = PointToScreen(from);
+                OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, from.X, from.Y, 0));
+                Cursor.Position = Cursor.Position + by;
+                OnMouseMove(new MouseEventArgs(MouseButtons.Left, 0, from.X + by.Width, from.Y + by.Height, 0));
+                OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, from.X + by.Width, from.Y + by.Height, 0));
+                Cursor.Position = Point.Empty;
+            }
+
             public int Send(Point client)
             {
                 Point s = PointToScreen(client);
@@ -264,7 +274,7 @@ namespace JiHuaClient.Tests
         }
 
         [Fact]
-        public void FormExRoutesNcHitTestToWmNcHitTest()
+        public void FormExRoutesNcHitTestToWmNcHitTestAndIsDraggedByItsCaption()
         {
             using (var form = Show(new HitTestForm { ClientSize = new Size(400, 300), Text = "测试" }))
             {
@@ -277,6 +287,13 @@ namespace JiHuaClient.Tests
                 form.CanResize = false;
                 Assert.Equal(NativeMethods.HTCLIENT, form.Send(new Point(1, 150)));
                 Assert.Equal(before + 5, form.HitTests);
+
+                // A press where WmNcHitTest answers HTCAPTION moves the window with the pointer.
+                Point start = form.Location;
+                form.Drag(new Point(150, 10), new Size(30, 20));
+                Assert.Equal(new Point(start.X + 30, start.Y + 20), form.Location);
+                form.Drag(new Point(150, 150), new Size(30, 20));
+                Assert.Equal(new Point(start.X + 30, start.Y + 20), form.Location);
             }
         }
     }
