@@ -434,6 +434,32 @@ namespace Norlanex.JiHua.Common
             label.Visible = true;
         }
 
+        /// <summary>
+        /// Puts the locked-view notice (html: lines split by "&lt;br/&gt;") into the label and shows it in the middle of
+        /// owner, above the other controls.
+        /// </summary>
+        public static void SetNotPRemind(Control owner, Norlanex.Suit.Controls.LabelEx label, string html)
+        {
+            label.AutoSize = true;
+            label.IsPaintingByControl = true;
+            label.ForeColor = remindColor;
+            label.BackColor = Color.Transparent;
+            label.Text = html;
+            if (label.Parent != owner)
+            {
+                owner.Controls.Add(label);
+                owner.Resize += (s, e) => CenterIn(owner, label);
+            }
+            CenterIn(owner, label);
+            label.Visible = true;
+            label.BringToFront();
+        }
+
+        private static void CenterIn(Control owner, Control control)
+        {
+            control.Location = new Point(Math.Max(0, (owner.ClientSize.Width - control.Width) / 2), Math.Max(0, (owner.ClientSize.Height - control.Height) / 2));
+        }
+
         /// <summary>True when the box is empty; then the message is shown and the box gets the focus.</summary>
         public static bool ShowEmptyMessage(Control box, string message)
         {
@@ -538,6 +564,63 @@ namespace Norlanex.JiHua.Common
 
         #region permissions
 
+        /// <summary>Account types that only try the program (试玩/游客) or whose term lapsed.</summary>
+        private static bool IsTrialType(string userType)
+        {
+            switch (userType ?? EnumUserType.None)
+            {
+                case EnumUserType.None:
+                case EnumUserType.Guest:
+                case "Expire":
+                case "Guest":
+                case "Visitor":
+                    return true;
+                default:
+                    return false;
+            }
+        }
+
+        /// <summary>
+        /// Why a chat-room action is not allowed now, "" when it is: with checkLogin the IM must be signed in and
+        /// connected, with checkGuest a trial (游客) account is refused, with checkExpire an expired account is.
+        /// </summary>
+        public static string GetCheckIMPermissionMessage(bool checkLogin, bool checkGuest, bool checkExpire)
+        {
+            var cache = JiHuaApp.Cache;
+            if (checkLogin && (cache.UserID <= 0 || NorlaNex.Suit.IM.App.Session == null || !NorlaNex.Suit.IM.App.Session.Connected))
+            {
+                return "您还没有登录聊天服务器，请稍后再试！";
+            }
+            if (checkGuest && IsTrialType(cache.UserType))
+            {
+                return "您现在是游客身份，此功能仅对正式会员开放！";
+            }
+            if (checkExpire && (cache.UserInfo == null || cache.UserInfo.IsExpire))
+            {
+                return "您的账户已过期，请续费后再使用此功能！";
+            }
+            return "";
+        }
+
+        /// <summary>
+        /// The checks before a chat-room action (GetCheckIMPermissionMessage's, and with checkRoom the user must be in a
+        /// room); a refusal is shown as a notice. True when allowed.
+        /// </summary>
+        public static bool CheckIMPermission(bool checkLogin = true, bool checkGuest = false, bool checkExpire = true, bool checkRoom = true)
+        {
+            string message = GetCheckIMPermissionMessage(checkLogin, checkGuest, checkExpire);
+            if (message.Length == 0 && checkRoom && NorlaNex.Suit.IM.App.Room == null)
+            {
+                message = "您还没有进入聊天室，请稍后再试！";
+            }
+            if (message.Length > 0)
+            {
+                ShowNotP(message, true);
+                return false;
+            }
+            return true;
+        }
+
         /// <summary>
         /// The trial gate: plans are shown in full only to a signed-in account the back end reports as not expired and
         /// that is no trial (试玩) or lapsed type.
@@ -545,21 +628,7 @@ namespace Norlanex.JiHua.Common
         public static bool CanShowRoomPlan()
         {
             var cache = JiHuaApp.Cache;
-            if (cache.UserID <= 0 || cache.UserInfo == null || cache.UserInfo.IsExpire)
-            {
-                return false;
-            }
-            switch (cache.UserType ?? EnumUserType.None)
-            {
-                case EnumUserType.None:
-                case EnumUserType.Guest:
-                case "Expire":
-                case "Guest":
-                case "Visitor":
-                    return false;
-                default:
-                    return true;
-            }
+            return cache.UserID > 0 && cache.UserInfo != null && !cache.UserInfo.IsExpire && !IsTrialType(cache.UserType);
         }
 
         #endregion
