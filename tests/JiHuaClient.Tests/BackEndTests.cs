@@ -102,12 +102,14 @@ namespace JiHuaClient.Tests
             Assert.Equal(cache.SessionID, Proxy.SessionID);
             Assert.True(cache.UserInfo.IsExpire, "a new stand-in account is unpaid");
             Assert.False(CommonHelper.CanShowRoomPlan());
+            Assert.NotEqual("", CommonHelper.GetCheckIMPermissionMessage(false, true, true));
 
             server.Store.SetPaid("alice", DateTime.Now.AddDays(30));
             Assert.True(JiHuaLogin.Login("alice", "secret", out message), message);
             Assert.False(cache.UserInfo.IsExpire);
             Assert.Equal("1", cache.UserInfo.ServiceState);
             Assert.True(CommonHelper.CanShowRoomPlan());
+            Assert.Equal("", CommonHelper.GetCheckIMPermissionMessage(false, true, true));
         }
 
         [Fact]
