@@ -136,6 +136,25 @@ namespace JiHuaClient.Tests
                 Assert.Equal(new object[] { "主页团队", 71, 2, ShowType.Online, "小王", "a@b.c", "小王" },
                     new object[] { App.Room.RoomName, App.Room.CreateUserID, App.Room.Users.Count, App.Room.Users[71].ShowType, App.UserInfo.GetDisplayName(), App.UserInfo.Email, App.Auth.RealUserName });
                 Assert.Same(App.Session.Room, App.Room);
+
+                // chat both ways is kept in the user database and the room's record window reads it
+                NorlaNex.Suit.IM.Core.Data.SQLiteDBHelper.connectionString = "Data Source=" + Path.Combine(Global.PictureFolder, "user.s3db");
+                string got = null;
+                ReciveRoomMsgHandler onMsg = (m, title) => got = title + ":" + m.Content;
+                App.ReciveRoomMsgComplated += onMsg;
+                var ownerGot = new ConcurrentQueue<Message>();
+                owner.ReciveRoomMsgComplated += (m, title) => ownerGot.Enqueue(m);
+                owner.SendMsgToGroup(new Message { Content = "来自群主" }, owner.Room);
+                WaitFor(() => got != null, "app receives");
+                App.ReciveRoomMsgComplated -= onMsg;
+                Assert.Equal("owner71:来自群主", got);
+                App.OnSendMsgToGroup(new Message { Content = "我的回复" }, App.Room);
+                WaitFor(() => ownerGot.Count == 1, "owner receives");
+                App.ShowRoomMessageRecordForm("");
+                var record = Application.OpenForms.OfType<FormMessageRecord>().Single();
+                string text = record.RecordTextBox.Text;
+                record.Close();
+                Assert.Matches("^owner71  [0-9:]{8}\n来自群主\n小王  [0-9:]{8}\n我的回复\n$", text);
             }
             finally
             {

@@ -164,7 +164,7 @@ namespace NorlaNex.Suit.IM.Controls
             needRecPictures.Clear();
         }
 
-        /// <summary>Appends a message to the chat view: a title line (name and time), then the text with its pictures.</summary>
+        /// <summary>Appends a sent or received message to the chat view.</summary>
         public void MsgToRichTextBox(Message msg, bool isSend, string title)
         {
             if (InvokeRequired)
@@ -172,6 +172,15 @@ namespace NorlaNex.Suit.IM.Controls
                 BeginInvoke(new Action(() => MsgToRichTextBox(msg, isSend, title)));
                 return;
             }
+            AppendMessage(txtRecord, msg, isSend, title, needRecPictures);
+        }
+
+        /// <summary>
+        /// Appends a message to a chat view: a title line (name and time), then the text with its pictures at
+        /// their places; a picture not here yet shows the waiting picture and is added to waiting.
+        /// </summary>
+        internal static void AppendMessage(MyExtRichTextBox txtRecord, Message msg, bool isSend, string title, List<MyPicture> waiting)
+        {
             DateTime time = msg.SendTime == DateTime.MinValue ? DateTime.Now : msg.SendTime;
             int start = txtRecord.TextLength;
             txtRecord.AppendText(string.Format("{0}  {1:HH:mm:ss}\n", title, time));
@@ -195,7 +204,7 @@ namespace NorlaNex.Suit.IM.Controls
                 txtRecord.Select(txtRecord.TextLength, 0);
                 Image image = FindImage(info[1]);
                 MyPicture pic = txtRecord.addGifControl(info[1], image ?? Properties.Resources.Wait, PictureBoxSizeMode.AutoSize);
-                if (image == null) needRecPictures.Add(pic);
+                if (image == null) waiting.Add(pic);
             }
             txtRecord.AppendText(content.Substring(last) + "\n");
             txtRecord.Select(start, txtRecord.TextLength - start);

@@ -106,6 +106,19 @@ namespace NorlaNex.Suit.IM
             s.SearchRoomByNewUserComplated += a => SearchRoomByNewUserComplated?.Invoke(a);
             s.ReciveRoomMsgComplated += (m, t) => ReciveRoomMsgComplated?.Invoke(m, t);
             s.RoomApplyReceived += a => FormApplyNotice.ShowApply(s, a);
+            // 本地保存聊天记录 when the right is granted
+            s.ChatMessageStored += (isSend, m, title) =>
+            {
+                if (!permission.Common["公共类型_本地数据保存"]) return;
+                try
+                {
+                    Core.Data.ChatStore.Save(s.UserID, isSend, m, title);
+                }
+                catch (Exception ex)
+                {
+                    System.Diagnostics.Trace.WriteLine("IM chat record not saved: " + ex.Message);
+                }
+            };
             s.GetNeedRecPicture = () => GetNeedRecPicture?.Invoke();
             Session = s;
             s.Start();

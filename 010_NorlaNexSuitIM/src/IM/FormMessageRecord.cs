@@ -3,14 +3,17 @@ using System.Drawing;
 using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
+using NorlaNex.Suit.IM.Core;
 using NorlaNex.Suit.IM.Core.ClientService;
+using NorlaNex.Suit.IM.Core.Data;
 using NorlaNex.Suit.IM.Core.Protocol;
 
 namespace NorlaNex.Suit.IM
 {
     /// <summary>
-    /// 消息记录: with kind "apply" the applies to join the rooms the user owns, as the IM server keeps them,
-    /// with 同意 / 拒绝 for those still waiting.
+    /// 消息记录: kind "message" shows every chat message the user sent and received, kind "" those of the
+    /// current room (both from the local chat store); kind "apply" the applies to join the rooms the user
+    /// owns, as the IM server keeps them, with 同意 / 拒绝 for those still waiting.
     /// </summary>
     public class FormMessageRecord : Form
     {
@@ -18,20 +21,54 @@ namespace NorlaNex.Suit.IM
         private readonly string kind;
         private readonly ListView list = new ListView();
         private readonly Label lbState = new Label();
+        private bool hooked;
 
-        /// <summary>Whether the record window of this kind can open now.</summary>
+        private readonly MyExtRichTextBox txtRecord = new MyExtRichTextBox();
+
+        /// <summary>
+        /// Whether the record window of this kind can open now: applies need the IM session; chat records the
+        /// right 公共类型_本地数据保存 (NoPermission is raised when refused) and the user database.
+        /// </summary>
         public static bool CanOpen(string kind)
         {
-            return kind == "apply" && App.Session != null;
+            if (kind == "apply") return App.Session != null;
+            return App.Permission.Common.Check("公共类型_本地数据保存", kind) && ChatStore.IsReady;
         }
 
         public FormMessageRecord(ImSession session, string kind)
         {
             this.session = session;
             this.kind = kind;
-            Text = "申请记录";
-            ClientSize = new Size(560, 360);
             StartPosition = FormStartPosition.CenterParent;
+            ClientSize = new Size(560, 360);
+            if (kind == "apply")
+                BuildApplies();
+            else
+                BuildRecords();
+        }
+
+        /// <summary>The chat view of the record window.</summary>
+        public MyExtRichTextBox RecordTextBox { get { return txtRecord; } }
+
+        private void BuildRecords()
+        {
+            Text = kind == "message" ? "消息记录" : "聊天室消息记录";
+            txtRecord.Dock = DockStyle.Fill;
+            txtRecord.ReadOnly = true;
+            txtRecord.BackColor = Color.White;
+            Controls.Add(txtRecord);
+            Load += (s, e) =>
+            {
+                string roomId = kind == "message" ? null : (session != null && session.Room != null ? session.Room.RoomID.ToString(CultureInfo.InvariantCulture) : "");
+                var waiting = new System.Collections.Generic.List<MyPicture>();
+                foreach (ChatRecord r in ChatStore.Load(App.Auth.UserID, roomId))
+                    NorlaNex.Suit.IM.Controls.MessagePanel.AppendMessage(txtRecord, r.Message, r.IsSend, r.Title, waiting);
+            };
+        }
+
+        private void BuildApplies()
+        {
+            Text = "申请记录";
             list.Dock = DockStyle.Fill;
             list.View = View.Details;
             list.FullRowSelect = true;
@@ -54,6 +91,7 @@ namespace NorlaNex.Suit.IM
             session.RoomAppliesReceived += session_RoomAppliesReceived;
             session.ActionRefused += session_ActionRefused;
             Load += (s, e) => lbState.Text = session.GetRoomApplies() ? "" : "没有连接到聊天服务器";
+            hooked = true;
         }
 
         private void session_RoomAppliesReceived(IMSimpleActionInfo action)
@@ -89,8 +127,11 @@ namespace NorlaNex.Suit.IM
 
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
-            session.RoomAppliesReceived -= session_RoomAppliesReceived;
-            session.ActionRefused -= session_ActionRefused;
+            if (hooked)
+            {
+                session.RoomAppliesReceived -= session_RoomAppliesReceived;
+                session.ActionRefused -= session_ActionRefused;
+            }
             base.OnFormClosed(e);
         }
     }

@@ -79,8 +79,8 @@ namespace NorlaNex.Suit.IM.Core.ClientService
         public event IMSimpleActionEventHandler RoomAppliesReceived;
         /// <summary>The server refused an action (Args1 action, values "memCount" statusMessage).</summary>
         public event IMSimpleActionEventHandler ActionRefused;
-        /// <summary>A chat message was sent or received (isSend, message) — the local chat store listens.</summary>
-        public event Action<bool, Message> ChatMessageStored;
+        /// <summary>A chat message was sent or received (isSend, message, sender's name) — the local chat store listens.</summary>
+        public event Action<bool, Message, string> ChatMessageStored;
         #endregion
 
         #region 连接
@@ -179,7 +179,7 @@ namespace NorlaNex.Suit.IM.Core.ClientService
                 exUser sender;
                 if (Room != null && Room.Users.TryGetValue(chat.UserID, out sender))
                     title = sender.GetDisplayName();
-                ChatMessageStored?.Invoke(false, chat);
+                ChatMessageStored?.Invoke(false, chat, title);
                 ReciveRoomMsgComplated?.Invoke(chat, title);
                 return;
             }
@@ -323,7 +323,7 @@ namespace NorlaNex.Suit.IM.Core.ClientService
             if (msg.SendTime == DateTime.MinValue) msg.SendTime = DateTime.Now;
             if (!Send(msg)) return false;
             if (!(msg is ImageFileMsg))
-                ChatMessageStored?.Invoke(true, msg);
+                ChatMessageStored?.Invoke(true, msg, UserInfo != null ? UserInfo.GetDisplayName() : UserName);
             return true;
         }
 
