@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Threading;
 using JiHuaStubs.BackEnd;
 using JiHuaStubs.IM;
+using JiHuaStubs.QQ;
 
 namespace JiHuaStubs
 {
@@ -61,6 +62,17 @@ namespace JiHuaStubs
                             stop.WaitOne();
                         }
                         return 0;
+                    case "qq":
+                        // qq [--port 18091] [--data stubs/data]: the QQ client stand-in, one folder per group under <data>/qq
+                        using (var qq = new QQClientStandIn(System.IO.Path.Combine(data, "qq"), options.TryGetValue("port", out value) ? int.Parse(value) : 18091))
+                        {
+                            qq.Start();
+                            Console.WriteLine("QQ client stand-in on {0}, received items in {1}; Ctrl+C stops it", qq.Url, qq.DataFolder);
+                            var stop = new ManualResetEvent(false);
+                            Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };
+                            stop.WaitOne();
+                        }
+                        return 0;
                     case "adduser":
                         // adduser <name> <password> <type> <dl 0|1> [--product ssc] [--lottery CQSSC] [--owner name]
                         if (words.Count < 5)
@@ -94,6 +106,19 @@ namespace JiHuaStubs
                             Console.WriteLine("draw {0}: {1}", d.FullStageNumber, d.StageOpenFullValue);
                         }
                         return 0;
+                    case "addchannel":
+                        // addchannel <lottery> <name> <compute type> <position> <play type> [--notes 1] [--results 5] [--range 3] [--expression e]
+                        if (words.Count < 6)
+                        {
+                            break;
+                        }
+                        var channel = new BackEndPlanChannels(data).Add(words[1], words[2], words[3], words[4], words[5],
+                            options.TryGetValue("notes", out value) ? int.Parse(value) : 1,
+                            options.TryGetValue("results", out value) ? int.Parse(value) : 5,
+                            options.TryGetValue("range", out value) ? int.Parse(value) : 3,
+                            options.TryGetValue("expression", out value) ? value : "null");
+                        Console.WriteLine("channel {0}: {1}", channel.PlanChannelID, channel.PlanChannelName);
+                        return 0;
                     case "apply":
                         // apply <from user> <to user> <remark>
                         if (words.Count < 4)
@@ -113,9 +138,11 @@ namespace JiHuaStubs
             Console.Error.WriteLine("usage: JiHuaStubs <command> ... [--data folder]");
             Console.Error.WriteLine("  backend [--port 18080]                       the back-end stand-in (HTTP on 127.0.0.1)");
             Console.Error.WriteLine("  im [--port 8201] [--image-port 8202]           the IM and image server stand-ins (TCP on 127.0.0.1)");
+            Console.Error.WriteLine("  qq [--port 18091]                             the QQ client stand-in (HTTP on 127.0.0.1, a folder per group)");
             Console.Error.WriteLine("  adduser <name> <password> <type> <dl 0|1> [--product ssc] [--lottery code] [--owner name]");
             Console.Error.WriteLine("  adddraw <lottery> <stage> <values> [--time \"yyyy-MM-dd HH:mm:ss\"]");
             Console.Error.WriteLine("  gendraws <lottery> <count>");
+            Console.Error.WriteLine("  addchannel <lottery> <name> <compute type> <position> <play type> [--notes n] [--results n] [--range n] [--expression e]");
             Console.Error.WriteLine("  apply <from user> <to user> <remark>");
             return 2;
         }
