@@ -12,7 +12,8 @@ namespace NorlaNex.Suit.IM.Core
     /// place-holder character in the box; Text leaves those characters out, so Text is the message content,
     /// and GetImageInfo gives "position,name|" per picture, where position counts the text before it plus
     /// one per earlier picture. The border is drawn in BorderColor, ActiveBorderColor while focused (or
-    /// hovered with HotTrack) and DisabledBorderColor while disabled.
+    /// hovered with HotTrack) and DisabledBorderColor (DisabledBorderWidth pixels, 0 = none) while disabled.
+    /// With LineNumberWidth above 0 a gutter of that width beside the box (in its parent) numbers the lines.
     /// </summary>
     public class MyExtRichTextBox : RichTextBox
     {
@@ -24,6 +25,9 @@ namespace NorlaNex.Suit.IM.Core
         private Color activeBorderColor = Color.FromArgb(255, 128, 0);
         private Color disabledBorderColor = Color.FromArgb(173, 183, 190);
         private bool hot;
+        private int disabledBorderWidth = 1;
+        private int lineNumberWidth;
+        private LineNumberGutter gutter;
         private bool inserting;
         private Control paintedParent;
 
@@ -37,6 +41,32 @@ namespace NorlaNex.Suit.IM.Core
         public Color DisabledBorderColor { get { return disabledBorderColor; } set { disabledBorderColor = value; InvalidateBorder(); } }
         /// <summary>Show the active border while the mouse is over the box.</summary>
         public bool HotTrack { get; set; }
+
+        /// <summary>Width of the border while disabled (0: no border).</summary>
+        public int DisabledBorderWidth
+        {
+            get { return disabledBorderWidth; }
+            set { disabledBorderWidth = Math.Max(0, value); InvalidateBorder(); }
+        }
+
+        /// <summary>Width of the line-number gutter at the left (0: none).</summary>
+        public int LineNumberWidth
+        {
+            get { return lineNumberWidth; }
+            set
+            {
+                int old = lineNumberWidth;
+                lineNumberWidth = Math.Max(0, value);
+                if (lineNumberWidth > 0 && gutter == null)
+                {
+                    gutter = new LineNumberGutter(this);
+                    if (Parent != null) Parent.Controls.Add(gutter);
+                }
+                if (gutter != null) gutter.Visible = lineNumberWidth > 0;
+                Rectangle r = Bounds;
+                SetBounds(r.X - old, r.Y, r.Width + old, r.Height);
+            }
+        }
 
         /// <summary>The text without the pictures' place-holder characters.</summary>
         public override string Text
@@ -148,19 +178,69 @@ namespace NorlaNex.Suit.IM.Core
         protected override void OnTextChanged(EventArgs e)
         {
             Sync();
+            gutter?.Invalidate();
             base.OnTextChanged(e);
         }
 
         protected override void OnVScroll(EventArgs e)
         {
             Sync();
+            gutter?.Invalidate();
             base.OnVScroll(e);
         }
 
         protected override void OnResize(EventArgs eventargs)
         {
             Sync();
+            gutter?.Invalidate();
             base.OnResize(eventargs);
+        }
+
+        /// <summary>
+        /// With a gutter the box sits LineNumberWidth pixels right of the place it is given; the gutter takes
+        /// that strip beside it in the parent.
+        /// </summary>
+        protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+        {
+            int w = lineNumberWidth;
+            if (w > 0)
+            {
+                if (gutter != null && gutter.Parent != null)
+                    gutter.SetBounds(x, y, w, height);
+                x += w;
+                width = Math.Max(0, width - w);
+            }
+            base.SetBoundsCore(x, y, width, height, specified);
+        }
+
+        /// <summary>The gutter beside the box that numbers its visible lines.</summary>
+        private class LineNumberGutter : Control
+        {
+            private readonly MyExtRichTextBox owner;
+
+            public LineNumberGutter(MyExtRichTextBox owner)
+            {
+                this.owner = owner;
+                SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
+            }
+
+            protected override void OnPaint(PaintEventArgs e)
+            {
+                e.Graphics.Clear(owner.BackColor);
+                int first = owner.GetLineFromCharIndex(owner.GetCharIndexFromPosition(new Point(1, 1)));
+                int lines = owner.Lines.Length;
+                using (Brush brush = new SolidBrush(Color.Gray))
+                {
+                    for (int line = first; line < Math.Max(1, lines); line++)
+                    {
+                        int index = owner.GetFirstCharIndexFromLine(line);
+                        if (index < 0) break;
+                        Point p = owner.GetPositionFromCharIndex(index);
+                        if (p.Y > Height) break;
+                        e.Graphics.DrawString((line + 1).ToString(), owner.Font, brush, 1, p.Y);
+                    }
+                }
+            }
         }
 
         #region border
@@ -169,6 +249,11 @@ namespace NorlaNex.Suit.IM.Core
             if (paintedParent != null) paintedParent.Paint -= Parent_Paint;
             paintedParent = Parent;
             if (paintedParent != null) paintedParent.Paint += Parent_Paint;
+            if (gutter != null)
+            {
+                gutter.Parent?.Controls.Remove(gutter);
+                if (Parent != null) Parent.Controls.Add(gutter);
+            }
             base.OnParentChanged(e);
         }
 
@@ -176,10 +261,11 @@ namespace NorlaNex.Suit.IM.Core
         {
             if (!Visible) return;
             Color c = !Enabled ? disabledBorderColor : (Focused || (HotTrack && hot)) ? activeBorderColor : borderColor;
-            if (c.IsEmpty) return;
+            int width = Enabled ? 1 : disabledBorderWidth;
+            if (c.IsEmpty || width == 0) return;
             Rectangle r = Bounds;
             r.Inflate(1, 1);
-            using (Pen pen = new Pen(c))
+            using (Pen pen = new Pen(c, width))
                 e.Graphics.DrawRectangle(pen, r.X, r.Y, r.Width - 1, r.Height - 1);
         }
 
