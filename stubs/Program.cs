@@ -137,7 +137,7 @@ namespace JiHuaStubs
             }
             Console.Error.WriteLine("usage: JiHuaStubs <command> ... [--data folder]");
             Console.Error.WriteLine("  backend [--port 18080]                       the back-end stand-in (HTTP on 127.0.0.1)");
-            Console.Error.WriteLine("  im [--port 8201] [--image-port 8202]           the IM and image server stand-ins (TCP on 127.0.0.1)");
+            Console.Error.WriteLine("  im [--port 8201] [--image-port 8202]         the IM and image server stand-ins (TCP on 127.0.0.1)");
             Console.Error.WriteLine("  qq [--port 18091]                             the QQ client stand-in (HTTP on 127.0.0.1, a folder per group)");
             Console.Error.WriteLine("  adduser <name> <password> <type> <dl 0|1> [--product ssc] [--lottery code] [--owner name]");
             Console.Error.WriteLine("  adddraw <lottery> <stage> <values> [--time \"yyyy-MM-dd HH:mm:ss\"]");

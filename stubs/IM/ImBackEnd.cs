@@ -1,7 +1,9 @@
 // IM server stand-in, wired to the back-end stand-in's state: a session is valid when the back-end store holds it
 // (the sign-in issued it and no log-off ended it), invites find accounts there, and each change of an IM room's
-// members files the user under the room owner there (OwnerID), as the back end's member lists read it.
+// members files the user under the room owner there (OwnerID), as the back end's member lists read it. The IM
+// state is kept beside the back end's, in im-state.json of the same data folder.
 using System;
+using System.IO;
 using JiHuaStubs.BackEnd;
 
 namespace JiHuaStubs.IM
@@ -11,7 +13,7 @@ namespace JiHuaStubs.IM
         /// <summary>An IM server that asks this back-end store.</summary>
         public static ImServer CreateServer(BackEndStore store)
         {
-            return new ImServer(
+            ImServer server = new ImServer(
                 (sessionId, userId) =>
                 {
                     BackEndAccount a = store.FindSessionUser(sessionId);
@@ -28,6 +30,8 @@ namespace JiHuaStubs.IM
                     if (a != null) a.OwnerID = ownerId;
                     return a != null;
                 }));
+            server.DataFile = Path.Combine(store.DataFolder, "im-state.json");
+            return server;
         }
 
         private static ImAccount ToImAccount(BackEndAccount a)

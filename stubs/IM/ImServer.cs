@@ -1,6 +1,7 @@
 // IM server stand-in (not the real IM server): a small TCP server on loopback that speaks the IM client's
 // own wire format (length-prefixed Factory XML, see NorlaNex.Suit.IM.Core.Net.TCP.ImConnection) and does
-// the work on its own state, kept in memory while it runs: sign-in with the session the back end issued
+// the work on its own state (rooms, applies, stored messages and plans; kept in DataFile when one is given,
+// else in memory): sign-in with the session the back end issued
 // (asked through the session validator), rooms (create, join by apply or invite, search by team code),
 // room changes taken from the room creator only and pushed to every member, presence pushed to the room,
 // chat messages relayed to the room and stored, plan publishing with its "Plan" response, apply notices to
@@ -8,6 +9,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -16,6 +18,7 @@ using NorlaNex.Suit.IM.Core.Enmu;
 using NorlaNex.Suit.IM.Core.Net.TCP;
 using NorlaNex.Suit.IM.Core.Organization;
 using NorlaNex.Suit.IM.Core.Protocol;
+using Newtonsoft.Json;
 
 namespace JiHuaStubs.IM
 {
@@ -44,8 +47,16 @@ namespace JiHuaStubs.IM
             public string RoomCode, RoomName, ProductCode, Notice = "", Descript = "";
             public DateTime RegisterTime;
             public List<int> Members = new List<int>(), SubManagers = new List<int>(), Temporary = new List<int>();
-            public List<Message> Messages = new List<Message>();
-            public List<IMSimpleActionInfo> Plans = new List<IMSimpleActionInfo>();
+            /// <summary>Relayed chat messages (Factory XML).</summary>
+            public List<string> Messages = new List<string>();
+            /// <summary>Published plans (Factory XML of the "PublishPlan" push).</summary>
+            public List<string> Plans = new List<string>();
+        }
+
+        private class SavedState
+        {
+            public List<RoomState> Rooms = new List<RoomState>();
+            public List<ApplyState> Applies = new List<ApplyState>();
         }
 
         private class ApplyState
@@ -65,6 +76,10 @@ namespace JiHuaStubs.IM
         private readonly List<RoomState> rooms = new List<RoomState>();
         private readonly List<ApplyState> applies = new List<ApplyState>();
         private TcpListener listener;
+        private bool changed;
+
+        /// <summary>File that keeps the rooms, applies, messages and plans between runs (null: memory only).</summary>
+        public string DataFile { get; set; }
 
         /// <param name="validateSession">(session id, user id) → the account signed in with that session, or null.</param>
         /// <param name="findAccount">account name → account (for invites); accounts seen at sign-in are found without it.</param>
@@ -79,6 +94,12 @@ namespace JiHuaStubs.IM
         /// <summary>Listens on 127.0.0.1 (port 0 = a free port) and returns the end point.</summary>
         public IPEndPoint Start(int port = 0)
         {
+            if (DataFile != null && File.Exists(DataFile))
+            {
+                SavedState saved = JsonConvert.DeserializeObject<SavedState>(File.ReadAllText(DataFile));
+                rooms.AddRange(saved.Rooms);
+                applies.AddRange(saved.Applies);
+            }
             listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
             new Thread(AcceptLoop) { IsBackground = true, Name = "IM stand-in" }.Start();
@@ -96,7 +117,7 @@ namespace JiHuaStubs.IM
         /// <summary>Stored chat messages of a room (for the stand-in's own checks).</summary>
         public List<Message> GetRoomMessages(int roomId)
         {
-            lock (sync) return rooms.Where(r => r.RoomID == roomId).SelectMany(r => r.Messages).ToList();
+            lock (sync) return rooms.Where(r => r.RoomID == roomId).SelectMany(r => r.Messages).Select(x => (Message)Factory.CreateInstanceObject(x)).ToList();
         }
 
         private void AcceptLoop()
@@ -122,6 +143,7 @@ namespace JiHuaStubs.IM
                 if (action != null && action.Action == "Login")
                 {
                     Login(c, action);
+                    Save();
                     return;
                 }
                 if (!(c.Tag is int)) return; // not signed in
@@ -145,7 +167,19 @@ namespace JiHuaStubs.IM
                     case "ShowType": SetShowType(uid, action.Args1, action.Args2); break;
                     case "PublishPlan": PublishPlan(c, uid, action); break;
                 }
+                Save();
             }
+        }
+
+        /// <summary>Writes the state to DataFile after a change.</summary>
+        private void Save()
+        {
+            if (!changed || DataFile == null) return;
+            changed = false;
+            string temp = DataFile + ".tmp";
+            File.WriteAllText(temp, JsonConvert.SerializeObject(new SavedState { Rooms = rooms, Applies = applies }, Formatting.Indented));
+            if (File.Exists(DataFile)) File.Delete(DataFile);
+            File.Move(temp, DataFile);
         }
 
         private void OnClosed(ImConnection c)
@@ -200,6 +234,7 @@ namespace JiHuaStubs.IM
             if (RoomOf(uid) == null && ownersRoom != null)
             {
                 ownersRoom.Members.Add(uid);
+                changed = true;
                 PushRoom(ownersRoom);
             }
             PushShowType(uid);
@@ -361,6 +396,7 @@ namespace JiHuaStubs.IM
             r.Temporary = Room.ParseIds(change.TemporaryUsers).Where(m => members.Contains(m) && m != r.CreateUserID && !r.SubManagers.Contains(m)).ToList();
             if (!string.IsNullOrWhiteSpace(change.RoomName)) r.RoomName = change.RoomName.Trim();
             r.Notice = change.Notice ?? "";
+            changed = true;
             PushRoom(r);
             foreach (int m in added) Membership(m, r.CreateUserID);
             foreach (int m in removed)
@@ -425,6 +461,7 @@ namespace JiHuaStubs.IM
             a.Extra = v.TryGetValue("extra", out s) ? s : "";
             a.Content = action.Args3 ?? "";
             a.CreateTime = DateTime.Now;
+            changed = true;
             SendTo(r.CreateUserID, ApplyNotice(a));
         }
 
@@ -471,11 +508,13 @@ namespace JiHuaStubs.IM
             if (accept && RoomOf(a.UserID) != null)
             {
                 a.State = "N";
+                changed = true;
                 Refuse(c, "AnswerApply", "该用户已经加入了其他团队");
             }
             else
             {
                 a.State = accept ? "Y" : "N";
+                changed = true;
                 if (accept)
                 {
                     r.Members.Add(a.UserID);
@@ -531,7 +570,8 @@ namespace JiHuaStubs.IM
             chat.from = uid.ToString(CultureInfo.InvariantCulture);
             chat.UserID = uid;
             chat.SendTime = DateTime.Now;
-            r.Messages.Add(chat);
+            r.Messages.Add(Factory.CreateXMLMsg(chat));
+            changed = true;
             foreach (int m in r.Members)
                 if (m != uid) SendTo(m, chat);
         }
@@ -553,7 +593,8 @@ namespace JiHuaStubs.IM
             var v = plan.SetResponseValue("Plan");
             v["CreateTime"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
             v["CreateUserID"] = uid.ToString(CultureInfo.InvariantCulture);
-            r.Plans.Add(plan);
+            r.Plans.Add(Factory.CreateXMLMsg(plan));
+            changed = true;
             foreach (int m in r.Members) SendTo(m, plan);
         }
         #endregion
@@ -569,6 +610,7 @@ namespace JiHuaStubs.IM
 
         private void Membership(int uid, int ownerId)
         {
+            changed = true;
             try
             {
                 membershipChanged?.Invoke(uid, ownerId);

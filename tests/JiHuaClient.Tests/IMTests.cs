@@ -205,7 +205,14 @@ namespace JiHuaClient.Tests
                 owner.ChangeRoomInfo(change, "RoomUser");
                 WaitFor(() => store.Read(st => st.FindAccount(worker.UserID).OwnerID) == worker.UserID, "kick filed");
                 store.Write(st => st.FindAccount(worker.UserID).OwnerID = boss.UserID);
-                var member = Open(worker.UserID, "worker82", Session(worker.UserID));
+                owner.Stop();
+            }
+            // the rooms outlive the stand-in: a new run on the same data folder still knows the owner's room
+            using (var im = ImBackEnd.CreateServer(store))
+            {
+                var member = new ImSession { UserID = worker.UserID, UserName = "worker82", SessionID = Session(worker.UserID), ServerEP = im.Start() };
+                opened.Add(member);
+                member.Start();
                 WaitFor(() => member.Room != null, "member joins the owner's room");
                 Assert.Equal(boss.UserID, member.Room.CreateUserID);
             }
