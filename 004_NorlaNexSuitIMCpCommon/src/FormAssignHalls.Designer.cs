@@ -28,7 +28,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             // 
             this.lbUserName.AutoSize = true;
             this.lbUserName.ForeColor = System.Drawing.Color.Gray;
-            this.lbUserName.Location = new System.Drawing.Point(17, 20);
+            this.lbUserName.Location = new System.Drawing.Point(17, 50);
             this.lbUserName.Name = "lbUserName";
             this.lbUserName.Size = new System.Drawing.Size(65, 12);
             this.lbUserName.TabIndex = 0;
@@ -36,7 +36,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             // 
             // txtUserName
             // 
-            this.txtUserName.Location = new System.Drawing.Point(95, 16);
+            this.txtUserName.Location = new System.Drawing.Point(95, 46);
             this.txtUserName.MaxLength = 50;
             this.txtUserName.Name = "txtUserName";
             this.txtUserName.Size = new System.Drawing.Size(176, 21);
@@ -46,7 +46,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             // 
             this.lbHalls.AutoSize = true;
             this.lbHalls.ForeColor = System.Drawing.Color.Gray;
-            this.lbHalls.Location = new System.Drawing.Point(17, 50);
+            this.lbHalls.Location = new System.Drawing.Point(17, 80);
             this.lbHalls.Name = "lbHalls";
             this.lbHalls.Size = new System.Drawing.Size(101, 12);
             this.lbHalls.TabIndex = 2;
@@ -57,7 +57,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             this.chkHalls.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.chkHalls.CheckOnClick = true;
             this.chkHalls.FormattingEnabled = true;
-            this.chkHalls.Location = new System.Drawing.Point(19, 70);
+            this.chkHalls.Location = new System.Drawing.Point(19, 100);
             this.chkHalls.Name = "chkHalls";
             this.chkHalls.Size = new System.Drawing.Size(252, 162);
             this.chkHalls.TabIndex = 3;
@@ -65,7 +65,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             // lbRemind
             // 
             this.lbRemind.ForeColor = System.Drawing.Color.OrangeRed;
-            this.lbRemind.Location = new System.Drawing.Point(17, 240);
+            this.lbRemind.Location = new System.Drawing.Point(17, 270);
             this.lbRemind.Name = "lbRemind";
             this.lbRemind.Size = new System.Drawing.Size(254, 16);
             this.lbRemind.TabIndex = 4;
@@ -76,7 +76,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             this.btnOk.Cursor = System.Windows.Forms.Cursors.Hand;
             this.btnOk.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.btnOk.ForeColor = System.Drawing.Color.White;
-            this.btnOk.Location = new System.Drawing.Point(77, 264);
+            this.btnOk.Location = new System.Drawing.Point(77, 294);
             this.btnOk.Name = "btnOk";
             this.btnOk.Size = new System.Drawing.Size(60, 26);
             this.btnOk.TabIndex = 5;
@@ -89,7 +89,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             this.btnCancel.Cursor = System.Windows.Forms.Cursors.Hand;
             this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             this.btnCancel.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.btnCancel.Location = new System.Drawing.Point(153, 264);
+            this.btnCancel.Location = new System.Drawing.Point(153, 294);
             this.btnCancel.Name = "btnCancel";
             this.btnCancel.Size = new System.Drawing.Size(60, 26);
             this.btnCancel.TabIndex = 6;
@@ -102,7 +102,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.BackColor = System.Drawing.Color.White;
             this.CancelButton = this.btnCancel;
-            this.ClientSize = new System.Drawing.Size(290, 306);
+            this.ClientSize = new System.Drawing.Size(290, 336);
             this.Controls.Add(this.btnCancel);
             this.Controls.Add(this.btnOk);
             this.Controls.Add(this.lbRemind);
@@ -110,11 +110,12 @@ namespace NorlaNex.Suit.IM.CpCommon
             this.Controls.Add(this.lbHalls);
             this.Controls.Add(this.txtUserName);
             this.Controls.Add(this.lbUserName);
-            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+            this.IsHiddenBottomLine = true;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "FormAssignHalls";
             this.ShowInTaskbar = false;
+            this.StateBarHeight = 0;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "分配计划厅";
             this.ResumeLayout(false);

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Norlanex.JiHua.Common;
 using Norlanex.Lottery.Entity;
+using Norlanex.Suit.Controls;
 
 namespace NorlaNex.Suit.IM.CpCommon
 {
@@ -11,7 +12,7 @@ namespace NorlaNex.Suit.IM.CpCommon
     /// 分配计划厅：给一个成员（user）选择他可以使用的本人计划厅；没有 user 时输入成员的用户名，把勾选的计划厅
     /// （如计划厅编辑页传入的当前计划厅）分配给他，他已有的其它计划厅保留。由服务端保存成功后才返回 OK。
     /// </summary>
-    public partial class FormAssignHalls : Form
+    public partial class FormAssignHalls : FormEx
     {
         private readonly List<int> hallIds;
         private readonly Norlanex.Lottery.Module.User user;
@@ -21,6 +22,7 @@ namespace NorlaNex.Suit.IM.CpCommon
         public FormAssignHalls(List<int> hallIds, Norlanex.Lottery.Module.User user)
         {
             InitializeComponent();
+            this.Icon = ImageReader.AppIcon;
             this.hallIds = hallIds ?? new List<int>();
             this.user = user;
             if (user != null)

@@ -26,7 +26,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             // 
             this.lbName.AutoSize = true;
             this.lbName.ForeColor = System.Drawing.Color.Gray;
-            this.lbName.Location = new System.Drawing.Point(17, 20);
+            this.lbName.Location = new System.Drawing.Point(17, 50);
             this.lbName.Name = "lbName";
             this.lbName.Size = new System.Drawing.Size(77, 12);
             this.lbName.TabIndex = 0;
@@ -34,7 +34,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             // 
             // txtName
             // 
-            this.txtName.Location = new System.Drawing.Point(19, 42);
+            this.txtName.Location = new System.Drawing.Point(19, 72);
             this.txtName.MaxLength = 30;
             this.txtName.Name = "txtName";
             this.txtName.Size = new System.Drawing.Size(252, 21);
@@ -43,7 +43,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             // lbRemind
             // 
             this.lbRemind.ForeColor = System.Drawing.Color.OrangeRed;
-            this.lbRemind.Location = new System.Drawing.Point(17, 72);
+            this.lbRemind.Location = new System.Drawing.Point(17, 102);
             this.lbRemind.Name = "lbRemind";
             this.lbRemind.Size = new System.Drawing.Size(254, 16);
             this.lbRemind.TabIndex = 2;
@@ -54,7 +54,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             this.btnOk.Cursor = System.Windows.Forms.Cursors.Hand;
             this.btnOk.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.btnOk.ForeColor = System.Drawing.Color.White;
-            this.btnOk.Location = new System.Drawing.Point(77, 98);
+            this.btnOk.Location = new System.Drawing.Point(77, 128);
             this.btnOk.Name = "btnOk";
             this.btnOk.Size = new System.Drawing.Size(60, 26);
             this.btnOk.TabIndex = 3;
@@ -67,7 +67,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             this.btnCancel.Cursor = System.Windows.Forms.Cursors.Hand;
             this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             this.btnCancel.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.btnCancel.Location = new System.Drawing.Point(153, 98);
+            this.btnCancel.Location = new System.Drawing.Point(153, 128);
             this.btnCancel.Name = "btnCancel";
             this.btnCancel.Size = new System.Drawing.Size(60, 26);
             this.btnCancel.TabIndex = 4;
@@ -80,17 +80,18 @@ namespace NorlaNex.Suit.IM.CpCommon
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.BackColor = System.Drawing.Color.White;
             this.CancelButton = this.btnCancel;
-            this.ClientSize = new System.Drawing.Size(290, 140);
+            this.ClientSize = new System.Drawing.Size(290, 170);
             this.Controls.Add(this.btnCancel);
             this.Controls.Add(this.btnOk);
             this.Controls.Add(this.lbRemind);
             this.Controls.Add(this.txtName);
             this.Controls.Add(this.lbName);
-            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+            this.IsHiddenBottomLine = true;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "FormHallRename";
             this.ShowInTaskbar = false;
+            this.StateBarHeight = 0;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "新建计划厅";
             this.ResumeLayout(false);

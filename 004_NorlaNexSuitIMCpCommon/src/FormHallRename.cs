@@ -2,13 +2,14 @@ using System;
 using System.Windows.Forms;
 using Norlanex.JiHua.Common;
 using Norlanex.Lottery.Entity;
+using Norlanex.Suit.Controls;
 
 namespace NorlaNex.Suit.IM.CpCommon
 {
     /// <summary>
     /// 新建计划厅（传入 null）或修改计划厅名称：名称由服务端保存成功后才返回 OK，调用者随后重新载入计划厅
     /// </summary>
-    public partial class FormHallRename : Form
+    public partial class FormHallRename : FormEx
     {
         /// <summary>与计划厅编辑页的默认值相同：计算期数 70，每次显示 10 期</summary>
         private const int DefaultLastStageCount = 70;
@@ -20,6 +21,7 @@ namespace NorlaNex.Suit.IM.CpCommon
         public FormHallRename(PlanChannelHall hall)
         {
             InitializeComponent();
+            this.Icon = ImageReader.AppIcon;
             this.hall = hall;
             if (hall == null)
             {

@@ -52,7 +52,7 @@ namespace Norlanex.JiHua.Common
             // 
             this.lbQun.AutoSize = true;
             this.lbQun.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(90)))), ((int)(((byte)(90)))), ((int)(((byte)(90)))));
-            this.lbQun.Location = new System.Drawing.Point(17, 16);
+            this.lbQun.Location = new System.Drawing.Point(17, 46);
             this.lbQun.Name = "lbQun";
             this.lbQun.Size = new System.Drawing.Size(53, 12);
             this.lbQun.TabIndex = 0;
@@ -63,7 +63,7 @@ namespace Norlanex.JiHua.Common
             this.lstQun.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.lstQun.FormattingEnabled = true;
             this.lstQun.ItemHeight = 16;
-            this.lstQun.Location = new System.Drawing.Point(19, 36);
+            this.lstQun.Location = new System.Drawing.Point(19, 66);
             this.lstQun.Name = "lstQun";
             this.lstQun.Size = new System.Drawing.Size(170, 146);
             this.lstQun.TabIndex = 1;
@@ -72,7 +72,7 @@ namespace Norlanex.JiHua.Common
             // 
             this.btnAdd.Cursor = System.Windows.Forms.Cursors.Hand;
             this.btnAdd.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.btnAdd.Location = new System.Drawing.Point(19, 190);
+            this.btnAdd.Location = new System.Drawing.Point(19, 220);
             this.btnAdd.Name = "btnAdd";
             this.btnAdd.Size = new System.Drawing.Size(52, 24);
             this.btnAdd.TabIndex = 2;
@@ -83,7 +83,7 @@ namespace Norlanex.JiHua.Common
             // 
             this.btnEdit.Cursor = System.Windows.Forms.Cursors.Hand;
             this.btnEdit.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.btnEdit.Location = new System.Drawing.Point(78, 190);
+            this.btnEdit.Location = new System.Drawing.Point(78, 220);
             this.btnEdit.Name = "btnEdit";
             this.btnEdit.Size = new System.Drawing.Size(52, 24);
             this.btnEdit.TabIndex = 3;
@@ -94,7 +94,7 @@ namespace Norlanex.JiHua.Common
             // 
             this.btnDelete.Cursor = System.Windows.Forms.Cursors.Hand;
             this.btnDelete.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.btnDelete.Location = new System.Drawing.Point(137, 190);
+            this.btnDelete.Location = new System.Drawing.Point(137, 220);
             this.btnDelete.Name = "btnDelete";
             this.btnDelete.Size = new System.Drawing.Size(52, 24);
             this.btnDelete.TabIndex = 4;
@@ -105,7 +105,7 @@ namespace Norlanex.JiHua.Common
             // 
             this.lbHalls.AutoSize = true;
             this.lbHalls.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(90)))), ((int)(((byte)(90)))), ((int)(((byte)(90)))));
-            this.lbHalls.Location = new System.Drawing.Point(210, 16);
+            this.lbHalls.Location = new System.Drawing.Point(210, 46);
             this.lbHalls.Name = "lbHalls";
             this.lbHalls.Size = new System.Drawing.Size(101, 12);
             this.lbHalls.TabIndex = 5;
@@ -116,7 +116,7 @@ namespace Norlanex.JiHua.Common
             this.chkHalls.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.chkHalls.CheckOnClick = true;
             this.chkHalls.FormattingEnabled = true;
-            this.chkHalls.Location = new System.Drawing.Point(212, 36);
+            this.chkHalls.Location = new System.Drawing.Point(212, 66);
             this.chkHalls.Name = "chkHalls";
             this.chkHalls.Size = new System.Drawing.Size(290, 178);
             this.chkHalls.TabIndex = 6;
@@ -125,7 +125,7 @@ namespace Norlanex.JiHua.Common
             // 
             this.lbFormat.AutoSize = true;
             this.lbFormat.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(90)))), ((int)(((byte)(90)))), ((int)(((byte)(90)))));
-            this.lbFormat.Location = new System.Drawing.Point(17, 230);
+            this.lbFormat.Location = new System.Drawing.Point(17, 260);
             this.lbFormat.Name = "lbFormat";
             this.lbFormat.Size = new System.Drawing.Size(65, 12);
             this.lbFormat.TabIndex = 7;
@@ -135,7 +135,7 @@ namespace Norlanex.JiHua.Common
             // 
             this.pnlFormat.Controls.Add(this.rdoImage);
             this.pnlFormat.Controls.Add(this.rdoText);
-            this.pnlFormat.Location = new System.Drawing.Point(90, 224);
+            this.pnlFormat.Location = new System.Drawing.Point(90, 254);
             this.pnlFormat.Name = "pnlFormat";
             this.pnlFormat.Size = new System.Drawing.Size(200, 24);
             this.pnlFormat.TabIndex = 8;
@@ -162,7 +162,7 @@ namespace Norlanex.JiHua.Common
             // 
             this.lbMode.AutoSize = true;
             this.lbMode.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(90)))), ((int)(((byte)(90)))), ((int)(((byte)(90)))));
-            this.lbMode.Location = new System.Drawing.Point(17, 258);
+            this.lbMode.Location = new System.Drawing.Point(17, 288);
             this.lbMode.Name = "lbMode";
             this.lbMode.Size = new System.Drawing.Size(65, 12);
             this.lbMode.TabIndex = 9;
@@ -172,7 +172,7 @@ namespace Norlanex.JiHua.Common
             // 
             this.pnlMode.Controls.Add(this.rdoOneToOne);
             this.pnlMode.Controls.Add(this.rdoAllToAll);
-            this.pnlMode.Location = new System.Drawing.Point(90, 252);
+            this.pnlMode.Location = new System.Drawing.Point(90, 282);
             this.pnlMode.Name = "pnlMode";
             this.pnlMode.Size = new System.Drawing.Size(412, 24);
             this.pnlMode.TabIndex = 10;
@@ -198,7 +198,7 @@ namespace Norlanex.JiHua.Common
             // chkIsAutoSend
             // 
             this.chkIsAutoSend.AutoSize = true;
-            this.chkIsAutoSend.Location = new System.Drawing.Point(19, 286);
+            this.chkIsAutoSend.Location = new System.Drawing.Point(19, 316);
             this.chkIsAutoSend.Name = "chkIsAutoSend";
             this.chkIsAutoSend.Size = new System.Drawing.Size(108, 16);
             this.chkIsAutoSend.TabIndex = 11;
@@ -207,7 +207,7 @@ namespace Norlanex.JiHua.Common
             // chkIsOnlySendOpenValue
             // 
             this.chkIsOnlySendOpenValue.AutoSize = true;
-            this.chkIsOnlySendOpenValue.Location = new System.Drawing.Point(180, 286);
+            this.chkIsOnlySendOpenValue.Location = new System.Drawing.Point(180, 316);
             this.chkIsOnlySendOpenValue.Name = "chkIsOnlySendOpenValue";
             this.chkIsOnlySendOpenValue.Size = new System.Drawing.Size(96, 16);
             this.chkIsOnlySendOpenValue.TabIndex = 12;
@@ -216,7 +216,7 @@ namespace Norlanex.JiHua.Common
             // chkIsAttachContent
             // 
             this.chkIsAttachContent.AutoSize = true;
-            this.chkIsAttachContent.Location = new System.Drawing.Point(19, 314);
+            this.chkIsAttachContent.Location = new System.Drawing.Point(19, 344);
             this.chkIsAttachContent.Name = "chkIsAttachContent";
             this.chkIsAttachContent.Size = new System.Drawing.Size(96, 16);
             this.chkIsAttachContent.TabIndex = 13;
@@ -226,7 +226,7 @@ namespace Norlanex.JiHua.Common
             // 
             this.pnlAttach.Controls.Add(this.rdoAttachBottom);
             this.pnlAttach.Controls.Add(this.rdoAttachTop);
-            this.pnlAttach.Location = new System.Drawing.Point(180, 310);
+            this.pnlAttach.Location = new System.Drawing.Point(180, 340);
             this.pnlAttach.Name = "pnlAttach";
             this.pnlAttach.Size = new System.Drawing.Size(200, 24);
             this.pnlAttach.TabIndex = 14;
@@ -253,7 +253,7 @@ namespace Norlanex.JiHua.Common
             // 
             this.txtAttachContent.MaxLength = 500;
             this.txtAttachContent.Multiline = true;
-            this.txtAttachContent.Location = new System.Drawing.Point(19, 338);
+            this.txtAttachContent.Location = new System.Drawing.Point(19, 368);
             this.txtAttachContent.Name = "txtAttachContent";
             this.txtAttachContent.Size = new System.Drawing.Size(483, 44);
             this.txtAttachContent.TabIndex = 15;
@@ -262,7 +262,7 @@ namespace Norlanex.JiHua.Common
             // 
             this.lbRecordDirectory.AutoSize = true;
             this.lbRecordDirectory.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(90)))), ((int)(((byte)(90)))), ((int)(((byte)(90)))));
-            this.lbRecordDirectory.Location = new System.Drawing.Point(17, 394);
+            this.lbRecordDirectory.Location = new System.Drawing.Point(17, 424);
             this.lbRecordDirectory.Name = "lbRecordDirectory";
             this.lbRecordDirectory.Size = new System.Drawing.Size(65, 12);
             this.lbRecordDirectory.TabIndex = 16;
@@ -270,7 +270,7 @@ namespace Norlanex.JiHua.Common
             // 
             // txtRecordDirectory
             // 
-            this.txtRecordDirectory.Location = new System.Drawing.Point(90, 390);
+            this.txtRecordDirectory.Location = new System.Drawing.Point(90, 420);
             this.txtRecordDirectory.Name = "txtRecordDirectory";
             this.txtRecordDirectory.Size = new System.Drawing.Size(412, 21);
             this.txtRecordDirectory.TabIndex = 17;
@@ -278,7 +278,7 @@ namespace Norlanex.JiHua.Common
             // lbRemind
             // 
             this.lbRemind.ForeColor = System.Drawing.Color.OrangeRed;
-            this.lbRemind.Location = new System.Drawing.Point(17, 418);
+            this.lbRemind.Location = new System.Drawing.Point(17, 448);
             this.lbRemind.Name = "lbRemind";
             this.lbRemind.Size = new System.Drawing.Size(485, 16);
             this.lbRemind.TabIndex = 18;
@@ -289,7 +289,7 @@ namespace Norlanex.JiHua.Common
             this.btnSave.ForeColor = System.Drawing.Color.White;
             this.btnSave.Cursor = System.Windows.Forms.Cursors.Hand;
             this.btnSave.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.btnSave.Location = new System.Drawing.Point(170, 440);
+            this.btnSave.Location = new System.Drawing.Point(170, 470);
             this.btnSave.Name = "btnSave";
             this.btnSave.Size = new System.Drawing.Size(60, 26);
             this.btnSave.TabIndex = 19;
@@ -301,7 +301,7 @@ namespace Norlanex.JiHua.Common
             // 
             this.btnTestSend.Cursor = System.Windows.Forms.Cursors.Hand;
             this.btnTestSend.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.btnTestSend.Location = new System.Drawing.Point(240, 440);
+            this.btnTestSend.Location = new System.Drawing.Point(240, 470);
             this.btnTestSend.Name = "btnTestSend";
             this.btnTestSend.Size = new System.Drawing.Size(72, 26);
             this.btnTestSend.TabIndex = 20;
@@ -312,7 +312,7 @@ namespace Norlanex.JiHua.Common
             // 
             this.btnClose.Cursor = System.Windows.Forms.Cursors.Hand;
             this.btnClose.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.btnClose.Location = new System.Drawing.Point(322, 440);
+            this.btnClose.Location = new System.Drawing.Point(322, 470);
             this.btnClose.Name = "btnClose";
             this.btnClose.Size = new System.Drawing.Size(60, 26);
             this.btnClose.TabIndex = 21;
@@ -325,7 +325,7 @@ namespace Norlanex.JiHua.Common
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.BackColor = System.Drawing.Color.White;
             this.CancelButton = this.btnClose;
-            this.ClientSize = new System.Drawing.Size(520, 480);
+            this.ClientSize = new System.Drawing.Size(520, 510);
             this.Controls.Add(this.btnClose);
             this.Controls.Add(this.btnTestSend);
             this.Controls.Add(this.btnSave);
@@ -348,11 +348,12 @@ namespace Norlanex.JiHua.Common
             this.Controls.Add(this.btnAdd);
             this.Controls.Add(this.lstQun);
             this.Controls.Add(this.lbQun);
-            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+            this.IsHiddenBottomLine = true;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "FormQQunSetting";
             this.ShowInTaskbar = false;
+            this.StateBarHeight = 0;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "QQ群设置";
             this.pnlFormat.ResumeLayout(false);

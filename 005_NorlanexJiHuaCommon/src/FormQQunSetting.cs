@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Norlanex.Lottery.Entity;
+using Norlanex.Suit.Controls;
 using Norlanex.Suit.Lottery.DataAccess;
 using Norlanex.Suit.Utilities.Entities;
 using Norlanex.Suit.Utilities.Unities;
@@ -15,7 +16,7 @@ namespace Norlanex.JiHua.Common
     /// 一对一模式 "AB"（计划厅按顺序对应群，数量须相同），否则 ""。
     /// 模式 "F" 显示“测试发送”（保存后触发 TestSend）。
     /// </summary>
-    public partial class FormQQunSetting : Form
+    public partial class FormQQunSetting : FormEx
     {
         /// <summary>设置在本地库中的名称（MD5 前）</summary>
         public const string SettingName = "QQunGroupSetting";

@@ -38,7 +38,7 @@ namespace Norlanex.JiHua.Common.Controls
             // 
             this.lbStageInfo.AutoSize = true;
             this.lbStageInfo.ForeColor = System.Drawing.Color.Gray;
-            this.lbStageInfo.Location = new System.Drawing.Point(17, 14);
+            this.lbStageInfo.Location = new System.Drawing.Point(17, 44);
             this.lbStageInfo.Name = "lbStageInfo";
             this.lbStageInfo.Size = new System.Drawing.Size(0, 12);
             this.lbStageInfo.TabIndex = 0;
@@ -47,7 +47,7 @@ namespace Norlanex.JiHua.Common.Controls
             // 
             this.lbChannels.AutoSize = true;
             this.lbChannels.ForeColor = System.Drawing.Color.Gray;
-            this.lbChannels.Location = new System.Drawing.Point(17, 38);
+            this.lbChannels.Location = new System.Drawing.Point(17, 68);
             this.lbChannels.Name = "lbChannels";
             this.lbChannels.Size = new System.Drawing.Size(65, 12);
             this.lbChannels.TabIndex = 1;
@@ -58,7 +58,7 @@ namespace Norlanex.JiHua.Common.Controls
             this.lstChannels.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.lstChannels.FormattingEnabled = true;
             this.lstChannels.ItemHeight = 16;
-            this.lstChannels.Location = new System.Drawing.Point(19, 56);
+            this.lstChannels.Location = new System.Drawing.Point(19, 86);
             this.lstChannels.Name = "lstChannels";
             this.lstChannels.Size = new System.Drawing.Size(352, 146);
             this.lstChannels.TabIndex = 2;
@@ -68,7 +68,7 @@ namespace Norlanex.JiHua.Common.Controls
             // 
             this.lbName.AutoSize = true;
             this.lbName.ForeColor = System.Drawing.Color.Gray;
-            this.lbName.Location = new System.Drawing.Point(17, 216);
+            this.lbName.Location = new System.Drawing.Point(17, 246);
             this.lbName.Name = "lbName";
             this.lbName.Size = new System.Drawing.Size(65, 12);
             this.lbName.TabIndex = 3;
@@ -76,7 +76,7 @@ namespace Norlanex.JiHua.Common.Controls
             // 
             // txtName
             // 
-            this.txtName.Location = new System.Drawing.Point(95, 212);
+            this.txtName.Location = new System.Drawing.Point(95, 242);
             this.txtName.MaxLength = 30;
             this.txtName.Name = "txtName";
             this.txtName.Size = new System.Drawing.Size(276, 21);
@@ -86,7 +86,7 @@ namespace Norlanex.JiHua.Common.Controls
             // 
             this.lbNoteCount.AutoSize = true;
             this.lbNoteCount.ForeColor = System.Drawing.Color.Gray;
-            this.lbNoteCount.Location = new System.Drawing.Point(17, 248);
+            this.lbNoteCount.Location = new System.Drawing.Point(17, 278);
             this.lbNoteCount.Name = "lbNoteCount";
             this.lbNoteCount.Size = new System.Drawing.Size(41, 12);
             this.lbNoteCount.TabIndex = 5;
@@ -94,7 +94,7 @@ namespace Norlanex.JiHua.Common.Controls
             // 
             // numNoteCount
             // 
-            this.numNoteCount.Location = new System.Drawing.Point(60, 244);
+            this.numNoteCount.Location = new System.Drawing.Point(60, 274);
             this.numNoteCount.Maximum = new decimal(new int[] { 1000, 0, 0, 0 });
             this.numNoteCount.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
             this.numNoteCount.Name = "numNoteCount";
@@ -106,7 +106,7 @@ namespace Norlanex.JiHua.Common.Controls
             // 
             this.lbResultNumberCount.AutoSize = true;
             this.lbResultNumberCount.ForeColor = System.Drawing.Color.Gray;
-            this.lbResultNumberCount.Location = new System.Drawing.Point(125, 248);
+            this.lbResultNumberCount.Location = new System.Drawing.Point(125, 278);
             this.lbResultNumberCount.Name = "lbResultNumberCount";
             this.lbResultNumberCount.Size = new System.Drawing.Size(65, 12);
             this.lbResultNumberCount.TabIndex = 7;
@@ -114,7 +114,7 @@ namespace Norlanex.JiHua.Common.Controls
             // 
             // numResultNumberCount
             // 
-            this.numResultNumberCount.Location = new System.Drawing.Point(190, 244);
+            this.numResultNumberCount.Location = new System.Drawing.Point(190, 274);
             this.numResultNumberCount.Maximum = new decimal(new int[] { 20, 0, 0, 0 });
             this.numResultNumberCount.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
             this.numResultNumberCount.Name = "numResultNumberCount";
@@ -126,7 +126,7 @@ namespace Norlanex.JiHua.Common.Controls
             // 
             this.lbStageRangeCount.AutoSize = true;
             this.lbStageRangeCount.ForeColor = System.Drawing.Color.Gray;
-            this.lbStageRangeCount.Location = new System.Drawing.Point(252, 248);
+            this.lbStageRangeCount.Location = new System.Drawing.Point(252, 278);
             this.lbStageRangeCount.Name = "lbStageRangeCount";
             this.lbStageRangeCount.Size = new System.Drawing.Size(65, 12);
             this.lbStageRangeCount.TabIndex = 9;
@@ -134,7 +134,7 @@ namespace Norlanex.JiHua.Common.Controls
             // 
             // numStageRangeCount
             // 
-            this.numStageRangeCount.Location = new System.Drawing.Point(321, 244);
+            this.numStageRangeCount.Location = new System.Drawing.Point(321, 274);
             this.numStageRangeCount.Maximum = new decimal(new int[] { 20, 0, 0, 0 });
             this.numStageRangeCount.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
             this.numStageRangeCount.Name = "numStageRangeCount";
@@ -145,7 +145,7 @@ namespace Norlanex.JiHua.Common.Controls
             // lbRemind
             // 
             this.lbRemind.ForeColor = System.Drawing.Color.OrangeRed;
-            this.lbRemind.Location = new System.Drawing.Point(17, 276);
+            this.lbRemind.Location = new System.Drawing.Point(17, 306);
             this.lbRemind.Name = "lbRemind";
             this.lbRemind.Size = new System.Drawing.Size(354, 16);
             this.lbRemind.TabIndex = 11;
@@ -156,7 +156,7 @@ namespace Norlanex.JiHua.Common.Controls
             this.btnOk.Cursor = System.Windows.Forms.Cursors.Hand;
             this.btnOk.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.btnOk.ForeColor = System.Drawing.Color.White;
-            this.btnOk.Location = new System.Drawing.Point(127, 300);
+            this.btnOk.Location = new System.Drawing.Point(127, 330);
             this.btnOk.Name = "btnOk";
             this.btnOk.Size = new System.Drawing.Size(60, 26);
             this.btnOk.TabIndex = 12;
@@ -169,7 +169,7 @@ namespace Norlanex.JiHua.Common.Controls
             this.btnCancel.Cursor = System.Windows.Forms.Cursors.Hand;
             this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             this.btnCancel.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.btnCancel.Location = new System.Drawing.Point(203, 300);
+            this.btnCancel.Location = new System.Drawing.Point(203, 330);
             this.btnCancel.Name = "btnCancel";
             this.btnCancel.Size = new System.Drawing.Size(60, 26);
             this.btnCancel.TabIndex = 13;
@@ -182,7 +182,7 @@ namespace Norlanex.JiHua.Common.Controls
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.BackColor = System.Drawing.Color.White;
             this.CancelButton = this.btnCancel;
-            this.ClientSize = new System.Drawing.Size(390, 340);
+            this.ClientSize = new System.Drawing.Size(390, 370);
             this.Controls.Add(this.btnCancel);
             this.Controls.Add(this.btnOk);
             this.Controls.Add(this.lbRemind);
@@ -197,11 +197,12 @@ namespace Norlanex.JiHua.Common.Controls
             this.Controls.Add(this.lstChannels);
             this.Controls.Add(this.lbChannels);
             this.Controls.Add(this.lbStageInfo);
-            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+            this.IsHiddenBottomLine = true;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "FormPlanSelector";
             this.ShowInTaskbar = false;
+            this.StateBarHeight = 0;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "添加计划";
             ((System.ComponentModel.ISupportInitialize)(this.numNoteCount)).EndInit();

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Norlanex.Lottery.Entity;
+using Norlanex.Suit.Controls;
 
 namespace Norlanex.JiHua.Common.Controls
 {
@@ -9,7 +10,7 @@ namespace Norlanex.JiHua.Common.Controls
     /// 选择计划信道：从服务端取当前彩种的计划信道，选中一个后可改名称、注数、结果个数和期数范围；
     /// 确定后由调用者（计划厅编辑页）把它作为方案加入计划厅。
     /// </summary>
-    public partial class FormPlanSelector : Form
+    public partial class FormPlanSelector : FormEx
     {
         /// <summary>服务端提供计划信道的服务</summary>
         public const string GetPlanChannelsAction = "GetPlanChannels";
@@ -25,6 +26,7 @@ namespace Norlanex.JiHua.Common.Controls
         public FormPlanSelector(string lastBeginStageNumber, int stageCount)
         {
             InitializeComponent();
+            this.Icon = ImageReader.AppIcon;
             this.lbStageInfo.Text = string.Format("起始期号：{0}　计算期数：{1}", string.IsNullOrEmpty(lastBeginStageNumber) ? "最新" : lastBeginStageNumber, stageCount);
             this.Load += FormPlanSelector_Load;
             this.FormClosed += (s, e) => ClientService.Proxy.CustomServiceRequestCompleted -= Proxy_CustomServiceRequestCompleted;
