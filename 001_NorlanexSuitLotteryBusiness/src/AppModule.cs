@@ -30,6 +30,29 @@ namespace Norlanex.Suit.Lottery.Business
                     return CN.Resource.AppModule_DataChart;
                 case AppModuleEnum.AppManager:
                     return CN.Resource.AppModule_AppManager;
+                // 主窗体（FormMain）的模块按钮
+                case AppModuleEnum.MainControl:
+                    return CN.Resource.AppModule_MainControl;
+                case AppModuleEnum.AppOA:
+                    return CN.Resource.AppModule_AppOA;
+                case AppModuleEnum.PlanChannel:
+                    return CN.Resource.AppModule_PlanChannel;
+                case AppModuleEnum.ShrinkControl:
+                    return CN.Resource.AppModule_ShrinkControl;
+                case AppModuleEnum.AppQQTrust:
+                    return CN.Resource.AppModule_AppQQTrust;
+                case AppModuleEnum.AppQQShortData:
+                    return CN.Resource.AppModule_AppQQShortData;
+                case AppModuleEnum.MessageBox:
+                    return CN.Resource.AppModule_MessageBox;
+                case AppModuleEnum.HallApply:
+                    return CN.Resource.AppModule_HallApply;
+                case AppModuleEnum.PlanHallManager:
+                    return CN.Resource.AppModule_PlanHallManager;
+                case AppModuleEnum.ConsultUser:
+                    return CN.Resource.AppModule_ConsultUser;
+                case AppModuleEnum.HallSetting:
+                    return CN.Resource.AppModule_HallSetting;
                 default:
                     return null;
             }

@@ -15,7 +15,7 @@ namespace NorlaNex.Suit.IM.CpCommon
         /// <summary>
         /// Holds the chat main form for the rest of the session. Calling Start again replaces it.
         /// </summary>
-        static FormMain imMianForm;
+        static IM.FormMain imMianForm;
 
         public static bool HasDlUser
         {
