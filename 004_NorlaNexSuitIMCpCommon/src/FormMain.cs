@@ -25,6 +25,7 @@ using Norlanex.Suit.Utilities.Mappings;
 using Norlanex.Suit.Utilities.Security;
 using Norlanex.Lottery.Entity;
 using Newtonsoft.Json.Linq;
+using Norlanex.Suit.Lottery.Business;
 
 namespace NorlaNex.Suit.IM.CpCommon
 {
@@ -905,7 +906,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                 return;
             }
             isMySelfPublishing = true;
-            UCPlanHallManager.PublishByMyself(idList, "推送当前方案");
+            UCConsolePlatform.PublishByMyself(idList, "推送当前方案");
         }
         private void UCConsolePlatform_MyselfPublishCompelated(object sender, PublishEventArgs e)
         {
@@ -1308,11 +1309,8 @@ namespace NorlaNex.Suit.IM.CpCommon
             this.FormClosing -= new FormClosingEventHandler(FormMain_FormClosing);
             JiHuaApp.Cache.IsUserLostSession = true;
             StopTimer();
-            // A new instance of this program is started by process name, to show the login, before
-            // this one exits.
-            System.Diagnostics.ProcessStartInfo info = new System.Diagnostics.ProcessStartInfo(System.Diagnostics.Process.GetCurrentProcess().ProcessName +
-                ".exe");
-            System.Diagnostics.Process.Start(info);
+            // A new instance of this program is started, to sign in again, before this one exits.
+            Program.StartAgain();
             System.Windows.Forms.Application.ExitThread();
             System.Windows.Forms.Application.Exit();
         }
