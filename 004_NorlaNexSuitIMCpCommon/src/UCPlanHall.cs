@@ -6,14 +6,10 @@ using System.Text;
 using System.Windows.Forms;
 
 using Norlanex.JiHua.Common;
-using Norlanex.Lottery.Business;
 using NorlaNex.Suit.IM;
 using Norlanex.Suit.Controls;
-using NorlaNex.Suit.Lottery;
-using Norlanex.Lottery.Common;
 using Norlanex.Suit.Utilities;
 using Norlanex.Lottery.Entity;
-using Norlanex.Lottery.Enum;
 using Norlanex.Suit.Controls.DataGridViewExs;
 using Norlanex.Suit.Controls.Theme;
 

@@ -12,14 +12,13 @@ using Norlanex.Lottery.Entity;
 using Norlanex.Suit.Controls;
 using Norlanex.Suit.Controls.Theme;
 using Norlanex.Suit.Core;
-using Norlanex.Suit.IM.Core.Organization;
+using NorlaNex.Suit.IM.Core.Organization;
 using Norlanex.Suit.Resources;
 using Norlanex.Suit.Utilities;
 using Norlanex.Suit.Utilities.Entities;
 using Norlanex.Suit.Utilities.Helpers;
 using System.Xml;
 using Norlanex.JiHua.Common.ClientService;
-using Norlanex.Lottery.Entity.AutoAssistProject;
 
 namespace NorlaNex.Suit.IM.CpCommon
 {
@@ -526,7 +525,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                         lbEmptyRemind = new LabelEx();
                         panelContent.Controls.Add(lbEmptyRemind);
                         lbEmptyRemind.Font = new Font(lbEmptyRemind.Font.FontFamily, 16, FontStyle.Bold);
-                        lbEmptyRemind.ForeColor = Theme.ColorMap.GetInstance(ColorDefine.BackGround_Tome100_Text_Transparent).Value;
+                        lbEmptyRemind.ForeColor = ColorMap.GetInstance(ColorDefine.BackGround_Tome100_Text_Transparent).Value;
                         lbEmptyRemind.Text = "没有计划厅可供当前用户使用";
                         using (Graphics g = this.CreateGraphics())
                         {

@@ -1,8 +1,8 @@
 using Norlanex.JiHua.Common;
 using Norlanex.JiHua.Common.Controls;
-using Norlanex.JiHua.Common.Tips;
 using Norlanex.Lottery.Entity;
 using Norlanex.Lottery.Module;
+using User = Norlanex.Lottery.Module.User;
 using Norlanex.Suit.Controls;
 using Norlanex.Suit.Controls.Theme;
 using Norlanex.Suit.Core;

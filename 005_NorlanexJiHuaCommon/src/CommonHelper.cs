@@ -434,6 +434,26 @@ namespace Norlanex.JiHua.Common
             label.Visible = true;
         }
 
+        /// <summary>
+        /// Shows the lock notice of a view the account may not use: the label (text may break at "&lt;br/&gt;") is put
+        /// on top of the host, centred, in large red letters.
+        /// </summary>
+        public static void SetNotPRemind(Control host, Norlanex.Suit.Controls.LabelEx label, string message)
+        {
+            if (label.Parent != host)
+            {
+                host.Controls.Add(label);
+            }
+            label.AutoSize = true;
+            label.Font = new Font(host.Font.FontFamily, 14, FontStyle.Bold);
+            label.ForeColor = remindColor;
+            label.BackColor = Color.Transparent;
+            label.Text = message;
+            label.Location = new Point(Math.Max(0, (host.Width - label.Width) / 2), Math.Max(0, (host.Height - label.Height) / 2));
+            label.Visible = true;
+            label.BringToFront();
+        }
+
         /// <summary>True when the box is empty; then the message is shown and the box gets the focus.</summary>
         public static bool ShowEmptyMessage(Control box, string message)
         {
