@@ -12,14 +12,13 @@ using Norlanex.Lottery.Entity;
 using Norlanex.Suit.Controls;
 using Norlanex.Suit.Controls.Theme;
 using Norlanex.Suit.Core;
-using Norlanex.Suit.IM.Core.Organization;
+using NorlaNex.Suit.IM.Core.Organization;
 using Norlanex.Suit.Resources;
 using Norlanex.Suit.Utilities;
 using Norlanex.Suit.Utilities.Entities;
 using Norlanex.Suit.Utilities.Helpers;
 using System.Xml;
 using Norlanex.JiHua.Common.ClientService;
-using Norlanex.Lottery.Entity.AutoAssistProject;
 
 namespace NorlaNex.Suit.IM.CpCommon
 {
