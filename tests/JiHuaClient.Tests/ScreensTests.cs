@@ -472,5 +472,35 @@ namespace JiHuaClient.Tests
                 }
             }
         }
+
+        [Fact]
+        public void PlanChannelViewComputesTheBackEndsChannelsAgainAfterEachDraw()
+        {
+            SignIn("viewer");
+            JiHuaApp.Cache.LotteryCode = LotteryInfo.ShortNameCode.FiveTen;
+            JiHuaApp.Cache.HistoryStages = History(261214001, "01,02,03,04,05", "04,06,01,02,03", "11,03,01,02,04", "05,04,01,02,03");
+            var channels = new BackEndPlanChannels(server.Store.DataFolder);
+            channels.Add("FiveTen", "万位三码", "02", "万", "2", 1, 3, 1, "F0+F1");
+            channels.Add("FiveTen", "千位新信道", "02", "千", "2");
+            using (var form = new Form())
+            {
+                var view = new UCPlanChannel { Dock = DockStyle.Fill };
+                form.Controls.Add(view);
+                form.Show();
+                var grid = Find<DataGridView>(view, "dtGrid");
+                PumpUntil(() => grid.Rows.Count == 2, "the channels");
+                var rows = (BindingList<UCPlanChannel.PlanChannelResultRow>)grid.DataSource;
+                Assert.Equal("05-05期 10,11,1", rows[0].NewestPlan);
+                Assert.Equal("没有公式", rows[1].NewestPlan);
+
+                lock (JiHuaApp.historylock)
+                {
+                    JiHuaApp.Cache.HistoryStages.Insert(0, History(261214005, "10,01,02,03,04")[0]);
+                }
+                view.UpdatePlanResultsAfterOpen();
+                Assert.Equal("05-05期 中", rows[0].LastResult);
+                Assert.StartsWith("06-06期", rows[0].NewestPlan);
+            }
+        }
     }
 }
