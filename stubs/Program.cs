@@ -4,8 +4,8 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Threading;
 using JiHuaStubs.BackEnd;
-using JiHuaStubs.QQ;
 using JiHuaStubs.IM;
+using JiHuaStubs.QQ;
 
 namespace JiHuaStubs
 {
@@ -48,17 +48,6 @@ namespace JiHuaStubs
                             stop.WaitOne();
                         }
                         return 0;
-                    case "qq":
-                        // qq [--port 18091] [--data stubs/data]: the QQ client stand-in, one folder per group under <data>/qq
-                        using (var qq = new QQClientStandIn(System.IO.Path.Combine(data, "qq"), options.TryGetValue("port", out value) ? int.Parse(value) : 18091))
-                        {
-                            qq.Start();
-                            Console.WriteLine("QQ client stand-in on {0}, received items in {1}; Ctrl+C stops it", qq.Url, qq.DataFolder);
-                            var stop = new ManualResetEvent(false);
-                            Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };
-                            stop.WaitOne();
-                        }
-                        return 0;
                     case "im":
                         // im [--port 8201] [--image-port 8202] [--data stubs/data]: the IM and image server stand-ins,
                         // signing in with the sessions of the back-end stand-in's data folder
@@ -68,6 +57,17 @@ namespace JiHuaStubs
                             var imAt = im.Start(options.TryGetValue("port", out value) ? int.Parse(value) : 8201);
                             var imagesAt = images.Start(options.TryGetValue("image-port", out value) ? int.Parse(value) : 8202);
                             Console.WriteLine("IM stand-in on {0}, image stand-in on {1}, sessions from {2}; Ctrl+C stops them", imAt, imagesAt, data);
+                            var stop = new ManualResetEvent(false);
+                            Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };
+                            stop.WaitOne();
+                        }
+                        return 0;
+                    case "qq":
+                        // qq [--port 18091] [--data stubs/data]: the QQ client stand-in, one folder per group under <data>/qq
+                        using (var qq = new QQClientStandIn(System.IO.Path.Combine(data, "qq"), options.TryGetValue("port", out value) ? int.Parse(value) : 18091))
+                        {
+                            qq.Start();
+                            Console.WriteLine("QQ client stand-in on {0}, received items in {1}; Ctrl+C stops it", qq.Url, qq.DataFolder);
                             var stop = new ManualResetEvent(false);
                             Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };
                             stop.WaitOne();
@@ -137,8 +137,8 @@ namespace JiHuaStubs
             }
             Console.Error.WriteLine("usage: JiHuaStubs <command> ... [--data folder]");
             Console.Error.WriteLine("  backend [--port 18080]                       the back-end stand-in (HTTP on 127.0.0.1)");
+            Console.Error.WriteLine("  im [--port 8201] [--image-port 8202]         the IM and image server stand-ins (TCP on 127.0.0.1)");
             Console.Error.WriteLine("  qq [--port 18091]                             the QQ client stand-in (HTTP on 127.0.0.1, a folder per group)");
-            Console.Error.WriteLine("  im [--port 8201] [--image-port 8202]           the IM and image server stand-ins (TCP on 127.0.0.1)");
             Console.Error.WriteLine("  adduser <name> <password> <type> <dl 0|1> [--product ssc] [--lottery code] [--owner name]");
             Console.Error.WriteLine("  adddraw <lottery> <stage> <values> [--time \"yyyy-MM-dd HH:mm:ss\"]");
             Console.Error.WriteLine("  gendraws <lottery> <count>");
