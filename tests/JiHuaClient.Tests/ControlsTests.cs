@@ -10,16 +10,9 @@ using Xunit;
 
 namespace JiHuaClient.Tests
 {
-    /// <summary>Mono's WinForms pumps would mix with other tests' message loops, so these run alone.</summary>
-    [CollectionDefinition("Controls", DisableParallelization = true)]
-    public class ControlsCollection
-    {
-    }
-
     /// <summary>
     /// Behaviour of the controls library that the screens rely on (runs under Xvfb).
     /// </summary>
-    [Collection("Controls")]
     public class ControlsTests
     {
         private sealed class MouseTabControl : TabControlEx

@@ -24,19 +24,16 @@ namespace Norlanex.Suit.Controls.Theme
 
         private ColorMap(string name, Color value, Color endValue, float alpha, float position)
         {
-            Name = name;
-            Alpha = Math.Max(0f, Math.Min(1f, alpha));
-            Value = Color.FromArgb((int)(255 * Alpha), value);
-            EndValue = Color.FromArgb((int)(255 * Alpha), endValue);
+            alpha = Math.Max(0f, Math.Min(1f, alpha));
+            Value = Color.FromArgb((int)(255 * alpha), value);
+            EndValue = Color.FromArgb((int)(255 * alpha), endValue);
             Position = position;
         }
 
-        public string Name { get; private set; }
-        /// <summary>颜色（已按 Alpha 处理透明度）</summary>
+        /// <summary>颜色（已按透明度处理）</summary>
         public Color Value { get; private set; }
         /// <summary>渐变段的结束颜色；单色时与 Value 相同</summary>
         public Color EndValue { get; private set; }
-        public float Alpha { get; private set; }
         /// <summary>在渐变中的位置（0..1）</summary>
         public float Position { get; private set; }
 
