@@ -18,10 +18,12 @@ namespace Norlanex.JiHua.Common
     /// UI and helper functions shared by the screens: running work on the UI thread, reminders, notices and
     /// progress windows, reading back-end replies, input checks, permission gates and the client log files.
     /// </summary>
-    public static partial class CommonHelper
+    public static class CommonHelper
     {
         private static readonly object logLock = new object();
         private static readonly Color remindColor = Color.OrangeRed;
+        /// <summary>Delay timers not yet fired (held here so they are not collected before they fire).</summary>
+        private static readonly HashSet<System.Threading.Timer> pendingTimers = new HashSet<System.Threading.Timer>();
 
         #region UI thread
 
@@ -109,9 +111,17 @@ namespace Norlanex.JiHua.Common
             System.Threading.Timer timer = null;
             timer = new System.Threading.Timer(_ =>
             {
+                lock (pendingTimers)
+                {
+                    pendingTimers.Remove(timer);
+                }
                 timer.Dispose();
                 Post(owner, work, false);
             }, null, Timeout.Infinite, Timeout.Infinite);
+            lock (pendingTimers)
+            {
+                pendingTimers.Add(timer);
+            }
             timer.Change(delay, TimeSpan.FromMilliseconds(-1));
         }
 
@@ -208,51 +218,77 @@ namespace Norlanex.JiHua.Common
             };
         }
 
-        /// <summary>Returns an action that closes the window from any thread (once).</summary>
-        private static Action Closer(Func<Form> window)
+        /// <summary>
+        /// A helper window shown on the UI thread and closed from any thread, once. Closing before the window was
+        /// built means it is never shown.
+        /// </summary>
+        private class HelperWindow
         {
-            int closed = 0;
-            return () =>
+            private readonly object sync = new object();
+            private Form form;
+            private bool closed;
+
+            /// <summary>Shows the window unless it was closed already.</summary>
+            public void Show(Form window)
             {
-                if (Interlocked.Exchange(ref closed, 1) == 1)
+                lock (sync)
                 {
-                    return;
+                    if (closed)
+                    {
+                        window.Dispose();
+                        return;
+                    }
+                    form = window;
                 }
-                var form = window();
-                if (form == null || form.IsDisposed)
+                window.Show();
+            }
+
+            public void Close()
+            {
+                Form window;
+                lock (sync)
+                {
+                    if (closed)
+                    {
+                        return;
+                    }
+                    closed = true;
+                    window = form;
+                }
+                if (window == null || window.IsDisposed)
                 {
                     return;
                 }
                 Action close = () =>
                 {
-                    if (!form.IsDisposed)
+                    if (!window.IsDisposed)
                     {
-                        form.Close();
+                        window.Close();
                     }
                 };
-                if (form.IsHandleCreated && form.InvokeRequired)
+                if (window.IsHandleCreated && window.InvokeRequired)
                 {
-                    form.BeginInvoke(close);
+                    window.BeginInvoke(close);
                 }
                 else
                 {
                     close();
                 }
-            };
+            }
         }
 
         /// <summary>A borderless reminder that closes itself after ms milliseconds; the returned action closes it earlier.</summary>
         private static Action Remind(string message, int ms)
         {
-            Form toast = null;
-            var close = Closer(() => toast);
+            var window = new HelperWindow();
+            Action close = window.Close;
             if (!CanShowWindow(message))
             {
                 return close;
             }
             Post(null, () =>
             {
-                toast = NewHelperWindow("", new Size(320, 64));
+                var toast = NewHelperWindow("", new Size(320, 64));
                 toast.FormBorderStyle = FormBorderStyle.FixedToolWindow;
                 toast.BackColor = Color.LightYellow;
                 toast.Controls.Add(NewTextLabel(message, Color.Black));
@@ -263,7 +299,7 @@ namespace Norlanex.JiHua.Common
                     close();
                 };
                 toast.FormClosed += (s, e) => timer.Dispose();
-                toast.Show();
+                window.Show(toast);
                 timer.Start();
             }, true);
             return close;
@@ -306,30 +342,29 @@ namespace Norlanex.JiHua.Common
         /// <summary>A progress window with the message; the returned action closes it. With lockMainWindow the main window is disabled meanwhile.</summary>
         private static Action Progress(string message, bool lockMainWindow)
         {
-            Form dialog = null;
-            Form locked = null;
-            var closeWindow = Closer(() => dialog);
+            var window = new HelperWindow();
+            Action closeWindow = window.Close;
             if (!CanShowWindow(message))
             {
                 return closeWindow;
             }
             Post(null, () =>
             {
-                dialog = NewHelperWindow("请稍候", new Size(300, 110));
+                var dialog = NewHelperWindow("请稍候", new Size(300, 110));
                 dialog.FormBorderStyle = FormBorderStyle.FixedToolWindow;
                 dialog.ControlBox = false;
                 dialog.Controls.Add(NewTextLabel(message, Color.Black));
                 dialog.Controls.Add(new ProgressBar { Style = ProgressBarStyle.Marquee, Dock = DockStyle.Bottom, Height = 16 });
                 if (lockMainWindow)
                 {
-                    locked = MainWindow();
+                    var locked = MainWindow();
                     if (locked != null)
                     {
                         locked.Enabled = false;
-                        dialog.FormClosed += (s, e) => locked.Enabled = true;
+                        dialog.Disposed += (s, e) => locked.Enabled = true;
                     }
                 }
-                dialog.Show();
+                window.Show(dialog);
             }, true);
             return closeWindow;
         }

@@ -290,5 +290,47 @@ namespace JiHuaClient.Tests
                 Assert.Equal(uiThread, ranOn);
             }
         }
+
+        [Fact]
+        public void ProgressDialogClosesFromAWorkerAndNeverShowsWhenClosedFirst()
+        {
+            using (var form = new Form())
+            {
+                form.Show();
+                JiHuaApp.Cache.MainForm = form;
+                int before = Application.OpenForms.Count;
+                var close = CommonHelper.ShowProcessDialog("正在加载...", true);
+                Assert.Equal(before + 1, Application.OpenForms.Count);
+                Assert.False(form.Enabled);
+                ThreadPool.QueueUserWorkItem(_ => close());
+                var until = DateTime.Now.AddSeconds(10);
+                while (Application.OpenForms.Count > before && DateTime.Now < until)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(10);
+                }
+                Assert.Equal(before, Application.OpenForms.Count);
+                Assert.True(form.Enabled);
+
+                // closed before the UI thread built it: it never appears
+                RunOnWorker(() => CommonHelper.ShowProcessDialog("x")());
+                Assert.Equal(before, Application.OpenForms.Count);
+            }
+        }
+
+        private static void RunOnWorker(Action work)
+        {
+            var done = new ManualResetEventSlim();
+            ThreadPool.QueueUserWorkItem(_ => { work(); done.Set(); });
+            while (!done.IsSet)
+            {
+                Application.DoEvents();
+            }
+            for (int i = 0; i < 20; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(5);
+            }
+        }
     }
 }
