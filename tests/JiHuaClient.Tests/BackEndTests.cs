@@ -298,23 +298,18 @@ namespace JiHuaClient.Tests
             {
                 form.Show();
                 JiHuaApp.Cache.MainForm = form;
-                int before = Application.OpenForms.Count;
+                var before = Application.OpenForms.Cast<Form>().ToList();
                 var close = CommonHelper.ShowProcessDialog("正在加载...", true);
-                Assert.Equal(before + 1, Application.OpenForms.Count);
+                var dialog = Application.OpenForms.Cast<Form>().Single(f => !before.Contains(f));
                 Assert.False(form.Enabled);
-                ThreadPool.QueueUserWorkItem(_ => close());
-                var until = DateTime.Now.AddSeconds(10);
-                while (Application.OpenForms.Count > before && DateTime.Now < until)
-                {
-                    Application.DoEvents();
-                    Thread.Sleep(10);
-                }
-                Assert.Equal(before, Application.OpenForms.Count);
+                RunOnWorker(() => close());
+                Assert.True(dialog.IsDisposed);
                 Assert.True(form.Enabled);
 
                 // closed before the UI thread built it: it never appears
+                before = Application.OpenForms.Cast<Form>().ToList();
                 RunOnWorker(() => CommonHelper.ShowProcessDialog("x")());
-                Assert.Equal(before, Application.OpenForms.Count);
+                Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => !before.Contains(f));
             }
         }
 
