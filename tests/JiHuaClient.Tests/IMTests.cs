@@ -457,7 +457,7 @@ namespace JiHuaClient.Tests
                 string unknown = new string('f', 32);
                 receiver.MsgToRichTextBox(new Message { Content = "abcd", ImageInfo = "2,m1|5," + unknown + "|", SendTime = new DateTime(2026, 1, 2, 3, 4, 5) }, false, "其他");
                 int title = "其他  03:04:05\n".Length;
-                Assert.Equal("其他  03:04:05\nabcd\n", receiver.RecordTextBox.Text);
+                Assert.Equal("其他  03:04:05\nabcd", receiver.RecordTextBox.Text.TrimEnd('\n')); // blank lines below make room for the pictures
                 Assert.Equal(string.Format("{0},m1|{1},{2}|", title + 2, title + 5, unknown), receiver.RecordTextBox.GetImageInfo());
                 Assert.Equal(new[] { unknown }, receiver.needRecPictures.Select(p => p.Name));
                 receiver.ClearRecordMsgTextBox();

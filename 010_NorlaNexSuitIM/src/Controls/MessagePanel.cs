@@ -191,6 +191,7 @@ namespace NorlaNex.Suit.IM.Controls
             string content = msg.Content ?? "";
             int last = 0;      // characters of content already shown
             int stream = 0;    // positions already shown: text characters plus pictures
+            int tallest = 0;
             foreach (string part in (msg.ImageInfo ?? "").Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries))
             {
                 string[] info = part.Split(',');
@@ -204,9 +205,15 @@ namespace NorlaNex.Suit.IM.Controls
                 txtRecord.Select(txtRecord.TextLength, 0);
                 Image image = FindImage(info[1]);
                 MyPicture pic = txtRecord.addGifControl(info[1], image ?? Properties.Resources.Wait, PictureBoxSizeMode.AutoSize);
+                pic.ShowImage(pic.Image, MyPicture.MaxChatSize);
+                tallest = Math.Max(tallest, pic.Height);
                 if (image == null) waiting.Add(pic);
             }
             txtRecord.AppendText(content.Substring(last) + "\n");
+            // Pictures sit over the text: blank lines below the message make room for the tallest one.
+            int lineHeight = Math.Max(1, (msg.Font ?? txtRecord.Font).Height);
+            if (tallest > lineHeight)
+                txtRecord.AppendText(new string('\n', (tallest - 1) / lineHeight));
             txtRecord.Select(start, txtRecord.TextLength - start);
             if (msg.Font != null) txtRecord.SelectionFont = msg.Font;
             txtRecord.SelectionColor = msg.Color;

@@ -291,7 +291,7 @@ namespace NorlaNex.Suit.IM.Core.ClientService
                     foreach (MyPicture pic in waiting.Where(p => p.Name == file.MD5).ToList())
                     {
                         using (var img = System.Drawing.Image.FromFile(path))
-                            pic.Image = new System.Drawing.Bitmap(img);
+                            pic.ShowImage(new System.Drawing.Bitmap(img), MyPicture.MaxChatSize);
                         waiting.Remove(pic);
                     }
                 });
@@ -302,7 +302,8 @@ namespace NorlaNex.Suit.IM.Core.ClientService
         #region 发送
         /// <summary>
         /// 发送房间消息 (text, or an ImageFileMsg after its picture was uploaded). Checks the room rights:
-        /// 聊天室_发送图片 for pictures, 聊天室_发送表情 for faces, 聊天室_发送文本 for text.
+        /// 聊天室_发送图片 for pictures, 聊天室_发送表情 for faces, 聊天室_发送文本 for text; a refused right
+        /// raises NoPermission and nothing is sent.
         /// </summary>
         public bool SendMsgToGroup(Message msg, Room room)
         {
@@ -313,8 +314,10 @@ namespace NorlaNex.Suit.IM.Core.ClientService
             }
             else
             {
-                bool faces = (msg.ImageInfo ?? "").Split('|').Any(p => p.Contains(",") && p.Substring(p.IndexOf(',') + 1).Length < 32);
-                if (faces && !Permission.Room.Check("聊天室_发送表情", msg)) return false;
+                var names = (msg.ImageInfo ?? "").Split('|').Where(p => p.Contains(",")).Select(p => p.Substring(p.IndexOf(',') + 1)).ToList();
+                // faces are named by their key, pictures by their MD5 (32 characters)
+                if (names.Any(n => n.Length < 32) && !Permission.Room.Check("聊天室_发送表情", msg)) return false;
+                if (names.Any(n => n.Length >= 32) && !Permission.Room.Check("聊天室_发送图片", msg)) return false;
                 if (!string.IsNullOrEmpty(msg.Content) && !Permission.Room.Check("聊天室_发送文本", msg)) return false;
             }
             if (string.IsNullOrEmpty(msg.to)) msg.to = room.RoomID.ToString(CultureInfo.InvariantCulture);
