@@ -107,7 +107,7 @@ namespace JiHuaClient.Tests
         }
 
         [Fact]
-        public void TheImWindowSignsInWithTheAppSessionAndJoinsTheUsersRoom()
+        public void IMHelperStartSignsInWithTheSessionJoinsTheRoomAndKeepsTheChat()
         {
             var owner = SignIn(71, "owner71");
             CreateRoom(owner, "主页团队");
@@ -116,54 +116,64 @@ namespace JiHuaClient.Tests
             WaitFor(() => owner.Room.UserIdList.Contains(72), "invited");
 
             Global.ServerEP = serverEP;
-            App.SessionID = "app-session";
-            App.Auth.UserID = 72;
-            App.Auth.UserName = "app72";
+            NorlaNex.Suit.IM.Core.Data.SQLiteDBHelper.connectionString = "Data Source=" + Path.Combine(Global.PictureFolder, "user.s3db");
+            var cache = Norlanex.JiHua.Common.JiHuaApp.Cache;
+            var saved = new object[] { cache.SessionID, cache.UserID, cache.UserName, cache.UserType, cache.ProductCode };
+            cache.SessionID = "app-session";
+            cache.UserID = 72;
+            cache.UserName = "app72";
+            cache.UserType = "经销商"; // its IM rights refuse faces and pictures in the room
+            cache.ProductCode = "ssc";
             int uiThread = Thread.CurrentThread.ManagedThreadId;
             var raisedOn = new List<int>();
             bool connected = false;
+            string got = null;
             EventHandler roomChanged = (o, e) => { if (App.Room != null) raisedOn.Add(Thread.CurrentThread.ManagedThreadId); };
             EventHandler<NorlaNex.Suit.IM.Core.Net.TCP.ConnectStateChangedEventArgs> connectChanged = (o, e) => connected = e.Connected;
+            ReciveRoomMsgHandler onMsg = (m, title) => got = title + ":" + m.Content;
             App.RoomInfoChanged += roomChanged;
             App.ConnectStateChanged += connectChanged;
-            var form = new NorlaNex.Suit.IM.FormMain();
+            App.ReciveRoomMsgComplated += onMsg;
             try
             {
-                form.FormMain_Load(null, null);
+                NorlaNex.Suit.IM.CpCommon.IMHelper.Start();
                 WaitFor(() => raisedOn.Count > 0, "room joined");
                 Assert.True(connected);
                 Assert.Equal(uiThread, raisedOn[0]);
-                Assert.Equal(new object[] { "主页团队", 71, 2, ShowType.Online, "小王", "a@b.c", "小王" },
-                    new object[] { App.Room.RoomName, App.Room.CreateUserID, App.Room.Users.Count, App.Room.Users[71].ShowType, App.UserInfo.GetDisplayName(), App.UserInfo.Email, App.Auth.RealUserName });
-                Assert.Same(App.Session.Room, App.Room);
+                Assert.Equal(new object[] { "主页团队", 71, 2, ShowType.Online, "小王", "a@b.c", "小王", "ssc" },
+                    new object[] { App.Room.RoomName, App.Room.CreateUserID, App.Room.Users.Count, App.Room.Users[71].ShowType, App.UserInfo.GetDisplayName(), App.UserInfo.Email, App.Auth.RealUserName, App.ProductCode });
 
-                // chat both ways is kept in the user database and the room's record window reads it
-                NorlaNex.Suit.IM.Core.Data.SQLiteDBHelper.connectionString = "Data Source=" + Path.Combine(Global.PictureFolder, "user.s3db");
-                string got = null;
-                ReciveRoomMsgHandler onMsg = (m, title) => got = title + ":" + m.Content;
-                App.ReciveRoomMsgComplated += onMsg;
+                // chat both ways; a face is refused by the account's rights; the room's record window reads the kept chat
                 var ownerGot = new ConcurrentQueue<Message>();
                 owner.ReciveRoomMsgComplated += (m, title) => ownerGot.Enqueue(m);
                 owner.SendMsgToGroup(new Message { Content = "来自群主" }, owner.Room);
                 WaitFor(() => got != null, "app receives");
-                App.ReciveRoomMsgComplated -= onMsg;
                 Assert.Equal("owner71:来自群主", got);
+                App.OnSendMsgToGroup(new Message { Content = "笑脸", ImageInfo = "2,m1|" }, App.Room);
                 App.OnSendMsgToGroup(new Message { Content = "我的回复" }, App.Room);
                 WaitFor(() => ownerGot.Count == 1, "owner receives");
+                Assert.Equal("我的回复", ownerGot.Single().Content);
                 App.ShowRoomMessageRecordForm("");
                 var record = Application.OpenForms.OfType<FormMessageRecord>().Single();
                 string text = record.RecordTextBox.Text;
                 record.Close();
-                Assert.Matches("^owner71  [0-9:]{8}\n来自群主\n小王  [0-9:]{8}\n我的回复\n$", text);
+                Assert.Matches("^owner71  [0-9:]{8}\\n来自群主\\n小王  [0-9:]{8}\\n我的回复\\n$", text);
+
+                // going offline ends the link
+                App.OnShowTypeChanged(this, new NorlaNex.Suit.IM.Core.Controls.ShowType.ShowTypeEventArgs(ShowType.Exit, ""));
+                WaitFor(() => !connected && owner.Room.Users[72].ShowType == ShowType.OffLine, "offline");
             }
             finally
             {
                 App.RoomInfoChanged -= roomChanged;
                 App.ConnectStateChanged -= connectChanged;
-                form.Close();
-                form.Dispose();
+                App.ReciveRoomMsgComplated -= onMsg;
+                cache.SessionID = (string)saved[0];
+                cache.UserID = (int)saved[1];
+                cache.UserName = (string)saved[2];
+                cache.UserType = (string)saved[3];
+                cache.ProductCode = (string)saved[4];
             }
-            Assert.Null(App.Room);
         }
 
         [Fact]
