@@ -392,8 +392,12 @@ namespace NorlaNex.Suit.IM.CpCommon
                         isForceClose = true;
                         isNeedSendLoginOffAction = false;
                         StopTimer();
-                        MessageBoxHelper.Provider.MessageWarning(this, message, "警告");
-                        ReturnToLogin();
+                        // The reply arrives on a worker thread; the warning and the exit run on the UI thread.
+                        CommonHelper.BeginInvoke(this, () =>
+                        {
+                            MessageBoxHelper.Provider.MessageWarning(this, message, "警告");
+                            ReturnToLogin();
+                        }, true);
                         break;
                     case "PER":
                         if (JiHuaBusiness.IsForOtherSite)
@@ -1562,12 +1566,13 @@ namespace NorlaNex.Suit.IM.CpCommon
                     item.IsSelect = false;
                 }
             }
-            if (boxItem == messageItemBox)
+            // Modules without a button (boxItem null) are views; a missing message or apply button is null too.
+            if (boxItem != null && boxItem == messageItemBox)
             {
                 //打开消息记录
                 IM.App.ShowRoomMessageRecordForm("message");
             }
-            else if(boxItem == applyRecordBox)
+            else if (boxItem != null && boxItem == applyRecordBox)
             {
                 IM.App.ShowRoomMessageRecordForm("apply");
             }
