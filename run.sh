@@ -3,7 +3,7 @@
 # an account the stand-in command created:
 #   mono stubs/bin/Debug/net48/JiHuaStubs.exe adduser <name> <password> User 1
 #   ./run.sh <name> <password>
-# Without a display ($DISPLAY empty) the program runs under Xvfb. The stand-ins keep their data in stubs/data
+# Without a display ($DISPLAY empty) the program runs on a virtual one (Xvfb). The stand-ins keep their data in stubs/data
 # and stop when the program ends.
 set -e
 cd "$(dirname "$0")"
@@ -29,8 +29,17 @@ for port in 18080 8201 18091; do
     sleep 0.1
   done
 done
-if [ -n "$DISPLAY" ]; then
-  mono bin/Debug/net48/JiHuaClient.exe "$1" "$2"
-else
-  xvfb-run -a -s "-screen 0 1280x800x24" mono bin/Debug/net48/JiHuaClient.exe "$1" "$2"
+if [ -z "$DISPLAY" ]; then
+  # no display: a virtual one (Xvfb) for the program's windows
+  n=90
+  while [ -e /tmp/.X$n-lock ]; do n=$((n + 1)); done
+  Xvfb :$n -screen 0 1280x800x24 > /dev/null 2>&1 &
+  pids="$pids $!"
+  export DISPLAY=:$n
+  sleep 1
 fi
+mono bin/Debug/net48/JiHuaClient.exe "$1" "$2"
+# a return to sign-in (the server ended the session) starts the program again: the stand-ins stay while it runs
+while pgrep -f "JiHuaClient.exe $1 " > /dev/null; do
+  sleep 1
+done
