@@ -8,7 +8,7 @@ using System.Drawing;
 using Norlanex.Suit.Controls.Tools;
 using System.IO;
 using NorlaNex.Suit.IM.Core.Enmu;
-using NorlaNex.Suit.IM.Controls.MessagePanel;
+using NorlaNex.Suit.IM.Controls;
 using NorlaNex.Suit.IM.Core;
 using NorlaNex.Suit.IM.Properties;
 using Norlanex.Suit.Utilities;

@@ -546,36 +546,43 @@ namespace NorlaNex.Suit.IM.CpCommon
 			// TsmShowUserVcard
 			// 
 			this.TsmShowUserVcard.Size = new System.Drawing.Size(160, 22);
+			this.TsmShowUserVcard.Text = "查看资料";
 			this.TsmShowUserVcard.Click += new System.EventHandler(this.TsmShowUserVcard_Click);
 			// 
 			// TsmCreateUser
 			// 
 			this.TsmCreateUser.Size = new System.Drawing.Size(160, 22);
+			this.TsmCreateUser.Text = "邀请成员";
 			this.TsmCreateUser.Click += new System.EventHandler(this.TsmCreateUser_Click);
 			// 
 			// TsmDelUser
 			// 
 			this.TsmDelUser.Size = new System.Drawing.Size(160, 22);
+			this.TsmDelUser.Text = "踢出房间";
 			this.TsmDelUser.Click += new System.EventHandler(this.TsmDelUser_Click);
 			// 
 			// tsmSubManager
 			// 
 			this.tsmSubManager.Size = new System.Drawing.Size(160, 22);
+			this.tsmSubManager.Text = "设为管理员";
 			this.tsmSubManager.Click += new System.EventHandler(this.tsmSubManager_Click);
 			// 
 			// tsmCancelSubManager
 			// 
 			this.tsmCancelSubManager.Size = new System.Drawing.Size(160, 22);
+			this.tsmCancelSubManager.Text = "取消管理员";
 			this.tsmCancelSubManager.Click += new System.EventHandler(this.tsmCancelSubManager_Click);
 			// 
 			// tsmNoTalkUser
 			// 
 			this.tsmNoTalkUser.Size = new System.Drawing.Size(160, 22);
+			this.tsmNoTalkUser.Text = "禁言";
 			this.tsmNoTalkUser.Click += new System.EventHandler(this.tsmNoTalkUser_Click);
 			// 
 			// tsmCancelNotalk
 			// 
 			this.tsmCancelNotalk.Size = new System.Drawing.Size(160, 22);
+			this.tsmCancelNotalk.Text = "取消禁言";
 			this.tsmCancelNotalk.Click += new System.EventHandler(this.tsmCancelNotalk_Click);
 			// 
 			// panel

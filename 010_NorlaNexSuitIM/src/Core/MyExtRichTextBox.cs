@@ -26,6 +26,8 @@ namespace NorlaNex.Suit.IM.Core
         private bool hot;
         private bool inserting;
         private Control paintedParent;
+        private int disabledBorderWidth = 1;
+        private int lineNumberWidth;
 
         public MyExtRichTextBox()
         {
@@ -37,6 +39,10 @@ namespace NorlaNex.Suit.IM.Core
         public Color DisabledBorderColor { get { return disabledBorderColor; } set { disabledBorderColor = value; InvalidateBorder(); } }
         /// <summary>Show the active border while the mouse is over the box.</summary>
         public bool HotTrack { get; set; }
+        /// <summary>Width of the border drawn while the box is disabled (0: none).</summary>
+        public int DisabledBorderWidth { get { return disabledBorderWidth; } set { disabledBorderWidth = Math.Max(0, value); InvalidateBorder(); } }
+        /// <summary>Width of the left gutter in which the line numbers are drawn (0: no line numbers); the text is indented by it.</summary>
+        public int LineNumberWidth { get { return lineNumberWidth; } set { lineNumberWidth = Math.Max(0, value); IndentForLineNumbers(); Invalidate(); } }
 
         /// <summary>The text without the pictures' place-holder characters.</summary>
         public override string Text
@@ -148,6 +154,7 @@ namespace NorlaNex.Suit.IM.Core
         protected override void OnTextChanged(EventArgs e)
         {
             Sync();
+            IndentForLineNumbers();
             base.OnTextChanged(e);
         }
 
@@ -163,6 +170,54 @@ namespace NorlaNex.Suit.IM.Core
             base.OnResize(eventargs);
         }
 
+        #region line numbers
+        /// <summary>Keeps the text out of the line-number gutter (the whole text is indented by LineNumberWidth).</summary>
+        private void IndentForLineNumbers()
+        {
+            if (lineNumberWidth == 0 || inserting || !IsHandleCreated || TextLength == 0) return;
+            int start = SelectionStart, length = SelectionLength;
+            inserting = true;
+            try
+            {
+                Select(0, TextLength);
+                if (SelectionIndent != lineNumberWidth) SelectionIndent = lineNumberWidth;
+                Select(start, length);
+            }
+            finally
+            {
+                inserting = false;
+            }
+        }
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            IndentForLineNumbers();
+        }
+
+        protected override void WndProc(ref System.Windows.Forms.Message m)
+        {
+            base.WndProc(ref m);
+            if (m.Msg == 0x000F && lineNumberWidth > 0 && TextLength > 0) // WM_PAINT: numbers over the gutter
+            {
+                using (Graphics g = CreateGraphics())
+                using (Brush brush = new SolidBrush(SystemColors.GrayText))
+                {
+                    int lines = GetLineFromCharIndex(TextLength) + 1;
+                    for (int i = 0; i < lines; i++)
+                    {
+                        int first = GetFirstCharIndexFromLine(i);
+                        if (first < 0) break;
+                        Point at = GetPositionFromCharIndex(first);
+                        if (at.Y > ClientSize.Height) break;
+                        if (at.Y + Font.Height >= 0)
+                            g.DrawString((i + 1).ToString(), Font, brush, new RectangleF(0, at.Y, lineNumberWidth, Font.Height));
+                    }
+                }
+            }
+        }
+        #endregion
+
         #region border
         protected override void OnParentChanged(EventArgs e)
         {
@@ -176,10 +231,10 @@ namespace NorlaNex.Suit.IM.Core
         {
             if (!Visible) return;
             Color c = !Enabled ? disabledBorderColor : (Focused || (HotTrack && hot)) ? activeBorderColor : borderColor;
-            if (c.IsEmpty) return;
+            if (c.IsEmpty || (!Enabled && disabledBorderWidth == 0)) return;
             Rectangle r = Bounds;
             r.Inflate(1, 1);
-            using (Pen pen = new Pen(c))
+            using (Pen pen = new Pen(c, Enabled ? 1 : disabledBorderWidth))
                 e.Graphics.DrawRectangle(pen, r.X, r.Y, r.Width - 1, r.Height - 1);
         }
 

@@ -18,6 +18,10 @@ namespace NorlaNex.Suit.IM
     /// <summary>A room chat message arrived; title is the sender's display name.</summary>
     public delegate void ReciveRoomMsgHandler(Message msg, string title);
 
+    /// <summary>Fills the home console's personal-info box in place of its default fill (UCConsoleUserInfo).</summary>
+    public delegate void UpdateUserInfoAction(Norlanex.Suit.Controls.BSEForms.Panel panel, System.Windows.Forms.Label lbMyR,
+        Norlanex.Suit.Controls.LabelEx lbEmail, Norlanex.Suit.Controls.LabelEx lbQQ, Norlanex.Suit.Controls.LabelEx lbSex);
+
     /// <summary>用户名片点击; UserID -1 asks to invite a user.</summary>
     public class ShowUserVcardClickEventArgs : EventArgs
     {

@@ -1,0 +1,13 @@
+// Namespaces the home-console files import (UCConsoleMiddlePanel, UCConsolePlatform) that hold no type they use.
+// Declared empty so that those using lines resolve.
+namespace NorlaNex.Suit.BaseForm
+{
+}
+
+namespace NorlaNex.Suit.Core.Utility
+{
+}
+
+namespace Norlanex.Suit.Utilities.Controls
+{
+}
