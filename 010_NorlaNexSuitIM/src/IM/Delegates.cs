@@ -18,7 +18,7 @@ namespace NorlaNex.Suit.IM
     /// <summary>A room chat message arrived; title is the sender's display name.</summary>
     public delegate void ReciveRoomMsgHandler(Message msg, string title);
 
-    /// <summary>Fills the home console's personal-info box in place of its default fill (UCConsoleUserInfo).</summary>
+    /// <summary>Fills the personal info box in place of its default fill (panel, edition label, e-mail, QQ, sex).</summary>
     public delegate void UpdateUserInfoAction(Norlanex.Suit.Controls.BSEForms.Panel panel, System.Windows.Forms.Label lbMyR,
         Norlanex.Suit.Controls.LabelEx lbEmail, Norlanex.Suit.Controls.LabelEx lbQQ, Norlanex.Suit.Controls.LabelEx lbSex);
 
