@@ -81,6 +81,7 @@ namespace JiHuaClient.Tests
                 s.Stop();
             }
             host.Dispose();
+            DropHandlersOfDisposedViews();
             JiHuaApp.Cache.MainForm = null;
             JiHuaApp.Cache.UserInfo = null;
             JiHuaApp.Cache.UserID = 0;
@@ -103,6 +104,30 @@ namespace JiHuaClient.Tests
             }
             catch (IOException)
             {
+            }
+        }
+
+        /// <summary>
+        /// The views subscribe to the IM client's static events and never leave (the program keeps them for its
+        /// lifetime); after a test their handlers are taken off so that the next test's views get the events.
+        /// </summary>
+        private static void DropHandlersOfDisposedViews()
+        {
+            foreach (var field in typeof(App).GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static))
+            {
+                var handlers = field.GetValue(null) as Delegate;
+                if (handlers == null)
+                {
+                    continue;
+                }
+                foreach (var d in handlers.GetInvocationList())
+                {
+                    if (d.Target is Control)
+                    {
+                        handlers = Delegate.Remove(handlers, d);
+                    }
+                }
+                field.SetValue(null, handlers);
             }
         }
 
@@ -191,6 +216,23 @@ namespace JiHuaClient.Tests
             return view;
         }
 
+        /// <summary>Creates a hall of the signed-in user on the back end (as FormHallRename does).</summary>
+        private static void AddHall(string name)
+        {
+            var reply = Proxy.CustomService("AddCPPlanHall", new PlanChannelHall { PlanChannelHallName = name, LotteryTypeID = "CQSSC" }, null, null, false);
+            Assert.True(reply.Result.Success, reply.Result.Message);
+        }
+
+        private static DataGridViewCellMouseEventArgs CellClick(int column, int row)
+        {
+            return new DataGridViewCellMouseEventArgs(column, row, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+        }
+
+        private static string[] Cells(DataGridView grid)
+        {
+            return grid.Rows.Cast<DataGridViewRow>().Select(r => (HallInfo)r.DataBoundItem).Select(h => h.Text1 + "|" + h.Text2 + "|" + h.Text3).ToArray();
+        }
+
         [Fact]
         public void TeamSearchTellsMissingTeamsAndJoiningSendsTheApplyToTheOwner()
         {
@@ -277,6 +319,110 @@ namespace JiHuaClient.Tests
             PumpUntil(() => Find<Label>(view, "lbLotteryName").Text.Contains("261214021"), "draw title");
             var balls = ((Norlanex.Suit.Controls.PaintItems.PaintItemColloctionController)Field(view, "titleLeftController")).PaintItemCollection;
             Assert.Equal(new[] { "1", "2", "3", "4", "5" }, balls.Cast<Norlanex.Suit.Controls.PaintItems.PaintBallItem>().Select(b => b.Text));
+        }
+        [Fact]
+        public void HallListsFilterSelectAndKeepFavouritesInTheLocalDatabase()
+        {
+            SignIn("shop", "user");
+            CreateTeam("方案团");
+            foreach (var name in new[] { "一号方案", "二号方案", "三号方案", "四号方案" })
+            {
+                AddHall(name);
+            }
+            var view = Show(new UCConsoleMiddlePanel { Dock = DockStyle.Fill });
+            view.LoadData();
+            PumpUntil(() => JiHuaApp.Cache.MyHalls.Count == 4, "halls loaded");
+            int changed = 0;
+            view.CurrentHallChanged += (o, e) => changed++;
+            var all = Find<DataGridView>(view, "dtAllPlan");
+            var fav = Find<DataGridView>(view, "dtFPlan");
+            view.UpdateAllPlanDatas(JiHuaApp.Cache.MyHalls[0]);
+            view.UpdateAllFavoriteDatas();
+            PumpUntil(() => all.Rows.Count == 2, "all plans three to a row");
+            Assert.Equal(new[] { "一号方案|二号方案|三号方案", "四号方案||" }, Cells(all));
+            Assert.Equal(1, changed);
+
+            Find<Control>(view, "txtPlanFilter").Text = "二";
+            PumpUntil(() => all.Rows.Count == 1, "filtered");
+            Assert.Equal(new[] { "二号方案||" }, Cells(all));
+            Find<Control>(view, "txtPlanFilter").Text = "";
+            PumpUntil(() => all.Rows.Count == 2, "filter cleared");
+
+            // select the second hall, favour it twice (the second time is refused), then the third
+            Call(view, "dtAllPlan_CellMouseClick", all, CellClick(1, 0));
+            Assert.Equal("二号方案", view.CurrentHall.PlanChannelHallName);
+            Assert.Equal(2, changed);
+            Call(view, "tsmAddFavorite_Click", null, EventArgs.Empty);
+            Call(view, "tsmAddFavorite_Click", null, EventArgs.Empty);
+            Call(view, "dtAllPlan_CellMouseClick", all, CellClick(2, 0));
+            Call(view, "tsmdtFovatite_Click", null, EventArgs.Empty);
+            PumpUntil(() => fav.Rows.Count == 1 && Cells(fav)[0] == "二号方案|三号方案|", "favourites");
+            var dal = new UserHallFavoriteDal();
+            Assert.Equal(2, dal.GetAllFavoriteIds("ssc", JiHuaApp.Cache.UserID).Count);
+
+            // a favourite selected from the favourites grid is removed; clearing empties the list
+            Call(view, "dtFPlan_CellMouseClick", fav, CellClick(0, 0));
+            Assert.Equal("二号方案", view.CurrentHall.PlanChannelHallName);
+            Call(view, "tsmDeleteF_Click", null, EventArgs.Empty);
+            PumpUntil(() => Cells(fav).SequenceEqual(new[] { "三号方案||" }), "one removed");
+            Call(view, "tsmClear_Click", null, EventArgs.Empty);
+            PumpUntil(() => fav.Rows.Count == 0, "cleared");
+            Assert.Empty(dal.GetAllFavoriteIds("ssc", JiHuaApp.Cache.UserID));
+        }
+
+        [Fact]
+        public void NoticeAndRoomBoxFollowTheRoomAndTheLastDrawFillsTheBalls()
+        {
+            SignIn("teamboss", "0");
+            var notice = Show(new UCConsoleNotice { Dock = DockStyle.Left, Width = 200 });
+            var open = Show(new UCConsoleOpenInfo { Dock = DockStyle.Top, Height = 160 });
+            var txt = (Control)Field(notice, "txtNotice");
+            Assert.Equal("", txt.Text);
+            CreateTeam("公告团队");
+            var change = new ChangeRoom
+            {
+                type = type.ChangeRoom, RoomID = App.Room.RoomID, RoomName = App.Room.RoomName, UserIDs = App.Room.UserIDs,
+                SubManagers = App.Room.SubManagers, TemporaryUsers = App.Room.TemporaryUsers, Notice = "今晚八点开会", ProductCode = "ssc", RoomCode = App.Room.RoomCode
+            };
+            App.ChangRoomInfoAysnc(change, "");
+            PumpUntil(() => txt.Text == "今晚八点开会", "notice shown");
+
+            // the room box shows the team code and the owner is kept as the lottery helper
+            var box = (Norlanex.Suit.Controls.KeywordControl)Field(open, "keyRoomInfo");
+            PumpUntil(() => box.ValueText == App.Room.RoomCode, "room box");
+            var setting = new UserSettingDal().SingleOrDefaultSetting(JiHuaApp.Cache.UserID, "ssc", "LOTTERY", "HELPER");
+            Assert.Equal(App.Room.CreateUserID.ToString(), setting.SettingValue);
+
+            var stage = new PlanComputeStage { FullStageNumber = 1214033, OpenTime = DateTime.Now, StageOpenFullValue = "9,8,7,6,5" };
+            open.InitLastStage(stage);
+            var panel = (Control)Field(open, "panel");
+            Assert.Equal(JiHuaApp.Cache.LotteryName + "（第1214033期）", panel.Text);
+            var balls = ((Norlanex.Suit.Controls.PaintItems.PaintItemColloctionController)Field(open, "titleLeftController")).PaintItemCollection;
+            Assert.Equal(new[] { "9", "8", "7", "6", "5" }, balls.Cast<Norlanex.Suit.Controls.PaintItems.PaintBallItem>().Select(b => b.Text));
+        }
+
+        [Fact]
+        public void UserInfoBoxShowsTheAccountAndPresenceReachesTheRoom()
+        {
+            var other = OtherUser("watcher", "1");
+            SignIn("me", "1");
+            CreateTeam("状态团队");
+            Assert.True(App.Session.InviteUser("watcher"));
+            PumpUntil(() => other.Room != null && other.Room.Users.Count == 2, "watcher in the room");
+            var view = Show(new UCConsoleUserInfo { Dock = DockStyle.Left, Width = 230 });
+            var panel = (Norlanex.Suit.Controls.BSEForms.Panel)Field(view, "panel");
+            PumpUntil(() => panel.Text == "me的个人信息", "info box");
+            // an unpaid agent-edition account is offered a top-up
+            Assert.Equal("充值", panel.OperatorText);
+
+            var selector = (NorlaNex.Suit.IM.Core.Controls.ShowType)Field(view, "showType");
+            selector.Choose(ShowType.Away);
+            PumpUntil(() => other.Room.Users[JiHuaApp.Cache.UserID].ShowType == ShowType.Away, "presence reaches the room");
+            // the exit item closes the main window
+            bool closed = false;
+            host.FormClosed += (o, e) => closed = true;
+            selector.Choose(ShowType.Exit);
+            Assert.True(closed);
         }
     }
 }
