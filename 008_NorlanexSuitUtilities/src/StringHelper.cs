@@ -1,12 +1,12 @@
 namespace Norlanex.Suit.Utilities
 {
-    /// <summary>String tests used by the input checks of the plan screens.</summary>
+    /// <summary>字符串辅助方法.</summary>
     public static class StringHelper
     {
-        /// <summary>True for null, "" and text of white space only (nothing worth sending or saving).</summary>
-        public static bool IsEmpty(string text)
+        /// <summary>True when the text is null, empty or only white space (an input box left blank).</summary>
+        public static bool IsEmpty(string str)
         {
-            return StringValidate.IsNullOrWhiteSpace(text);
+            return StringValidate.IsNullOrWhiteSpace(str);
         }
     }
 }

@@ -223,6 +223,45 @@ namespace JiHuaClient.Tests
             Assert.True(reply.Result.Success, reply.Result.Message);
         }
 
+        /// <summary>A hall of the signed-in user with one checked plan over the first digit (as the hall editor saves it).</summary>
+        private static int AddPlannedHall(string name)
+        {
+            var reply = Proxy.CustomService("AddCPPlanHall", new PlanChannelHall { PlanChannelHallName = name, LotteryTypeID = "CQSSC", LastStageCount = 20, OnceDisplayNumber = 5, PlanSeparator = "----", PlanRemindMessage = "仅供参考" }, null, null, false);
+            Assert.True(reply.Result.Success, reply.Result.Message);
+            int hallId = int.Parse(reply.KeyValues["NewHallID"]);
+            var planRef = new PlanChannelHallRef
+            {
+                PlanChannelHallID = hallId, PlanChannelName = "万位定位", PlanComputeType = "定位", PlanComputePosition = "第1位",
+                ResultNumberCount = 2, StageRangeCount = 3, Expression = "F0+F1", IsCheck = "Y", LotteryTypeID = "CQSSC"
+            };
+            reply = Proxy.CustomService("AddCPHallRef", planRef, null, null, false);
+            Assert.True(reply.Result.Success, reply.Result.Message);
+            return hallId;
+        }
+
+        /// <summary>The draw history FormMain keeps (newest first), from draws added to the stand-in.</summary>
+        private void LoadHistory(int count)
+        {
+            var stages = server.Store.GenerateDraws("CQSSC", count)
+                .Select(d => new PlanComputeStage { FullStageNumber = d.FullStageNumber, OpenTime = d.OpenTime, StageOpenFullValue = d.StageOpenFullValue })
+                .OrderByDescending(d => d.FullStageNumber).ToList();
+            JiHuaApp.Cache.HistoryStages = stages;
+            JiHuaApp.Cache.LastStage = stages[0];
+        }
+
+        /// <summary>FormMain's part of a publish: the result goes to the home view (UCConsolePlatform_MyselfPublishCompelated).</summary>
+        private EventHandler<PublishEventArgs> ResultsTo(Func<UCConsolePlatform> view, List<PublishEventArgs> seen)
+        {
+            return (o, e) =>
+            {
+                lock (seen)
+                {
+                    seen.Add(e);
+                }
+                CommonHelper.Invoke(() => view().RefreshRecords(e.HallIds.Select(i => i.ToString()).ToList(), new List<PlanChannelHallRecord>(e.Records)), view());
+            };
+        }
+
         private static DataGridViewCellMouseEventArgs CellClick(int column, int row)
         {
             return new DataGridViewCellMouseEventArgs(column, row, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
@@ -423,6 +462,60 @@ namespace JiHuaClient.Tests
             host.FormClosed += (o, e) => closed = true;
             selector.Choose(ShowType.Exit);
             Assert.True(closed);
+        }
+        [Fact]
+        public void HomeViewComputesTheCurrentHallsPlanAndShowsItOnlyPastTheExpiryGate()
+        {
+            SignIn("planner", "Member");
+            CreateTeam("计划团");
+            int hallId = AddPlannedHall("一号计划");
+            AddPlannedHall("二号计划");
+            LoadHistory(30);
+            UCConsolePlatform view = null;
+            var seen = new List<PublishEventArgs>();
+            var toView = ResultsTo(() => view, seen);
+            UCConsolePlatform.MyselfPublishCompelated += toView;
+            try
+            {
+                view = new UCConsolePlatform { Dock = DockStyle.Fill };
+                Show(view);
+                var show = Find<UCConsoleShowPlanPanel>(view, "ucConsoleShowPlanPanel");
+                var text = (Control)Field(show, "txtPlanResult");
+                PumpUntil(() => JiHuaApp.Cache.MyHalls.Count == 2 && seen.Count > 0, "halls loaded and the current hall computed");
+                // unpaid: the plan stays behind the gate and no auto-publish timer runs
+                PumpUntil(() => text.Text.Contains("已过期"), "the gate's message");
+                Assert.Null(Field(view, "fiveMinuteTimer"));
+                Assert.Equal(hallId, seen[0].Records.Single().PlanChannelHallID);
+
+                server.Store.SetPaid("planner", DateTime.Now.AddDays(30));
+                string message;
+                Assert.True(JiHuaLogin.Login("planner", "pw-planner", out message), message);
+                view.UpdateHallAndResult();
+                PumpUntil(() => text.Text.Contains("仅供参考"), "the computed plan shown");
+                Assert.Contains("----", text.Text);
+                Assert.True(File.Exists(Directory.GetFiles(folder, "planner*" + hallId + "PlanResult.xml").Single()), "the day's cache file");
+
+                // a paid Member: both auto-publish timers start and publish every checked hall at once
+                view.RefreshData();
+                PumpUntil(() => seen.Any(e => e.IsAll && e.Records.Count == 2), "auto-publish");
+                Assert.NotNull(Field(view, "fiveMinuteTimer"));
+                Assert.NotNull(Field(view, "tenMinuteTimer"));
+
+                // the latest record published on the back end is fetched and shown
+                var record = new PlanChannelHallRecord { PlanChannelHallID = hallId, LotteryTypeID = "CQSSC", RecordContent = "后台最新计划：3,8" };
+                Assert.True(Proxy.CustomService("PlanChannelHallRecordV5", record, null, null, false).Result.Success);
+                view.LoadRecord();
+                PumpUntil(() => text.Text.Contains("后台最新计划：3,8"), "latest record from the back end");
+            }
+            finally
+            {
+                UCConsolePlatform.MyselfPublishCompelated -= toView;
+                if (view != null)
+                {
+                    Call(view, "StopFive");
+                    Call(view, "StopTen");
+                }
+            }
         }
     }
 }
