@@ -564,7 +564,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             // 
             // colCheck
             // 
-            this.colCheck.DataPropertyName = "IsChecked";
+            this.colCheck.DataPropertyName = "IsCheck";
             this.colCheck.HeaderText = "";
             this.colCheck.Name = "colCheck";
             this.colCheck.Width = 46;

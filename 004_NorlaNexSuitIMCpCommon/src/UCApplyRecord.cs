@@ -293,6 +293,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             {
                 components.Dispose();
             }
+            if (disposing && refreshTimer != null) refreshTimer.Dispose();
             base.Dispose(disposing);
         }
 
