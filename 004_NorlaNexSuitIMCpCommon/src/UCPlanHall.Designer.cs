@@ -10,6 +10,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             {
                 components.Dispose();
             }
+            if (disposing && timer != null) timer.Dispose();
             base.Dispose(disposing);
         }
 

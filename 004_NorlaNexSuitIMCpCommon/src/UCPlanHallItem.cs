@@ -192,7 +192,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                             XmlElement recordsCache = Norlanex.Suit.Utilities.Helpers.FileHelper.LoadXmlElementFromCacheString(strRecordsCache);
                             // Rows with a repeated RecordID are skipped; the first one read is
                             // kept.
-                            DynamicItemList itemList = new DynamicItemList(recordsCache, "row", new List<string>() { "item" }, false);
+                            DynamicItemList itemList = new DynamicItemList(recordsCache, "row", new List<string>() { "row" }, false);
                             List<int> cacheRecordIds = new List<int>();
                             foreach (var item in itemList)
                             {
@@ -333,9 +333,10 @@ namespace NorlaNex.Suit.IM.CpCommon
                     {
                         foreach (var record in newRecords)
                         {
-                            // Only records newer than MaxRecordId are accepted. RecordID 0 is
-                            // always accepted but never stored as the maximum.
-                            if (this.MaxRecordId < record.RecordID || record.RecordID == 0)
+                            // Only records newer than MaxRecordId are accepted, and the cached
+                            // ones (MaxRecordId was read with them). RecordID 0 is always
+                            // accepted but never stored as the maximum.
+                            if (this.MaxRecordId < record.RecordID || record.RecordID == 0 || fromCache)
                             {
                                 if (record.RecordID != 0)
                                 {

@@ -97,17 +97,31 @@ namespace JiHuaClient.Tests
         /// <summary>Starts the IM stand-in over the back end's accounts, signs the IM in and creates the user's team.</summary>
         private void JoinOwnRoom(string roomName)
         {
-            im = ImBackEnd.CreateServer(server.Store);
-            Global.ServerEP = im.Start();
+            StartIm();
+            App.ChangRoomInfoAysnc(new ChangeRoom { type = type.Registory, RoomName = roomName, ProductCode = JiHuaApp.Cache.ProductCode }, "");
+            PumpUntil(() => App.Room != null, "the team is created");
+            Assert.Equal(JiHuaApp.Cache.UserID, App.Room.CreateUserID);
+        }
+
+        /// <summary>Signs the IM in with the signed-in account's session (IM stand-in over the back end's accounts).</summary>
+        private void StartIm()
+        {
+            if (im == null)
+            {
+                im = ImBackEnd.CreateServer(server.Store);
+                Global.ServerEP = im.Start();
+            }
+            if (imWindow != null)
+            {
+                imWindow.Close();
+                imWindow.Dispose();
+            }
             App.SessionID = JiHuaApp.Cache.SessionID;
             App.Auth.UserID = JiHuaApp.Cache.UserID;
             App.Auth.UserName = JiHuaApp.Cache.UserName;
             imWindow = new NorlaNex.Suit.IM.FormMain();
             imWindow.FormMain_Load(null, null);
             PumpUntil(() => App.Session != null && App.Session.Connected, "the IM signs in");
-            App.ChangRoomInfoAysnc(new ChangeRoom { type = type.Registory, RoomName = roomName, ProductCode = JiHuaApp.Cache.ProductCode }, "");
-            PumpUntil(() => App.Room != null, "the team is created");
-            Assert.Equal(JiHuaApp.Cache.UserID, App.Room.CreateUserID);
         }
 
         /// <summary>Draws added to the stand-in, loaded as the clock loads them (newest first).</summary>
@@ -409,7 +423,7 @@ namespace JiHuaClient.Tests
 
         private static List<T> Rows<T>(Control view)
         {
-            return Find<DataGridView>(view, "dtGrid").Rows.Cast<DataGridViewRow>().Select(r => (T)r.DataBoundItem).ToList();
+            return Find<DataGridView>(view, "dtGrid").Rows.Cast<DataGridViewRow>().Select(r => r.DataBoundItem).OfType<T>().ToList();
         }
 
         /// <summary>
@@ -426,7 +440,10 @@ namespace JiHuaClient.Tests
 
         private static void Tick(Control view, params string[] userNames)
         {
-            foreach (DataGridViewRow row in Find<DataGridView>(view, "dtGrid").Rows)
+            // the member list is rebuilt on a pool thread under the bound grid: wait until every row has its member
+            var grid = Find<DataGridView>(view, "dtGrid");
+            PumpUntil(() => grid.Rows.Cast<DataGridViewRow>().All(r => r.DataBoundItem is Member), "the rows are bound");
+            foreach (DataGridViewRow row in grid.Rows)
             {
                 row.Cells["colCheck"].Value = userNames.Contains(((Member)row.DataBoundItem).UserName);
             }
@@ -573,6 +590,167 @@ namespace JiHuaClient.Tests
             Click(again, "tsmRemove_Click");
             PumpUntil(() => Rows<MessageSession>(again).Count == 0, "the session is deleted");
             Assert.Equal("暂无聊天会话", Find<Control>(again, "lbMessageTitle").Text);
+        }
+
+        private PlanChannelHallRecord Publish(int hallId, string content)
+        {
+            var reply = Proxy.CustomService("PlanChannelHallRecordV5", new PlanChannelHallRecord { PlanChannelHallID = hallId, RecordContent = content, LotteryTypeID = JiHuaApp.Cache.LotteryCode }, null, null, false);
+            Assert.True(reply.Result.Success, reply.Result.Message);
+            return reply.GetResult<PlanChannelHallRecord>();
+        }
+
+        private static UCPlanHallItem OpenHall(UCPlanHall view)
+        {
+            return (UCPlanHallItem)Find<TabControl>(view, "tabControl").SelectedTab.Controls[0];
+        }
+
+        [Fact]
+        public void PlanHallViewerGroupsHallsOpensTabsPollsRecordsAndKeepsACache()
+        {
+            // the expert (room owner) makes a user hall and a system hall and publishes in both
+            SignIn("expert", EnumUserType.Host, true);
+            JoinOwnRoom("专家团队");
+            var userHall = CreateHall("专家甲厅");
+            var sysHall = Proxy.CustomService("AddCPPlanHall", new PlanChannelHall { PlanChannelHallName = "系统乙厅", PlanChannelHallType = PlanChannelHallType.SystemHall }, null, null, false).GetResult<PlanChannelHall>();
+            Publish(userHall.PlanChannelHallID, "第一期 计划A");
+            Publish(userHall.PlanChannelHallID, "第二期 计划B");
+            Publish(sysHall.PlanChannelHallID, "系统计划");
+
+            // a member of the team opens the viewer
+            SignIn("member", EnumUserType.Host, true, "expert");
+            StartIm();
+            PumpUntil(() => App.Room != null, "the member is in the expert's team");
+            LoadDraws(25);
+            JiHuaApp.Cache.MaxOpenTabPageCount = 1;
+            var view = Show(new UCPlanHall());
+            var tree = Tree(view, "treeViewHallList");
+            var tabs = Find<TabControl>(view, "tabControl");
+            PumpUntil(() => tree.Nodes.Count == 2 && tabs.TabCount == 1, "the halls are grouped and the first is opened");
+            Assert.Equal(new[] { "系统大厅", "专家建立的大厅" }, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
+            Assert.Equal("系统乙厅(" + sysHall.PlanChannelHallID + ")", tree.Nodes[0].Nodes[0].Text);
+            var first = OpenHall(view);
+            Assert.Equal(userHall.PlanChannelHallID, first.PlanChannelHallID);
+            PumpUntil(() => Find<RichTextBox>(first, "txtPlanResult").Text == "第二期 计划B", "the newest record is shown");
+            Assert.Single(first.Records);
+
+            // the tab limit, then the second hall
+            var sysNode = tree.Nodes[0].Nodes[0];
+            Call(view, "treeViewNormList_NodeMouseClick", tree, new TreeNodeMouseClickEventArgs(sysNode, MouseButtons.Left, 1, 0, 0));
+            Assert.Equal(1, tabs.TabCount);
+            JiHuaApp.Cache.MaxOpenTabPageCount = 5;
+            Call(view, "treeViewNormList_NodeMouseClick", tree, new TreeNodeMouseClickEventArgs(sysNode, MouseButtons.Left, 1, 0, 0));
+            var second = OpenHall(view);
+            Assert.Equal(sysHall.PlanChannelHallID, second.PlanChannelHallID);
+            PumpUntil(() => Find<RichTextBox>(second, "txtPlanResult").Text == "系统计划", "the system hall's record");
+            Assert.False(Find<Control>(second, "panelHallMember").Visible, "a system hall shows no members");
+
+            // a new record reaches the open tab at the next poll (the 30 s timer's LoadRecord)
+            server.Store.Write(st =>
+            {
+                st.Records.Add(new BackEndRecord { RecordID = st.NewId(), PlanChannelHallID = userHall.PlanChannelHallID, RecordContent = "第三期 计划C", CreateUserID = userHall.CreateUserID, CreateTime = DateTime.Now });
+                return 0;
+            });
+            int read = first.TodayReadCount;
+            view.LoadRecord();
+            PumpUntil(() => Find<RichTextBox>(first, "txtPlanResult").Text == "第三期 计划C", "the new record is shown");
+            Assert.Equal(read + 1, first.TodayReadCount);
+
+            // the history tab lists the draws held, newest first
+            var grid = Find<DataGridView>(view, "dtGrid");
+            Assert.Equal(25, grid.Rows.Count);
+            Assert.Equal(JiHuaApp.Cache.HistoryStages[0].FullStageNumber, ((PlanComputeStage)grid.Rows[0].DataBoundItem).FullStageNumber);
+
+            // the per-hall cache: a new tab of the hall starts from the record held
+            var again = new UCPlanHallItem();
+            again.Init(userHall);
+            Assert.Equal("第三期 计划C", again.Records.Single().RecordContent);
+            Assert.Equal(first.TodayReadCount, again.TodayReadCount);
+
+            // a hall its creator closed goes away with its tab
+            JiHuaApp.Cache.MyHalls = JiHuaApp.Cache.MyHalls.Where(h => h.PlanChannelHallID != sysHall.PlanChannelHallID).ToList();
+            view.UpdateHalls();
+            Assert.Equal(new[] { "专家建立的大厅" }, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
+            Assert.Equal(1, tabs.TabCount);
+        }
+
+        /// <summary>A click on the grid's cell, as the grid raises it.</summary>
+        private static void ClickCell(Control view, string column, int row)
+        {
+            var grid = Find<DataGridView>(view, "dtGrid");
+            Call(view, "dtGrid_CellMouseClick", grid, new DataGridViewCellMouseEventArgs(grid.Columns[column].Index, row, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)));
+        }
+
+        [Fact]
+        public void ApplyRecordsListAcceptBehindThePaidGateDeleteAndSearchATeam()
+        {
+            SignIn("boss", EnumUserType.Host, true);
+            JoinOwnRoom("老板团队");
+            string roomCode = App.Room.RoomCode;
+            server.Store.CreateAccount("joiner", "pw-joiner", EnumUserType.Host, true);
+            server.Store.AddApply("boss", "joiner", "邀请您加入老板团队");
+            string message;
+            Assert.True(JiHuaLogin.Login("joiner", "pw-joiner", out message), message);
+            StartIm();
+            JiHuaApp.Cache.MyMembers = new List<Norlanex.Lottery.Module.User>();
+            var view = Show(new UCApplyRecord());
+            PumpUntil(() => Rows<HallApply>(view).Count == 1, "the invitation is listed");
+            Assert.Equal("邀请您加入老板团队", Rows<HallApply>(view)[0].Remark);
+
+            // unpaid: the quota (ServiceState) is 0, the accept is refused before any request
+            ClickCell(view, "colProcess", 0);
+            Thread.Sleep(300);
+            Assert.Equal("S", server.Store.Read(st => st.Applies.Single().ApplyState));
+
+            // paid by the stand-in's own call, signed in again: accepted
+            server.Store.SetPaid("joiner", DateTime.Now.AddDays(30));
+            Assert.True(JiHuaLogin.Login("joiner", "pw-joiner", out message), message);
+            ClickCell(view, "colProcess", 0);
+            PumpUntil(() => Rows<HallApply>(view).Single().ApplyState == "A", "the invitation is accepted");
+            Assert.Equal("boss", server.Store.Read(st => st.FindAccount(st.FindAccount("joiner").OwnerID).UserName));
+
+            // the "ApplyRecord" message fills the list (FormMain calls SetData)
+            view.SetData(new List<HallApply>());
+            PumpUntil(() => Rows<HallApply>(view).Count == 0, "the list is replaced");
+
+            // 申请加入聊天室 opens the team search, which finds the team by its number
+            string found = null;
+            WhenDialog<FormHallSearch>(d => true, d =>
+            {
+                Find<Control>(d, "txtHallNumber").Text = roomCode;
+                Press(Find<Control>(d, "btnSearch"));
+                WhenDialog<FormHallSearch>(x => Find<Control>(x, "lbDes").Text.Length > 0, x =>
+                {
+                    found = Find<Control>(x, "lbDes").Text;
+                    x.Close();
+                });
+            });
+            Click(view, "tsmAdd_Click");
+            Assert.Contains("老板团队", found);
+        }
+
+        [Fact]
+        public void ApplyRecordsOfAnHAccountDeleteOnlyWaitingApplies()
+        {
+            server.Store.CreateAccount("owner", "pw", EnumUserType.Host, true);
+            SignIn("applicant", "H", true);
+            server.Store.AddApply("applicant", "owner", "申请加入");
+            var accepted = server.Store.AddApply("applicant", "owner", "再次申请");
+            server.Store.Write(st => st.Applies.Single(a => a.ApplyID == accepted.ApplyID).ApplyState = "A");
+            var view = Show(new UCApplyRecord());
+            var grid = Find<DataGridView>(view, "dtGrid");
+            PumpUntil(() => Rows<HallApply>(view).Count == 2, "the applies are listed");
+
+            // a handled apply among the selection: nothing is deleted
+            grid.SelectAll();
+            Click(view, "tsmDelete_Click");
+            Thread.Sleep(300);
+            Assert.Equal(2, server.Store.Read(st => st.Applies.Count));
+
+            grid.ClearSelection();
+            grid.Rows.Cast<DataGridViewRow>().Single(r => ((HallApply)r.DataBoundItem).ApplyState == "S").Selected = true;
+            Click(view, "tsmDelete_Click");
+            PumpUntil(() => Rows<HallApply>(view).Count == 1, "the waiting apply is deleted");
+            Assert.Equal("A", server.Store.Read(st => st.Applies.Single().ApplyState));
         }
     }
 }
