@@ -752,5 +752,55 @@ namespace JiHuaClient.Tests
             PumpUntil(() => Rows<HallApply>(view).Count == 1, "the waiting apply is deleted");
             Assert.Equal("A", server.Store.Read(st => st.Applies.Single().ApplyState));
         }
+
+        [Fact]
+        public void EditorAddsAndRemovesHallMembers()
+        {
+            SignIn("keeper", "3", true);
+            server.Store.CreateAccount("w9", "pw", EnumUserType.Host, true);
+            JoinOwnRoom("四号团队");
+            var hall = CreateHall("会员厅");
+            var view = Show(new UCPlanHallManager());
+            PumpUntil(() => Find<TabControl>(view, "tabControl").TabCount == 1, "the hall's editor opens");
+            var item = Editor(view);
+            var members = Find<TreeView>(item, "treeViewMember");
+
+            WhenDialog<FormAssignHalls>(d => true, d =>
+            {
+                Find<Control>(d, "txtUserName").Text = "w9";
+                Find<Button>(d, "btnOk").PerformClick();
+            });
+            Click(item, "tsmAddMember_Click");
+            PumpUntil(() => JiHuaApp.Cache.MyHalls.Single().UserRefs.Count == 1, "the member is in the hall");
+            // the editor's own tree follows when the manager refreshes (FormMain's "RefreshData" message)
+            view.RefreshData();
+            PumpUntil(() => members.Nodes.Count == 1, "the member is listed");
+            Assert.Equal("w9", members.Nodes[0].Text);
+
+            // nothing selected: no request
+            members.SelectedNode = null;
+            Click(item, "tmsDeleteMember_Click");
+            Thread.Sleep(300);
+            Assert.Single(ArrayOf(StoredHall(hall.PlanChannelHallID)["UserRefs"]));
+            members.SelectedNode = members.Nodes[0];
+            Click(item, "tmsDeleteMember_Click");
+            PumpUntil(() => JiHuaApp.Cache.MyHalls.Single().UserRefs.Count == 0, "the member is removed");
+            Assert.Empty(ArrayOf(StoredHall(hall.PlanChannelHallID)["UserRefs"]));
+        }
+
+        [Fact]
+        public void ManagerIsLockedForAnExpiredAccountAndForTrialUse()
+        {
+            SignIn("late", EnumUserType.Agent, false);
+            JoinOwnRoom("五号团队");
+            var view = Show(new UCPlanHallManager());
+            PumpUntil(() => !view.Enabled, "an expired account's manager is disabled");
+            host.Dispose();
+
+            JiHuaApp.Cache.UserType = EnumUserType.Guest;
+            view = Show(new UCPlanHallManager());
+            PumpUntil(() => !view.Enabled, "trial use is locked");
+            Assert.Equal("当前界面已锁定,请使用" + JiHuaApp.Cache.getClientTypeName() + "登录后使用!", Field<LabelEx>(view, "lbEmptyRemind").Text);
+        }
     }
 }
