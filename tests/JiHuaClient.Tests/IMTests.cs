@@ -19,17 +19,7 @@ using Message = NorlaNex.Suit.IM.Core.Protocol.Message;
 
 namespace JiHuaClient.Tests
 {
-    /// <summary>
-    /// Runs alone: under Mono the WinForms synchronisation context posts to the thread that first used it, so
-    /// these window tests must not run beside other tests that rely on it.
-    /// </summary>
-    [CollectionDefinition("IM", DisableParallelization = true)]
-    public class IMCollection
-    {
-    }
-
     /// <summary>The IM client (NorlaNex.Suit.IM) against the IM and image server stand-ins, in-process.</summary>
-    [Collection("IM")]
     public class IMTests : IDisposable
     {
         private readonly Dictionary<string, ImAccount> sessions = new Dictionary<string, ImAccount>();
@@ -413,8 +403,7 @@ namespace JiHuaClient.Tests
             var again = SignIn(52, "member52");
             WaitFor(() => forced && disconnected, "first sign-in logged off");
             Assert.True(member.IsForcedLogoff);
-            Assert.NotNull(again.Room);
-            WaitFor(() => seen.ShowType == ShowType.Online, "online again");
+            WaitFor(() => again.Room != null && seen.ShowType == ShowType.Online, "in the room and online again");
 
             again.Stop();
             WaitFor(() => seen.ShowType == ShowType.OffLine, "offline when the link ends");
