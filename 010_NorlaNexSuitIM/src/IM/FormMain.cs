@@ -10,7 +10,8 @@ namespace NorlaNex.Suit.IM
     /// <summary>
     /// IM 主窗口 (the IM client's own window, not the planning client's FormMain). Its load signs in to the
     /// IM server with App's session and joins the user's room; the host calls FormMain_Load directly to run
-    /// it hidden. When shown it lists the room and its members with their presence. Closing it signs out.
+    /// it hidden. When shown it lists the room and its members with their presence. Inside the host, closing it
+    /// by the user hides it; otherwise closing (or disposing) it signs out.
     /// </summary>
     public class FormMain : Form
     {
@@ -58,6 +59,17 @@ namespace NorlaNex.Suit.IM
             App.ShowTypeChanged += App_ShowTypeChanged;
             lbState.Text = "正在连接...";
             App.Start(this);
+        }
+
+        /// <summary>Inside the host the window only hides when the user closes it; the IM keeps running.</summary>
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            if (e.CloseReason == CloseReason.UserClosing && !App.IsRunAloneExe)
+            {
+                e.Cancel = true;
+                Hide();
+            }
+            base.OnFormClosing(e);
         }
 
         protected override void OnFormClosed(FormClosedEventArgs e)

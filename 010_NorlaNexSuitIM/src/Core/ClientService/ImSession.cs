@@ -147,16 +147,20 @@ namespace NorlaNex.Suit.IM.Core.ClientService
         private void Post(Action action)
         {
             ISynchronizeInvoke invoker = Invoker;
-            if (invoker != null && invoker.InvokeRequired)
+            if (invoker != null)
             {
                 try
                 {
-                    invoker.BeginInvoke(action, null);
-                    return;
+                    if (invoker.InvokeRequired)
+                    {
+                        invoker.BeginInvoke(action, null);
+                        return;
+                    }
                 }
-                catch (InvalidOperationException)
+                catch (Exception ex) when (ex is InvalidOperationException || ex is ObjectDisposedException)
                 {
-                    // the window is gone: handle on this thread
+                    // the UI thread's window is gone: nobody is left to tell
+                    return;
                 }
             }
             action();
