@@ -1,0 +1,521 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using JiHuaStubs.BackEnd;
+using JiHuaStubs.IM;
+using Norlanex.JiHua.Common;
+using Norlanex.JiHua.Common.ClientService;
+using Norlanex.Lottery.Entity;
+using Norlanex.Suit.Core;
+using Norlanex.Suit.Lottery.DataAccess;
+using Norlanex.Suit.SqliteHelper;
+using NorlaNex.Suit.IM;
+using NorlaNex.Suit.IM.Core;
+using NorlaNex.Suit.IM.Core.ClientService;
+using NorlaNex.Suit.IM.Core.Enmu;
+using NorlaNex.Suit.IM.Core.Protocol;
+using NorlaNex.Suit.IM.CpCommon;
+using Xunit;
+
+namespace JiHuaClient.Tests
+{
+    /// <summary>The home console's views run alone: they use the IM client, JiHuaApp.Cache and the Proxy, all process-wide.</summary>
+    [CollectionDefinition("H2Console", DisableParallelization = true)]
+    public class H2ConsoleCollection
+    {
+    }
+
+    /// <summary>
+    /// The home console (UCConsolePlatform and its panels, FormHallSearch, FormPublishPlan) over the back-end, IM
+    /// and QQ stand-ins started in-process, with an account signed in through the product's sign-in.
+    /// </summary>
+    [Collection("H2Console")]
+    public class H2ConsoleTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "jihua-h2-" + Guid.NewGuid().ToString("N"));
+        private readonly BackEndServer server;
+        private readonly ImServer im;
+        private readonly ImImageServer images;
+        private readonly Form host;
+        private readonly List<ImSession> others = new List<ImSession>();
+        private readonly string oldRoot = CoreCache.Instance.RootPath;
+        private readonly string oldConnect = SqliteDbFactory.ConnectString;
+        private NorlaNex.Suit.IM.FormMain imWindow;
+
+        public H2ConsoleTests()
+        {
+            Directory.CreateDirectory(Path.Combine(folder, "Data"));
+            string db = Path.Combine(folder, "Data", "user.s3db");
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "src.s3db"), db);
+            CoreCache.Instance.RootPath = folder;
+            DataAccessBase.FucDbFactory = s => new SqliteDbFactory(s ?? SqliteDbFactory.ConnectString);
+            SqliteDbFactory.ConnectString = "Data Source=" + db;
+            server = new BackEndServer(Path.Combine(folder, "backend"));
+            server.Start();
+            Proxy.BaseAddress = server.Url;
+            Proxy.SessionID = null;
+            im = ImBackEnd.CreateServer(server.Store);
+            Global.ServerEP = im.Start();
+            images = new ImImageServer();
+            Global.ImageServerEP = images.Start();
+            Global.PictureFolder = Path.Combine(folder, "pictures");
+            host = new Form { Width = 1040, Height = 640, StartPosition = FormStartPosition.Manual };
+            host.Show();
+            JiHuaApp.Cache.MainForm = host;
+            JiHuaApp.Cache.MyHalls = new List<PlanChannelHall>();
+            JiHuaApp.Cache.HistoryStages = new List<PlanComputeStage>();
+        }
+
+        public void Dispose()
+        {
+            if (imWindow != null)
+            {
+                imWindow.Close();
+                imWindow.Dispose();
+            }
+            foreach (var s in others)
+            {
+                s.Stop();
+            }
+            host.Dispose();
+            DropHandlersOfDisposedViews();
+            JiHuaApp.Cache.MainForm = null;
+            JiHuaApp.Cache.UserInfo = null;
+            JiHuaApp.Cache.UserID = 0;
+            JiHuaApp.Cache.MyHalls = new List<PlanChannelHall>();
+            JiHuaApp.Cache.HistoryStages = new List<PlanComputeStage>();
+            JiHuaApp.Cache.LastStage = null;
+            Proxy.SessionID = null;
+            im.Dispose();
+            images.Dispose();
+            server.Dispose();
+            CoreCache.Instance.RootPath = oldRoot;
+            SqliteDbFactory.ConnectString = oldConnect;
+            foreach (var f in Application.OpenForms.Cast<Form>().Where(f => f != host).ToList())
+            {
+                f.Dispose();
+            }
+            try
+            {
+                Directory.Delete(folder, true);
+            }
+            catch (IOException)
+            {
+            }
+        }
+
+        /// <summary>
+        /// The views subscribe to the IM client's static events and never leave (the program keeps them for its
+        /// lifetime); after a test their handlers are taken off so that the next test's views get the events.
+        /// </summary>
+        private static void DropHandlersOfDisposedViews()
+        {
+            foreach (var field in typeof(App).GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static))
+            {
+                var handlers = field.GetValue(null) as Delegate;
+                if (handlers == null)
+                {
+                    continue;
+                }
+                foreach (var d in handlers.GetInvocationList())
+                {
+                    if (d.Target is Control)
+                    {
+                        handlers = Delegate.Remove(handlers, d);
+                    }
+                }
+                field.SetValue(null, handlers);
+            }
+        }
+
+        /// <summary>Pumps the UI thread until the condition holds (fails after 10 s).</summary>
+        private static void PumpUntil(Func<bool> condition, string what)
+        {
+            var end = DateTime.Now.AddSeconds(10);
+            while (!condition())
+            {
+                Assert.True(DateTime.Now < end, "timed out: " + what);
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        private static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
+        }
+
+        private static object Field(object target, string name)
+        {
+            var t = target.GetType();
+            while (t.GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance) == null)
+            {
+                t = t.BaseType;
+            }
+            return t.GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).GetValue(target);
+        }
+
+        private static void Call(object target, string method, params object[] args)
+        {
+            target.GetType().GetMethod(method, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(target, args);
+        }
+
+        /// <summary>Creates the account on the stand-in, signs in through the product's sign-in and starts the program's IM session.</summary>
+        private BackEndAccount SignIn(string name, string type, string owner = null)
+        {
+            var account = server.Store.CreateAccount(name, "pw-" + name, type, true, "ssc", "CQSSC", owner);
+            string message;
+            Assert.True(JiHuaLogin.Login(name, "pw-" + name, out message), message);
+            App.SessionID = JiHuaApp.Cache.SessionID;
+            App.ProductCode = JiHuaApp.Cache.ProductCode;
+            App.Auth.UserID = JiHuaApp.Cache.UserID;
+            App.Auth.UserName = JiHuaApp.Cache.UserName;
+            imWindow = new NorlaNex.Suit.IM.FormMain();
+            imWindow.FormMain_Load(null, null);
+            PumpUntil(() => App.Session != null && App.Session.Connected && App.UserInfo != null, name + " signs in to the IM");
+            return account;
+        }
+
+        /// <summary>Another user of the IM stand-in (a separate session, as on another computer).</summary>
+        private ImSession OtherUser(string name, string type, string owner = null)
+        {
+            var account = server.Store.CreateAccount(name, "pw-" + name, type, true, "ssc", "CQSSC", owner);
+            string sid = server.Store.Write(st =>
+            {
+                var x = new BackEndSession { SessionID = Guid.NewGuid().ToString("N"), UserID = account.UserID, LoginTime = DateTime.Now };
+                st.Sessions.Add(x);
+                return x.SessionID;
+            });
+            var session = new ImSession { UserID = account.UserID, UserName = name, SessionID = sid, ServerEP = Global.ServerEP };
+            others.Add(session);
+            session.Start();
+            PumpUntil(() => session.Connected, name + " signs in");
+            return session;
+        }
+
+        /// <summary>The signed-in user creates a team through FormHallSearch in create mode.</summary>
+        private void CreateTeam(string name)
+        {
+            using (var form = new FormHallSearch(true))
+            {
+                form.Show(host);
+                Find<Control>(form, "txtHallNumber").Text = name;
+                Find<Button>(form, "btnAdd").PerformClick();
+            }
+            PumpUntil(() => App.Room != null, "team created");
+        }
+
+        private T Show<T>(T view) where T : Control
+        {
+            host.Controls.Add(view);
+            PumpUntil(() => view.IsHandleCreated, "view shown");
+            Application.DoEvents();
+            return view;
+        }
+
+        /// <summary>Creates a hall of the signed-in user on the back end (as FormHallRename does).</summary>
+        private static void AddHall(string name)
+        {
+            var reply = Proxy.CustomService("AddCPPlanHall", new PlanChannelHall { PlanChannelHallName = name, LotteryTypeID = "CQSSC" }, null, null, false);
+            Assert.True(reply.Result.Success, reply.Result.Message);
+        }
+
+        /// <summary>A hall of the signed-in user with one checked plan over the first digit (as the hall editor saves it).</summary>
+        private static int AddPlannedHall(string name)
+        {
+            var reply = Proxy.CustomService("AddCPPlanHall", new PlanChannelHall { PlanChannelHallName = name, LotteryTypeID = "CQSSC", LastStageCount = 20, OnceDisplayNumber = 5, PlanSeparator = "----", PlanRemindMessage = "仅供参考" }, null, null, false);
+            Assert.True(reply.Result.Success, reply.Result.Message);
+            int hallId = int.Parse(reply.KeyValues["NewHallID"]);
+            var planRef = new PlanChannelHallRef
+            {
+                PlanChannelHallID = hallId, PlanChannelName = "万位定位", PlanComputeType = "定位", PlanComputePosition = "第1位",
+                ResultNumberCount = 2, StageRangeCount = 3, Expression = "F0+F1", IsCheck = "Y", LotteryTypeID = "CQSSC"
+            };
+            reply = Proxy.CustomService("AddCPHallRef", planRef, null, null, false);
+            Assert.True(reply.Result.Success, reply.Result.Message);
+            return hallId;
+        }
+
+        /// <summary>The draw history FormMain keeps (newest first), from draws added to the stand-in.</summary>
+        private void LoadHistory(int count)
+        {
+            var stages = server.Store.GenerateDraws("CQSSC", count)
+                .Select(d => new PlanComputeStage { FullStageNumber = d.FullStageNumber, OpenTime = d.OpenTime, StageOpenFullValue = d.StageOpenFullValue })
+                .OrderByDescending(d => d.FullStageNumber).ToList();
+            JiHuaApp.Cache.HistoryStages = stages;
+            JiHuaApp.Cache.LastStage = stages[0];
+        }
+
+        /// <summary>FormMain's part of a publish: the result goes to the home view (UCConsolePlatform_MyselfPublishCompelated).</summary>
+        private EventHandler<PublishEventArgs> ResultsTo(Func<UCConsolePlatform> view, List<PublishEventArgs> seen)
+        {
+            return (o, e) =>
+            {
+                lock (seen)
+                {
+                    seen.Add(e);
+                }
+                CommonHelper.Invoke(() => view().RefreshRecords(e.HallIds.Select(i => i.ToString()).ToList(), new List<PlanChannelHallRecord>(e.Records)), view());
+            };
+        }
+
+        private static DataGridViewCellMouseEventArgs CellClick(int column, int row)
+        {
+            return new DataGridViewCellMouseEventArgs(column, row, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+        }
+
+        private static string[] Cells(DataGridView grid)
+        {
+            return grid.Rows.Cast<DataGridViewRow>().Select(r => (HallInfo)r.DataBoundItem).Select(h => h.Text1 + "|" + h.Text2 + "|" + h.Text3).ToArray();
+        }
+
+        [Fact]
+        public void TeamSearchTellsMissingTeamsAndJoiningSendsTheApplyToTheOwner()
+        {
+            var owner = OtherUser("boss", "0");
+            Assert.True(owner.ChangeRoomInfo(new ChangeRoom { type = type.Registory, RoomName = "红队", ProductCode = "ssc" }, ""));
+            PumpUntil(() => owner.Room != null, "owner's team");
+            IMSimpleActionInfo apply = null;
+            owner.RoomApplyReceived += a => apply = a;
+            SignIn("guest", "1");
+
+            using (var form = new FormHallSearch())
+            {
+                form.Show(host);
+                var code = Find<Control>(form, "txtHallNumber");
+                var add = Find<Button>(form, "btnAdd");
+                var des = Find<Control>(form, "lbDes");
+                code.Text = "999999";
+                Find<Button>(form, "btnSearch").PerformClick();
+                PumpUntil(() => des.Text.Contains("不存在"), "missing team told");
+                Assert.False(add.Enabled);
+
+                code.Text = owner.Room.RoomCode;
+                Find<Button>(form, "btnSearch").PerformClick();
+                PumpUntil(() => add.Enabled, "team found");
+                Assert.Contains("红队", des.Text);
+                add.PerformClick();
+            }
+            PumpUntil(() => apply != null, "apply reaches the owner");
+        }
+
+        [Fact]
+        public void RoomMembersShowPresenceAndOnlyTheCreatorsMenuChangesTheRoom()
+        {
+            SignIn("owner", "0");
+            CreateTeam("蓝队");
+            var member = OtherUser("member", "1", "owner");
+            Assert.True(App.Session.InviteUser("member"));
+            PumpUntil(() => App.Room.Users.Count == 2, "member invited");
+
+            var view = Show(new UCConsoleRoomUsers { Dock = DockStyle.Right, Width = 200 });
+            var panel = (Control)Field(view, "panel");
+            var list = (ListView)Field(view, "listView");
+            PumpUntil(() => panel.Text == "在线人数：2/2人", "both online");
+            Assert.Equal(new[] { "owner", "member" }, list.Items.Cast<ListViewItem>().Select(i => ((NorlaNex.Suit.IM.Core.Organization.exUser)i.Tag).UserName));
+            Assert.Equal(0, list.Items[0].ImageIndex);
+
+            // the creator's menu on a plain member: mute, then unmute, sub-manager on and off, kick
+            list.Items[1].Selected = true;
+            Assert.True(((ToolStripItem)Field(view, "tsmNoTalkUser")).Available);
+            Assert.False(((ToolStripItem)Field(view, "tsmCancelNotalk")).Available);
+            Call(view, "tsmNoTalkUser_Click", null, EventArgs.Empty);
+            PumpUntil(() => App.Room.TemporaryUserIds.Contains(member.UserID) && list.Items.Count == 2 && list.Items[1].ImageIndex == 3, "muted");
+            list.Items[1].Selected = true;
+            Call(view, "tsmCancelNotalk_Click", null, EventArgs.Empty);
+            PumpUntil(() => !App.Room.TemporaryUserIds.Contains(member.UserID), "unmuted");
+            list.Items[1].Selected = true;
+            Call(view, "tsmSubManager_Click", null, EventArgs.Empty);
+            PumpUntil(() => App.Room.SubManagerUserIds.Contains(member.UserID) && list.Items.Count == 2 && list.Items[1].ImageIndex == 1, "sub-manager");
+            list.Items[1].Selected = true;
+            Assert.True(((ToolStripItem)Field(view, "tsmCancelSubManager")).Available);
+            Call(view, "tsmCancelSubManager_Click", null, EventArgs.Empty);
+            PumpUntil(() => !App.Room.SubManagerUserIds.Contains(member.UserID), "sub-manager off");
+
+            // presence: the member leaves
+            member.Stop();
+            PumpUntil(() => panel.Text == "在线人数：1/2人", "member offline");
+            Assert.Equal(4, list.Items[1].ImageIndex);
+
+            list.Items[1].Selected = true;
+            Call(view, "TsmDelUser_Click", null, EventArgs.Empty);
+            PumpUntil(() => App.Room.Users.Count == 1 && list.Items.Count == 1, "member kicked");
+        }
+
+        [Fact]
+        public void UserOpenInfoShowsTheAccountAndTheLastDrawBalls()
+        {
+            SignIn("agent", "3");
+            var stage = new PlanComputeStage { FullStageNumber = 261214021, OpenTime = new DateTime(2026, 12, 14, 10, 20, 0), StageOpenFullValue = "1,2,3,4,5" };
+            JiHuaApp.Cache.LastStage = stage;
+            var view = Show(new UCConsoleUserOpenInfo { Dock = DockStyle.Top, Height = 40 });
+            Assert.Equal("代理商：", Find<Label>(view, "lbMyR").Text);
+            Assert.Equal("agent", Find<Label>(view, "lbUserName").Text);
+            view.InitLastStage(stage);
+            PumpUntil(() => Find<Label>(view, "lbLotteryName").Text.Contains("261214021"), "draw title");
+            var balls = ((Norlanex.Suit.Controls.PaintItems.PaintItemColloctionController)Field(view, "titleLeftController")).PaintItemCollection;
+            Assert.Equal(new[] { "1", "2", "3", "4", "5" }, balls.Cast<Norlanex.Suit.Controls.PaintItems.PaintBallItem>().Select(b => b.Text));
+        }
+        [Fact]
+        public void HallListsFilterSelectAndKeepFavouritesInTheLocalDatabase()
+        {
+            SignIn("shop", "user");
+            CreateTeam("方案团");
+            foreach (var name in new[] { "一号方案", "二号方案", "三号方案", "四号方案" })
+            {
+                AddHall(name);
+            }
+            var view = Show(new UCConsoleMiddlePanel { Dock = DockStyle.Fill });
+            view.LoadData();
+            PumpUntil(() => JiHuaApp.Cache.MyHalls.Count == 4, "halls loaded");
+            int changed = 0;
+            view.CurrentHallChanged += (o, e) => changed++;
+            var all = Find<DataGridView>(view, "dtAllPlan");
+            var fav = Find<DataGridView>(view, "dtFPlan");
+            view.UpdateAllPlanDatas(JiHuaApp.Cache.MyHalls[0]);
+            view.UpdateAllFavoriteDatas();
+            PumpUntil(() => all.Rows.Count == 2, "all plans three to a row");
+            Assert.Equal(new[] { "一号方案|二号方案|三号方案", "四号方案||" }, Cells(all));
+            Assert.Equal(1, changed);
+
+            Find<Control>(view, "txtPlanFilter").Text = "二";
+            PumpUntil(() => all.Rows.Count == 1, "filtered");
+            Assert.Equal(new[] { "二号方案||" }, Cells(all));
+            Find<Control>(view, "txtPlanFilter").Text = "";
+            PumpUntil(() => all.Rows.Count == 2, "filter cleared");
+
+            // select the second hall, favour it twice (the second time is refused), then the third
+            Call(view, "dtAllPlan_CellMouseClick", all, CellClick(1, 0));
+            Assert.Equal("二号方案", view.CurrentHall.PlanChannelHallName);
+            Assert.Equal(2, changed);
+            Call(view, "tsmAddFavorite_Click", null, EventArgs.Empty);
+            Call(view, "tsmAddFavorite_Click", null, EventArgs.Empty);
+            Call(view, "dtAllPlan_CellMouseClick", all, CellClick(2, 0));
+            Call(view, "tsmdtFovatite_Click", null, EventArgs.Empty);
+            PumpUntil(() => fav.Rows.Count == 1 && Cells(fav)[0] == "二号方案|三号方案|", "favourites");
+            var dal = new UserHallFavoriteDal();
+            Assert.Equal(2, dal.GetAllFavoriteIds("ssc", JiHuaApp.Cache.UserID).Count);
+
+            // a favourite selected from the favourites grid is removed; clearing empties the list
+            Call(view, "dtFPlan_CellMouseClick", fav, CellClick(0, 0));
+            Assert.Equal("二号方案", view.CurrentHall.PlanChannelHallName);
+            Call(view, "tsmDeleteF_Click", null, EventArgs.Empty);
+            PumpUntil(() => Cells(fav).SequenceEqual(new[] { "三号方案||" }), "one removed");
+            Call(view, "tsmClear_Click", null, EventArgs.Empty);
+            PumpUntil(() => fav.Rows.Count == 0, "cleared");
+            Assert.Empty(dal.GetAllFavoriteIds("ssc", JiHuaApp.Cache.UserID));
+        }
+
+        [Fact]
+        public void NoticeAndRoomBoxFollowTheRoomAndTheLastDrawFillsTheBalls()
+        {
+            SignIn("teamboss", "0");
+            var notice = Show(new UCConsoleNotice { Dock = DockStyle.Left, Width = 200 });
+            var open = Show(new UCConsoleOpenInfo { Dock = DockStyle.Top, Height = 160 });
+            var txt = (Control)Field(notice, "txtNotice");
+            Assert.Equal("", txt.Text);
+            CreateTeam("公告团队");
+            var change = new ChangeRoom
+            {
+                type = type.ChangeRoom, RoomID = App.Room.RoomID, RoomName = App.Room.RoomName, UserIDs = App.Room.UserIDs,
+                SubManagers = App.Room.SubManagers, TemporaryUsers = App.Room.TemporaryUsers, Notice = "今晚八点开会", ProductCode = "ssc", RoomCode = App.Room.RoomCode
+            };
+            App.ChangRoomInfoAysnc(change, "");
+            PumpUntil(() => txt.Text == "今晚八点开会", "notice shown");
+
+            // the room box shows the team code and the owner is kept as the lottery helper
+            var box = (Norlanex.Suit.Controls.KeywordControl)Field(open, "keyRoomInfo");
+            PumpUntil(() => box.ValueText == App.Room.RoomCode, "room box");
+            var setting = new UserSettingDal().SingleOrDefaultSetting(JiHuaApp.Cache.UserID, "ssc", "LOTTERY", "HELPER");
+            Assert.Equal(App.Room.CreateUserID.ToString(), setting.SettingValue);
+
+            var stage = new PlanComputeStage { FullStageNumber = 1214033, OpenTime = DateTime.Now, StageOpenFullValue = "9,8,7,6,5" };
+            open.InitLastStage(stage);
+            var panel = (Control)Field(open, "panel");
+            Assert.Equal(JiHuaApp.Cache.LotteryName + "（第1214033期）", panel.Text);
+            var balls = ((Norlanex.Suit.Controls.PaintItems.PaintItemColloctionController)Field(open, "titleLeftController")).PaintItemCollection;
+            Assert.Equal(new[] { "9", "8", "7", "6", "5" }, balls.Cast<Norlanex.Suit.Controls.PaintItems.PaintBallItem>().Select(b => b.Text));
+        }
+
+        [Fact]
+        public void UserInfoBoxShowsTheAccountAndPresenceReachesTheRoom()
+        {
+            var other = OtherUser("watcher", "1");
+            SignIn("me", "1");
+            CreateTeam("状态团队");
+            Assert.True(App.Session.InviteUser("watcher"));
+            PumpUntil(() => other.Room != null && other.Room.Users.Count == 2, "watcher in the room");
+            var view = Show(new UCConsoleUserInfo { Dock = DockStyle.Left, Width = 230 });
+            var panel = (Norlanex.Suit.Controls.BSEForms.Panel)Field(view, "panel");
+            PumpUntil(() => panel.Text == "me的个人信息", "info box");
+            // an unpaid agent-edition account is offered a top-up
+            Assert.Equal("充值", panel.OperatorText);
+
+            var selector = (NorlaNex.Suit.IM.Core.Controls.ShowType)Field(view, "showType");
+            selector.Choose(ShowType.Away);
+            PumpUntil(() => other.Room.Users[JiHuaApp.Cache.UserID].ShowType == ShowType.Away, "presence reaches the room");
+            // the exit item closes the main window
+            bool closed = false;
+            host.FormClosed += (o, e) => closed = true;
+            selector.Choose(ShowType.Exit);
+            Assert.True(closed);
+        }
+        [Fact]
+        public void HomeViewComputesTheCurrentHallsPlanAndShowsItOnlyPastTheExpiryGate()
+        {
+            SignIn("planner", "Member");
+            CreateTeam("计划团");
+            int hallId = AddPlannedHall("一号计划");
+            AddPlannedHall("二号计划");
+            LoadHistory(30);
+            UCConsolePlatform view = null;
+            var seen = new List<PublishEventArgs>();
+            var toView = ResultsTo(() => view, seen);
+            UCConsolePlatform.MyselfPublishCompelated += toView;
+            try
+            {
+                view = new UCConsolePlatform { Dock = DockStyle.Fill };
+                Show(view);
+                var show = Find<UCConsoleShowPlanPanel>(view, "ucConsoleShowPlanPanel");
+                var text = (Control)Field(show, "txtPlanResult");
+                PumpUntil(() => JiHuaApp.Cache.MyHalls.Count == 2 && seen.Count > 0, "halls loaded and the current hall computed");
+                // unpaid: the plan stays behind the gate and no auto-publish timer runs
+                PumpUntil(() => text.Text.Contains("已过期"), "the gate's message");
+                Assert.Null(Field(view, "fiveMinuteTimer"));
+                Assert.Equal(hallId, seen[0].Records.Single().PlanChannelHallID);
+
+                server.Store.SetPaid("planner", DateTime.Now.AddDays(30));
+                string message;
+                Assert.True(JiHuaLogin.Login("planner", "pw-planner", out message), message);
+                view.UpdateHallAndResult();
+                PumpUntil(() => text.Text.Contains("仅供参考"), "the computed plan shown");
+                Assert.Contains("----", text.Text);
+                Assert.True(File.Exists(Directory.GetFiles(folder, "planner*" + hallId + "PlanResult.xml").Single()), "the day's cache file");
+
+                // a paid Member: both auto-publish timers start and publish every checked hall at once
+                view.RefreshData();
+                PumpUntil(() => seen.Any(e => e.IsAll && e.Records.Count == 2), "auto-publish");
+                Assert.NotNull(Field(view, "fiveMinuteTimer"));
+                Assert.NotNull(Field(view, "tenMinuteTimer"));
+
+                // the latest record published on the back end is fetched and shown
+                var record = new PlanChannelHallRecord { PlanChannelHallID = hallId, LotteryTypeID = "CQSSC", RecordContent = "后台最新计划：3,8" };
+                Assert.True(Proxy.CustomService("PlanChannelHallRecordV5", record, null, null, false).Result.Success);
+                view.LoadRecord();
+                PumpUntil(() => text.Text.Contains("后台最新计划：3,8"), "latest record from the back end");
+            }
+            finally
+            {
+                UCConsolePlatform.MyselfPublishCompelated -= toView;
+                if (view != null)
+                {
+                    Call(view, "StopFive");
+                    Call(view, "StopTen");
+                }
+            }
+        }
+    }
+}
