@@ -163,6 +163,11 @@ namespace JiHuaClient.Tests
                 cache.UserName = (string)saved[2];
                 cache.UserType = (string)saved[3];
                 cache.ProductCode = (string)saved[4];
+                // App.Permission is process-wide: grant again what the account type's table refused
+                foreach (var group in new[] { App.Permission.Common, App.Permission.User, App.Permission.Group, App.Permission.Room })
+                    foreach (string key in new[] { "公共类型_消息文件发送", "单聊_创建单聊窗口", "单聊类型_发送语音", "聊天室_发送图片", "聊天室_发送语音", "聊天室_发送文档",
+                        "聊天室_发送表情", "聊天室_发起投票", "聊天室_修改属性", "聊天室_踢人及查看禁言列表", "聊天室_连接方式" })
+                        group[key] = true;
             }
         }
 
