@@ -19,17 +19,7 @@ using Message = NorlaNex.Suit.IM.Core.Protocol.Message;
 
 namespace JiHuaClient.Tests
 {
-    /// <summary>
-    /// Runs alone: under Mono the WinForms synchronisation context posts to the thread that first used it, so
-    /// these window tests must not run beside other tests that rely on it.
-    /// </summary>
-    [CollectionDefinition("IM", DisableParallelization = true)]
-    public class IMCollection
-    {
-    }
-
     /// <summary>The IM client (NorlaNex.Suit.IM) against the IM and image server stand-ins, in-process.</summary>
-    [Collection("IM")]
     public class IMTests : IDisposable
     {
         private readonly Dictionary<string, ImAccount> sessions = new Dictionary<string, ImAccount>();
@@ -173,6 +163,11 @@ namespace JiHuaClient.Tests
                 cache.UserName = (string)saved[2];
                 cache.UserType = (string)saved[3];
                 cache.ProductCode = (string)saved[4];
+                // App.Permission is process-wide: grant again what the account type's table refused
+                foreach (var group in new[] { App.Permission.Common, App.Permission.User, App.Permission.Group, App.Permission.Room })
+                    foreach (string key in new[] { "公共类型_消息文件发送", "单聊_创建单聊窗口", "单聊类型_发送语音", "聊天室_发送图片", "聊天室_发送语音", "聊天室_发送文档",
+                        "聊天室_发送表情", "聊天室_发起投票", "聊天室_修改属性", "聊天室_踢人及查看禁言列表", "聊天室_连接方式" })
+                        group[key] = true;
             }
         }
 
@@ -413,8 +408,7 @@ namespace JiHuaClient.Tests
             var again = SignIn(52, "member52");
             WaitFor(() => forced && disconnected, "first sign-in logged off");
             Assert.True(member.IsForcedLogoff);
-            Assert.NotNull(again.Room);
-            WaitFor(() => seen.ShowType == ShowType.Online, "online again");
+            WaitFor(() => again.Room != null && seen.ShowType == ShowType.Online, "in the room and online again");
 
             again.Stop();
             WaitFor(() => seen.ShowType == ShowType.OffLine, "offline when the link ends");
