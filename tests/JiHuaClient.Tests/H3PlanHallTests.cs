@@ -671,6 +671,12 @@ namespace JiHuaClient.Tests
             view.UpdateHalls();
             Assert.Equal(new[] { "专家建立的大厅" }, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
             Assert.Equal(1, tabs.TabCount);
+
+            // the manager lists only the user's own halls: none for the member
+            host.Dispose();
+            var manager = Show(new UCPlanHallManager());
+            PumpUntil(() => Field<LabelEx>(manager, "lbEmptyRemind")?.Visible == true, "no own hall");
+            Assert.Empty(Tree(manager, "treeViewHallList").Nodes);
         }
 
         /// <summary>A click on the grid's cell, as the grid raises it.</summary>
