@@ -17,6 +17,7 @@ namespace Norlanex.JiHua.Common
         {
             HistoryStages = new List<PlanComputeStage>();
             MyHalls = new List<PlanChannelHall>();
+            MyMembers = new List<Norlanex.Lottery.Module.User>();
             DataUpdateTickTime = 30000;
             UserCheckTickTime = 60000;
             MaxOpenTabPageCount = 10;

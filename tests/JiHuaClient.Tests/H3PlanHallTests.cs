@@ -49,7 +49,7 @@ namespace JiHuaClient.Tests
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "src.s3db"), db);
             SqliteDbFactory.ConnectString = "Data Source=" + db;
             JiHuaApp.Cache.MyHalls = new List<PlanChannelHall>();
-            JiHuaApp.Cache.MyMembers = new List<Norlanex.Lottery.Module.User>();
+            JiHuaApp.Cache.MyMembers = new JiHuaAppCache().MyMembers;
         }
 
         public void Dispose()
@@ -697,7 +697,6 @@ namespace JiHuaClient.Tests
             string message;
             Assert.True(JiHuaLogin.Login("joiner", "pw-joiner", out message), message);
             StartIm();
-            JiHuaApp.Cache.MyMembers = new List<Norlanex.Lottery.Module.User>();
             var view = Show(new UCApplyRecord());
             PumpUntil(() => Rows<HallApply>(view).Count == 1, "the invitation is listed");
             Assert.Equal("邀请您加入老板团队", Rows<HallApply>(view)[0].Remark);
