@@ -19,6 +19,7 @@ using NorlaNex.Suit.IM.Core.Enmu;
 using NorlaNex.Suit.IM.Core.Protocol;
 using NorlaNex.Suit.IM.CpCommon;
 using Xunit;
+using Message = NorlaNex.Suit.IM.Core.Protocol.Message;
 
 namespace JiHuaClient.Tests
 {
@@ -53,6 +54,7 @@ namespace JiHuaClient.Tests
             CoreCache.Instance.RootPath = folder;
             DataAccessBase.FucDbFactory = s => new SqliteDbFactory(s ?? SqliteDbFactory.ConnectString);
             SqliteDbFactory.ConnectString = "Data Source=" + db;
+            NorlaNex.Suit.IM.Core.Data.SQLiteDBHelper.connectionString = SqliteDbFactory.ConnectString;
             server = new BackEndServer(Path.Combine(folder, "backend"));
             server.Start();
             Proxy.BaseAddress = server.Url;
@@ -82,6 +84,8 @@ namespace JiHuaClient.Tests
             }
             host.Dispose();
             DropHandlersOfDisposedViews();
+            ResetImRights();
+            App.AppMainFrom = null;
             JiHuaApp.Cache.MainForm = null;
             JiHuaApp.Cache.UserInfo = null;
             JiHuaApp.Cache.UserID = 0;
@@ -94,6 +98,7 @@ namespace JiHuaClient.Tests
             server.Dispose();
             CoreCache.Instance.RootPath = oldRoot;
             SqliteDbFactory.ConnectString = oldConnect;
+            NorlaNex.Suit.IM.Core.Data.SQLiteDBHelper.connectionString = null;
             foreach (var f in Application.OpenForms.Cast<Form>().Where(f => f != host).ToList())
             {
                 f.Dispose();
@@ -131,6 +136,17 @@ namespace JiHuaClient.Tests
             }
         }
 
+        /// <summary>IMHelper.Start writes the IM rights of the signed-in type into the process-wide table; the next test starts clean.</summary>
+        private static void ResetImRights()
+        {
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            foreach (var items in new[] { App.Permission.Common, App.Permission.User, App.Permission.Group, App.Permission.Room })
+            {
+                ((Dictionary<string, bool>)typeof(PermissionItems).GetField("items", flags).GetValue(items)).Clear();
+                typeof(PermissionItems).GetField("NoPermission", flags).SetValue(items, null);
+            }
+        }
+
         /// <summary>Pumps the UI thread until the condition holds (fails after 10 s).</summary>
         private static void PumpUntil(Func<bool> condition, string what)
         {
@@ -164,25 +180,47 @@ namespace JiHuaClient.Tests
         }
 
         /// <summary>Creates the account on the stand-in, signs in through the product's sign-in and starts the program's IM session.</summary>
-        private BackEndAccount SignIn(string name, string type, string owner = null)
+        private BackEndAccount SignIn(string name, string type, string owner = null, bool paid = false)
         {
             var account = server.Store.CreateAccount(name, "pw-" + name, type, true, "ssc", "CQSSC", owner);
+            if (paid)
+            {
+                server.Store.SetPaid(name, DateTime.Now.AddDays(30));
+            }
             string message;
             Assert.True(JiHuaLogin.Login(name, "pw-" + name, out message), message);
-            App.SessionID = JiHuaApp.Cache.SessionID;
-            App.ProductCode = JiHuaApp.Cache.ProductCode;
-            App.Auth.UserID = JiHuaApp.Cache.UserID;
-            App.Auth.UserName = JiHuaApp.Cache.UserName;
-            imWindow = new NorlaNex.Suit.IM.FormMain();
-            imWindow.FormMain_Load(null, null);
+            IMHelper.Start();
+            imWindow = (NorlaNex.Suit.IM.FormMain)typeof(IMHelper).GetField("imMianForm", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
             PumpUntil(() => App.Session != null && App.Session.Connected && App.UserInfo != null, name + " signs in to the IM");
             return account;
+        }
+
+        /// <summary>Answers the next modal dialog of type T (opened by the code under test) with the given action.</summary>
+        private static System.Windows.Forms.Timer Answer<T>(Action<T> answer) where T : Form
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (o, e) =>
+            {
+                var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (form != null)
+                {
+                    timer.Stop();
+                    answer(form);
+                }
+            };
+            timer.Start();
+            return timer;
         }
 
         /// <summary>Another user of the IM stand-in (a separate session, as on another computer).</summary>
         private ImSession OtherUser(string name, string type, string owner = null)
         {
-            var account = server.Store.CreateAccount(name, "pw-" + name, type, true, "ssc", "CQSSC", owner);
+            return OtherSession(server.Store.CreateAccount(name, "pw-" + name, type, true, "ssc", "CQSSC", owner));
+        }
+
+        private ImSession OtherSession(BackEndAccount account)
+        {
+            string name = account.UserName;
             string sid = server.Store.Write(st =>
             {
                 var x = new BackEndSession { SessionID = Guid.NewGuid().ToString("N"), UserID = account.UserID, LoginTime = DateTime.Now };
@@ -516,6 +554,109 @@ namespace JiHuaClient.Tests
                     Call(view, "StopTen");
                 }
             }
+        }
+        [Fact]
+        public void PlanPublishedToTheRoomReachesTheMembersAndTheHomeView()
+        {
+            // the room creator's hall; its sub-manager publishes
+            var boss = server.Store.CreateAccount("roomboss", "pw-roomboss", "1", true, "ssc", "CQSSC");
+            string message;
+            Assert.True(JiHuaLogin.Login("roomboss", "pw-roomboss", out message), message);
+            int hallId = AddPlannedHall("发布计划");
+            var owner = OtherSession(boss);
+            Assert.True(owner.ChangeRoomInfo(new ChangeRoom { type = type.Registory, RoomName = "发布团队", ProductCode = "ssc" }, ""));
+            PumpUntil(() => owner.Room != null, "owner's team");
+            IMSimpleActionInfo got = null;
+            owner.PublishPlanComplated += a => got = a;
+            SignIn("deputy", "业务员", "roomboss", paid: true);
+            PumpUntil(() => App.Room != null && owner.Room.Users.Count == 2, "deputy joins at sign-in");
+            var change = new ChangeRoom
+            {
+                type = type.ChangeRoom, RoomID = owner.Room.RoomID, RoomName = owner.Room.RoomName, UserIDs = owner.Room.UserIDs,
+                SubManagers = JiHuaApp.Cache.UserID.ToString(), TemporaryUsers = "", Notice = "", ProductCode = "ssc", RoomCode = owner.Room.RoomCode
+            };
+            Assert.True(owner.ChangeRoomInfo(change, ""));
+            PumpUntil(() => App.Room.SubManagerUserIds.Contains(JiHuaApp.Cache.UserID), "deputy is sub-manager");
+            LoadHistory(30);
+            UCConsolePlatform view = null;
+            var seen = new List<PublishEventArgs>();
+            var toView = ResultsTo(() => view, seen);
+            UCConsolePlatform.MyselfPublishCompelated += toView;
+            try
+            {
+                view = new UCConsolePlatform { Dock = DockStyle.Fill };
+                Show(view);
+                var show = Find<UCConsoleShowPlanPanel>(view, "ucConsoleShowPlanPanel");
+                var text = (Control)Field(show, "txtPlanResult");
+                PumpUntil(() => text.Text.Contains("仅供参考"), "the computed plan shown");
+
+                // the dialog starts from the shown plan; blank content is refused, edited content is published
+                string started = null;
+                bool refused = false;
+                Answer<FormPublishPlan>(form =>
+                {
+                    var box = Find<Control>(form, "txtSend");
+                    started = box.Text;
+                    box.Text = "   ";
+                    Find<Button>(form, "btnPublish").PerformClick();
+                    refused = form.Visible;
+                    box.Text = "今晚主推：5,8";
+                    Find<Button>(form, "btnPublish").PerformClick();
+                });
+                Call(show, "panel_OperatorClick", null, EventArgs.Empty);
+                Assert.True(started != null, string.Join(" / ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + ":" + f.Text + ":" + string.Join(",", f.Controls.Cast<Control>().Select(c => c.Text)))));
+                Assert.Contains("仅供参考", started);
+                Assert.True(refused);
+
+                PumpUntil(() => got != null, "the members get the plan");
+                Assert.Equal(hallId.ToString(), got.Args2);
+                Assert.Equal("今晚主推：5,8", ((Message)Factory.CreateInstanceObject(got.Args3)).Content);
+                PumpUntil(() => text.Text.StartsWith("今晚主推：5,8"), "the home view shows the published plan");
+            }
+            finally
+            {
+                UCConsolePlatform.MyselfPublishCompelated -= toView;
+            }
+        }
+
+        [Fact]
+        public void ChatRoomSendsAndReceivesTextFacesAndPicturesAndKeepsARecord()
+        {
+            SignIn("talker", "业务员", paid: true);
+            CreateTeam("聊天团队");
+            var member = OtherUser("listener", "1");
+            Assert.True(App.Session.InviteUser("listener"));
+            PumpUntil(() => member.Room != null, "member in the room");
+            var received = new List<Message>();
+            member.ReciveRoomMsgComplated += (m, t) => received.Add(m);
+            var view = Show(new UCConsoleMiddlePanel { Dock = DockStyle.Fill });
+            var chat = (NorlaNex.Suit.IM.Controls.MessagePanel)Field(view, "messagePanel");
+
+            // a face (as LoadFace files them) and a picture go with the text
+            Global.ImageListFace.Images.Add("m1", new System.Drawing.Bitmap(24, 24));
+            chat.FaceSet();
+            chat.MsgTextBox.AppendText("大家好");
+            ((ToolStripDropDownItem)Field(chat, "btnFace")).DropDownItems[0].PerformClick();
+            var picture = new System.Drawing.Bitmap(6, 4);
+            picture.SetPixel(2, 2, System.Drawing.Color.Red);
+            string md5 = chat.AddPicture(picture).MD5;
+            int uploads = images.Count;
+            Call(view, "butSend_Click", null, EventArgs.Empty);
+            PumpUntil(() => received.Count == 1 && images.Count == uploads + 1, "text, face and picture reach the member");
+            Assert.Equal("大家好", received[0].Content);
+            Assert.Equal("3,m1|4," + md5 + "|", received[0].ImageInfo);
+            Assert.Contains("大家好", chat.RecordTextBox.Text);
+
+            // a member's message arrives in the chat view
+            Assert.True(member.SendMsgToGroup(new Message { MessageType = MessageType.chatMessage, Content = "收到，谢谢" }, member.Room));
+            PumpUntil(() => chat.RecordTextBox.Text.Contains("收到，谢谢"), "reply shown");
+
+            // the record window opens; clearing empties the view only
+            Call(view, "tsmRoomRecord_Click", null, EventArgs.Empty);
+            PumpUntil(() => Application.OpenForms.OfType<NorlaNex.Suit.IM.FormMessageRecord>().Any(), "record window");
+            Call(view, "tsmRoomClear_Click", null, EventArgs.Empty);
+            Assert.Equal("", chat.RecordTextBox.Text);
+            Assert.Equal(2, im.GetRoomMessages(App.Room.RoomID).Count(m => !(m is ImageFileMsg)));
         }
     }
 }
