@@ -290,5 +290,42 @@ namespace JiHuaClient.Tests
                 Assert.Equal(uiThread, ranOn);
             }
         }
+
+        [Fact]
+        public void ProgressDialogClosesFromAWorkerAndNeverShowsWhenClosedFirst()
+        {
+            using (var form = new Form())
+            {
+                form.Show();
+                JiHuaApp.Cache.MainForm = form;
+                var before = Application.OpenForms.Cast<Form>().ToList();
+                var close = CommonHelper.ShowProcessDialog("正在加载...", true);
+                var dialog = Application.OpenForms.Cast<Form>().Single(f => !before.Contains(f));
+                Assert.False(form.Enabled);
+                RunOnWorker(() => close());
+                Assert.True(dialog.IsDisposed);
+                Assert.True(form.Enabled);
+
+                // closed before the UI thread built it: it never appears
+                before = Application.OpenForms.Cast<Form>().ToList();
+                RunOnWorker(() => CommonHelper.ShowProcessDialog("x")());
+                Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => !before.Contains(f));
+            }
+        }
+
+        private static void RunOnWorker(Action work)
+        {
+            var done = new ManualResetEventSlim();
+            ThreadPool.QueueUserWorkItem(_ => { work(); done.Set(); });
+            while (!done.IsSet)
+            {
+                Application.DoEvents();
+            }
+            for (int i = 0; i < 20; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(5);
+            }
+        }
     }
 }
