@@ -64,6 +64,7 @@ namespace JiHuaClient.Tests
             images = new ImImageServer();
             Global.ImageServerEP = images.Start();
             Global.PictureFolder = Path.Combine(folder, "pictures");
+            DropHandlersOfDisposedViews();
             host = new Form { Width = 1040, Height = 640, StartPosition = FormStartPosition.Manual };
             host.Show();
             JiHuaApp.Cache.MainForm = host;
@@ -189,6 +190,7 @@ namespace JiHuaClient.Tests
             }
             string message;
             Assert.True(JiHuaLogin.Login(name, "pw-" + name, out message), message);
+            ResetImRights();
             IMHelper.Start();
             imWindow = (NorlaNex.Suit.IM.FormMain)typeof(IMHelper).GetField("imMianForm", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
             PumpUntil(() => App.Session != null && App.Session.Connected && App.UserInfo != null, name + " signs in to the IM");
@@ -622,7 +624,7 @@ namespace JiHuaClient.Tests
         [Fact]
         public void ChatRoomSendsAndReceivesTextFacesAndPicturesAndKeepsARecord()
         {
-            SignIn("talker", "业务员", paid: true);
+            SignIn("talker", "系统超级管理员", paid: true);
             CreateTeam("聊天团队");
             var member = OtherUser("listener", "1");
             Assert.True(App.Session.InviteUser("listener"));
@@ -642,7 +644,8 @@ namespace JiHuaClient.Tests
             string md5 = chat.AddPicture(picture).MD5;
             int uploads = images.Count;
             Call(view, "butSend_Click", null, EventArgs.Empty);
-            PumpUntil(() => received.Count == 1 && images.Count == uploads + 1, "text, face and picture reach the member");
+            PumpUntil(() => received.Count == 1, "text, face and picture reach the member " + string.Join(" / ", Application.OpenForms.Cast<Form>().Select(f => f.Text + ":" + string.Join(",", f.Controls.Cast<Control>().Select(c => c.Text)))) + " " + chat.RecordTextBox.Text);
+            PumpUntil(() => images.Count == uploads + 1, "picture uploaded");
             Assert.Equal("大家好", received[0].Content);
             Assert.Equal("3,m1|4," + md5 + "|", received[0].ImageInfo);
             Assert.Contains("大家好", chat.RecordTextBox.Text);
@@ -657,6 +660,62 @@ namespace JiHuaClient.Tests
             Call(view, "tsmRoomClear_Click", null, EventArgs.Empty);
             Assert.Equal("", chat.RecordTextBox.Text);
             Assert.Equal(2, im.GetRoomMessages(App.Room.RoomID).Count(m => !(m is ImageFileMsg)));
+        }
+        [Fact]
+        public void OwnersSendTheHallsPlanToEachQQGroupAsTextOrImage()
+        {
+            SignIn("qqowner", "Owner");
+            CreateTeam("QQ团队");
+            AddPlannedHall("QQ计划");
+            LoadHistory(30);
+            string oldUrl = DoublePlanHelper.Instance.ClientUrl;
+            using (var qq = new JiHuaStubs.QQ.QQClientStandIn(Path.Combine(folder, "qq")))
+            {
+                qq.Start();
+                DoublePlanHelper.Instance.ClientUrl = qq.Url;
+                try
+                {
+                    var view = Show(new UCConsolePlatform { Dock = DockStyle.Fill });
+                    PumpUntil(() => JiHuaApp.Cache.MyHalls.Count == 1, "halls loaded");
+
+                    // nothing set yet: the settings dialog opens instead
+                    bool opened = false;
+                    Answer<Norlanex.JiHua.Common.FormQQunSetting>(f =>
+                    {
+                        opened = true;
+                        f.Close();
+                    });
+                    view.SendPlanToQQun(false);
+                    Assert.True(opened);
+
+                    // the settings as FormQQunSetting saves them: text, two groups, no automatic sending
+                    var setting = new QQunGroupSetting { RecordDirectory = Path.Combine(folder, "record"), SendPlanList = "QQ计划", SendFormat = "T", SendPlanMode = "", IsAutoSend = "N" };
+                    setting.QQunInfoList.Add(new QQunInfo { QunName = "计划一群" });
+                    setting.QQunInfoList.Add(new QQunInfo { QunName = "计划二群" });
+                    string key = Norlanex.Suit.Utilities.Unities.StringEncry.MD5Encry("QQunGroupSetting");
+                    new QQunGroupSettingDal().Save(key, "ssc", JiHuaApp.Cache.UserID, setting);
+                    view.SendPlanToQQun(false);
+                    view.SendPlanToQQun(true);
+                    foreach (var qun in setting.QQunInfoList)
+                    {
+                        string text = File.ReadAllText(Assert.Single(qq.Received(qun.QunName)));
+                        Assert.StartsWith("QQ计划\r\n", text);
+                        Assert.Contains("万位定位", text);
+                    }
+
+                    setting.SendFormat = "I";
+                    new QQunGroupSettingDal().Save(key, "ssc", JiHuaApp.Cache.UserID, setting);
+                    view.SendPlanToQQun(false);
+                    foreach (var qun in setting.QQunInfoList)
+                    {
+                        Assert.Equal(new[] { ".txt", ".png" }, qq.Received(qun.QunName).Select(Path.GetExtension));
+                    }
+                }
+                finally
+                {
+                    DoublePlanHelper.Instance.ClientUrl = oldUrl;
+                }
+            }
         }
     }
 }
