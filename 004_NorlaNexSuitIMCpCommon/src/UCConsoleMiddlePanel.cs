@@ -84,6 +84,8 @@ namespace NorlaNex.Suit.IM.CpCommon
                            | ControlStyles.SupportsTransparentBackColor
                            | ControlStyles.AllPaintingInWmPaint
                            | ControlStyles.OptimizedDoubleBuffer, true);
+            // Under Mono a MenuStrip with a Transparent BackColor is painted black; the strips take their panel's colour.
+            foreach (MenuStrip strip in new[] { menuStrip, menuStripF, menuStripR }) strip.BackColor = strip.Parent.BackColor;
             tbExpesion = new ExtTabControlExpesion(tabControl, 120, 80);
             tbExpesion.Add();
             tbExpesion.Owner.ItemSize = new Size(90, 26);
