@@ -537,7 +537,7 @@ namespace JiHuaClient.Tests
 
                 // a paid Member: both auto-publish timers start and publish every checked hall at once
                 view.RefreshData();
-                PumpUntil(() => seen.Any(e => e.IsAll && e.Records.Count == 2), "auto-publish");
+                PumpUntil(() => seen.Count(e => e.IsAll && e.Records.Count == 2) == 2, "auto-publish (both timers' first runs)");
                 Assert.NotNull(Field(view, "fiveMinuteTimer"));
                 Assert.NotNull(Field(view, "tenMinuteTimer"));
 
@@ -546,6 +546,21 @@ namespace JiHuaClient.Tests
                 Assert.True(Proxy.CustomService("PlanChannelHallRecordV5", record, null, null, false).Result.Success);
                 view.LoadRecord();
                 PumpUntil(() => text.Text.Contains("后台最新计划：3,8"), "latest record from the back end");
+
+                // per-day cache: a new panel of the hall keeps today's read count and newest record id (so records
+                // already read are not taken again); a cache of another day restarts the count
+                var hall = JiHuaApp.Cache.MyHalls.Single(h => h.PlanChannelHallID == hallId);
+                string cacheFile = Directory.GetFiles(folder, "planner*" + hallId + "PlanResult.xml").Single();
+                Assert.True(show.MaxRecordId > 0 && show.TodayReadCount > 0);
+                var again = Show(new UCConsoleShowPlanPanel { Dock = DockStyle.Right, Width = 300 });
+                again.SetNewRecords(hall, new List<PlanChannelHallRecord> { new PlanChannelHallRecord { RecordID = show.MaxRecordId, PlanChannelHallID = hallId, RecordContent = "旧" } }, false);
+                Assert.Equal(new[] { show.MaxRecordId, show.TodayReadCount, 0 }, new[] { again.MaxRecordId, again.TodayReadCount, again.Records.Count });
+                var cached = Norlanex.Suit.Utilities.Entities.DynamicItem.GetDynamicItem(Norlanex.Suit.Utilities.Helpers.FileHelper.LoadXmlElementFromCacheFile(cacheFile));
+                cached["LastCacheDate"] = DateTime.Now.AddDays(-1);
+                Norlanex.Suit.Utilities.Helpers.FileHelper.SaveXmlElementFileToCache(cached.CreateXmlElement(), cacheFile);
+                var nextDay = Show(new UCConsoleShowPlanPanel { Dock = DockStyle.Right, Width = 300 });
+                nextDay.SetNewRecords(hall, new List<PlanChannelHallRecord>(), false);
+                Assert.Equal(new[] { show.MaxRecordId, 0 }, new[] { nextDay.MaxRecordId, nextDay.TodayReadCount });
             }
             finally
             {
