@@ -181,9 +181,9 @@ namespace JiHuaClient.Tests
         }
 
         /// <summary>Creates the account on the stand-in, signs in through the product's sign-in and starts the program's IM session.</summary>
-        private BackEndAccount SignIn(string name, string type, string owner = null, bool paid = false)
+        private BackEndAccount SignIn(string name, string type, string owner = null, bool paid = false, bool agentEdition = true)
         {
-            var account = server.Store.CreateAccount(name, "pw-" + name, type, true, "ssc", "CQSSC", owner);
+            var account = server.Store.CreateAccount(name, "pw-" + name, type, agentEdition, "ssc", "CQSSC", owner);
             if (paid)
             {
                 server.Store.SetPaid(name, DateTime.Now.AddDays(30));
@@ -731,6 +731,17 @@ namespace JiHuaClient.Tests
                     DoublePlanHelper.Instance.ClientUrl = oldUrl;
                 }
             }
+        }
+        [Fact]
+        public void WithoutTheAgentEditionTheConsoleShowsTheDoublePlanPanelAndAnUnpaidAccountABuyButton()
+        {
+            SignIn("solo", "User", agentEdition: false);
+            var view = Show(new UCConsolePlatform { Dock = DockStyle.Fill });
+            Assert.True(((Control)Field(view, "ucDoublePlan")).Visible);
+            Assert.False(Find<UCConsoleNotice>(view, "ucConsoleNotice").Visible);
+            Assert.Equal(new[] { "全部方案", "我的收藏" }, Find<TabControl>(view, "tabControl").TabPages.Cast<TabPage>().Select(t => t.Text));
+            var info = (Norlanex.Suit.Controls.BSEForms.Panel)Field(Find<UCConsoleUserInfo>(view, "ucConsoleUserInfo"), "panel");
+            Assert.Equal("购买", info.OperatorText);
         }
     }
 }
