@@ -261,6 +261,8 @@ namespace JiHuaClient.Tests
             var paid = Open();
             Assert.Equal(new[] { "主控台", "双盘跟单", "信道管理", "缩水管理", "QQ设置", "开奖数据", "消息中心", "申请消息", "程序管理" }, Buttons(paid));
             Assert.Equal("User", JiHuaApp.Cache.UserType);
+            // the type label of the bottom line: a hall (大厅) with the DL user
+            Assert.Equal("大厅", typeof(FormMain).GetMethod("GetClientTypeName", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null));
             Click(paid, "信道管理");
             Assert.True(Field<Control>(paid, "planChannelControl").Visible);
             // the apply button opens the IM's window and leaves the selection where it was
