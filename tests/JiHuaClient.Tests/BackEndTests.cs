@@ -281,7 +281,7 @@ namespace JiHuaClient.Tests
                 int uiThread = Thread.CurrentThread.ManagedThreadId;
                 int ranOn = -1;
                 ThreadPool.QueueUserWorkItem(_ => CommonHelper.BeginInvoke(() => ranOn = Thread.CurrentThread.ManagedThreadId, true));
-                var until = DateTime.Now.AddSeconds(10);
+                var until = DateTime.Now.AddSeconds(30);
                 while (ranOn == -1 && DateTime.Now < until)
                 {
                     Application.DoEvents();

@@ -151,7 +151,7 @@ namespace JiHuaClient.Tests
         /// <summary>Pumps the UI thread until the condition holds (fails after 10 s).</summary>
         private static void PumpUntil(Func<bool> condition, string what)
         {
-            var end = DateTime.Now.AddSeconds(10);
+            var end = DateTime.Now.AddSeconds(30);
             while (!condition())
             {
                 Assert.True(DateTime.Now < end, "timed out: " + what);

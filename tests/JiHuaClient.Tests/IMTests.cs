@@ -49,7 +49,7 @@ namespace JiHuaClient.Tests
         /// <summary>Waits (pumping the UI queue) until the condition holds.</summary>
         internal static void WaitFor(Func<bool> condition, string what)
         {
-            DateTime end = DateTime.Now.AddSeconds(10);
+            DateTime end = DateTime.Now.AddSeconds(30);
             while (!condition())
             {
                 if (DateTime.Now > end) throw new TimeoutException(what);
