@@ -71,7 +71,7 @@ namespace JiHuaClient.Tests
             return (T)form.Controls.Find(name, true).Single();
         }
 
-        /// <summary>Pumps the UI thread until the condition holds (or fails after 10 s).</summary>
+        /// <summary>Pumps the UI thread until the condition holds (or fails after 30 s).</summary>
         private static void PumpUntil(Func<bool> condition, string what)
         {
             var end = DateTime.Now.AddSeconds(30);
