@@ -148,7 +148,7 @@ namespace JiHuaClient.Tests
             }
         }
 
-        /// <summary>Pumps the UI thread until the condition holds (fails after 10 s).</summary>
+        /// <summary>Pumps the UI thread until the condition holds (fails after 30 s).</summary>
         private static void PumpUntil(Func<bool> condition, string what)
         {
             var end = DateTime.Now.AddSeconds(30);
