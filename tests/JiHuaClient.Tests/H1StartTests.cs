@@ -188,6 +188,8 @@ namespace JiHuaClient.Tests
         /// <summary>Opens FormMain the way Program.Main does after the sign-in and waits for the home view.</summary>
         private FormMain Open()
         {
+            // FormMain's local paths are written with '\' (Data\user<name>.s3db): under Mono they need MONO_IOMAP=all
+            Assert.True(Path.DirectorySeparatorChar == '\\' || Environment.GetEnvironmentVariable("MONO_IOMAP") == "all", "run the tests with MONO_IOMAP=all");
             var form = new FormMain();
             forms.Add(form);
             form.Show();
