@@ -277,11 +277,11 @@ namespace Norlanex.JiHua.Common
             }
         }
 
-        /// <summary>A borderless reminder that closes itself after ms milliseconds; the returned action closes it earlier.</summary>
-        private static Action Remind(string message, int ms)
+        /// <summary>Shows a reminder for ms milliseconds; the returned action closes it earlier (from any thread).</summary>
+        public static GJAction ShowRemindMessage(string message, int ms = 3000)
         {
             var window = new HelperWindow();
-            Action close = window.Close;
+            GJAction close = window.Close;
             if (!CanShowWindow(message))
             {
                 return close;
@@ -305,20 +305,6 @@ namespace Norlanex.JiHua.Common
             return close;
         }
 
-        /// <summary>Shows a reminder for ms milliseconds; the returned action closes it earlier (from any thread).</summary>
-        public static GJAction ShowRemindMessage(string message, int ms = 3000)
-        {
-            var close = Remind(message, ms);
-            return () => close();
-        }
-
-        /// <summary>Shows a progress window with the message; the returned action closes it (from any thread). With lockMainWindow the main window is disabled meanwhile.</summary>
-        public static GJAction ShowProcessDialog(string message, bool lockMainWindow = false)
-        {
-            var close = Progress(message, lockMainWindow);
-            return () => close();
-        }
-
         /// <summary>A notice window (温馨提示) with the message and a close button; warnings in red.</summary>
         public static void ShowNotP(string message, bool isWarning = false)
         {
@@ -339,11 +325,11 @@ namespace Norlanex.JiHua.Common
             }, true);
         }
 
-        /// <summary>A progress window with the message; the returned action closes it. With lockMainWindow the main window is disabled meanwhile.</summary>
-        private static Action Progress(string message, bool lockMainWindow)
+        /// <summary>Shows a progress window with the message; the returned action closes it (from any thread). With lockMainWindow the main window is disabled meanwhile.</summary>
+        public static GJAction ShowProcessDialog(string message, bool lockMainWindow = false)
         {
             var window = new HelperWindow();
-            Action closeWindow = window.Close;
+            GJAction closeWindow = window.Close;
             if (!CanShowWindow(message))
             {
                 return closeWindow;
@@ -382,7 +368,7 @@ namespace Norlanex.JiHua.Common
             }
             if (checkInfo)
             {
-                Remind(FailureText(e), 3000);
+                ShowRemindMessage(FailureText(e), 3000);
             }
             return false;
         }
@@ -394,11 +380,11 @@ namespace Norlanex.JiHua.Common
             {
                 if (showSuccess && !string.IsNullOrEmpty(e.Result.Message))
                 {
-                    Remind(e.Result.Message, 2000);
+                    ShowRemindMessage(e.Result.Message, 2000);
                 }
                 return true;
             }
-            Remind(FailureText(e), 3000);
+            ShowRemindMessage(FailureText(e), 3000);
             return false;
         }
 
@@ -502,7 +488,7 @@ namespace Norlanex.JiHua.Common
             {
                 return false;
             }
-            Remind(message, 2000);
+            ShowRemindMessage(message, 2000);
             box.Focus();
             return true;
         }
@@ -692,7 +678,7 @@ namespace Norlanex.JiHua.Common
         }
 
         /// <summary>The folder of the client's log files (Log beside the program).</summary>
-        public static string LogFolder
+        private static string LogFolder
         {
             get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Log"); }
         }

@@ -70,7 +70,7 @@ namespace Norlanex.JiHua.Common
         /// <summary>Reads a result from JSON text the reply carried elsewhere (e.g. an attribute of a row).</summary>
         public T GetResult<T>(string data)
         {
-            return string.IsNullOrEmpty(data) ? default(T) : ServiceWire.Deserialize<T>(data);
+            return string.IsNullOrEmpty(data) ? default(T) : Newtonsoft.Json.JsonConvert.DeserializeObject<T>(data);
         }
 
         /// <summary>The version of the list the reply carries (null when none).</summary>
