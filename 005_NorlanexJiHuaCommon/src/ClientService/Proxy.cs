@@ -30,7 +30,7 @@ namespace Norlanex.JiHua.Common.ClientService
         public static string SessionID { get; set; }
 
         /// <summary>Time allowed for one request, in milliseconds.</summary>
-        public static int Timeout { get; set; } = 30000;
+        internal const int Timeout = 30000;
 
         public static event EventHandler<JiHuaHttpRequestResultEventArgs> CustomServiceRequestCompleted;
 
