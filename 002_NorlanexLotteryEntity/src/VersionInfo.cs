@@ -5,7 +5,6 @@ namespace Norlanex.Lottery.Entity
     /// </summary>
     public class VersionInfo
     {
-        public string VersionKey { get; set; }
         public string VersionValue { get; set; }
     }
 
@@ -14,10 +13,6 @@ namespace Norlanex.Lottery.Entity
     /// </summary>
     public class UserSetting
     {
-        public int UserID { get; set; }
-        public string ProductCode { get; set; }
-        public string SettingType { get; set; }
-        public string SettingName { get; set; }
         public string SettingValue { get; set; }
     }
 

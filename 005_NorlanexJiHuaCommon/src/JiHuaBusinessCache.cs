@@ -63,7 +63,7 @@ namespace Norlanex.JiHua.Common
             {
                 return null;
             }
-            return new VersionInfo { VersionKey = key, VersionValue = value };
+            return new VersionInfo { VersionValue = value };
         }
 
         /// <summary>

@@ -21,7 +21,7 @@ namespace Norlanex.Suit.Lottery.DataAccess
                 {
                     return null;
                 }
-                return new UserSetting { UserID = userId, ProductCode = productCode, SettingType = settingType, SettingName = settingName, SettingValue = table.Rows[0][0] as string };
+                return new UserSetting { SettingValue = table.Rows[0][0] as string };
             }
         }
 
