@@ -40,7 +40,7 @@ namespace Norlanex.JiHua.Common
         }
 
         /// <summary>每次交给 QQ 客户端允许的时间（毫秒）</summary>
-        public int Timeout { get; set; } = 5000;
+        private const int Timeout = 5000;
 
         /// <summary>
         /// 把文字发送到设置中的每个群；计划文字中的 &lt;br&gt; 换成换行。返回送达的群数
