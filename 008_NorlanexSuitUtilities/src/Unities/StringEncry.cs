@@ -1,4 +1,3 @@
-using System.Security.Cryptography;
 using System.Text;
 
 namespace Norlanex.Suit.Utilities.Unities
@@ -13,16 +12,7 @@ namespace Norlanex.Suit.Utilities.Unities
         /// </summary>
         public static string MD5Encry(string text)
         {
-            using (MD5 md5 = MD5.Create())
-            {
-                byte[] hash = md5.ComputeHash(Encoding.UTF8.GetBytes(text ?? ""));
-                StringBuilder sb = new StringBuilder(32);
-                foreach (byte b in hash)
-                {
-                    sb.Append(b.ToString("x2"));
-                }
-                return sb.ToString();
-            }
+            return NorlaNex.Suit.IM.Core.Security.Hasher.GetMD5Hash(Encoding.UTF8.GetBytes(text ?? ""));
         }
     }
 }
