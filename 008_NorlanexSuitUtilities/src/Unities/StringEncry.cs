@@ -1,3 +1,4 @@
+using System.Security.Cryptography;
 using System.Text;
 
 namespace Norlanex.Suit.Utilities.Unities
@@ -12,7 +13,16 @@ namespace Norlanex.Suit.Utilities.Unities
         /// </summary>
         public static string MD5Encry(string text)
         {
-            return NorlaNex.Suit.IM.Core.Security.Hasher.GetMD5Hash(Encoding.UTF8.GetBytes(text ?? ""));
+            using (MD5 md5 = MD5.Create())
+            {
+                byte[] hash = md5.ComputeHash(Encoding.UTF8.GetBytes(text ?? ""));
+                StringBuilder sb = new StringBuilder(32);
+                foreach (byte b in hash)
+                {
+                    sb.Append(b.ToString("x2"));
+                }
+                return sb.ToString();
+            }
         }
     }
 }
