@@ -21,11 +21,26 @@ namespace Norlanex.Suit.Core.Formulas
         public double CompareValue { get; set; }
 
         /// <summary>
+        /// Raised for every check; Value arrives with the comparison's verdict and a handler may change it.
+        /// </summary>
+        public event EventHandler<FormulaSearchConditionCheckEventArgs> Checking;
+
+        /// <summary>
         /// Whether a computed plan meets this condition.
         /// </summary>
         public bool Check(PlanComputeResult result)
         {
-            return OperatorHelper.Compare(CompareType, result.HitRate, CompareValue);
+            var e = new FormulaSearchConditionCheckEventArgs()
+            {
+                Result = result,
+                Value = OperatorHelper.Compare(CompareType, result.HitRate, CompareValue)
+            };
+            var handler = Checking;
+            if (handler != null)
+            {
+                handler(this, e);
+            }
+            return e.Value;
         }
     }
 }
