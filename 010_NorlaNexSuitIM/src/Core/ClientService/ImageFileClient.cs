@@ -62,24 +62,18 @@ namespace NorlaNex.Suit.IM.Core.ClientService
             }
         }
 
-        /// <summary>The server's error when the upload failed (no event is raised then).</summary>
-        public string Error { get; private set; }
-
         private void Upload(IPEndPoint endPoint, string path)
         {
             try
             {
                 byte[] bytes = File.ReadAllBytes(path);
-                string md5 = Hasher.GetMD5Hash(path);
+                string md5 = Hasher.GetMD5Hash(bytes);
                 using (ImConnection c = ImConnection.Connect(endPoint))
                 {
                     c.Send(new IMSimpleActionInfo("PutImage", md5, Path.GetExtension(path), Convert.ToBase64String(bytes)));
                     IMSimpleActionInfo answer = c.ReadOne() as IMSimpleActionInfo;
                     if (answer == null || answer.Args1 != md5)
-                    {
-                        Error = "图片上传失败";
                         return;
-                    }
                     lock (sync)
                         result = new FileTransmittedEventArgs(new ImageFileInfo
                         {
@@ -89,9 +83,8 @@ namespace NorlaNex.Suit.IM.Core.ClientService
                         });
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                Error = ex.Message;
                 return;
             }
             RaiseIfDone();

@@ -9,9 +9,7 @@ namespace NorlaNex.Suit.IM.Core.Security
         /// <summary>MD5 of the file's bytes as 32 lower-case hex characters.</summary>
         public static string GetMD5Hash(string filePath)
         {
-            using (var md5 = System.Security.Cryptography.MD5.Create())
-            using (var stream = File.OpenRead(filePath))
-                return ToHex(md5.ComputeHash(stream));
+            return GetMD5Hash(File.ReadAllBytes(filePath));
         }
 
         /// <summary>MD5 of the bytes as 32 lower-case hex characters.</summary>

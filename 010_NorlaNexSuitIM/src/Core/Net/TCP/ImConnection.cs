@@ -86,13 +86,19 @@ namespace NorlaNex.Suit.IM.Core.Net.TCP
         /// <summary>Reads one frame synchronously (used for single request/answer links); null at the end.</summary>
         public object ReadOne()
         {
+            string xml = ReadFrame();
+            return xml == null ? null : Factory.CreateInstanceObject(xml);
+        }
+
+        /// <summary>Reads one frame's text; null at the end of the link or on a bad length.</summary>
+        private string ReadFrame()
+        {
             byte[] head = ReadExactly(4);
             if (head == null) return null;
             int length = IPAddress.NetworkToHostOrder(BitConverter.ToInt32(head, 0));
             if (length < 0 || length > MaxFrameLength) return null;
             byte[] body = ReadExactly(length);
-            if (body == null) return null;
-            return Factory.CreateInstanceObject(Encoding.UTF8.GetString(body));
+            return body == null ? null : Encoding.UTF8.GetString(body);
         }
 
         private byte[] ReadExactly(int count)
@@ -114,13 +120,9 @@ namespace NorlaNex.Suit.IM.Core.Net.TCP
             {
                 while (!IsClosed)
                 {
-                    byte[] head = ReadExactly(4);
-                    if (head == null) break;
-                    int length = IPAddress.NetworkToHostOrder(BitConverter.ToInt32(head, 0));
-                    if (length < 0 || length > MaxFrameLength) break;
-                    byte[] body = ReadExactly(length);
-                    if (body == null) break;
-                    object msg = Factory.CreateInstanceObject(Encoding.UTF8.GetString(body));
+                    string xml = ReadFrame();
+                    if (xml == null) break;
+                    object msg = Factory.CreateInstanceObject(xml);
                     if (msg == null) continue;
                     try
                     {
