@@ -23,14 +23,8 @@ using Newtonsoft.Json;
 namespace JiHuaStubs.IM
 {
     /// <summary>An account as the back end knows it (what the IM server may show of it).</summary>
-    public class ImAccount
+    public class ImAccount : User
     {
-        public int UserID { get; set; }
-        public string UserName { get; set; }
-        public string RealName { get; set; }
-        public string Sex { get; set; }
-        public string Email { get; set; }
-        public string QQ { get; set; }
         /// <summary>The account's paid period is over (rooms it owns show as expired).</summary>
         public bool IsExpire { get; set; }
         /// <summary>Remaining days text of the account's paid period.</summary>
@@ -255,12 +249,17 @@ namespace JiHuaStubs.IM
         /// <summary>Sends the user's presence to the members of the user's room (or to the user alone).</summary>
         private void PushShowType(int uid)
         {
-            var push = new IMSimpleActionInfo("ShowType", uid.ToString(CultureInfo.InvariantCulture), ((int)PresenceOf(uid)).ToString(CultureInfo.InvariantCulture));
+            var push = ShowTypePush(uid);
             RoomState room = RoomOf(uid);
             if (room == null)
                 SendTo(uid, push);
             else
                 foreach (int m in room.Members) SendTo(m, push);
+        }
+
+        private IMSimpleActionInfo ShowTypePush(int uid)
+        {
+            return new IMSimpleActionInfo("ShowType", uid.ToString(CultureInfo.InvariantCulture), ((int)PresenceOf(uid)).ToString(CultureInfo.InvariantCulture));
         }
 
         private ShowType PresenceOf(int uid)
@@ -284,8 +283,7 @@ namespace JiHuaStubs.IM
         private string NameOf(int uid)
         {
             ImAccount a;
-            if (!accounts.TryGetValue(uid, out a)) return uid.ToString(CultureInfo.InvariantCulture);
-            return string.IsNullOrEmpty(a.RealName) ? a.UserName : a.RealName;
+            return accounts.TryGetValue(uid, out a) ? a.GetDisplayName() : uid.ToString(CultureInfo.InvariantCulture);
         }
 
         private Dictionary<string, string> UserValues(int uid)
@@ -321,20 +319,15 @@ namespace JiHuaStubs.IM
                 Descript = r.Descript,
                 RegisterTime = r.RegisterTime,
                 IsExpire = owner == null || owner.IsExpire,
-                ExpireDays = owner?.ExpireDays ?? "",
-                UserIDs = Join(r.Members),
-                SubManagers = Join(r.SubManagers),
-                TemporaryUsers = Join(r.Temporary)
+                ExpireDays = owner?.ExpireDays ?? ""
             };
+            room.UserIdList.AddRange(r.Members);
+            room.SubManagerUserIds.AddRange(r.SubManagers);
+            room.TemporaryUserIds.AddRange(r.Temporary);
             info.Args1 = Factory.CreateXMLMsg(room);
             foreach (int m in r.Members)
                 info.SetResponseValue("U" + m.ToString(CultureInfo.InvariantCulture), UserValues(m));
             return info;
-        }
-
-        private static string Join(IEnumerable<int> ids)
-        {
-            return string.Join(Const.IDsSplitString, ids.Select(i => i.ToString(CultureInfo.InvariantCulture)).ToArray());
         }
 
         private void PushRoom(RoomState r)
@@ -403,7 +396,7 @@ namespace JiHuaStubs.IM
             {
                 Membership(m, m);
                 SendTo(m, RoomInfo(null));
-                SendTo(m, new IMSimpleActionInfo("ShowType", m.ToString(CultureInfo.InvariantCulture), ((int)PresenceOf(m)).ToString(CultureInfo.InvariantCulture)));
+                SendTo(m, ShowTypePush(m));
             }
         }
 
