@@ -289,17 +289,9 @@ namespace JiHuaStubs.IM
         private Dictionary<string, string> UserValues(int uid)
         {
             ImAccount a;
-            accounts.TryGetValue(uid, out a);
-            return new Dictionary<string, string>
-            {
-                { "UserID", uid.ToString(CultureInfo.InvariantCulture) },
-                { "UserName", a?.UserName ?? uid.ToString(CultureInfo.InvariantCulture) },
-                { "RealName", a?.RealName ?? "" },
-                { "Sex", a?.Sex ?? "" },
-                { "Email", a?.Email ?? "" },
-                { "QQ", a?.QQ ?? "" },
-                { "ShowType", ((int)PresenceOf(uid)).ToString(CultureInfo.InvariantCulture) }
-            };
+            User u = accounts.TryGetValue(uid, out a) ? a : new User { UserID = uid, UserName = uid.ToString(CultureInfo.InvariantCulture) };
+            u.ShowType = PresenceOf(uid);
+            return u.ToValues();
         }
 
         /// <summary>The room push: Args1 the room (Factory XML, empty = no room), values "U&lt;id&gt;" per member.</summary>

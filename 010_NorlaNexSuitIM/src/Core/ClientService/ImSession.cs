@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
 using System.IO;
@@ -219,7 +218,7 @@ namespace NorlaNex.Suit.IM.Core.ClientService
                 Stop();
                 return;
             }
-            UserInfo = ReadUser(action.GetResponseValue("User"));
+            UserInfo = exUser.FromValues(action.GetResponseValue("User"));
             loggedIn = true;
             MyShowType = UserInfo.ShowType;
             ConnectStateChanged?.Invoke(this, new ConnectStateChangedEventArgs(true));
@@ -238,7 +237,7 @@ namespace NorlaNex.Suit.IM.Core.ClientService
                 foreach (var group in action.Values)
                 {
                     if (!group.Key.StartsWith("U", StringComparison.Ordinal)) continue;
-                    exUser u = ReadUser(group.Value);
+                    exUser u = exUser.FromValues(group.Value);
                     room.Users[u.UserID] = u;
                 }
             }
@@ -262,20 +261,6 @@ namespace NorlaNex.Suit.IM.Core.ClientService
                 if (UserInfo != null) UserInfo.ShowType = st;
                 ShowTypeChanged?.Invoke(this, new ShowTypeEventArgs(st, ""));
             }
-        }
-
-        private static exUser ReadUser(Dictionary<string, string> v)
-        {
-            string s;
-            exUser u = new exUser();
-            u.UserID = v.TryGetValue("UserID", out s) ? int.Parse(s, CultureInfo.InvariantCulture) : 0;
-            u.UserName = v.TryGetValue("UserName", out s) ? s : "";
-            u.RealName = v.TryGetValue("RealName", out s) ? s : "";
-            u.Sex = v.TryGetValue("Sex", out s) && s != "" ? s : null;
-            u.Email = v.TryGetValue("Email", out s) && s != "" ? s : null;
-            u.QQ = v.TryGetValue("QQ", out s) && s != "" ? s : null;
-            u.ShowType = v.TryGetValue("ShowType", out s) ? (ShowType)int.Parse(s, CultureInfo.InvariantCulture) : ShowType.OffLine;
-            return u;
         }
 
         /// <summary>
