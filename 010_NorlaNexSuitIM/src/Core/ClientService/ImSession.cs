@@ -30,7 +30,6 @@ namespace NorlaNex.Suit.IM.Core.ClientService
         public ImSession(Permission permission = null)
         {
             Permission = permission ?? new Permission();
-            MyShowType = ShowType.OffLine;
         }
 
         #region 会话
@@ -51,7 +50,6 @@ namespace NorlaNex.Suit.IM.Core.ClientService
         public Room Room { get; private set; }
         /// <summary>The signed-in user as the IM server knows it.</summary>
         public exUser UserInfo { get; private set; }
-        public ShowType MyShowType { get; private set; }
         /// <summary>Signed in and linked.</summary>
         public bool Connected { get { return loggedIn && conn != null && !conn.IsClosed; } }
         /// <summary>Set when the server ended the session because the user signed in elsewhere.</summary>
@@ -132,7 +130,6 @@ namespace NorlaNex.Suit.IM.Core.ClientService
             if (link != conn) return;
             bool was = loggedIn;
             loggedIn = false;
-            MyShowType = ShowType.OffLine;
             if (was)
                 ConnectStateChanged?.Invoke(this, new ConnectStateChangedEventArgs(false));
         }
@@ -220,10 +217,9 @@ namespace NorlaNex.Suit.IM.Core.ClientService
             }
             UserInfo = exUser.FromValues(action.GetResponseValue("User"));
             loggedIn = true;
-            MyShowType = UserInfo.ShowType;
             ConnectStateChanged?.Invoke(this, new ConnectStateChangedEventArgs(true));
             MyIMLoginInfoChanged?.Invoke(this, EventArgs.Empty);
-            ShowTypeChanged?.Invoke(this, new ShowTypeEventArgs(MyShowType, ""));
+            ShowTypeChanged?.Invoke(this, new ShowTypeEventArgs(UserInfo.ShowType, ""));
             // 进入自己的房间
             Send(new IMSimpleActionInfo("GetMyRoom"));
         }
@@ -257,7 +253,6 @@ namespace NorlaNex.Suit.IM.Core.ClientService
                 user.ShowType = st;
             if (userId == UserID)
             {
-                MyShowType = st;
                 if (UserInfo != null) UserInfo.ShowType = st;
                 ShowTypeChanged?.Invoke(this, new ShowTypeEventArgs(st, ""));
             }
@@ -363,13 +358,10 @@ namespace NorlaNex.Suit.IM.Core.ClientService
         /// <summary>改变自己的在线状态; Exit signs out.</summary>
         public bool ChangeShowType(ShowType showType)
         {
-            if (showType == ShowType.Exit)
-            {
-                Send(new IMSimpleActionInfo("ShowType", UserID.ToString(CultureInfo.InvariantCulture), ((int)ShowType.OffLine).ToString(CultureInfo.InvariantCulture)));
-                Stop();
-                return true;
-            }
-            return Send(new IMSimpleActionInfo("ShowType", UserID.ToString(CultureInfo.InvariantCulture), ((int)showType).ToString(CultureInfo.InvariantCulture)));
+            bool exit = showType == ShowType.Exit;
+            bool sent = Send(new IMSimpleActionInfo("ShowType", UserID.ToString(CultureInfo.InvariantCulture), ((int)(exit ? ShowType.OffLine : showType)).ToString(CultureInfo.InvariantCulture)));
+            if (exit) Stop();
+            return exit || sent;
         }
 
         /// <summary>
