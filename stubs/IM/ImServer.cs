@@ -199,11 +199,9 @@ namespace JiHuaStubs.IM
             if (int.TryParse(action.Args1, NumberStyles.Integer, CultureInfo.InvariantCulture, out uid))
                 acc = validateSession(action.Args2, uid);
             IMSimpleActionInfo answer = new IMSimpleActionInfo("Login");
-            var r = answer.SetResponseValue("memCount");
             if (acc == null || acc.UserID != uid)
             {
-                r["info_result_code"] = ((int)CodeType.失败).ToString();
-                r["statusMessage"] = "会话无效,请重新登录";
+                answer.SetResult(CodeType.失败, "会话无效,请重新登录");
                 c.Send(answer);
                 c.Close();
                 return;
@@ -220,7 +218,7 @@ namespace JiHuaStubs.IM
             c.Tag = uid;
             online[uid] = c;
             presence[uid] = ShowType.Online;
-            r["info_result_code"] = ((int)CodeType.成功).ToString();
+            answer.SetResult(CodeType.成功);
             answer.SetResponseValue("User", UserValues(uid));
             c.Send(answer);
             // The back end files the account under a room owner: the user joins that owner's room.
@@ -395,17 +393,13 @@ namespace JiHuaStubs.IM
         private void SearchRoom(ImConnection c, int uid, string code)
         {
             IMSimpleActionInfo answer = new IMSimpleActionInfo("SearchRoom", code);
-            var v = answer.SetResponseValue("memCount");
             RoomState r = rooms.FirstOrDefault(x => x.RoomCode == (code ?? "").Trim());
             if (r == null)
-            {
-                v["info_result_code"] = ((int)CodeType.信息不存在).ToString();
-                v["statusMessage"] = "";
-            }
+                answer.SetResult(CodeType.信息不存在, "");
             else
             {
                 RoomState own = RoomOf(uid);
-                v["info_result_code"] = ((int)CodeType.成功).ToString();
+                var v = answer.SetResult(CodeType.成功);
                 // A user already in a team cannot apply to another one.
                 v["isExis"] = own == null ? "true" : "false";
                 v["roomName"] = r.RoomName;
@@ -587,9 +581,7 @@ namespace JiHuaStubs.IM
         private void Refuse(ImConnection c, string what, string message)
         {
             IMSimpleActionInfo refused = new IMSimpleActionInfo("Refused", what);
-            var v = refused.SetResponseValue("memCount");
-            v["info_result_code"] = ((int)CodeType.失败).ToString();
-            v["statusMessage"] = message;
+            refused.SetResult(CodeType.失败, message);
             c.Send(refused);
         }
 

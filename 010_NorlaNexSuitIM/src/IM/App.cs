@@ -159,9 +159,7 @@ namespace NorlaNex.Suit.IM
             {
                 // Not signed in: answer at once so the waiting dialog ends.
                 IMSimpleActionInfo none = new IMSimpleActionInfo("SearchRoom", roomCode);
-                var v = none.SetResponseValue("memCount");
-                v["info_result_code"] = ((int)CodeType.失败).ToString();
-                v["statusMessage"] = "没有连接到聊天服务器";
+                none.SetResult(CodeType.失败, "没有连接到聊天服务器");
                 SearchRoomByNewUserComplated?.Invoke(none);
             }
         }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace NorlaNex.Suit.IM.Core.Protocol
 {
@@ -44,6 +45,17 @@ namespace NorlaNex.Suit.IM.Core.Protocol
         {
             value = value ?? new Dictionary<string, string>();
             Values[key] = value;
+            return value;
+        }
+
+        /// <summary>
+        /// Sets the result group "memCount": info_result_code, and statusMessage when given; returns it for more values.
+        /// </summary>
+        public Dictionary<string, string> SetResult(CodeType code, string statusMessage = null)
+        {
+            var value = SetResponseValue("memCount");
+            value["info_result_code"] = ((int)code).ToString(CultureInfo.InvariantCulture);
+            if (statusMessage != null) value["statusMessage"] = statusMessage;
             return value;
         }
     }
