@@ -9,10 +9,8 @@ namespace NorlaNex.Suit.IM.Core.Data
     /// <summary>One stored chat message.</summary>
     public class ChatRecord
     {
-        public string RoomID { get; set; }
         public string Title { get; set; }
         public bool IsSend { get; set; }
-        public DateTime SendTime { get; set; }
         public Message Message { get; set; }
     }
 
@@ -48,20 +46,16 @@ namespace NorlaNex.Suit.IM.Core.Data
             if (!IsReady) return list;
             SQLiteDBHelper.ExecuteNonQuery(CreateSql);
             DataTable table = roomId == null
-                ? SQLiteDBHelper.ExecuteDataTable("SELECT RoomID, Title, IsSend, SendTime, MessageXml FROM IMMessageRecord WHERE OwnerUserID = @p0 ORDER BY ID", ownerUserId)
-                : SQLiteDBHelper.ExecuteDataTable("SELECT RoomID, Title, IsSend, SendTime, MessageXml FROM IMMessageRecord WHERE OwnerUserID = @p0 AND RoomID = @p1 ORDER BY ID", ownerUserId, roomId);
+                ? SQLiteDBHelper.ExecuteDataTable("SELECT Title, IsSend, MessageXml FROM IMMessageRecord WHERE OwnerUserID = @p0 ORDER BY ID", ownerUserId)
+                : SQLiteDBHelper.ExecuteDataTable("SELECT Title, IsSend, MessageXml FROM IMMessageRecord WHERE OwnerUserID = @p0 AND RoomID = @p1 ORDER BY ID", ownerUserId, roomId);
             foreach (DataRow row in table.Rows)
             {
                 Message msg = Factory.CreateInstanceObject(Convert.ToString(row["MessageXml"])) as Message;
                 if (msg == null) continue;
-                DateTime time;
-                DateTime.TryParseExact(Convert.ToString(row["SendTime"]), "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out time);
                 list.Add(new ChatRecord
                 {
-                    RoomID = Convert.ToString(row["RoomID"]),
                     Title = Convert.ToString(row["Title"]),
                     IsSend = Convert.ToInt32(row["IsSend"]) == 1,
-                    SendTime = time,
                     Message = msg
                 });
             }
