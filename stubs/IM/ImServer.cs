@@ -23,14 +23,8 @@ using Newtonsoft.Json;
 namespace JiHuaStubs.IM
 {
     /// <summary>An account as the back end knows it (what the IM server may show of it).</summary>
-    public class ImAccount
+    public class ImAccount : User
     {
-        public int UserID { get; set; }
-        public string UserName { get; set; }
-        public string RealName { get; set; }
-        public string Sex { get; set; }
-        public string Email { get; set; }
-        public string QQ { get; set; }
         /// <summary>The account's paid period is over (rooms it owns show as expired).</summary>
         public bool IsExpire { get; set; }
         /// <summary>Remaining days text of the account's paid period.</summary>
@@ -205,11 +199,9 @@ namespace JiHuaStubs.IM
             if (int.TryParse(action.Args1, NumberStyles.Integer, CultureInfo.InvariantCulture, out uid))
                 acc = validateSession(action.Args2, uid);
             IMSimpleActionInfo answer = new IMSimpleActionInfo("Login");
-            var r = answer.SetResponseValue("memCount");
             if (acc == null || acc.UserID != uid)
             {
-                r["info_result_code"] = ((int)CodeType.失败).ToString();
-                r["statusMessage"] = "会话无效,请重新登录";
+                answer.SetResult(CodeType.失败, "会话无效,请重新登录");
                 c.Send(answer);
                 c.Close();
                 return;
@@ -226,7 +218,7 @@ namespace JiHuaStubs.IM
             c.Tag = uid;
             online[uid] = c;
             presence[uid] = ShowType.Online;
-            r["info_result_code"] = ((int)CodeType.成功).ToString();
+            answer.SetResult(CodeType.成功);
             answer.SetResponseValue("User", UserValues(uid));
             c.Send(answer);
             // The back end files the account under a room owner: the user joins that owner's room.
@@ -255,12 +247,17 @@ namespace JiHuaStubs.IM
         /// <summary>Sends the user's presence to the members of the user's room (or to the user alone).</summary>
         private void PushShowType(int uid)
         {
-            var push = new IMSimpleActionInfo("ShowType", uid.ToString(CultureInfo.InvariantCulture), ((int)PresenceOf(uid)).ToString(CultureInfo.InvariantCulture));
+            var push = ShowTypePush(uid);
             RoomState room = RoomOf(uid);
             if (room == null)
                 SendTo(uid, push);
             else
                 foreach (int m in room.Members) SendTo(m, push);
+        }
+
+        private IMSimpleActionInfo ShowTypePush(int uid)
+        {
+            return new IMSimpleActionInfo("ShowType", uid.ToString(CultureInfo.InvariantCulture), ((int)PresenceOf(uid)).ToString(CultureInfo.InvariantCulture));
         }
 
         private ShowType PresenceOf(int uid)
@@ -284,24 +281,15 @@ namespace JiHuaStubs.IM
         private string NameOf(int uid)
         {
             ImAccount a;
-            if (!accounts.TryGetValue(uid, out a)) return uid.ToString(CultureInfo.InvariantCulture);
-            return string.IsNullOrEmpty(a.RealName) ? a.UserName : a.RealName;
+            return accounts.TryGetValue(uid, out a) ? a.GetDisplayName() : uid.ToString(CultureInfo.InvariantCulture);
         }
 
         private Dictionary<string, string> UserValues(int uid)
         {
             ImAccount a;
-            accounts.TryGetValue(uid, out a);
-            return new Dictionary<string, string>
-            {
-                { "UserID", uid.ToString(CultureInfo.InvariantCulture) },
-                { "UserName", a?.UserName ?? uid.ToString(CultureInfo.InvariantCulture) },
-                { "RealName", a?.RealName ?? "" },
-                { "Sex", a?.Sex ?? "" },
-                { "Email", a?.Email ?? "" },
-                { "QQ", a?.QQ ?? "" },
-                { "ShowType", ((int)PresenceOf(uid)).ToString(CultureInfo.InvariantCulture) }
-            };
+            User u = accounts.TryGetValue(uid, out a) ? a : new User { UserID = uid, UserName = uid.ToString(CultureInfo.InvariantCulture) };
+            u.ShowType = PresenceOf(uid);
+            return u.ToValues();
         }
 
         /// <summary>The room push: Args1 the room (Factory XML, empty = no room), values "U&lt;id&gt;" per member.</summary>
@@ -321,20 +309,15 @@ namespace JiHuaStubs.IM
                 Descript = r.Descript,
                 RegisterTime = r.RegisterTime,
                 IsExpire = owner == null || owner.IsExpire,
-                ExpireDays = owner?.ExpireDays ?? "",
-                UserIDs = Join(r.Members),
-                SubManagers = Join(r.SubManagers),
-                TemporaryUsers = Join(r.Temporary)
+                ExpireDays = owner?.ExpireDays ?? ""
             };
+            room.UserIdList.AddRange(r.Members);
+            room.SubManagerUserIds.AddRange(r.SubManagers);
+            room.TemporaryUserIds.AddRange(r.Temporary);
             info.Args1 = Factory.CreateXMLMsg(room);
             foreach (int m in r.Members)
                 info.SetResponseValue("U" + m.ToString(CultureInfo.InvariantCulture), UserValues(m));
             return info;
-        }
-
-        private static string Join(IEnumerable<int> ids)
-        {
-            return string.Join(Const.IDsSplitString, ids.Select(i => i.ToString(CultureInfo.InvariantCulture)).ToArray());
         }
 
         private void PushRoom(RoomState r)
@@ -403,24 +386,20 @@ namespace JiHuaStubs.IM
             {
                 Membership(m, m);
                 SendTo(m, RoomInfo(null));
-                SendTo(m, new IMSimpleActionInfo("ShowType", m.ToString(CultureInfo.InvariantCulture), ((int)PresenceOf(m)).ToString(CultureInfo.InvariantCulture)));
+                SendTo(m, ShowTypePush(m));
             }
         }
 
         private void SearchRoom(ImConnection c, int uid, string code)
         {
             IMSimpleActionInfo answer = new IMSimpleActionInfo("SearchRoom", code);
-            var v = answer.SetResponseValue("memCount");
             RoomState r = rooms.FirstOrDefault(x => x.RoomCode == (code ?? "").Trim());
             if (r == null)
-            {
-                v["info_result_code"] = ((int)CodeType.信息不存在).ToString();
-                v["statusMessage"] = "";
-            }
+                answer.SetResult(CodeType.信息不存在, "");
             else
             {
                 RoomState own = RoomOf(uid);
-                v["info_result_code"] = ((int)CodeType.成功).ToString();
+                var v = answer.SetResult(CodeType.成功);
                 // A user already in a team cannot apply to another one.
                 v["isExis"] = own == null ? "true" : "false";
                 v["roomName"] = r.RoomName;
@@ -602,9 +581,7 @@ namespace JiHuaStubs.IM
         private void Refuse(ImConnection c, string what, string message)
         {
             IMSimpleActionInfo refused = new IMSimpleActionInfo("Refused", what);
-            var v = refused.SetResponseValue("memCount");
-            v["info_result_code"] = ((int)CodeType.失败).ToString();
-            v["statusMessage"] = message;
+            refused.SetResult(CodeType.失败, message);
             c.Send(refused);
         }
 

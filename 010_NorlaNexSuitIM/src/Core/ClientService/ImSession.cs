@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
 using System.IO;
@@ -31,7 +30,6 @@ namespace NorlaNex.Suit.IM.Core.ClientService
         public ImSession(Permission permission = null)
         {
             Permission = permission ?? new Permission();
-            MyShowType = ShowType.OffLine;
         }
 
         #region 会话
@@ -52,7 +50,6 @@ namespace NorlaNex.Suit.IM.Core.ClientService
         public Room Room { get; private set; }
         /// <summary>The signed-in user as the IM server knows it.</summary>
         public exUser UserInfo { get; private set; }
-        public ShowType MyShowType { get; private set; }
         /// <summary>Signed in and linked.</summary>
         public bool Connected { get { return loggedIn && conn != null && !conn.IsClosed; } }
         /// <summary>Set when the server ended the session because the user signed in elsewhere.</summary>
@@ -133,7 +130,6 @@ namespace NorlaNex.Suit.IM.Core.ClientService
             if (link != conn) return;
             bool was = loggedIn;
             loggedIn = false;
-            MyShowType = ShowType.OffLine;
             if (was)
                 ConnectStateChanged?.Invoke(this, new ConnectStateChangedEventArgs(false));
         }
@@ -219,12 +215,11 @@ namespace NorlaNex.Suit.IM.Core.ClientService
                 Stop();
                 return;
             }
-            UserInfo = ReadUser(action.GetResponseValue("User"));
+            UserInfo = exUser.FromValues(action.GetResponseValue("User"));
             loggedIn = true;
-            MyShowType = UserInfo.ShowType;
             ConnectStateChanged?.Invoke(this, new ConnectStateChangedEventArgs(true));
             MyIMLoginInfoChanged?.Invoke(this, EventArgs.Empty);
-            ShowTypeChanged?.Invoke(this, new ShowTypeEventArgs(MyShowType, ""));
+            ShowTypeChanged?.Invoke(this, new ShowTypeEventArgs(UserInfo.ShowType, ""));
             // 进入自己的房间
             Send(new IMSimpleActionInfo("GetMyRoom"));
         }
@@ -238,7 +233,7 @@ namespace NorlaNex.Suit.IM.Core.ClientService
                 foreach (var group in action.Values)
                 {
                     if (!group.Key.StartsWith("U", StringComparison.Ordinal)) continue;
-                    exUser u = ReadUser(group.Value);
+                    exUser u = exUser.FromValues(group.Value);
                     room.Users[u.UserID] = u;
                 }
             }
@@ -258,24 +253,9 @@ namespace NorlaNex.Suit.IM.Core.ClientService
                 user.ShowType = st;
             if (userId == UserID)
             {
-                MyShowType = st;
                 if (UserInfo != null) UserInfo.ShowType = st;
                 ShowTypeChanged?.Invoke(this, new ShowTypeEventArgs(st, ""));
             }
-        }
-
-        private static exUser ReadUser(Dictionary<string, string> v)
-        {
-            string s;
-            exUser u = new exUser();
-            u.UserID = v.TryGetValue("UserID", out s) ? int.Parse(s, CultureInfo.InvariantCulture) : 0;
-            u.UserName = v.TryGetValue("UserName", out s) ? s : "";
-            u.RealName = v.TryGetValue("RealName", out s) ? s : "";
-            u.Sex = v.TryGetValue("Sex", out s) && s != "" ? s : null;
-            u.Email = v.TryGetValue("Email", out s) && s != "" ? s : null;
-            u.QQ = v.TryGetValue("QQ", out s) && s != "" ? s : null;
-            u.ShowType = v.TryGetValue("ShowType", out s) ? (ShowType)int.Parse(s, CultureInfo.InvariantCulture) : ShowType.OffLine;
-            return u;
         }
 
         /// <summary>
@@ -378,13 +358,10 @@ namespace NorlaNex.Suit.IM.Core.ClientService
         /// <summary>改变自己的在线状态; Exit signs out.</summary>
         public bool ChangeShowType(ShowType showType)
         {
-            if (showType == ShowType.Exit)
-            {
-                Send(new IMSimpleActionInfo("ShowType", UserID.ToString(CultureInfo.InvariantCulture), ((int)ShowType.OffLine).ToString(CultureInfo.InvariantCulture)));
-                Stop();
-                return true;
-            }
-            return Send(new IMSimpleActionInfo("ShowType", UserID.ToString(CultureInfo.InvariantCulture), ((int)showType).ToString(CultureInfo.InvariantCulture)));
+            bool exit = showType == ShowType.Exit;
+            bool sent = Send(new IMSimpleActionInfo("ShowType", UserID.ToString(CultureInfo.InvariantCulture), ((int)(exit ? ShowType.OffLine : showType)).ToString(CultureInfo.InvariantCulture)));
+            if (exit) Stop();
+            return exit || sent;
         }
 
         /// <summary>
