@@ -17,6 +17,7 @@ using NorlaNex.Suit.IM.Core.ClientService;
 using NorlaNex.Suit.IM.Core.Protocol;
 using NorlaNex.Suit.IM.CpCommon;
 using Xunit;
+using static JiHuaClient.Tests.TestUi;
 using ImApp = NorlaNex.Suit.IM.App;
 
 namespace JiHuaClient.Tests
@@ -103,16 +104,6 @@ namespace JiHuaClient.Tests
 
         #region helpers
 
-        private static object Call(object target, string method, params object[] args)
-        {
-            return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
-        }
-
-        private static T Field<T>(object target, string name)
-        {
-            return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
-        }
-
         /// <summary>Removes a finished window's handlers from the static events it subscribed to (one FormMain per process in the program).</summary>
         private static void Detach(FormMain form)
         {
@@ -137,18 +128,6 @@ namespace JiHuaClient.Tests
                     value = Delegate.Remove(value, d);
                 }
                 field.SetValue(instance, value);
-            }
-        }
-
-        /// <summary>Pumps the UI thread until the condition holds (or fails after 15 s).</summary>
-        private static void PumpUntil(Func<bool> condition, string what)
-        {
-            var end = DateTime.Now.AddSeconds(15);
-            while (!condition())
-            {
-                Assert.True(DateTime.Now < end, "timed out: " + what);
-                Application.DoEvents();
-                Thread.Sleep(10);
             }
         }
 

@@ -19,6 +19,7 @@ using NorlaNex.Suit.IM.Core.Enmu;
 using NorlaNex.Suit.IM.Core.Protocol;
 using NorlaNex.Suit.IM.CpCommon;
 using Xunit;
+using static JiHuaClient.Tests.TestUi;
 using Message = NorlaNex.Suit.IM.Core.Protocol.Message;
 
 namespace JiHuaClient.Tests
@@ -148,23 +149,6 @@ namespace JiHuaClient.Tests
             }
         }
 
-        /// <summary>Pumps the UI thread until the condition holds (fails after 30 s).</summary>
-        private static void PumpUntil(Func<bool> condition, string what)
-        {
-            var end = DateTime.Now.AddSeconds(30);
-            while (!condition())
-            {
-                Assert.True(DateTime.Now < end, "timed out: " + what);
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-        }
-
-        private static T Find<T>(Control parent, string name) where T : Control
-        {
-            return (T)parent.Controls.Find(name, true).Single();
-        }
-
         private static object Field(object target, string name)
         {
             var t = target.GetType();
@@ -173,11 +157,6 @@ namespace JiHuaClient.Tests
                 t = t.BaseType;
             }
             return t.GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).GetValue(target);
-        }
-
-        private static void Call(object target, string method, params object[] args)
-        {
-            target.GetType().GetMethod(method, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(target, args);
         }
 
         /// <summary>Creates the account on the stand-in, signs in through the product's sign-in and starts the program's IM session.</summary>

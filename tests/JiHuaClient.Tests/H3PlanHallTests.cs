@@ -20,6 +20,7 @@ using NorlaNex.Suit.IM.Core;
 using NorlaNex.Suit.IM.Core.Protocol;
 using NorlaNex.Suit.IM.CpCommon;
 using Xunit;
+using static JiHuaClient.Tests.TestUi;
 
 namespace JiHuaClient.Tests
 {
@@ -142,18 +143,6 @@ namespace JiHuaClient.Tests
             return view;
         }
 
-        /// <summary>Pumps the UI thread until the condition holds (or fails after 20 s).</summary>
-        private static void PumpUntil(Func<bool> condition, string what)
-        {
-            var end = DateTime.Now.AddSeconds(30);
-            while (!condition())
-            {
-                Assert.True(DateTime.Now < end, "timed out: " + what);
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-        }
-
         /// <summary>Calls a handler of the view the way its control's event calls it.</summary>
         private static void Click(object view, string handler)
         {
@@ -161,19 +150,9 @@ namespace JiHuaClient.Tests
             method.Invoke(view, new object[] { null, EventArgs.Empty });
         }
 
-        private static object Call(object view, Type type, string method, params object[] args)
-        {
-            return type.GetMethod(method, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).Invoke(view, args);
-        }
-
         private static JArray ArrayOf(JToken token)
         {
             return token as JArray ?? new JArray();
-        }
-
-        private static object Call(object view, string method, params object[] args)
-        {
-            return view.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).Invoke(view, args);
         }
 
         /// <summary>新增 through the hall dialog, as a user fills it.</summary>
@@ -185,16 +164,6 @@ namespace JiHuaClient.Tests
                 Find<Button>(d, "btnOk").PerformClick();
             });
             Click(view, "tsmAdd_Click");
-        }
-
-        private static T Field<T>(object view, string name)
-        {
-            return (T)view.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(view);
-        }
-
-        private static T Find<T>(Control parent, string name) where T : Control
-        {
-            return (T)parent.Controls.Find(name, true).First();
         }
 
         /// <summary>

@@ -15,6 +15,7 @@ using NorlaNex.Suit.IM.Core.Enmu;
 using NorlaNex.Suit.IM.Core.Organization;
 using NorlaNex.Suit.IM.Core.Protocol;
 using Xunit;
+using static JiHuaClient.Tests.TestUi;
 using Message = NorlaNex.Suit.IM.Core.Protocol.Message;
 
 namespace JiHuaClient.Tests
@@ -46,18 +47,6 @@ namespace JiHuaClient.Tests
             images.Dispose();
         }
 
-        /// <summary>Waits (pumping the UI queue) until the condition holds.</summary>
-        internal static void WaitFor(Func<bool> condition, string what)
-        {
-            DateTime end = DateTime.Now.AddSeconds(30);
-            while (!condition())
-            {
-                if (DateTime.Now > end) throw new TimeoutException(what);
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-        }
-
         private ImSession SignIn(int userId, string name, Permission permission = null)
         {
             string sid = "S" + userId + "-" + Guid.NewGuid().ToString("N");
@@ -65,7 +54,7 @@ namespace JiHuaClient.Tests
             var s = new ImSession(permission) { UserID = userId, UserName = name, SessionID = sid, ServerEP = serverEP };
             opened.Add(s);
             s.Start();
-            WaitFor(() => s.Connected && s.UserInfo != null, name + " signs in");
+            PumpUntil(() => s.Connected && s.UserInfo != null, name + " signs in");
             return s;
         }
 
@@ -73,7 +62,7 @@ namespace JiHuaClient.Tests
         private Room CreateRoom(ImSession owner, string name)
         {
             Assert.True(owner.ChangeRoomInfo(new ChangeRoom { type = type.Registory, RoomName = name, ProductCode = "ssc" }, ""));
-            WaitFor(() => owner.Room != null, "room created");
+            PumpUntil(() => owner.Room != null, "room created");
             return owner.Room;
         }
 
@@ -83,7 +72,7 @@ namespace JiHuaClient.Tests
             foreach (var m in members)
             {
                 Assert.True(owner.InviteUser(m.UserName));
-                WaitFor(() => m.Room != null && owner.Room.UserIdList.Contains(m.UserID), m.UserName + " joins");
+                PumpUntil(() => m.Room != null && owner.Room.UserIdList.Contains(m.UserID), m.UserName + " joins");
             }
         }
 
@@ -103,7 +92,7 @@ namespace JiHuaClient.Tests
             CreateRoom(owner, "主页团队");
             lock (sessions) sessions["app-session"] = new ImAccount { UserID = 72, UserName = "app72", RealName = "小王", Email = "a@b.c", IsExpire = true };
             Assert.True(owner.InviteUser("app72"));
-            WaitFor(() => owner.Room.UserIdList.Contains(72), "invited");
+            PumpUntil(() => owner.Room.UserIdList.Contains(72), "invited");
 
             Global.ServerEP = serverEP;
             NorlaNex.Suit.IM.Core.Data.SQLiteDBHelper.connectionString = "Data Source=" + Path.Combine(Global.PictureFolder, "user.s3db");
@@ -127,7 +116,7 @@ namespace JiHuaClient.Tests
             try
             {
                 NorlaNex.Suit.IM.CpCommon.IMHelper.Start();
-                WaitFor(() => raisedOn.Count > 0, "room joined");
+                PumpUntil(() => raisedOn.Count > 0, "room joined");
                 Assert.True(connected);
                 Assert.Equal(uiThread, raisedOn[0]);
                 Assert.Equal(new object[] { "主页团队", 71, 2, ShowType.Online, "小王", "a@b.c", "小王", "ssc" },
@@ -137,11 +126,11 @@ namespace JiHuaClient.Tests
                 var ownerGot = new ConcurrentQueue<Message>();
                 owner.ReciveRoomMsgComplated += (m, title) => ownerGot.Enqueue(m);
                 owner.SendMsgToGroup(new Message { Content = "来自群主" }, owner.Room);
-                WaitFor(() => got != null, "app receives");
+                PumpUntil(() => got != null, "app receives");
                 Assert.Equal("owner71:来自群主", got);
                 App.OnSendMsgToGroup(new Message { Content = "笑脸", ImageInfo = "2,m1|" }, App.Room);
                 App.OnSendMsgToGroup(new Message { Content = "我的回复" }, App.Room);
-                WaitFor(() => ownerGot.Count == 1, "owner receives");
+                PumpUntil(() => ownerGot.Count == 1, "owner receives");
                 Assert.Equal("我的回复", ownerGot.Single().Content);
                 App.ShowRoomMessageRecordForm("");
                 var record = Application.OpenForms.OfType<FormMessageRecord>().Single();
@@ -151,7 +140,7 @@ namespace JiHuaClient.Tests
 
                 // going offline ends the link
                 App.OnShowTypeChanged(this, new NorlaNex.Suit.IM.Core.Controls.ShowType.ShowTypeEventArgs(ShowType.Exit, ""));
-                WaitFor(() => !connected && owner.Room.Users[72].ShowType == ShowType.OffLine, "offline");
+                PumpUntil(() => !connected && owner.Room.Users[72].ShowType == ShowType.OffLine, "offline");
             }
             finally
             {
@@ -191,24 +180,24 @@ namespace JiHuaClient.Tests
                 var refused = Open(worker.UserID, "worker82", "no-such-session");
                 bool? state = null;
                 refused.ConnectStateChanged += (o, e) => state = e.Connected;
-                WaitFor(() => state != null, "sign-in answered");
+                PumpUntil(() => state != null, "sign-in answered");
                 Assert.False(state.Value);
                 Assert.Equal("会话无效,请重新登录", refused.LastError);
 
                 var owner = Open(boss.UserID, "boss81", Session(boss.UserID));
-                WaitFor(() => owner.Connected, "owner signs in");
+                PumpUntil(() => owner.Connected, "owner signs in");
                 CreateRoom(owner, "店");
                 Assert.Equal(boss.UserID.ToString(), owner.Room.RoomCode);
                 Assert.True(owner.Room.IsExpire); // the owner's account is unpaid
                 Assert.True(owner.InviteUser("worker82"));
-                WaitFor(() => owner.Room.UserIdList.Contains(worker.UserID), "invited");
+                PumpUntil(() => owner.Room.UserIdList.Contains(worker.UserID), "invited");
                 Assert.Equal(boss.UserID, store.Read(st => st.FindAccount(worker.UserID).OwnerID));
 
                 // kicked: filed under itself again; filed under the owner again: joins at sign-in
                 var change = ChangeOf(owner.Room);
                 change.UserIDs = boss.UserID.ToString();
                 owner.ChangeRoomInfo(change, "RoomUser");
-                WaitFor(() => store.Read(st => st.FindAccount(worker.UserID).OwnerID) == worker.UserID, "kick filed");
+                PumpUntil(() => store.Read(st => st.FindAccount(worker.UserID).OwnerID) == worker.UserID, "kick filed");
                 store.Write(st => st.FindAccount(worker.UserID).OwnerID = boss.UserID);
                 owner.Stop();
             }
@@ -218,7 +207,7 @@ namespace JiHuaClient.Tests
                 var member = new ImSession { UserID = worker.UserID, UserName = "worker82", SessionID = Session(worker.UserID), ServerEP = im.Start() };
                 opened.Add(member);
                 member.Start();
-                WaitFor(() => member.Room != null, "member joins the owner's room");
+                PumpUntil(() => member.Room != null, "member joins the owner's room");
                 Assert.Equal(boss.UserID, member.Room.CreateUserID);
             }
         }
@@ -241,7 +230,7 @@ namespace JiHuaClient.Tests
             File.Move(file, Path.Combine(Global.PictureFolder, upload));
             Assert.True(owner.SendMsgToGroup(new Message { MessageType = MessageType.chatMessage, Content = "你好", ImageInfo = "2," + md5 + "|" }, owner.Room));
 
-            WaitFor(() => received.Count == 1, "chat received");
+            PumpUntil(() => received.Count == 1, "chat received");
             received.TryPeek(out var got);
             Assert.Equal(new object[] { "你好", 11, "owner11", "2," + md5 + "|" }, new object[] { got.Item1.Content, got.Item1.UserID, got.Item2, got.Item1.ImageInfo });
             Assert.Single(server.GetRoomMessages(owner.Room.RoomID));
@@ -253,12 +242,12 @@ namespace JiHuaClient.Tests
             FileTransmittedEventArgs sent = null;
             var client = new ImageFileClient(imageEP, upload);
             client.fileTransmitted += (o, e) => sent = e;
-            WaitFor(() => sent != null, "picture uploaded");
+            PumpUntil(() => sent != null, "picture uploaded");
             Assert.Equal(new object[] { md5, ".bmp", new FileInfo(Path.Combine(Global.PictureFolder, upload)).Length }, new object[] { sent.fileInfo.MD5, sent.fileInfo.Extension, sent.fileInfo.Length });
             File.Delete(Path.Combine(Global.PictureFolder, upload)); // so the receiver must fetch it
             Assert.True(owner.SendMsgToGroup(new ImageFileMsg { MessageType = MessageType.chatMessage, Name = "", MD5 = md5, Extension = ".bmp", Length = sent.fileInfo.Length }, owner.Room));
 
-            WaitFor(() => waiting.Count == 0, "picture received");
+            PumpUntil(() => waiting.Count == 0, "picture received");
             Assert.NotSame(NorlaNex.Suit.IM.Properties.Resources.Wait, placeholder.Image);
             Assert.Equal(Color.Red.ToArgb(), ((Bitmap)placeholder.Image).GetPixel(1, 1).ToArgb());
             Assert.Single(received);
@@ -280,19 +269,19 @@ namespace JiHuaClient.Tests
             var change = ChangeOf(owner.Room);
             change.TemporaryUsers = "22";
             Assert.True(owner.ChangeRoomInfo(change, ""));
-            WaitFor(() => members.All(m => m.Room.TemporaryUserIds.SequenceEqual(new[] { 22 })), "muted everywhere");
+            PumpUntil(() => members.All(m => m.Room.TemporaryUserIds.SequenceEqual(new[] { 22 })), "muted everywhere");
             change = ChangeOf(owner.Room);
             change.SubManagers = "23";
             change.Notice = "新公告";
             Assert.True(owner.ChangeRoomInfo(change, ""));
-            WaitFor(() => members.All(m => m.Room.Notice == "新公告" && m.Room.SubManagerUserIds.Contains(23)), "notice and sub-manager everywhere");
+            PumpUntil(() => members.All(m => m.Room.Notice == "新公告" && m.Room.SubManagerUserIds.Contains(23)), "notice and sub-manager everywhere");
             Assert.Equal(1, noticeEvents);
 
             // a muted member's chat is refused
             string refused = null;
             a.ActionRefused += x => refused = x.GetResponseValue("memCount")["statusMessage"];
             a.SendMsgToGroup(new Message { Content = "hi" }, a.Room);
-            WaitFor(() => refused != null, "chat refused");
+            PumpUntil(() => refused != null, "chat refused");
             Assert.Empty(server.GetRoomMessages(owner.Room.RoomID));
 
             // a member (even a sub-manager) cannot change the room
@@ -302,19 +291,19 @@ namespace JiHuaClient.Tests
             byMember.Notice = "成员的公告";
             byMember.TemporaryUsers = "";
             Assert.True(b.ChangeRoomInfo(byMember, ""));
-            WaitFor(() => refused != null, "member's change refused");
+            PumpUntil(() => refused != null, "member's change refused");
             Assert.True(members.All(m => m.Room.Notice == "新公告" && m.Room.TemporaryUserIds.Contains(22)));
 
             // unmute a, then kick b: b leaves the room, the others see it
             change = ChangeOf(owner.Room);
             change.TemporaryUsers = "";
             Assert.True(owner.ChangeRoomInfo(change, ""));
-            WaitFor(() => members.All(m => m.Room.TemporaryUserIds.Count == 0), "unmuted everywhere");
+            PumpUntil(() => members.All(m => m.Room.TemporaryUserIds.Count == 0), "unmuted everywhere");
             change = ChangeOf(owner.Room);
             change.UserIDs = "21,22";
             change.SubManagers = "";
             Assert.True(owner.ChangeRoomInfo(change, "RoomUser"));
-            WaitFor(() => b.Room == null && owner.Room.UserIdList.Count == 2 && a.Room.UserIdList.Count == 2, "kicked");
+            PumpUntil(() => b.Room == null && owner.Room.UserIdList.Count == 2 && a.Room.UserIdList.Count == 2, "kicked");
             Assert.Equal(new[] { 21, 22 }, a.Room.Users.Keys.OrderBy(k => k));
         }
 
@@ -336,7 +325,7 @@ namespace JiHuaClient.Tests
                 h = x => { who.SearchRoomByNewUserComplated -= h; result = x.GetResponseValue("memCount"); };
                 who.SearchRoomByNewUserComplated += h;
                 Assert.True(who.SearchRoomByNewUser(code));
-                WaitFor(() => result != null, "search answered");
+                PumpUntil(() => result != null, "search answered");
                 return result;
             }
             var found = Search(newcomer, room.RoomCode);
@@ -348,11 +337,11 @@ namespace JiHuaClient.Tests
             IMSimpleActionInfo notice = null;
             owner.RoomApplyReceived += x => notice = x;
             Assert.True(newcomer.SendRoomApply(found["roomid"], found["bossId"], found["applyName"], found["applyImg"], found["content"], ""));
-            WaitFor(() => notice != null, "apply notice reaches the owner");
+            PumpUntil(() => notice != null, "apply notice reaches the owner");
             Assert.Equal(new[] { "new33", "33", found["content"] }, new[] { notice.GetResponseValue("Apply")["applyName"], notice.GetResponseValue("Apply")["UserID"], notice.Args3 });
 
             Assert.True(owner.AnswerRoomApply(notice.Args1, true));
-            WaitFor(() => newcomer.Room != null && owner.Room.Users.ContainsKey(33), "applicant joins");
+            PumpUntil(() => newcomer.Room != null && owner.Room.Users.ContainsKey(33), "applicant joins");
             Assert.Equal(ShowType.Online, owner.Room.Users[33].ShowType);
         }
 
@@ -369,7 +358,7 @@ namespace JiHuaClient.Tests
             string xml = Factory.CreateXMLMsg(new Message { Content = "五星: 12345", MessageType = MessageType.Normal });
 
             Assert.True(owner.PublishPlan(xml, "7"));
-            WaitFor(() => got.Count == 2, "plan on every member");
+            PumpUntil(() => got.Count == 2, "plan on every member");
             foreach (var x in got.Values)
             {
                 Assert.Equal(new[] { owner.Room.RoomCode, "7", xml, "41" }, new[] { x.Args1, x.Args2, x.Args3, x.GetResponseValue("Plan")["CreateUserID"] });
@@ -380,7 +369,7 @@ namespace JiHuaClient.Tests
             string refused = null;
             member.ActionRefused += x => refused = x.Args1;
             Assert.True(member.PublishPlan(xml, "7"));
-            WaitFor(() => refused != null, "member's plan refused");
+            PumpUntil(() => refused != null, "member's plan refused");
             Assert.Equal("PublishPlan", refused);
         }
 
@@ -398,7 +387,7 @@ namespace JiHuaClient.Tests
             member.ShowTypeChanged += (o, e) => own = e;
 
             Assert.True(member.ChangeShowType(ShowType.Away));
-            WaitFor(() => seen.ShowType == ShowType.Away && own != null, "away reaches the room");
+            PumpUntil(() => seen.ShowType == ShowType.Away && own != null, "away reaches the room");
             Assert.Equal(ShowType.Away, own.ShowType);
             Assert.Equal(1, changes);
 
@@ -406,12 +395,12 @@ namespace JiHuaClient.Tests
             member.ForceLogoff += (o, e) => forced = true;
             member.ConnectStateChanged += (o, e) => disconnected |= !e.Connected;
             var again = SignIn(52, "member52");
-            WaitFor(() => forced && disconnected, "first sign-in logged off");
+            PumpUntil(() => forced && disconnected, "first sign-in logged off");
             Assert.True(member.IsForcedLogoff);
-            WaitFor(() => again.Room != null && seen.ShowType == ShowType.Online, "in the room and online again");
+            PumpUntil(() => again.Room != null && seen.ShowType == ShowType.Online, "in the room and online again");
 
             again.Stop();
-            WaitFor(() => seen.ShowType == ShowType.OffLine, "offline when the link ends");
+            PumpUntil(() => seen.ShowType == ShowType.OffLine, "offline when the link ends");
         }
 
         [Fact]

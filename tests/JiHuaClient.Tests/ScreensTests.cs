@@ -21,6 +21,7 @@ using Norlanex.Suit.Utilities.Unities;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using Xunit;
+using static JiHuaClient.Tests.TestUi;
 
 namespace JiHuaClient.Tests
 {
@@ -64,23 +65,6 @@ namespace JiHuaClient.Tests
             JiHuaApp.Cache.UserName = name;
             JiHuaApp.Cache.LotteryCode = account.LotteryCode;
             return account;
-        }
-
-        private static T Find<T>(Control form, string name) where T : Control
-        {
-            return (T)form.Controls.Find(name, true).Single();
-        }
-
-        /// <summary>Pumps the UI thread until the condition holds (or fails after 30 s).</summary>
-        private static void PumpUntil(Func<bool> condition, string what)
-        {
-            var end = DateTime.Now.AddSeconds(30);
-            while (!condition())
-            {
-                Assert.True(DateTime.Now < end, "timed out: " + what);
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
         }
 
         /// <summary>Clicks OK and waits for the dialog's answer from the back end.</summary>
