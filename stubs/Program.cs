@@ -43,9 +43,7 @@ namespace JiHuaStubs
                         {
                             server.Start();
                             Console.WriteLine("back-end stand-in on {0}, data in {1}; Ctrl+C stops it", server.Url, server.Store.DataFolder);
-                            var stop = new ManualResetEvent(false);
-                            Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };
-                            stop.WaitOne();
+                            WaitForCtrlC();
                         }
                         return 0;
                     case "im":
@@ -57,9 +55,7 @@ namespace JiHuaStubs
                             var imAt = im.Start(options.TryGetValue("port", out value) ? int.Parse(value) : 8201);
                             var imagesAt = images.Start(options.TryGetValue("image-port", out value) ? int.Parse(value) : 8202);
                             Console.WriteLine("IM stand-in on {0}, image stand-in on {1}, sessions from {2}; Ctrl+C stops them", imAt, imagesAt, data);
-                            var stop = new ManualResetEvent(false);
-                            Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };
-                            stop.WaitOne();
+                            WaitForCtrlC();
                         }
                         return 0;
                     case "qq":
@@ -68,9 +64,7 @@ namespace JiHuaStubs
                         {
                             qq.Start();
                             Console.WriteLine("QQ client stand-in on {0}, received items in {1}; Ctrl+C stops it", qq.Url, qq.DataFolder);
-                            var stop = new ManualResetEvent(false);
-                            Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };
-                            stop.WaitOne();
+                            WaitForCtrlC();
                         }
                         return 0;
                     case "adduser":
@@ -145,6 +139,14 @@ namespace JiHuaStubs
             Console.Error.WriteLine("  addchannel <lottery> <name> <compute type> <position> <play type> [--notes n] [--results n] [--range n] [--expression e]");
             Console.Error.WriteLine("  apply <from user> <to user> <remark>");
             return 2;
+        }
+
+        /// <summary>Blocks until Ctrl+C (the servers then stop as their using blocks end).</summary>
+        private static void WaitForCtrlC()
+        {
+            var stop = new ManualResetEvent(false);
+            Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };
+            stop.WaitOne();
         }
     }
 }

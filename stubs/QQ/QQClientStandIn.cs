@@ -7,9 +7,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using JiHuaStubs.BackEnd;
 
 namespace JiHuaStubs.QQ
 {
@@ -23,7 +23,7 @@ namespace JiHuaStubs.QQ
         public QQClientStandIn(string dataFolder, int port = 0)
         {
             DataFolder = Path.GetFullPath(dataFolder);
-            Port = port > 0 ? port : FreePort();
+            Port = port > 0 ? port : BackEndServer.FreePort();
             listener.Prefixes.Add(Url);
         }
 
@@ -36,15 +36,6 @@ namespace JiHuaStubs.QQ
         public string Url
         {
             get { return string.Format("http://127.0.0.1:{0}/", Port); }
-        }
-
-        private static int FreePort()
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            return port;
         }
 
         public void Start()
