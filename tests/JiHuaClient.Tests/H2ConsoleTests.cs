@@ -162,13 +162,7 @@ namespace JiHuaClient.Tests
         /// <summary>Creates the account on the stand-in, signs in through the product's sign-in and starts the program's IM session.</summary>
         private BackEndAccount SignIn(string name, string type, string owner = null, bool paid = false, bool agentEdition = true)
         {
-            var account = server.Store.CreateAccount(name, "pw-" + name, type, agentEdition, "ssc", "CQSSC", owner);
-            if (paid)
-            {
-                server.Store.SetPaid(name, DateTime.Now.AddDays(30));
-            }
-            string message;
-            Assert.True(JiHuaLogin.Login(name, "pw-" + name, out message), message);
+            var account = TestUi.SignIn(server, name, type, agentEdition, paid, "CQSSC", owner);
             ResetImRights();
             IMHelper.Start();
             imWindow = (NorlaNex.Suit.IM.FormMain)typeof(IMHelper).GetField("imMianForm", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);

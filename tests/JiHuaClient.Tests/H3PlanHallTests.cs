@@ -85,14 +85,7 @@ namespace JiHuaClient.Tests
         /// <summary>Creates the account (paid when asked, by the stand-in's own call) and signs in as the start does.</summary>
         private BackEndAccount SignIn(string name, string userType, bool paid, string owner = null)
         {
-            var account = server.Store.CreateAccount(name, "pw-" + name, userType, true, ownerName: owner);
-            if (paid)
-            {
-                server.Store.SetPaid(name, DateTime.Now.AddDays(30));
-            }
-            string message;
-            Assert.True(JiHuaLogin.Login(name, "pw-" + name, out message), message);
-            return account;
+            return TestUi.SignIn(server, name, userType, true, paid, owner: owner);
         }
 
         /// <summary>Starts the IM stand-in over the back end's accounts, signs the IM in and creates the user's team.</summary>

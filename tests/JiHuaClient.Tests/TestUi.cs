@@ -3,6 +3,8 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using JiHuaStubs.BackEnd;
+using Norlanex.JiHua.Common;
 using Xunit;
 
 namespace JiHuaClient.Tests
@@ -22,6 +24,22 @@ namespace JiHuaClient.Tests
                 Application.DoEvents();
                 Thread.Sleep(10);
             }
+        }
+
+        /// <summary>
+        /// Creates the account on the back-end stand-in (password "pw-" + name; paid only when asked, by the stand-in's
+        /// own call) and signs in through the product's sign-in.
+        /// </summary>
+        public static BackEndAccount SignIn(BackEndServer server, string name, string type, bool dlUser, bool paid, string lotteryCode = null, string owner = null)
+        {
+            var account = server.Store.CreateAccount(name, "pw-" + name, type, dlUser, "ssc", lotteryCode, owner);
+            if (paid)
+            {
+                server.Store.SetPaid(name, DateTime.Now.AddDays(30));
+            }
+            string message;
+            Assert.True(JiHuaLogin.Login(name, "pw-" + name, out message), message);
+            return account;
         }
 
         /// <summary>The control of that name anywhere below the parent.</summary>
