@@ -47,9 +47,6 @@ namespace NorlaNex.Suit.IM.CpCommon
             this.FormClosed += (s, e) => ClientService.Proxy.CustomServiceRequestCompleted -= Proxy_CustomServiceRequestCompleted;
         }
 
-        /// <summary>保存的计划厅编号</summary>
-        public List<int> AssignedHallIds { get; private set; }
-
         private void btnOk_Click(object sender, EventArgs e)
         {
             string userName = this.txtUserName.Text.Trim();
@@ -88,7 +85,6 @@ namespace NorlaNex.Suit.IM.CpCommon
                     }
                 }
             }
-            AssignedHallIds = ids;
             this.lbRemind.Text = "正在保存...";
             this.btnOk.Enabled = false;
             requestState = new object();
