@@ -71,7 +71,6 @@ namespace JiHuaStubs.BackEnd
 
     public class BackEndServer : IDisposable
     {
-        private static readonly List<BackEndServer> running = new List<BackEndServer>();
         private readonly HttpListener listener = new HttpListener();
         private Thread loop;
 
@@ -107,34 +106,8 @@ namespace JiHuaStubs.BackEnd
         public void Start()
         {
             listener.Start();
-            lock (running)
-            {
-                running.Add(this);
-            }
             loop = new Thread(Listen) { IsBackground = true, Name = "BackEndStandIn" };
             loop.Start();
-        }
-
-        /// <summary>
-        /// For the IM stand-in: the account signed in with this session id on any back-end stand-in running in this
-        /// process, or null when the session is unknown or logged off.
-        /// </summary>
-        public static BackEndAccount FindSessionUser(string sessionId)
-        {
-            BackEndServer[] servers;
-            lock (running)
-            {
-                servers = running.ToArray();
-            }
-            foreach (var server in servers)
-            {
-                var account = server.Store.FindSessionUser(sessionId);
-                if (account != null)
-                {
-                    return account;
-                }
-            }
-            return null;
         }
 
         private void Listen()
@@ -195,10 +168,6 @@ namespace JiHuaStubs.BackEnd
 
         public void Dispose()
         {
-            lock (running)
-            {
-                running.Remove(this);
-            }
             try
             {
                 listener.Stop();
