@@ -7,6 +7,7 @@ using System.Linq;
 using System.Xml.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using Norlanex.Lottery.Entity;
 
 namespace JiHuaStubs.BackEnd
 {
@@ -573,21 +574,21 @@ namespace JiHuaStubs.BackEnd
 
         #region messages
 
-        private static IEnumerable<BackEndMessageSession> MySessions(BackEndState s, BackEndAccount me)
+        private static IEnumerable<MessageSession> MySessions(BackEndState s, BackEndAccount me)
         {
             return s.MessageSessions.Where(x => x.UserRefs.Any(r => r.SenderID == me.UserID && r.IsDelete != "Y"));
         }
 
         private BackEndReply DoUpdateMessageSession(BackEndState s, BackEndAccount me, BackEndRequest request)
         {
-            var sent = request.Data.ToObject<BackEndMessageSession>();
-            sent.Messages = sent.Messages ?? new List<BackEndMessageDetail>();
-            sent.UserRefs = sent.UserRefs ?? new List<BackEndMessageUserRef>();
+            var sent = request.Data.ToObject<MessageSession>();
+            sent.Messages = sent.Messages ?? new List<MessageDetail>();
+            sent.UserRefs = sent.UserRefs ?? new List<MessageSessionUserRef>();
             var now = DateTime.Now;
-            BackEndMessageSession session;
+            MessageSession session;
             if (sent.SessionID == 0)
             {
-                session = new BackEndMessageSession
+                session = new MessageSession
                 {
                     SessionID = s.NewId(),
                     MessageSessionType = sent.MessageSessionType,
@@ -623,7 +624,7 @@ namespace JiHuaStubs.BackEnd
                     existing.IsDelete = "N";
                     continue;
                 }
-                session.UserRefs.Add(new BackEndMessageUserRef
+                session.UserRefs.Add(new MessageSessionUserRef
                 {
                     RefID = s.NewId(),
                     SessionID = session.SessionID,
@@ -643,10 +644,10 @@ namespace JiHuaStubs.BackEnd
             return new BackEndReply { Message = "发送成功" }.WithResult(JObject.FromObject(session));
         }
 
-        private static void AddDetail(BackEndState s, BackEndMessageSession session, BackEndAccount me, string text)
+        private static void AddDetail(BackEndState s, MessageSession session, BackEndAccount me, string text)
         {
             var now = DateTime.Now;
-            session.Messages.Insert(0, new BackEndMessageDetail
+            session.Messages.Insert(0, new MessageDetail
             {
                 DetailID = s.NewId(),
                 SessionID = session.SessionID,

@@ -8,6 +8,7 @@ using System.Security.Cryptography;
 using System.Text;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using Norlanex.Lottery.Entity;
 
 namespace JiHuaStubs.BackEnd
 {
@@ -75,52 +76,6 @@ namespace JiHuaStubs.BackEnd
         public DateTime CreateTime { get; set; }
     }
 
-    public class BackEndMessageDetail
-    {
-        public int DetailID { get; set; }
-        public int SessionID { get; set; }
-        public int SenderID { get; set; }
-        public string DisplayName { get; set; }
-        public string Message { get; set; }
-        public string MessageState { get; set; }
-        public int CreateUserID { get; set; }
-        public int UpdateUserID { get; set; }
-        public DateTime CreateTime { get; set; }
-        public string LotteryTypeID { get; set; }
-        public int DisplayIndex { get; set; }
-    }
-
-    public class BackEndMessageUserRef
-    {
-        public int RefID { get; set; }
-        public int SessionID { get; set; }
-        public int SenderID { get; set; }
-        public string DisplayName { get; set; }
-        public string UserState { get; set; }
-        public int MaxReadDetailID { get; set; }
-        /// <summary>"Y" once the member removed the session from its list.</summary>
-        public string IsDelete { get; set; }
-        public int CreateUserID { get; set; }
-        public DateTime CreateTime { get; set; }
-        public string LotteryTypeID { get; set; }
-        public int DisplayIndex { get; set; }
-    }
-
-    public class BackEndMessageSession
-    {
-        public int SessionID { get; set; }
-        public string SessionName { get; set; }
-        public string MessageSessionType { get; set; }
-        public string LotteryTypeID { get; set; }
-        public int CreateUserID { get; set; }
-        public DateTime CreateTime { get; set; }
-        public int UpdateUserID { get; set; }
-        public DateTime UpdateTime { get; set; }
-        public int DisplayIndex { get; set; }
-        public List<BackEndMessageDetail> Messages { get; set; } = new List<BackEndMessageDetail>();
-        public List<BackEndMessageUserRef> UserRefs { get; set; } = new List<BackEndMessageUserRef>();
-    }
-
     public class BackEndApply
     {
         public int ApplyID { get; set; }
@@ -158,7 +113,7 @@ namespace JiHuaStubs.BackEnd
         public List<BackEndRecord> Records { get; set; } = new List<BackEndRecord>();
         /// <summary>"hallId|productCode|lotteryCode" → plan ref id → begin stage.</summary>
         public Dictionary<string, Dictionary<int, int>> BeginStages { get; set; } = new Dictionary<string, Dictionary<int, int>>();
-        public List<BackEndMessageSession> MessageSessions { get; set; } = new List<BackEndMessageSession>();
+        public List<MessageSession> MessageSessions { get; set; } = new List<MessageSession>();
         public List<BackEndApply> Applies { get; set; } = new List<BackEndApply>();
         /// <summary>Lottery code → draws.</summary>
         public Dictionary<string, List<BackEndDraw>> Draws { get; set; } = new Dictionary<string, List<BackEndDraw>>();

@@ -525,7 +525,7 @@ namespace JiHuaClient.Tests
             server.Store.Write(s =>
             {
                 var session = s.MessageSessions.Single();
-                session.Messages.Insert(0, new BackEndMessageDetail { DetailID = s.NewId(), SessionID = session.SessionID, SenderID = w1.UserID, DisplayName = "w1", Message = "收到", CreateTime = DateTime.Now });
+                session.Messages.Insert(0, new MessageDetail { DetailID = s.NewId(), SessionID = session.SessionID, SenderID = w1.UserID, DisplayName = "w1", Message = "收到", CreateTime = DateTime.Now });
                 return session;
             });
             Click(view, "tmsRefrsh_Click");
