@@ -8,23 +8,10 @@ using System.IO;
 using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using Norlanex.Lottery.Entity;
 
 namespace JiHuaStubs.BackEnd
 {
-    public class BackEndPlanChannel
-    {
-        public int PlanChannelID { get; set; }
-        public string PlanChannelName { get; set; }
-        public string LotteryTypeID { get; set; }
-        public string PlanComputePosition { get; set; }
-        public string PlanComputeType { get; set; }
-        public string PlanPlayType { get; set; }
-        public int NoteCount { get; set; }
-        public int ResultNumberCount { get; set; }
-        public int StageRangeCount { get; set; }
-        public string Expression { get; set; }
-    }
-
     public class BackEndPlanChannels
     {
         public const string FileName = "channels.json";
@@ -36,16 +23,16 @@ namespace JiHuaStubs.BackEnd
             file = Path.Combine(dataFolder, FileName);
         }
 
-        public List<BackEndPlanChannel> All()
+        public List<PlanChannel> All()
         {
             lock (sync)
             {
-                return File.Exists(file) ? JsonConvert.DeserializeObject<List<BackEndPlanChannel>>(File.ReadAllText(file)) ?? new List<BackEndPlanChannel>() : new List<BackEndPlanChannel>();
+                return File.Exists(file) ? JsonConvert.DeserializeObject<List<PlanChannel>>(File.ReadAllText(file)) ?? new List<PlanChannel>() : new List<PlanChannel>();
             }
         }
 
         /// <summary>Adds a channel of the lottery; the name must be new for that lottery.</summary>
-        public BackEndPlanChannel Add(string lotteryCode, string name, string computeType, string position, string playType,
+        public PlanChannel Add(string lotteryCode, string name, string computeType, string position, string playType,
             int noteCount = 1, int resultNumberCount = 5, int stageRangeCount = 3, string expression = "null")
         {
             if (!BackEndLotteries.IsKnown(lotteryCode))
@@ -67,7 +54,7 @@ namespace JiHuaStubs.BackEnd
                 {
                     throw new ArgumentException("信道已经存在: " + name);
                 }
-                var channel = new BackEndPlanChannel
+                var channel = new PlanChannel
                 {
                     PlanChannelID = all.Count == 0 ? 1 : all.Max(c => c.PlanChannelID) + 1,
                     PlanChannelName = name.Trim(),
