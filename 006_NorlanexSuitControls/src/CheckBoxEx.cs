@@ -93,22 +93,7 @@ namespace Norlanex.Suit.Controls
             Rectangle box = CloseBoxRect;
             if (box.IsEmpty)
                 return;
-            Graphics g = e.Graphics;
-            Rectangle inner = Rectangle.Inflate(box, -4, -4);
-            using (new AntiAliasGraphics(g))
-            {
-                if (isMouseInCloseBox)
-                {
-                    using (var brush = new SolidBrush(Color.FromArgb(232, 17, 35)))
-                        g.FillEllipse(brush, inner);
-                }
-                Rectangle cross = Rectangle.Inflate(inner, -inner.Width / 4, -inner.Height / 4);
-                using (var pen = new Pen(isMouseInCloseBox ? Color.White : Color.Gray, 1.5f))
-                {
-                    g.DrawLine(pen, cross.Left, cross.Top, cross.Right, cross.Bottom);
-                    g.DrawLine(pen, cross.Right, cross.Top, cross.Left, cross.Bottom);
-                }
-            }
+            GraphicsPathHelper.DrawCloseBox(e.Graphics, Rectangle.Inflate(box, -4, -4), isMouseInCloseBox, Color.Gray);
         }
     }
 }

@@ -1,5 +1,4 @@
 using System.Drawing;
-using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 
 namespace Norlanex.Suit.Controls
@@ -147,9 +146,8 @@ namespace Norlanex.Suit.Controls
             }
             int cx = r.X + r.Width / 2, cy = r.Y + r.Height / 2;
             using (var pen = new Pen(Color.White, kind == 2 ? 1.6f : 1f))
+            using (new AntiAliasGraphics(g))
             {
-                SmoothingMode mode = g.SmoothingMode;
-                g.SmoothingMode = SmoothingMode.AntiAlias;
                 if (kind == 0)
                 {
                     g.DrawLine(pen, cx - 5, cy + 3, cx + 5, cy + 3);
@@ -172,7 +170,6 @@ namespace Norlanex.Suit.Controls
                     g.DrawLine(pen, cx - 4, cy - 4, cx + 4, cy + 4);
                     g.DrawLine(pen, cx + 4, cy - 4, cx - 4, cy + 4);
                 }
-                g.SmoothingMode = mode;
             }
         }
     }

@@ -40,6 +40,25 @@ namespace Norlanex.Suit.Controls
             return path;
         }
 
+        /// <summary>Draws a close box in a rectangle: a red disc with a white cross when hot, else a cross in the given colour.</summary>
+        public static void DrawCloseBox(Graphics g, Rectangle inner, bool hot, Color color)
+        {
+            using (new AntiAliasGraphics(g))
+            {
+                if (hot)
+                {
+                    using (var brush = new SolidBrush(Color.FromArgb(232, 17, 35)))
+                        g.FillEllipse(brush, inner);
+                }
+                Rectangle cross = Rectangle.Inflate(inner, -inner.Width / 4, -inner.Height / 4);
+                using (var pen = new Pen(hot ? Color.White : color, 1.5f))
+                {
+                    g.DrawLine(pen, cross.Left, cross.Top, cross.Right, cross.Bottom);
+                    g.DrawLine(pen, cross.Right, cross.Top, cross.Left, cross.Bottom);
+                }
+            }
+        }
+
         /// <summary>Mixes a colour with white; amount 0..1.</summary>
         public static Color Light(Color c, float amount)
         {

@@ -70,22 +70,14 @@ namespace Norlanex.Suit.Controls
         {
             if (rect.Width <= 0 || rect.Height <= 0)
                 return;
-            var mode = g.SmoothingMode;
-            g.SmoothingMode = SmoothingMode.AntiAlias;
-            using (var path = new GraphicsPath())
+            using (new AntiAliasGraphics(g))
+            using (var path = GraphicsPathHelper.CreatePath(rect, 2, ControlRoundStyle.All))
             {
-                int r = 4;
-                path.AddArc(rect.X, rect.Y, r, r, 180, 90);
-                path.AddArc(rect.Right - r, rect.Y, r, r, 270, 90);
-                path.AddArc(rect.Right - r, rect.Bottom - r, r, r, 0, 90);
-                path.AddArc(rect.X, rect.Bottom - r, r, r, 90, 90);
-                path.CloseFigure();
                 using (var brush = new SolidBrush(fill))
                     g.FillPath(brush, path);
                 using (var pen = new Pen(border))
                     g.DrawPath(pen, path);
             }
-            g.SmoothingMode = mode;
         }
     }
 }
