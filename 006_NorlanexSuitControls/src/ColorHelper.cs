@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using System.Globalization;
 using System.Windows.Forms;
 
 namespace Norlanex.Suit.Controls
@@ -60,19 +59,11 @@ namespace Norlanex.Suit.Controls
     public static class BrushHelper
     {
         /// <summary>
-        /// Converts "#RRGGBB", "#AARRGGBB" or a colour name to a Color.
+        /// Converts "#RRGGBB" or a colour name to a Color (empty text gives Color.Empty).
         /// </summary>
         public static Color ToColor(string html)
         {
-            if (string.IsNullOrEmpty(html))
-                return Color.Empty;
-            string s = html.Trim();
-            if (s.StartsWith("#") && (s.Length == 7 || s.Length == 9))
-            {
-                int v = int.Parse(s.Substring(1), NumberStyles.HexNumber, CultureInfo.InvariantCulture);
-                return s.Length == 7 ? Color.FromArgb(255, (v >> 16) & 0xFF, (v >> 8) & 0xFF, v & 0xFF) : Color.FromArgb(v);
-            }
-            return ColorTranslator.FromHtml(s);
+            return ColorTranslator.FromHtml(html);
         }
     }
 
