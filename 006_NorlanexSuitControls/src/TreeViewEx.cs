@@ -6,21 +6,10 @@ using System.Windows.Forms;
 namespace Norlanex.Suit.Controls
 {
     /// <summary>
-    /// 节点绘制事件参数（默认绘制完成后触发，处理程序可在节点上追加绘制）
+    /// 节点绘制完成事件的参数
     /// </summary>
     public class TreeViewNodePaintingEventArgs : EventArgs
     {
-        public TreeViewNodePaintingEventArgs(TreeNode node, Graphics graphics, Rectangle bounds)
-        {
-            Node = node;
-            Graphics = graphics;
-            Bounds = bounds;
-        }
-
-        public TreeNode Node { get; private set; }
-        public Graphics Graphics { get; private set; }
-        /// <summary>节点所在的整行区域</summary>
-        public Rectangle Bounds { get; private set; }
     }
 
     /// <summary>
@@ -128,7 +117,7 @@ namespace Norlanex.Suit.Controls
 
             EventHandler<TreeViewNodePaintingEventArgs> handler = TreeViewNodePainting;
             if (handler != null)
-                handler(this, new TreeViewNodePaintingEventArgs(node, g, row));
+                handler(this, new TreeViewNodePaintingEventArgs());
         }
 
         protected override void OnAfterSelect(TreeViewEventArgs e)
