@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 
 namespace Norlanex.Suit.Controls.Theme
@@ -15,14 +14,11 @@ namespace Norlanex.Suit.Controls.Theme
 
     /// <summary>
     /// 一个颜色（或两个颜色组成的渐变段）及其透明度和在渐变中的位置（0..1）。
-    /// 按名称取的颜色会登记在调色板中，之后只给名称即可取回；
-    /// 未登记的 "颜色名-亮度" 形式（如 "Red-36"）取该颜色色相在给定亮度（百分比）下的颜色。
+    /// 只给名称时，"颜色名-亮度" 形式（如 "Red-36"）取该颜色色相在给定亮度（百分比）下的颜色。
     /// </summary>
     public class ColorMap
     {
-        private static readonly Dictionary<string, ColorMap> palette = new Dictionary<string, ColorMap>();
-
-        private ColorMap(string name, Color value, Color endValue, float alpha, float position)
+        private ColorMap(Color value, Color endValue, float alpha, float position)
         {
             alpha = Math.Max(0f, Math.Min(1f, alpha));
             Value = Color.FromArgb((int)(255 * alpha), value);
@@ -44,31 +40,18 @@ namespace Norlanex.Suit.Controls.Theme
         }
 
         /// <summary>
-        /// 按名称和 html 颜色（"#RRGGBB"）取颜色；html 为空时按名称从调色板中取。
+        /// 按名称和 html 颜色（"#RRGGBB"）取颜色；html 为空时按名称（"颜色名-亮度"，如 "Red-36"）取。
         /// </summary>
         public static ColorMap GetInstance(string name, string html, float alpha, float position)
         {
-            Color color;
-            if (!string.IsNullOrEmpty(html))
-            {
-                color = BrushHelper.ToColor(html);
-                if (!string.IsNullOrEmpty(name))
-                {
-                    lock (palette)
-                        palette[name] = new ColorMap(name, color, color, 1f, 0f);
-                }
-            }
-            else
-            {
-                color = FromPalette(name);
-            }
-            return new ColorMap(name, color, color, alpha, position);
+            Color color = !string.IsNullOrEmpty(html) ? BrushHelper.ToColor(html) : FromPalette(name);
+            return new ColorMap(color, color, alpha, position);
         }
 
         /// <summary>两个颜色组成的渐变段</summary>
         public static ColorMap GetInstance(Color begin, Color end, int alpha, int position)
         {
-            return new ColorMap("", begin, end, alpha, position);
+            return new ColorMap(begin, end, alpha, position);
         }
 
         /// <summary>主题定义的颜色</summary>
@@ -77,7 +60,7 @@ namespace Norlanex.Suit.Controls.Theme
             switch (define)
             {
                 case ColorDefine.BackGround_Tome100_Text_Transparent:
-                    return new ColorMap(define.ToString(), Color.FromArgb(160, 160, 160), Color.FromArgb(160, 160, 160), 1f, 0f);
+                    return new ColorMap(Color.FromArgb(160, 160, 160), Color.FromArgb(160, 160, 160), 1f, 0f);
                 default:
                     throw new ArgumentOutOfRangeException("define");
             }
@@ -87,12 +70,6 @@ namespace Norlanex.Suit.Controls.Theme
         {
             if (string.IsNullOrEmpty(name))
                 throw new ArgumentException("颜色名称不能为空", "name");
-            lock (palette)
-            {
-                ColorMap map;
-                if (palette.TryGetValue(name, out map))
-                    return map.Value;
-            }
             int dash = name.LastIndexOf('-');
             int lightness;
             if (dash > 0 && int.TryParse(name.Substring(dash + 1), out lightness))
