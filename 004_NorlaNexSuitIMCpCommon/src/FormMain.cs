@@ -910,7 +910,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                 return;
             }
             isMySelfPublishing = true;
-            UCConsolePlatform.PublishByMyself(idList, "推送当前方案");
+            UCConsolePlatform.PublishByMyself(idList, "0");
         }
         private void UCConsolePlatform_MyselfPublishCompelated(object sender, PublishEventArgs e)
         {

@@ -110,7 +110,7 @@ namespace NorlaNex.Suit.IM.CpCommon
 
         /// <summary>
         /// Builds the halls eligible for one publish run. A hall is kept only if its
-        /// PlanPublishStrategy is null or equals the requested strategy ("AF" or "AT"), and at
+        /// PlanPublishStrategy is null or equals the requested strategy ("5" or "10"), and at
         /// least one of its PlanRefs has IsCheck "Y".
         /// </summary>
         private static List<PlanChannelHall> GetCanAutoPublishHalls(String planPublishStrategy)
@@ -213,7 +213,7 @@ namespace NorlaNex.Suit.IM.CpCommon
         }
 
         /// <summary>
-        /// Shows the current hall and publishes it alone under the ten-minute ("AT") strategy.
+        /// Shows the current hall and publishes it alone under the ten-minute ("10") strategy.
         /// Because a one-element id list is passed, IsAll is false.
         /// </summary>
         internal void UpdateHallAndResult()
@@ -224,7 +224,7 @@ namespace NorlaNex.Suit.IM.CpCommon
 
             List<Int32> hallId = new List<Int32>();
             hallId.Add(this.CurrentHall.PlanChannelHallID);
-            PublishByMyself(hallId, "AT");
+            PublishByMyself(hallId, "10");
         }
 
         /// <summary>
@@ -319,7 +319,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                     }
                     else
                         DoublePlanHelper.Instance.SenPlanTextToQQun(setting, s);
-                    return;
+                    continue;
                 }
 
                 Bitmap nulImg = new Bitmap(20, 20);
@@ -488,13 +488,13 @@ namespace NorlaNex.Suit.IM.CpCommon
                 // depending on whether any hall currently qualifies for that strategy.
                 if (JiHuaApp.Cache.UserType == "Member" && !JiHuaApp.Cache.UserInfo.IsExpire)
                 {
-                    var fiveHalls = GetCanAutoPublishHalls("AF");
+                    var fiveHalls = GetCanAutoPublishHalls("5");
                     if (fiveHalls.Count > 0)
                         StartFive();
                     else
                         StopFive();
 
-                    var tenHalls = GetCanAutoPublishHalls("AT");
+                    var tenHalls = GetCanAutoPublishHalls("10");
                     if (tenHalls.Count > 0)
                         StartTen();
                     else
@@ -521,7 +521,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                     if (JiHuaApp.Cache.IsUserLostSession)
                         return;
 
-                    this.AutoPublish("AF");
+                    this.AutoPublish("5");
                 });
 
                 //每 5 分钟执行
@@ -556,7 +556,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                     if (JiHuaApp.Cache.IsUserLostSession)
                         return;
 
-                    this.AutoPublish("AT");
+                    this.AutoPublish("10");
                 });
 
                 //每 10 分钟执行

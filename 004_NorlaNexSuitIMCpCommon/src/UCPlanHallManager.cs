@@ -380,7 +380,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                 PlanChannelHall hall = JiHuaApp.Cache.MyHalls[i];
                 // Any value other than false passes, so an unset flag counts as enabled if the
                 // property is nullable. The strategy must match the caller's string exactly, such
-                // as "定时发布" or "任一发布".
+                // as "5" or "10".
                 if (hall.IsOpenAutoPublish != "N" && hall.PlanPublishStrategy == planPublishStrategy)//运行开启自动发布 并且满足发布策略的才可以发布
                 {
                     bool hasAutoPlan = false;
@@ -561,7 +561,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                 {
                     // Each strategy has its own timer. It runs while at least one hall qualifies
                     // and is stopped when none do, so every refresh re-evaluates both.
-                    List<PlanChannelHall> halls = GetCanAutoPublishHalls("定时发布");
+                    List<PlanChannelHall> halls = GetCanAutoPublishHalls("5");
                     if (halls.Count > 0)
                     {
                         StartFive();
@@ -570,7 +570,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                     {
                         StopFive();
                     }
-                    List<PlanChannelHall> anyHalls = GetCanAutoPublishHalls("任一发布");
+                    List<PlanChannelHall> anyHalls = GetCanAutoPublishHalls("10");
                     if (anyHalls.Count > 0)
                     {
                         StartTen();
@@ -607,7 +607,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                     // again on the next period.
                     if (JiHuaApp.Cache.IsUserLostSession)
                         return;
-                    AutoPublish("定时发布");
+                    AutoPublish("5");
                 };
                 // Due time 0 publishes immediately on start, then every 300 000 ms (5 minutes), on
                 // a thread-pool thread.
@@ -645,7 +645,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                         return;
                     if (JiHuaApp.Cache.IsUserLostSession)
                         return;
-                    AutoPublish("任一发布");
+                    AutoPublish("10");
                 };
                 // Due time 0 publishes immediately, then every 600 000 ms (10 minutes).
                 tenMinuteTimer = new System.Threading.Timer(tcb, state, 0, 1000 * 600);

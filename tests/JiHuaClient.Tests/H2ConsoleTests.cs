@@ -482,7 +482,7 @@ namespace JiHuaClient.Tests
             SignIn("planner", "Member");
             CreateTeam("计划团");
             int hallId = AddPlannedHall("一号计划");
-            AddPlannedHall("二号计划");
+            int otherId = AddPlannedHall("二号计划");
             LoadHistory(30);
             UCConsolePlatform view = null;
             var seen = new List<PublishEventArgs>();
@@ -508,9 +508,20 @@ namespace JiHuaClient.Tests
                 Assert.Contains("----", text.Text);
                 Assert.True(File.Exists(Directory.GetFiles(folder, "planner*" + hallId + "PlanResult.xml").Single()), "the day's cache file");
 
-                // a paid Member: both auto-publish timers start and publish every checked hall at once
+                // the first hall saved in the hall editor with 五分钟
+                var editor = Show(new UCPlanHallManagerItem { Dock = DockStyle.Left });
+                editor.Init(JiHuaApp.Cache.MyHalls.Single(h => h.PlanChannelHallID == hallId));
+                Find<RadioButton>(editor, "rbtnWuFenzhong").Checked = true;
+                Call(editor, "tsmSave_Click", null, EventArgs.Empty);
+                PumpUntil(() => server.Store.Read(s => (string)s.Halls.Single(h => (int)h["PlanChannelHallID"] == hallId)["PlanPublishStrategy"]) == "5", "saved with 五分钟");
+
+                // a paid Member: both auto-publish timers start at once; the five-minute run publishes the saved hall
+                // and the never-saved one, the ten-minute run only the never-saved one
                 view.RefreshData();
-                PumpUntil(() => seen.Count(e => e.IsAll && e.Records.Count == 2) == 2, "auto-publish (both timers' first runs)");
+                PumpUntil(() => seen.Count(e => e.IsAll) == 2, "auto-publish (both timers' first runs)");
+                var runs = seen.Where(e => e.IsAll).Select(e => e.Records.Select(r => r.PlanChannelHallID).OrderBy(i => i).ToArray()).OrderBy(a => a.Length).ToList();
+                Assert.Equal(new[] { otherId }, runs[0]);
+                Assert.Equal(new[] { hallId, otherId }.OrderBy(i => i), runs[1]);
                 Assert.NotNull(Field(view, "fiveMinuteTimer"));
                 Assert.NotNull(Field(view, "tenMinuteTimer"));
 
@@ -655,6 +666,7 @@ namespace JiHuaClient.Tests
             SignIn("qqowner", "Owner");
             CreateTeam("QQ团队");
             AddPlannedHall("QQ计划");
+            AddPlannedHall("二号");
             LoadHistory(30);
             string oldUrl = DoublePlanHelper.Instance.ClientUrl;
             using (var qq = new JiHuaStubs.QQ.QQClientStandIn(Path.Combine(folder, "qq")))
@@ -664,7 +676,7 @@ namespace JiHuaClient.Tests
                 try
                 {
                     var view = Show(new UCConsolePlatform { Dock = DockStyle.Fill });
-                    PumpUntil(() => JiHuaApp.Cache.MyHalls.Count == 1, "halls loaded");
+                    PumpUntil(() => JiHuaApp.Cache.MyHalls.Count == 2, "halls loaded");
 
                     // nothing set yet: the settings dialog opens instead
                     bool opened = false;
@@ -676,8 +688,8 @@ namespace JiHuaClient.Tests
                     view.SendPlanToQQun(false);
                     Assert.True(opened);
 
-                    // the settings as FormQQunSetting saves them: text, two groups, no automatic sending
-                    var setting = new QQunGroupSetting { RecordDirectory = Path.Combine(folder, "record"), SendPlanList = "QQ计划", SendFormat = "T", SendPlanMode = "", IsAutoSend = "N" };
+                    // the settings as FormQQunSetting saves them: text, two halls, two groups, no automatic sending
+                    var setting = new QQunGroupSetting { RecordDirectory = Path.Combine(folder, "record"), SendPlanList = "QQ计划,二号", SendFormat = "T", SendPlanMode = "", IsAutoSend = "N" };
                     setting.QQunInfoList.Add(new QQunInfo { QunName = "计划一群" });
                     setting.QQunInfoList.Add(new QQunInfo { QunName = "计划二群" });
                     string key = Norlanex.Suit.Utilities.Unities.StringEncry.MD5Encry("QQunGroupSetting");
@@ -686,9 +698,9 @@ namespace JiHuaClient.Tests
                     view.SendPlanToQQun(true);
                     foreach (var qun in setting.QQunInfoList)
                     {
-                        string text = File.ReadAllText(Assert.Single(qq.Received(qun.QunName)));
-                        Assert.StartsWith("QQ计划\r\n", text);
-                        Assert.Contains("万位定位", text);
+                        var texts = qq.Received(qun.QunName).Select(File.ReadAllText).ToList();
+                        Assert.Equal(new[] { "QQ计划\r\n", "二号计划\r\n" }, texts.Select(t => t.Substring(0, t.IndexOf('\n') + 1)));
+                        Assert.All(texts, t => Assert.Contains("万位定位", t));
                     }
 
                     setting.SendFormat = "I";
@@ -696,7 +708,7 @@ namespace JiHuaClient.Tests
                     view.SendPlanToQQun(false);
                     foreach (var qun in setting.QQunInfoList)
                     {
-                        Assert.Equal(new[] { ".txt", ".png" }, qq.Received(qun.QunName).Select(Path.GetExtension));
+                        Assert.Equal(new[] { ".txt", ".txt", ".png", ".png" }, qq.Received(qun.QunName).Select(Path.GetExtension));
                     }
                 }
                 finally
