@@ -17,7 +17,7 @@ namespace Norlanex.JiHua.Common
         /// <summary>参与计算的最近期数</summary>
         public const int ComputeStageCount = 50;
 
-        /// <summary>彩种对应的双盘玩法（按 LotteryInfo.ShortNameCode）</summary>
+        /// <summary>彩种对应的双盘玩法（按 LotteryInfo.ShortNameCode，与 PlanComputerHelper 所选的计算器同类）</summary>
         public static DoublePlanPlayTypeComputer CreateComputer(string lotteryCode)
         {
             switch (lotteryCode)
@@ -25,6 +25,12 @@ namespace Norlanex.JiHua.Common
                 case LotteryInfo.ShortNameCode.BJPK10:
                 case LotteryInfo.ShortNameCode.Lunar:
                     return new PK10DoublePlanPlayTypeComputer();
+                case LotteryInfo.ShortNameCode.CQSSC:
+                case LotteryInfo.ShortNameCode.TJSSC:
+                case LotteryInfo.ShortNameCode.XJSSC:
+                case LotteryInfo.ShortNameCode.BJKSC:
+                case LotteryInfo.ShortNameCode.ZZKSC:
+                case LotteryInfo.ShortNameCode.SHSSLC:
                 case LotteryInfo.ShortNameCode.FiveTen:
                     return new SyxwDoublePlanPlayTypeComputer();
                 case LotteryInfo.ShortNameCode.CQKLSF:

@@ -1,5 +1,7 @@
 // Back-end stand-in (not the real back end): the lottery codes it hands out and the ball rule of each, used to
-// check added draws and to generate random ones. The codes are the values of the product's LotteryInfo.ShortNameCode
+// check added draws and to generate random ones. Each rule is what the product's plan computer for the code
+// (PlanComputerHelper.CreateComputer) computes on: the codes it gives the 11选5 computer draw five distinct balls 1-11.
+// The codes are the values of the product's LotteryInfo.ShortNameCode
 // (002_NorlanexLotteryEntity/src/LotteryInfo.cs): keep both lists the same.
 using System;
 using System.Collections.Generic;
@@ -21,21 +23,21 @@ namespace JiHuaStubs.BackEnd
         // code → (name, number of balls, smallest, largest, balls distinct)
         private static readonly Dictionary<string, Rule> rules = new Dictionary<string, Rule>(StringComparer.Ordinal)
         {
-            { "CQSSC", new Rule { Name = "重庆时时彩", Count = 5, Min = 0, Max = 9 } },
-            { "TJSSC", new Rule { Name = "天津时时彩", Count = 5, Min = 0, Max = 9 } },
-            { "XJSSC", new Rule { Name = "新疆时时彩", Count = 5, Min = 0, Max = 9 } },
-            { "SHSSLC", new Rule { Name = "上海时时乐", Count = 3, Min = 0, Max = 9 } },
+            { "CQSSC", new Rule { Name = "重庆时时彩", Count = 5, Min = 1, Max = 11, Distinct = true } },
+            { "TJSSC", new Rule { Name = "天津时时彩", Count = 5, Min = 1, Max = 11, Distinct = true } },
+            { "XJSSC", new Rule { Name = "新疆时时彩", Count = 5, Min = 1, Max = 11, Distinct = true } },
+            { "SHSSLC", new Rule { Name = "上海时时乐", Count = 5, Min = 1, Max = 11, Distinct = true } },
             { "SSC", new Rule { Name = "北京PK拾", Count = 10, Min = 1, Max = 10, Distinct = true } },
             { "SSCHK", new Rule { Name = "幸运飞艇", Count = 10, Min = 1, Max = 10, Distinct = true } },
-            { "BJKSC", new Rule { Name = "北京快三", Count = 3, Min = 1, Max = 6 } },
-            { "ZZKSC", new Rule { Name = "郑州快三", Count = 3, Min = 1, Max = 6 } },
+            { "BJKSC", new Rule { Name = "北京快三", Count = 5, Min = 1, Max = 11, Distinct = true } },
+            { "ZZKSC", new Rule { Name = "郑州快三", Count = 5, Min = 1, Max = 11, Distinct = true } },
             { "FiveTen", new Rule { Name = "11选5", Count = 5, Min = 1, Max = 11, Distinct = true } },
             { "CQKLSF", new Rule { Name = "重庆快乐十分", Count = 8, Min = 1, Max = 20, Distinct = true } },
             { "GZKLSF", new Rule { Name = "广东快乐十分", Count = 8, Min = 1, Max = 20, Distinct = true } },
             { "BJKLSF", new Rule { Name = "北京快乐十分", Count = 8, Min = 1, Max = 20, Distinct = true } },
         };
 
-        public const string DefaultCode = "CQSSC";
+        public const string DefaultCode = "FiveTen";
 
         public static bool IsKnown(string code)
         {

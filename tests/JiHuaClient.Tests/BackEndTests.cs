@@ -121,7 +121,7 @@ namespace JiHuaClient.Tests
             SignIn("clock");
             JiHuaApp.Cache.HistoryStages = new List<PlanComputeStage>();
             server.Store.AddDraw("CQSSC", 261214001, "1,2,3,4,5", new DateTime(2026, 12, 14, 10, 0, 0));
-            server.Store.AddDraw("CQSSC", 261214002, "6,7,8,9,0", new DateTime(2026, 12, 14, 10, 10, 0));
+            server.Store.AddDraw("CQSSC", 261214002, "6,7,8,9,10", new DateTime(2026, 12, 14, 10, 10, 0));
 
             // FormMain's request: classid = two year digits + the last stage held
             var e = Call<string>("eczimserjwqrgvdjrpse", null, "classid=20261214001&scope=CQSSC");
@@ -130,11 +130,11 @@ namespace JiHuaClient.Tests
             Assert.Equal("PER", check);
             Assert.True(JiHuaApp.Cache.UpdateHistoryStages(JArray.Parse(e.KeyValues["eczimserjwqrgvdjrpse"])));
             Assert.Equal(new[] { 261214002 }, JiHuaApp.Cache.HistoryStages.Select(s => s.FullStageNumber));
-            Assert.Equal(new[] { 6, 7, 8, 9, 0 }, JiHuaApp.Cache.HistoryStages[0].StageOpenValueList);
+            Assert.Equal(new[] { 6, 7, 8, 9, 10 }, JiHuaApp.Cache.HistoryStages[0].StageOpenValueList);
             Assert.Equal(261214002, JiHuaBusiness.Cache.LoadHistoryStages().Single().FullStageNumber);
 
             // the other-site service at the signed-in data address answers XML rows
-            server.Store.AddDraw("CQSSC", 261214003, "1,1,1,1,1", new DateTime(2026, 12, 14, 10, 20, 0));
+            server.Store.AddDraw("CQSSC", 261214003, "1,2,3,4,11", new DateTime(2026, 12, 14, 10, 20, 0));
             var state = new object();
             JiHuaHttpRequestResultEventArgs xml = null;
             var done = new ManualResetEventSlim();

@@ -83,9 +83,9 @@ namespace JiHuaClient.Tests
         #region harness
 
         /// <summary>Creates the account (paid when asked, by the stand-in's own call) and signs in as the start does.</summary>
-        private BackEndAccount SignIn(string name, string userType, bool paid, string owner = null)
+        private BackEndAccount SignIn(string name, string userType, bool paid, string owner = null, string lotteryCode = null)
         {
-            return TestUi.SignIn(server, name, userType, true, paid, owner: owner);
+            return TestUi.SignIn(server, name, userType, true, paid, lotteryCode, owner);
         }
 
         /// <summary>Starts the IM stand-in over the back end's accounts, signs the IM in and creates the user's team.</summary>
@@ -269,7 +269,7 @@ namespace JiHuaClient.Tests
         [Fact]
         public void EditorAddsPlansComputesPublishesSavesAndAsksOnClose()
         {
-            SignIn("agent2", EnumUserType.Agent, true);
+            SignIn("agent2", EnumUserType.Agent, true, lotteryCode: LotteryInfo.ShortNameCode.CQSSC);
             JoinOwnRoom("二号团队");
             LoadDraws(120);
             var channels = new BackEndPlanChannels(server.Store.DataFolder);
@@ -302,6 +302,11 @@ namespace JiHuaClient.Tests
             Assert.NotEqual("null", hall.PlanRefs.Single(r => r.PlanChannelName == "万位定码").Expression);
             Assert.Contains("万位定码", result.Text);
             Assert.Contains("个位定码", result.Text);
+            // every ball bet on is one the lottery draws
+            var drawn = JiHuaApp.Cache.HistoryStages.SelectMany(d => d.StageOpenValueList).ToList();
+            var bets = System.Text.RegularExpressions.Regex.Matches(result.Text, "投注号：([0-9,]+)").Cast<System.Text.RegularExpressions.Match>().ToList();
+            Assert.NotEmpty(bets);
+            Assert.All(bets.SelectMany(m => m.Groups[1].Value.Split(',')), b => Assert.Contains(int.Parse(b), drawn));
 
             // untick one: only the other is computed
             var boxes = PlanBoxes(item);

@@ -212,10 +212,10 @@ namespace JiHuaClient.Tests
         [Fact]
         public void PlanChannelIsSelectedFromTheBackEndsChannels()
         {
-            SignIn("owner");
+            string code = SignIn("owner").LotteryCode;
             var channels = new BackEndPlanChannels(server.Store.DataFolder);
-            channels.Add("CQSSC", "万位定码", "定码", "万位", "5码", 2, 5, 3);
-            var second = channels.Add("CQSSC", "个位大小", "大小", "个位", "定位", 1, 1, 2, "a+b");
+            channels.Add(code, "万位定码", "定码", "万位", "5码", 2, 5, 3);
+            var second = channels.Add(code, "个位大小", "大小", "个位", "定位", 1, 1, 2, "a+b");
             channels.Add("SSC", "冠军定码", "定码", "冠军", "5码");
 
             using (var selector = new FormPlanSelector(null, 70))
@@ -256,7 +256,7 @@ namespace JiHuaClient.Tests
         }
 
         [Fact]
-        public void HistoryWindowShowsSumsAndDragonTigerForTenBallGamesAndPairsForOthers()
+        public void HistoryWindowShowsSumsAndDragonTigerForTenBallGamesAndShapeColumnsForOthers()
         {
             JiHuaApp.Cache.LotteryCode = LotteryInfo.ShortNameCode.BJPK10;
             JiHuaApp.Cache.LotteryName = "北京PK拾";
@@ -285,14 +285,14 @@ namespace JiHuaClient.Tests
 
             JiHuaApp.Cache.LotteryCode = LotteryInfo.ShortNameCode.CQSSC;
             JiHuaApp.Cache.ProductCode = "KCZQ";
-            JiHuaApp.Cache.HistoryStages = History(261214001, "1,1,2,3,3", "4,5,4,6,7");
+            // distinct balls 1-11, as the 11选5 plan computer the code goes to: no pair to label
+            JiHuaApp.Cache.HistoryStages = History(261214001, "1,11,2,3,9", "4,5,10,6,7");
             using (var form = new FormLotteryHistoryData())
             {
                 form.Show();
                 var grid = Find<DataGridView>(form, "dtGrid");
                 var rows = (BindingList<RowLotteryHistoryData>)grid.DataSource;
-                Assert.Equal(new[] { null, "${0}41对子", null, null }, new[] { rows[0].QianErXingTai, rows[0].QianSanXingTai, rows[0].HouErXingTai, rows[0].HouSanXingTai });
-                Assert.Equal(new[] { "${0}41对子", "${0}41对子", "${0}41对子", "${0}41对子" }, new[] { rows[1].QianErXingTai, rows[1].QianSanXingTai, rows[1].HouErXingTai, rows[1].HouSanXingTai });
+                Assert.All(rows, r => Assert.Equal(new string[4], new[] { r.QianErXingTai, r.QianSanXingTai, r.HouErXingTai, r.HouSanXingTai }));
                 Assert.True(grid.Columns["colQianErXingTai"].Visible);
                 Assert.Equal(7, grid.Columns.Count);
             }
@@ -302,7 +302,7 @@ namespace JiHuaClient.Tests
         public void DoublePlanRowsFollowTheHistoryAndTheStrategyPanel()
         {
             JiHuaApp.Cache.LotteryCode = LotteryInfo.ShortNameCode.CQSSC;
-            JiHuaApp.Cache.HistoryStages = History(261214001, "1,2,3,4,5", "6,2,3,4,5", "7,2,3,4,5", "1,2,3,4,5", "2,2,3,4,5", "8,2,3,4,5");
+            JiHuaApp.Cache.HistoryStages = History(261214001, "1,2,3,4,5", "7,2,3,4,5", "8,2,3,4,5", "6,2,3,4,5", "2,1,3,4,5", "9,2,3,4,5");
             var messages = new List<string>();
             EventHandler<AppEventArgs> listen = (s, e) => messages.Add(e.Target + "/" + e.MessType + "/" + e.MessString);
             JiHuaApp.Cache.ProcessMessage += listen;
@@ -321,7 +321,7 @@ namespace JiHuaClient.Tests
                     numbers.SetItemChecked(numbers.Items.IndexOf("大"), true);
                     Find<ComboBox>(plan, "cmbCycle").SelectedItem = DoublePlanCycle.Cycle3;
 
-                    // bets 2 on 大 every draw; a hit rolls the whole prize (x1.96) into the next draw, three draws a cycle
+                    // bets 2 on 大 (CQSSC goes to the 11选5 computer: 7-11) every draw; a hit rolls the whole prize (x1.96) into the next draw, three draws a cycle
                     Assert.Equal("大", plan.OldPlan.FixedNumbers);
                     Assert.Equal(new[] { 261214007, 261214006, 261214005, 261214004, 261214003, 261214002, 261214001 }, plan.dataList.Select(r => r.FullStageNumber));
                     Assert.Equal(new[] { "挂", "中", "中", "挂", "挂", "中" }, plan.dataList.Skip(1).Reverse().Select(r => r.Result));
