@@ -632,7 +632,7 @@ namespace NorlaNex.Suit.IM.CpCommon
         }
 
         /// <summary>
-        /// 开启任一发布
+        /// 开启10分钟自动发布
         /// </summary>
         private void StartTen()
         {
@@ -654,7 +654,7 @@ namespace NorlaNex.Suit.IM.CpCommon
         }
 
         /// <summary>
-        /// 关闭任一发布
+        /// 关闭10分钟自动发布
         /// </summary>
         private void StopTen()
         {
