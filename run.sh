@@ -33,7 +33,7 @@ if [ -z "$DISPLAY" ]; then
   # no display: a virtual one (Xvfb) for the program's windows
   n=90
   while [ -e /tmp/.X$n-lock ]; do n=$((n + 1)); done
-  Xvfb :$n -screen 0 1280x800x24 > /dev/null 2>&1 &
+  Xvfb :$n -screen 0 1280x800x24 -noreset > /dev/null 2>&1 &
   pids="$pids $!"
   export DISPLAY=:$n
   sleep 1
