@@ -61,6 +61,15 @@ namespace Norlanex.JiHua.Common
         }
 
         /// <summary>
+        /// Whether the caller is on target's UI thread. Mono answers InvokeRequired false while a shown window is still
+        /// being made (its Load runs then), so the caller must also hold the synchronisation context a control's thread has.
+        /// </summary>
+        private static bool OnUiThread(Control target)
+        {
+            return !target.InvokeRequired && SynchronizationContext.Current is WindowsFormsSynchronizationContext;
+        }
+
+        /// <summary>
         /// Runs the work on the UI thread of owner (or the main window) without waiting. When runNowOnUiThread is set
         /// and the caller already is on that thread, it runs at once. Errors are written to the client log.
         /// </summary>
@@ -78,7 +87,7 @@ namespace Norlanex.JiHua.Common
                 }
             };
             var target = UiTarget(owner);
-            if (target == null || (runNowOnUiThread && !target.InvokeRequired))
+            if (target == null || (runNowOnUiThread && OnUiThread(target)))
             {
                 guarded();
                 return;
