@@ -68,6 +68,7 @@ namespace JiHuaClient.Tests
             server.Dispose();
             Proxy.SessionID = null;
             SqliteDbFactory.ConnectString = connectString;
+            JiHuaApp.Cache.MainForm = null;
             JiHuaApp.Cache.MyHalls = new List<PlanChannelHall>();
             JiHuaApp.Cache.HistoryStages = new List<PlanComputeStage>();
             JiHuaApp.Cache.UserInfo = null;
@@ -126,12 +127,14 @@ namespace JiHuaClient.Tests
             JiHuaApp.Cache.HistoryStages = draws.Select(d => new PlanComputeStage { FullStageNumber = d.FullStageNumber, OpenTime = d.OpenTime, StageOpenFullValue = d.StageOpenFullValue }).ToList();
         }
 
+        /// <summary>Shows the view in a window that stands in for FormMain: shown and registered as the main window first, as FormMain is before it adds a module's view.</summary>
         private T Show<T>(T view) where T : Control
         {
             host = new Form { Width = 1100, Height = 700, Text = typeof(T).Name };
+            host.Show();
+            JiHuaApp.Cache.MainForm = host;
             view.Dock = DockStyle.Fill;
             host.Controls.Add(view);
-            host.Show();
             Application.DoEvents();
             return view;
         }

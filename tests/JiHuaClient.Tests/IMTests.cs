@@ -262,8 +262,9 @@ namespace JiHuaClient.Tests
             CreateRoom(owner, "管理团队");
             Invite(owner, a, b);
             var members = new[] { owner, a, b };
-            int noticeEvents = 0;
-            b.ChangeRoomNoticeComplated += x => Interlocked.Increment(ref noticeEvents);
+            // the notice b's room holds when each notice event comes (raised after the room is replaced)
+            var notices = new System.Collections.Concurrent.ConcurrentQueue<string>();
+            b.ChangeRoomNoticeComplated += x => notices.Enqueue(b.Room.Notice);
 
             // mute a, then make b a sub-manager and change the notice
             var change = ChangeOf(owner.Room);
@@ -274,8 +275,8 @@ namespace JiHuaClient.Tests
             change.SubManagers = "23";
             change.Notice = "新公告";
             Assert.True(owner.ChangeRoomInfo(change, ""));
-            PumpUntil(() => members.All(m => m.Room.Notice == "新公告" && m.Room.SubManagerUserIds.Contains(23)), "notice and sub-manager everywhere");
-            Assert.Equal(1, noticeEvents);
+            PumpUntil(() => members.All(m => m.Room.Notice == "新公告" && m.Room.SubManagerUserIds.Contains(23)) && notices.Contains("新公告"), "notice and sub-manager everywhere");
+            Assert.Equal(new[] { "新公告" }, notices);
 
             // a muted member's chat is refused
             string refused = null;
