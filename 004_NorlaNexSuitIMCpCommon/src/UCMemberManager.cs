@@ -19,6 +19,7 @@ namespace NorlaNex.Suit.IM.CpCommon
     public class UCMemberManager : UserControl
     {
         private bool isFirstLoad = true;
+        private int memberLoads;
         private List<Member> data = new List<Member>();
         private LabelEx lbEmptyRemind;
         private System.ComponentModel.IContainer components = null;
@@ -173,6 +174,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             // Each call creates a new state object, so if LoadData calls overlap, each handler
             // reacts only to its own reply.
             var stateMember = new object();
+            int load = System.Threading.Interlocked.Increment(ref memberLoads);
             EventHandler<JiHuaHttpRequestResultEventArgs> memberhandler = null;
             memberhandler = ((sender2, e2) =>
             {
@@ -186,8 +188,14 @@ namespace NorlaNex.Suit.IM.CpCommon
                 {
                     // MyMembers is replaced only when the result passes the check. On failure the
                     // grid keeps the previous rows, while the progress dialog above still closes.
-                    JiHuaApp.Cache.MyMembers = e2.GetResult<List<User>>();
-                    RefshData();
+                    // Replies are applied in turn on the UI thread, and one whose LoadData was
+                    // followed by another is dropped: the later reply holds the newer members.
+                    CommonHelper.BeginInvoke(new GJAction(() =>
+                    {
+                        if (load != memberLoads) return;
+                        JiHuaApp.Cache.MyMembers = e2.GetResult<List<User>>();
+                        RefshData();
+                    }));
                 }
             });
             ClientService.Proxy.CustomServiceRequestCompleted += memberhandler;
