@@ -432,10 +432,9 @@ namespace JiHuaClient.Tests
             JoinOwnRoom("部门");
             CreateHall("A厅");
             CreateHall("B厅");
-            var view = new UCMemberManager();
+            var view = Show(new UCMemberManager());
             view.LoadHallData();
             PumpUntil(() => JiHuaApp.Cache.MyHalls.Count == 2, "the room's halls");
-            Show(view);
             PumpUntil(() => Rows(view).Count == 3, "the members are listed");
             Assert.Equal(new[] { "boss", "w1", "w2" }, Rows(view).Select(m => m.UserName).OrderBy(n => n));
 
@@ -547,8 +546,8 @@ namespace JiHuaClient.Tests
             Assert.Equal(3, server.Store.Read(s => s.MessageSessions.Single().Messages.Count));
             Assert.Equal("", Find<RichTextBox>(view, "rtxtMyMessage").Text);
 
-            // a new box starts from the local cache
-            host.Dispose();
+            // a new box starts from the local cache (the main window stays, as FormMain does when it swaps views)
+            view.Dispose();
             var again = new UCMessageBox();
             var cached = Field<List<MessageSession>>(again, "allmessageSessions");
             Assert.Equal(new[] { "好的", "收到", "周五开会" }, cached.Single().Messages.Select(m => m.Message));
