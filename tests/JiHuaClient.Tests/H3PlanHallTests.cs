@@ -410,7 +410,7 @@ namespace JiHuaClient.Tests
 
         private static void Tick(Control view, params string[] userNames)
         {
-            // the member list is rebuilt on a pool thread under the bound grid: wait until every row has its member
+            // the grid is rebound when a members reply arrives: wait until every row has its member
             var grid = Find<DataGridView>(view, "dtGrid");
             PumpUntil(() => grid.Rows.Cast<DataGridViewRow>().All(r => r.DataBoundItem is Member), "the rows are bound");
             foreach (DataGridViewRow row in grid.Rows)
