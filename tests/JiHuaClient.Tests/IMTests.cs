@@ -170,16 +170,16 @@ namespace JiHuaClient.Tests
             using (var im = ImBackEnd.CreateServer(store))
             {
                 var ep = im.Start();
+                bool? state = null;
                 ImSession Open(int uid, string name, string sid)
                 {
                     var x = new ImSession { UserID = uid, UserName = name, SessionID = sid, ServerEP = ep };
                     opened.Add(x);
+                    x.ConnectStateChanged += (o, e) => state = e.Connected; // before Start: the answer may come at once
                     x.Start();
                     return x;
                 }
                 var refused = Open(worker.UserID, "worker82", "no-such-session");
-                bool? state = null;
-                refused.ConnectStateChanged += (o, e) => state = e.Connected;
                 PumpUntil(() => state != null, "sign-in answered");
                 Assert.False(state.Value);
                 Assert.Equal("会话无效,请重新登录", refused.LastError);
