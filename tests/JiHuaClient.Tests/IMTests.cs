@@ -263,7 +263,7 @@ namespace JiHuaClient.Tests
             Invite(owner, a, b);
             var members = new[] { owner, a, b };
             // the notice b's room holds when each notice event comes (raised after the room is replaced)
-            var notices = new System.Collections.Concurrent.ConcurrentQueue<string>();
+            var notices = new ConcurrentQueue<string>();
             b.ChangeRoomNoticeComplated += x => notices.Enqueue(b.Room.Notice);
 
             // mute a, then make b a sub-manager and change the notice
