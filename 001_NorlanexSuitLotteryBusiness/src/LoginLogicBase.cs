@@ -161,7 +161,7 @@ namespace Norlanex.Suit.Lottery.Business
             {
                 using (SoftwareUserService.SoftwareUserService proxy = ServiceFactory.CreateSoftwareUserService())
                 {
-                    string responseString = proxy.CheckExistUserName(email);
+                    string responseString = proxy.CheckExistEmail(email);
                     response = ResponseResult.FromString(responseString);
                 }
             }

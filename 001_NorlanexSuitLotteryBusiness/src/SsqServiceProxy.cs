@@ -29,7 +29,7 @@ namespace Norlanex.Suit.Lottery.Business
             }
             catch (Exception ex)
             {
-                new GJOperateException(ExceptionOperateType.Request, ex.Message, ex);
+                throw new GJOperateException(ExceptionOperateType.Request, ex.Message, ex);
             }
 
             return response;

@@ -41,7 +41,7 @@ namespace Norlanex.Lottery.Entity
                         list = listTemp;
                     }
                     break;
-                case "冠亚小大":
+                case "冠亚大小":
                     {
                         List<string> listTemp = new List<string>();
                         listTemp.Add("冠大");
@@ -75,7 +75,7 @@ namespace Norlanex.Lottery.Entity
                         }
                     }
                     break;
-                case "冠军":
+                case LongHu:
                     {
                         List<string> listTemp = new List<string>();
                         listTemp.Add("龙");
