@@ -29,15 +29,15 @@ namespace Norlanex.JiHua.Common
             for (int i = 0; i < JiHuaApp.Cache.MyHalls.Count; i++)
             {
                 PlanChannelHall hall = JiHuaApp.Cache.MyHalls[i];
-                // A hall qualifies when its strategy matches and at least one of its plans is
-                // checked.
-                if (hall.IsOpenAutoPublish != "是" && hall.PlanPublishStrategy == planPublishStrategy)
+                // A hall qualifies when its auto-publish is not switched off, its strategy matches
+                // and at least one of its plans is checked.
+                if (hall.IsOpenAutoPublish != "N" && hall.PlanPublishStrategy == planPublishStrategy)
                 {
                     #region 只要有1个自动计划满足，他就add
                     bool istagAdd = false;
                     foreach (PlanChannelHallRef PlanChannelName in hall.PlanRefs)
                     {
-                        if (PlanChannelName.IsCheck == "是")//只要有一个自动计划满足，就进行加入
+                        if (PlanChannelName.IsCheck == "Y")//只要有一个自动计划满足，就进行加入
                         { istagAdd = true; break; }
                     }
                     if (istagAdd)
@@ -425,6 +425,12 @@ namespace Norlanex.JiHua.Common
             // reduced list.
             result.Items = nresult;
             resultList.Add(result);
+            // With no item kept the plan's stored begin stage stays.
+            if (result.Items.Count == 0)
+            {
+                int stored;
+                return int.TryParse(hallRef.LastBeginStageNumber, out stored) ? stored : 0;
+            }
             if (args.StageRangeCount * result.Items.Count > 100 + args.StageRangeCount)
                 return result.Items[(result.Items.Count - 100 / args.StageRangeCount)].BeginFullStageNumber;
             return result.Items[0].BeginFullStageNumber;

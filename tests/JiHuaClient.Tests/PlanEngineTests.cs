@@ -87,6 +87,30 @@ namespace JiHuaClient.Tests
             Assert.Equal("号码：02,03,04", result.Items[3].DisplayValue);
             Assert.Equal(733007, result.Items[3].BeginFullStageNumber);
             Assert.Equal("733007", result.OpeningStageNumber);
+
+            // 定位质合 names primes 质 and composites 合
+            var zhiHe = PlanComputerHelper.CreateComputer(Args(LotteryInfo.ShortNameCode.BJPK10, "定位质合", "冠军", 3, 2, history)).Compute("{冠军}", 7);
+            Assert.Equal(new[] { "质合：合,质,合", "质合：质,质,合" }, new[] { zhiHe.Items[0].DisplayValue, zhiHe.Items[3].DisplayValue });
+        }
+
+        [Fact]
+        public void AutoPublishHallsAreTheSwitchedOnOnesOfTheStrategyWithACheckedPlan()
+        {
+            var old = JiHuaApp.Cache.MyHalls;
+            try
+            {
+                Func<int, string, string, string, PlanChannelHall> hall = (id, auto, strategy, check) => new PlanChannelHall
+                {
+                    PlanChannelHallID = id, IsOpenAutoPublish = auto, PlanPublishStrategy = strategy,
+                    PlanRefs = new List<PlanChannelHallRef> { new PlanChannelHallRef { IsCheck = check } }
+                };
+                JiHuaApp.Cache.MyHalls = new List<PlanChannelHall> { hall(1, "Y", "5", "Y"), hall(2, "N", "5", "Y"), hall(3, "Y", "10", "Y"), hall(4, "Y", "5", "N"), hall(5, null, "5", "Y") };
+                Assert.Equal(new[] { 1, 5 }, PlanHallComputerHelper.GetCanAutoPublishHalls("5").Select(h => h.PlanChannelHallID));
+            }
+            finally
+            {
+                JiHuaApp.Cache.MyHalls = old;
+            }
         }
 
         [Fact]

@@ -447,12 +447,12 @@ namespace Norlanex.Suit.Core.Plans
 					return this.OnEachComputeDisplayText(predictiveValue, delegate(int value)
 					{
 						var flag = "质";
-						bool isZhi = false;
+						bool isZhi = true;
 						for (int i = 2; i < value; i++)
 						{
 							if (value % i == 0)
 							{
-								isZhi = true;
+								isZhi = false;
 								break;
 							}
 						}
