@@ -65,8 +65,10 @@ namespace NorlaNex.Suit.IM.CpCommon
             {
                 return;
             }
-            // Clears the previous lookup so values from an earlier search are not reused.
+            // Clears the previous lookup so values from an earlier search are not reused; join
+            // waits for the new answer.
             this.results = null;
+            this.btnAdd.Enabled = false;
             var closeAciton = CommonHelper.ShowProcessDialog("正在加载团队信息", false);
             string cbhandlerMess = null;
             string txt = this.txtHallNumber.Text.Trim();

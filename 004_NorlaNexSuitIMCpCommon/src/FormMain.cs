@@ -361,7 +361,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                 yearStr = yearStr.Substring(0, 2);
                 // While lastDataId still holds its initial "580000", classid is sent empty instead
                 // of being prefixed with the year.
-                doClock(string.Format("classid={0}&scope={1}", lastDataId == "580000" ? "" : yearStr + lastDataId, JiHuaApp.Cache.LotteryCode), this.clockState, JiHuaApp.Cache.LoginDomainName, JiHuaApp.Cache.SessionID, JiHuaApp.Cache.ProductName, JiHuaApp.Cache.AutoDataUpdate ? "ATU" : "NOA", lastDataId);
+                doClock(string.Format("classid={0}&scope={1}", lastDataId == "580000" ? "" : yearStr + lastDataId, JiHuaApp.Cache.LotteryCode), this.clockState, JiHuaApp.Cache.LoginDomainName, JiHuaApp.Cache.SessionID, JiHuaApp.Cache.ProductCode == "jhfca" ? "" : JiHuaApp.Cache.LotteryCode, JiHuaApp.Cache.AutoDataUpdate ? "ATU" : "NOA", lastDataId);
 
                 return;
             }
@@ -416,6 +416,11 @@ namespace NorlaNex.Suit.IM.CpCommon
                         break;
                 }
 
+            }
+            else
+            {
+                // So does a response without a check value (a failed request).
+                isLoadingHistory = false;
             }
         }
 
@@ -483,6 +488,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             }
             catch (Exception ex)
             {
+                isLoadingHistory = false;
                 CommonHelper.WriteClientTxtErrLog("Norlanex.JiHua.Common.MainFrom.doSuccessLotteryData", ex);
             }
         }
@@ -1026,8 +1032,9 @@ namespace NorlaNex.Suit.IM.CpCommon
                                 }
                             }
                         }
-                        catch
+                        catch (Exception ex)
                         {
+                            CommonHelper.WriteClientTxtErrLog("更新计划厅时出错", ex);
                         }
                     }
                 });
@@ -1057,6 +1064,11 @@ namespace NorlaNex.Suit.IM.CpCommon
             if (JiHuaApp.Cache.UserType != "Download" && !string.IsNullOrEmpty(keyword))
             {
                 Norlanex.JiHua.Common.ClientService.Proxy.CustomServiceAsync("outjhlidksk", keyword, stateHandler, null, value, false);
+            }
+            else
+            {
+                // No request, so no answer will take the handler off.
+                Norlanex.JiHua.Common.ClientService.Proxy.CustomServiceRequestCompleted -= handler;
             }
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Text;
 using System.Windows.Forms;
 using Norlanex.Suit.Controls;
 using Norlanex.Lottery.Entity;
@@ -78,9 +79,7 @@ namespace NorlaNex.Suit.IM.CpCommon
         {
             if (e.KeyCode == Keys.Enter)
             {
-                txtSend.Clear();
                 txtSend.Focus();
-                txtSend.Select(0, 0);
             }
         }
         private void txtSend_KeyDown(object sender, KeyEventArgs e)
@@ -200,6 +199,7 @@ namespace NorlaNex.Suit.IM.CpCommon
 
                 }
             }
+            ct.Dispose();
         }
         #endregion
 
@@ -355,9 +355,22 @@ namespace NorlaNex.Suit.IM.CpCommon
             }
 
             // Replacement works on the same message that would be published, then reloads it
-            // through Init. CurrentHall must already have been set by an earlier Init.
+            // through Init. CurrentHall must already have been set by an earlier Init. Each
+            // picture keeps its place: its position becomes the length of the replaced text before
+            // it, plus one for each earlier picture.
             Message message = GetSendMsg();
-            message.Content = message.Content.Replace(this.txtSouce.Text, this.txtReplace.Text);
+            string content = message.Content;
+            message.Content = content.Replace(this.txtSouce.Text, this.txtReplace.Text);
+            string[] imageInfos = message.ImageInfo.Split('|');
+            StringBuilder imageInfo = new StringBuilder();
+            for (int i = 0; i < imageInfos.Length - 1; i++)
+            {
+                string[] ss = imageInfos[i].Split(',');
+                string before = content.Substring(0, Math.Min(Convert.ToInt32(ss[0]) - i, content.Length));
+                int at = Math.Min(before.Replace(this.txtSouce.Text, this.txtReplace.Text).Length, message.Content.Length);
+                imageInfo.Append(at + i).Append(',').Append(ss[1]).Append('|');
+            }
+            message.ImageInfo = imageInfo.ToString();
             Init(CurrentHall, message);
         }
 

@@ -68,6 +68,11 @@ namespace NorlaNex.Suit.IM.CpCommon
                                     source[i] = member;
                                 }
                             }
+                            // A checked member that source does not list yet is appended.
+                            if (!source.Any(s => s.UserID == member.UserID))
+                            {
+                                source.Add(member);
+                            }
                         }
                     }
                 }

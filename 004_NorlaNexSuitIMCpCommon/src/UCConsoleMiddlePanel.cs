@@ -149,9 +149,9 @@ namespace NorlaNex.Suit.IM.CpCommon
         /// <param name="e"></param>
         private void UCConsoleMiddlePanel_Load(object sender, EventArgs e)
         {
-            // Face images are read from disk on a separate thread so that Load is not held up.
-            Thread thread = new Thread(LoadFace);
-            thread.Start();
+            // Face images are read after Load, on the UI thread, which owns the face list and the
+            // message box.
+            BeginInvoke(new MethodInvoker(LoadFace));
             IM.App.GetNeedRecPicture += new GetNeedRecPictureAction(App_GetNeedRecPicture);
             IM.App.ReciveRoomMsgComplated += new ReciveRoomMsgHandler(App_ReciveRoomMsgComplated);
             this.messagePanel.CreateMsgAfter += new Controls.MessagePanel.CreateMsgEventHandler(messagePanel_CreateMsgAfter);

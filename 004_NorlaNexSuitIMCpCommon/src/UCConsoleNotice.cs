@@ -77,6 +77,12 @@ namespace NorlaNex.Suit.IM.CpCommon
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                IM.App.RoomInfoChanged -= new EventHandler(App_RoomInfoChanged);
+                IM.App.ChangeRoomNoticeComplated -= new IM.IMSimpleActionEventHandler(App_ChangeRoomNoticeComplated);
+                IM.App.ConnectStateChanged -= new EventHandler<NorlaNex.Suit.IM.Core.Net.TCP.ConnectStateChangedEventArgs>(App_ConnectStateChanged);
+            }
             base.Dispose(disposing);
         }
 

@@ -97,7 +97,7 @@ namespace NorlaNex.Suit.IM.CpCommon
 
                 InitLastStage(ret5);
             }
-            else if (JiHuaApp.Cache.ProductCode.Contains("K3"))
+            else if (JiHuaApp.Cache.ProductCode.Contains("k3"))
             {
                 titleLeftController.ItemSpace = 5;
                 var ret5 = new PlanComputeStage();
@@ -171,10 +171,11 @@ namespace NorlaNex.Suit.IM.CpCommon
                 // Load; later calls reuse them by index and change only their text, so the count
                 // and size set on the first call stay fixed.
                 bool needNewBall = (titleLeftController.PaintItemCollection.Count == 0);
-                // Ball count is 10 for b104, 8 when ProductCode contains lowercase "k3", and 5
-                // otherwise; StageOpenValueList is read at indexes up to that count minus one.
+                // Ball count is 6 for b104, 3 when ProductCode contains lowercase "k3", and 5
+                // otherwise, as the placeholders of Load hold; StageOpenValueList is read at
+                // indexes up to that count minus one.
                 for (int i = 0; i < (JiHuaApp.Cache.LotteryCode == "b104" ?
-                    10 : JiHuaApp.Cache.ProductCode.Contains("k3") ? 8 : 5); i++)
+                    6 : JiHuaApp.Cache.ProductCode.Contains("k3") ? 3 : 5); i++)
                 {
                     addOpenBall(stage, needNewBall, i, size);
                 }
@@ -207,6 +208,12 @@ namespace NorlaNex.Suit.IM.CpCommon
 
         internal void UpdateData()
         {
+            // Before the handle and Load there is nothing to update: Load itself calls this
+            // once the placeholder stage is set.
+            if (!IsHandleCreated || lastStage == null)
+            {
+                return;
+            }
             // Event handlers may run off the UI thread, so all control updates are posted with
             // BeginInvoke.
             GJAction ret = () =>
@@ -263,6 +270,11 @@ namespace NorlaNex.Suit.IM.CpCommon
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                App.RoomInfoChanged -= App_RoomInfoChanged;
+                App.ConnectStateChanged -= App_ConnectStateChanged;
             }
             base.Dispose(disposing);
         }

@@ -76,14 +76,14 @@ namespace NorlaNex.Suit.IM.CpCommon
 			// Deselect events and multi-selection return here, so the menu keeps whatever was last
 			// set.
 			if (listView.SelectedItems.Count != 1) return;
-			// Every item is hidden first. Only the room creator gets any of them back, so other
-			// users see none.
+			// Every item but the member's card is hidden first. Only the room creator gets any of
+			// them back, so other users see the card alone.
 			TsmCreateUser.Visible = false;
 			tsmCancelNotalk.Visible = false;
 			tsmNoTalkUser.Visible = false;
 			tsmSubManager.Visible = false;
 			TsmDelUser.Visible = false;
-			TsmShowUserVcard.Visible = false;
+			TsmShowUserVcard.Visible = true;
 			tsmCancelSubManager.Visible = false;
 			if (IM.App.Room.IsNull()) return;
 			ListViewItem item = listView.SelectedItems[0];
@@ -127,8 +127,9 @@ namespace NorlaNex.Suit.IM.CpCommon
 				return;
 			if (IM.App.Room == null)
 				return;
-			// Even the creator is refused unless UserType is "0".
-			if (IM.App.Room.CreateUserID == JiHuaApp.Cache.UserID && JiHuaApp.Cache.UserType != "0")
+			// Only the creator adds users; others get the creator-only notice unless UserType is
+			// "0", who are told below how to get the right.
+			if (IM.App.Room.CreateUserID != JiHuaApp.Cache.UserID && JiHuaApp.Cache.UserType != "0")
 			{
 				CommonHelper.ShowNotP("房间创建者才允许添加用户！", true);
 				return;
@@ -208,6 +209,7 @@ namespace NorlaNex.Suit.IM.CpCommon
 			ListViewItem item = new ListViewItem();
 			item.Text = user.GetDisplayName();
 			item.Tag = user;
+			user.UserShowTypeChanged -= new User.ChangedEventHandler(user_UserShowTypeChanged);
 			user.UserShowTypeChanged += new User.ChangedEventHandler(user_UserShowTypeChanged);
 			SetImageIndex(user, item);
 			if (isFirst)
@@ -502,6 +504,11 @@ namespace NorlaNex.Suit.IM.CpCommon
 			if (disposing && (components != null))
 			{
 				components.Dispose();
+			}
+			if (disposing)
+			{
+				IM.App.RoomInfoChanged -= new EventHandler(App_RoomInfoChanged);
+				IM.App.GetRoomUserStatusImage -= new IM.GetRoomUserStatusImageAction(GetUserImage);
 			}
 			base.Dispose(disposing);
 		}

@@ -414,50 +414,48 @@ namespace NorlaNex.Suit.IM.CpCommon
                         this.Records.Add(temp);
                     }
                     //如果是会员并且存在历史记录则不提示
-                    if (!(JiHuaApp.Cache.UserType == "DLUSER" && this.Records.Count > 0))
+                    bool noNotice = JiHuaApp.Cache.UserType == "DLUSER" && this.Records.Count > 0;
+                    foreach (PlanChannelHallRecord record in newRecords)
                     {
-                        foreach (PlanChannelHallRecord record in newRecords)
+                        // A record is taken only if its ID is above MaxRecordId or is 0. With
+                        // MaxRecordId 10, ID 8 is dropped and ID 12 is taken and lifts
+                        // MaxRecordId to 12. ID 0 never changes MaxRecordId.
+                        if (this.MaxRecordId < record.RecordID || record.RecordID == 0)//为0表示可能是后台发起的通知
                         {
-                            // A record is taken only if its ID is above MaxRecordId or is 0. With
-                            // MaxRecordId 10, ID 8 is dropped and ID 12 is taken and lifts
-                            // MaxRecordId to 12. ID 0 never changes MaxRecordId.
-                            if (this.MaxRecordId < record.RecordID || record.RecordID == 0)//为0表示可能是后台发起的通知
+                            if (record.RecordID != 0)
                             {
-                                if (record.RecordID != 0)
-                                {
-                                    this.MaxRecordId = record.RecordID;
-                                }
+                                this.MaxRecordId = record.RecordID;
+                            }
 
-                                if (!fromCache)
+                            if (!fromCache && !noNotice)
+                            {
+                                // temp is non-null only when Records held more than one entry
+                                // before the trim. With zero or one prior record, every
+                                // accepted live record raises TodayReadCount. With more than
+                                // one, MaxRecordId already equals a non-zero record.RecordID
+                                // here, so only an ID 0 record whose CreateTime IsBigTime than
+                                // temp's raises it.
+                                if (temp == null || this.MaxRecordId < record.RecordID
+                                    || (temp != null && record.RecordID == 0
+                                    && CommonHelper.IsBigTime(record.CreateTime, temp.CreateTime)))
                                 {
-                                    // temp is non-null only when Records held more than one entry
-                                    // before the trim. With zero or one prior record, every
-                                    // accepted live record raises TodayReadCount. With more than
-                                    // one, MaxRecordId already equals a non-zero record.RecordID
-                                    // here, so only an ID 0 record whose CreateTime IsBigTime than
-                                    // temp's raises it.
-                                    if (temp == null || this.MaxRecordId < record.RecordID
-                                        || (temp != null && record.RecordID == 0
-                                        && CommonHelper.IsBigTime(record.CreateTime, temp.CreateTime)))
-                                    {
 
-                                        //当recordid大于maxrecordid，才增加一个proCount
-                                        //只有是缓存的数据或者从网络获取到的数据要大于最大记录ＩＤ才增加计数
-                                        this.TodayReadCount++;
-                                    }
+                                    //当recordid大于maxrecordid，才增加一个proCount
+                                    //只有是缓存的数据或者从网络获取到的数据要大于最大记录ＩＤ才增加计数
+                                    this.TodayReadCount++;
                                 }
-                                //会员版只保留最新记录
-                                if (this.Records.Count == 1)
-                                {
-                                    // Together with the trim above, Records holds at most one
-                                    // entry after this loop. When several new records pass, each
-                                    // one replaces the previous one.
-                                    this.Records[0] = record;
-                                }
-                                else
-                                {
-                                    this.Records.Add(record);
-                                }
+                            }
+                            //会员版只保留最新记录
+                            if (this.Records.Count == 1)
+                            {
+                                // Together with the trim above, Records holds at most one
+                                // entry after this loop. When several new records pass, each
+                                // one replaces the previous one.
+                                this.Records[0] = record;
+                            }
+                            else
+                            {
+                                this.Records.Add(record);
                             }
                         }
                     }
@@ -715,6 +713,11 @@ namespace NorlaNex.Suit.IM.CpCommon
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                IM.App.PublishPlanComplated -= new IM.IMSimpleActionEventHandler(App_PublishPlanComplated);
+                IM.App.ShowTypeChanged -= new EventHandler<NorlaNex.Suit.IM.Core.Controls.ShowType.ShowTypeEventArgs>(App_ShowTypeChanged);
             }
             base.Dispose(disposing);
         }

@@ -223,6 +223,12 @@ namespace NorlaNex.Suit.IM.CpCommon
         }
         void App_ConnectStateChanged(object sender, ConnectStateChangedEventArgs e)
         {
+            // Raised on the network thread: handled on the UI thread.
+            if (InvokeRequired)
+            {
+                BeginInvoke(new EventHandler<ConnectStateChangedEventArgs>(App_ConnectStateChanged), sender, e);
+                return;
+            }
             // On a lost connection this forces the Exit state once, with the banned-login message.
             // It is skipped when the selector is already at Exit.
             if (!e.Connected && showType.State != NorlaNex.Suit.IM.Core.Enmu.ShowType.Exit && JiHuaApp.Cache.HasDlUser)
@@ -233,6 +239,11 @@ namespace NorlaNex.Suit.IM.CpCommon
 
         void App_ShowTypeChanged(object sender, NorlaNex.Suit.IM.Core.Controls.ShowType.ShowTypeEventArgs e)
         {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new EventHandler<NorlaNex.Suit.IM.Core.Controls.ShowType.ShowTypeEventArgs>(App_ShowTypeChanged), sender, e);
+                return;
+            }
             // Detached while State is set below, so a change that came from IM.App is not
             // forwarded back to IM.App.OnShowTypeChanged if setting State raises ShowTypeChanged.
             // The handler is reattached at the end, leaving exactly one subscription.
@@ -271,6 +282,13 @@ namespace NorlaNex.Suit.IM.CpCommon
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                IM.App.ConnectStateChanged -= new EventHandler<ConnectStateChangedEventArgs>(App_ConnectStateChanged);
+                IM.App.ShowTypeChanged -= new EventHandler<NorlaNex.Suit.IM.Core.Controls.ShowType.ShowTypeEventArgs>(App_ShowTypeChanged);
+                IM.App.MyIMLoginInfoChanged -= new EventHandler(App_MyIMLoginInfoChanged);
+                IM.App.RoomInfoChanged -= new EventHandler(App_RoomInfoChanged);
             }
             base.Dispose(disposing);
         }

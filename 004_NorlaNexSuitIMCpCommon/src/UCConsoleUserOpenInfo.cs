@@ -73,6 +73,9 @@ namespace NorlaNex.Suit.IM.CpCommon
                                                            JiHuaApp.Cache.LotteryName,
                                                            JiHuaApp.Cache.LastStage.FullStageNumber,
                                                            JiHuaApp.Cache.LastStage.OpenTime.ToString("MM-dd HH:mm"));
+                        // The balls follow the label as it reads now.
+                        titleLeftController.Location = new Point(lbLotteryName.Right, 10);
+                        titleLeftController.SetItemCollectionLoaction(true);
                         // Only reused balls get an explicit repaint here, because their text
                         // changed in place.
                         if (!needNewBall)
@@ -84,10 +87,6 @@ namespace NorlaNex.Suit.IM.CpCommon
                 // from JiHuaApp.Cache.LastStage, not from the stage argument.
                 BeginInvoke(refresh);
             }
-            // This runs before the queued refresh rewrites the label, so it uses the label's
-            // previous width.
-            titleLeftController.Location = new Point(lbLotteryName.Right, 10);
-            titleLeftController.SetItemCollectionLoaction(true);
         }
 
         private void addOpenBall(PlanComputeStage stage, bool needNewBall, int index, Size size)

@@ -235,7 +235,10 @@ namespace NorlaNex.Suit.IM.CpCommon
                     // Session name in bold, 20px in from the cell's left edge. The box is sized to
                     // the measured text plus 10×4px padding.
                     Rectangle rect = new Rectangle(e.CellBounds.X + 20, e.CellBounds.Y, 10 + (int)size.Width, 4 + (int)size.Height);
-                    TextRenderer.DrawText(e.Graphics, data.SessionName, new Font(e.CellStyle.Font, FontStyle.Bold), rect, NorlaNex.Suit.Controls.ColorHelper.DeepContentColor, TextFormatFlags.EndEllipsis | TextFormatFlags.VerticalCenter);
+                    using (Font bold = new Font(e.CellStyle.Font, FontStyle.Bold))
+                    {
+                        TextRenderer.DrawText(e.Graphics, data.SessionName, bold, rect, NorlaNex.Suit.Controls.ColorHelper.DeepContentColor, TextFormatFlags.EndEllipsis | TextFormatFlags.VerticalCenter);
+                    }
 
                     string text = data.CreateTime.ToShortTimeString();
                     size = e.Graphics.MeasureString(text, e.CellStyle.Font);

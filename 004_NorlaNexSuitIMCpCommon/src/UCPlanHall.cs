@@ -74,13 +74,13 @@ namespace NorlaNex.Suit.IM.CpCommon
                 var temp0 = JiHuaBusiness.Cache.GetVersionInfoFromCache(IM.App.Room.CreateUserID, "ChannelHalls", true);
 
                 ClientService.Proxy.GetRoomPlanHallsRequestCompleted += Proxy_GetPlanHallsRequestCompleted;
+                // Set before the hall request is started, and only when one is. It is cleared in
+                // Proxy_GetPlanHallsRequestCompleted, and while set the refresh menu on the halls
+                // tab only shows a reminder.
+                isLoading = true;
                 // Sends the cached "ChannelHalls" version, or "0" when no version is cached.
                 ClientService.Proxy.GetRoomPlanHallsAsync(this.objState, temp0 == null ? "0" : temp0.VersionValue, false);
             }
-            // Set after the hall request is started. It is cleared in
-            // Proxy_GetPlanHallsRequestCompleted, and while set the refresh menu on the halls tab
-            // only shows a reminder.
-            isLoading = true;
 
             UpdateHistoryData();
 
@@ -199,8 +199,8 @@ namespace NorlaNex.Suit.IM.CpCommon
 
             foreach (PlanChannelHall item in halls.Values)
             {
-                // Halls created by the current user are skipped here unless the user is an expert.
-                if (item.CreateUserID == JiHuaApp.Cache.UserID && JiHuaApp.Cache.UserType != UserTypeDefine.USER_TYPE_EXPERT)
+                // Halls created by the current user are skipped here only for an expert.
+                if (item.CreateUserID == JiHuaApp.Cache.UserID && JiHuaApp.Cache.UserType == UserTypeDefine.USER_TYPE_EXPERT)
                 {
                     continue;
                 }
@@ -453,7 +453,8 @@ namespace NorlaNex.Suit.IM.CpCommon
                 return;
             }
 
-            LoadRecord();
+            // The open tabs are read on the UI thread; the timer ticks on a pool thread.
+            CommonHelper.BeginInvoke(this, LoadRecord, true);
         }
 
         /// <summary>

@@ -107,6 +107,8 @@ namespace NorlaNex.Suit.IM.CpCommon
 
         private void UCPlanHallManager_Load(object sender, EventArgs e)
         {
+            // Today's publish counts saved by an earlier run go on from where they were.
+            LoadCache();
             // An empty cache triggers a server load with a progress dialog. Otherwise the tree is
             // rebuilt from the cache without a request.
             if (JiHuaApp.Cache.MyHalls == null || JiHuaApp.Cache.MyHalls.Count == 0)
@@ -194,7 +196,8 @@ namespace NorlaNex.Suit.IM.CpCommon
                 return;
             }
             // Auto publishing runs on thread-pool timer threads while manual publishing may run on
-            // the UI thread. Increment, save and display happen as one step under the lock.
+            // the UI thread. Increment and save happen as one step under the lock; the labels
+            // follow on the UI thread.
             lock (recordLock)
             {
                 if (isManual)
@@ -214,11 +217,11 @@ namespace NorlaNex.Suit.IM.CpCommon
                     lbSumPublishCount.Text = sumPublishCount.ToString();
                     lbManualPublishCount.Text = manualPublishCount.ToString();
                 });
-                // Calls from timer threads are marshalled to the UI thread before the labels are
-                // touched.
+                // Calls from timer threads post the label update to the UI thread without waiting
+                // under the lock, which a manual publish on the UI thread may be waiting for.
                 if (lbManualPublishCount.InvokeRequired)
                 {
-                    lbManualPublishCount.Invoke(action);
+                    lbManualPublishCount.BeginInvoke(action);
                 }
                 else
                 {
@@ -846,6 +849,11 @@ namespace NorlaNex.Suit.IM.CpCommon
         protected override void Dispose(bool disposing)
         {
             if (disposing && (this.components != null)) this.components.Dispose();
+            if (disposing)
+            {
+                StopFive();
+                StopTen();
+            }
             base.Dispose(disposing);
         }
 

@@ -97,7 +97,9 @@ namespace NorlaNex.Suit.IM.CpCommon
             // The hash is taken before any UI change. It is compared with GetNewHashCode to see
             // whether the user edited anything.
             OldEntityHashCode = CommonHelper.GetEntityHashCode(hall);
+            List<Control> oldControls = this.panelPlans.Controls.Cast<Control>().ToList();
             this.panelPlans.Controls.Clear();
+            oldControls.ForEach(c => c.Dispose());
             int left = 10;
             CheckBoxEx chk = null;
 
@@ -139,6 +141,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             this.txtSplit.Text = CurrentHall.PlanSeparator;
             this.txtWarnMessage.Text = CurrentHall.PlanRemindMessage;
             this.txtOnceDisplayNumber.Text = CurrentHall.OnceDisplayNumber.ToString();
+            this.txtOther.Text = CurrentHall.LastStageCount.ToString();
             // Any value other than "N", including none, turns auto-refresh on.
             this.chkAutoPublish.Checked = CurrentHall.IsOpenAutoPublish != "N";
             // Strategy codes: "5" is five minutes, "10" is ten minutes, and "0" or anything else
@@ -285,8 +288,7 @@ namespace NorlaNex.Suit.IM.CpCommon
         /// </summary>
         private bool TryGetTime(string text, out DateTime dt)
         {
-            // This only validates the text. On success, dt holds the current time, not the typed
-            // hour and minute.
+            // On success, dt holds today's date at the typed hour and minute.
             dt = DateTime.Now;
             if (StringHelper.IsEmpty(text))
             {
@@ -316,6 +318,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             {
                 return false;
             }
+            dt = DateTime.Today.AddHours(int.Parse(splits[0])).AddMinutes(i);
             return true;
         }
         private void SetStyles()
@@ -695,6 +698,13 @@ namespace NorlaNex.Suit.IM.CpCommon
             {
                 GJAction action = null;
                 List<string> list = new List<string>();
+                // A refresh while a chain runs starts a new chain: the running builder stops, and
+                // what it still reports is dropped, so only the current builder feeds its chain.
+                if (buider != null)
+                {
+                    buider.StopBuid();
+                    buider = null;
+                }
                 if (buider == null)
                 {
                     action = () =>
@@ -730,6 +740,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                     {
                         CommonHelper.BeginInvoke(new GJAction(() =>
                         {
+                            if (sender != buider) return;
                             list.Add(e.Expression);
                             if (buider != null)
                             {
@@ -744,6 +755,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                         {
                             CommonHelper.BeginInvoke(new GJAction(() =>
                             {
+                                if (sender != buider) return;
                                 // If a pass finishes without a match, the entry is the literal
                                 // "null". That plan then goes through the synchronous compute in
                                 // ComputeCheckPlan.
@@ -1232,6 +1244,13 @@ namespace NorlaNex.Suit.IM.CpCommon
             // the computer returned. The return value below indexes this filtered list.
             val.Items = resultCollection;
             resultList.Add(val);
+            // With no item kept ("人气" plans, or no items computed) the plan's stored begin stage
+            // stays.
+            if (val.Items.Count == 0)
+            {
+                int stored;
+                return int.TryParse(hallRef.LastBeginStageNumber, out stored) ? stored : 0;
+            }
             // This returns the begin stage of the item about 100 stages back from the end.
             // Otherwise it returns the first kept item. With StageRangeCount 3 and 40 items, 120 >
             // 103, so it returns Items[40 - 33] = Items[7].

@@ -265,6 +265,13 @@ namespace JiHuaClient.Tests
             PumpUntil(() => JiHuaApp.Cache.LastStage.FullStageNumber == next.FullStageNumber, "the new draw by the auto-refresh timer");
             Assert.Equal(3, JiHuaApp.Cache.HistoryStages.Count);
 
+            // a failed request ends its load too, so the next one runs
+            PumpUntil(() => !Field<bool>(form, "isLoadingHistory"), "the timer's load ended");
+            Proxy.BaseAddress = "http://127.0.0.1:1/";
+            Call(form, "LoadHistoryData");
+            PumpUntil(() => !Field<bool>(form, "isClocking") && !Field<bool>(form, "isLoadingHistory"), "the failed load ended");
+            Proxy.BaseAddress = server.Url;
+
             // the session ends on the server: the next clock reply says "OUT"
             AnswerMessageBoxes(DialogResult.OK);
             server.Store.Write(s => s.Sessions.RemoveAll(x => x.UserID == account.UserID));

@@ -237,9 +237,9 @@ namespace JiHuaClient.Tests
         }
 
         /// <summary>A hall of the signed-in user with one checked plan over the first digit (as the hall editor saves it).</summary>
-        private static int AddPlannedHall(string name)
+        private static int AddPlannedHall(string name, string autoPublish = null, string strategy = null)
         {
-            var reply = Proxy.CustomService("AddCPPlanHall", new PlanChannelHall { PlanChannelHallName = name, LotteryTypeID = "CQSSC", LastStageCount = 20, OnceDisplayNumber = 5, PlanSeparator = "----", PlanRemindMessage = "仅供参考" }, null, null, false);
+            var reply = Proxy.CustomService("AddCPPlanHall", new PlanChannelHall { PlanChannelHallName = name, LotteryTypeID = "CQSSC", LastStageCount = 20, OnceDisplayNumber = 5, PlanSeparator = "----", PlanRemindMessage = "仅供参考", IsOpenAutoPublish = autoPublish, PlanPublishStrategy = strategy }, null, null, false);
             Assert.True(reply.Result.Success, reply.Result.Message);
             int hallId = int.Parse(reply.KeyValues["NewHallID"]);
             var planRef = new PlanChannelHallRef
@@ -310,6 +310,10 @@ namespace JiHuaClient.Tests
                 Find<Button>(form, "btnSearch").PerformClick();
                 PumpUntil(() => add.Enabled, "team found");
                 Assert.Contains("红队", des.Text);
+                // a new search: join waits for its answer
+                Find<Button>(form, "btnSearch").PerformClick();
+                Assert.False(add.Enabled);
+                PumpUntil(() => add.Enabled, "team found again");
                 add.PerformClick();
             }
             PumpUntil(() => apply != null, "apply reaches the owner");
@@ -333,6 +337,7 @@ namespace JiHuaClient.Tests
 
             // the creator's menu on a plain member: mute, then unmute, sub-manager on and off, kick
             list.Items[1].Selected = true;
+            Assert.True(((ToolStripItem)Field(view, "TsmShowUserVcard")).Available);
             Assert.True(((ToolStripItem)Field(view, "tsmNoTalkUser")).Available);
             Assert.False(((ToolStripItem)Field(view, "tsmCancelNotalk")).Available);
             Call(view, "tsmNoTalkUser_Click", null, EventArgs.Empty);
@@ -371,6 +376,8 @@ namespace JiHuaClient.Tests
             PumpUntil(() => Find<Label>(view, "lbLotteryName").Text.Contains("261214021"), "draw title");
             var balls = ((Norlanex.Suit.Controls.PaintItems.PaintItemColloctionController)Field(view, "titleLeftController")).PaintItemCollection;
             Assert.Equal(new[] { "1", "2", "3", "4", "5" }, balls.Cast<Norlanex.Suit.Controls.PaintItems.PaintBallItem>().Select(b => b.Text));
+            // the balls start after the title as it reads now
+            Assert.True(balls.Cast<Norlanex.Suit.Controls.PaintItems.PaintBallItem>().First().Bounds.Left >= Find<Label>(view, "lbLotteryName").Right);
         }
         [Fact]
         public void HallListsFilterSelectAndKeepFavouritesInTheLocalDatabase()
@@ -451,6 +458,30 @@ namespace JiHuaClient.Tests
             Assert.Equal(JiHuaApp.Cache.LotteryName + "（第1214033期）", panel.Text);
             var balls = ((Norlanex.Suit.Controls.PaintItems.PaintItemColloctionController)Field(open, "titleLeftController")).PaintItemCollection;
             Assert.Equal(new[] { "9", "8", "7", "6", "5" }, balls.Cast<Norlanex.Suit.Controls.PaintItems.PaintBallItem>().Select(b => b.Text));
+
+            // a disposed box no longer follows the room
+            open.Dispose();
+            var roomEvent = (Delegate)typeof(App).GetField("RoomInfoChanged", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+            Assert.DoesNotContain(open, roomEvent.GetInvocationList().Select(d => d.Target));
+        }
+
+        [Fact]
+        public void OpenInfoBallsFitTheDrawOfTheLotteryAndARoomEventBeforeLoadWaitsForIt()
+        {
+            SignIn("lotto", "0");
+            // a room event before the box has its handle: Load fills the box later
+            using (var early = new UCConsoleOpenInfo())
+            {
+                Call(early, "UpdateData");
+            }
+            foreach (var lottery in new[] { new[] { "b104", "ssc", "6" }, new[] { "CQSSC", "xk3", "3" }, new[] { "CQSSC", "ssc", "5" } })
+            {
+                JiHuaApp.Cache.LotteryCode = lottery[0];
+                JiHuaApp.Cache.ProductCode = lottery[1];
+                var open = Show(new UCConsoleOpenInfo { Dock = DockStyle.Top, Height = 160 });
+                var balls = ((Norlanex.Suit.Controls.PaintItems.PaintItemColloctionController)Field(open, "titleLeftController")).PaintItemCollection;
+                Assert.Equal(int.Parse(lottery[2]), balls.Count);
+            }
         }
 
         [Fact]
@@ -483,6 +514,7 @@ namespace JiHuaClient.Tests
             CreateTeam("计划团");
             int hallId = AddPlannedHall("一号计划");
             int otherId = AddPlannedHall("二号计划");
+            int onId = AddPlannedHall("三号计划", "Y", "5");
             LoadHistory(30);
             UCConsolePlatform view = null;
             var seen = new List<PublishEventArgs>();
@@ -494,7 +526,7 @@ namespace JiHuaClient.Tests
                 Show(view);
                 var show = Find<UCConsoleShowPlanPanel>(view, "ucConsoleShowPlanPanel");
                 var text = (Control)Field(show, "txtPlanResult");
-                PumpUntil(() => JiHuaApp.Cache.MyHalls.Count == 2 && seen.Count > 0, "halls loaded and the current hall computed");
+                PumpUntil(() => JiHuaApp.Cache.MyHalls.Count == 3 && seen.Count > 0, "halls loaded and the current hall computed");
                 // unpaid: the plan stays behind the gate and no auto-publish timer runs
                 PumpUntil(() => text.Text.Contains("已过期"), "the gate's message");
                 Assert.Null(Field(view, "fiveMinuteTimer"));
@@ -515,13 +547,14 @@ namespace JiHuaClient.Tests
                 Call(editor, "tsmSave_Click", null, EventArgs.Empty);
                 PumpUntil(() => server.Store.Read(s => (string)s.Halls.Single(h => (int)h["PlanChannelHallID"] == hallId)["PlanPublishStrategy"]) == "5", "saved with 五分钟");
 
-                // a paid Member: both auto-publish timers start at once; the five-minute run publishes the saved hall
-                // and the never-saved one, the ten-minute run only the never-saved one
+                // a paid Member: both auto-publish timers start at once; the five-minute run publishes the never-saved
+                // hall and the one switched on with 五分钟, the ten-minute run only the never-saved one; the hall the
+                // editor saved (auto-publish off, as it saves it for this account) in neither
                 view.RefreshData();
                 PumpUntil(() => seen.Count(e => e.IsAll) == 2, "auto-publish (both timers' first runs)");
                 var runs = seen.Where(e => e.IsAll).Select(e => e.Records.Select(r => r.PlanChannelHallID).OrderBy(i => i).ToArray()).OrderBy(a => a.Length).ToList();
                 Assert.Equal(new[] { otherId }, runs[0]);
-                Assert.Equal(new[] { hallId, otherId }.OrderBy(i => i), runs[1]);
+                Assert.Equal(new[] { otherId, onId }.OrderBy(i => i), runs[1]);
                 Assert.NotNull(Field(view, "fiveMinuteTimer"));
                 Assert.NotNull(Field(view, "tenMinuteTimer"));
 
@@ -621,6 +654,40 @@ namespace JiHuaClient.Tests
         }
 
         [Fact]
+        public void PublishDialogKeepsItsTextOnEnterAndItsPicturesInPlaceThroughAReplace()
+        {
+            string picture = new string('a', 32);
+            using (var form = new FormPublishPlan())
+            {
+                form.Show(host);
+                form.Init(new PlanChannelHall { PlanChannelHallName = "图文厅" }, new Message { Content = "第一期大第二期小", ImageInfo = "4," + picture + "|", Font = form.Font, Color = System.Drawing.Color.Black });
+                var box = Find<Control>(form, "txtSend");
+                Call(form, "txtSend_KeyUp", box, new KeyEventArgs(Keys.Enter));
+                Assert.Equal("第一期大第二期小", form.NewPlanResult.Content);
+                Find<Control>(form, "txtSouce").Text = "第一期";
+                Find<Control>(form, "txtReplace").Text = "1";
+                Call(form, "btnReplace_Click", null, EventArgs.Empty);
+                Assert.Equal("1大第二期小", form.NewPlanResult.Content);
+                Assert.Equal("2," + picture + "|", form.NewPlanResult.ImageInfo);
+            }
+        }
+
+        [Fact]
+        public void AMembersPlanPanelTakesTheNewerRecordWithoutCountingIt()
+        {
+            SignIn("dlmember", "DLUSER");
+            var hall = new PlanChannelHall { PlanChannelHallID = 7, PlanChannelHallName = "会员厅" };
+            var show = Show(new UCConsoleShowPlanPanel { Dock = DockStyle.Right, Width = 300 });
+            show.SetNewRecords(hall, new List<PlanChannelHallRecord> { new PlanChannelHallRecord { RecordID = 1, PlanChannelHallID = 7, RecordContent = "旧计划" } }, false);
+            show.SetNewRecords(hall, new List<PlanChannelHallRecord> { new PlanChannelHallRecord { RecordID = 2, PlanChannelHallID = 7, RecordContent = "新计划" } }, false);
+            Assert.Equal("新计划", show.Records.Single().RecordContent);
+            Assert.Equal(new[] { 2, 1 }, new[] { show.MaxRecordId, show.TodayReadCount });
+            string shown = ((Control)Field(show, "txtPlanResult")).Text;
+            Assert.Contains("新计划", shown);
+            Assert.DoesNotContain("旧计划", shown);
+        }
+
+        [Fact]
         public void ChatRoomSendsAndReceivesTextFacesAndPicturesAndKeepsARecord()
         {
             SignIn("talker", "系统超级管理员", paid: true);
@@ -659,6 +726,11 @@ namespace JiHuaClient.Tests
             Call(view, "tsmRoomClear_Click", null, EventArgs.Empty);
             Assert.Equal("", chat.RecordTextBox.Text);
             Assert.Equal(2, im.GetRoomMessages(App.Room.RoomID).Count(m => !(m is ImageFileMsg)));
+
+            // the room's creator invites from the members panel
+            var users = Show(new UCConsoleRoomUsers { Dock = DockStyle.Right, Width = 200 });
+            Call(users, "panel_OperatorClick", null, EventArgs.Empty);
+            PumpUntil(() => Application.OpenForms.OfType<NorlaNex.Suit.IM.FormUserVcard>().Any(), "the invite window");
         }
         [Fact]
         public void OwnersSendTheHallsPlanToEachQQGroupAsTextOrImage()

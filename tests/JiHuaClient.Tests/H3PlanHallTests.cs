@@ -371,6 +371,13 @@ namespace JiHuaClient.Tests
             Assert.Equal(2, tabs.TabCount);
             Assert.Equal("甲厅", Editor(view).CurrentHall.PlanChannelHallName);
 
+            // publishes are counted for the day: a manager opened later goes on from the saved counts
+            view.RecordPublish(true);
+            var later = Show(new UCPlanHallManager());
+            Assert.Equal("1", Field<LabelEx>(later, "lbSumPublishCount").Text);
+            later.RecordPublish(false);
+            Assert.Equal(new[] { "2", "1" }, new[] { Field<LabelEx>(later, "lbSumPublishCount").Text, Field<LabelEx>(later, "lbManualPublishCount").Text });
+
             // the paid gate: an expired account publishes nothing
             JiHuaApp.Cache.UserInfo.IsExpire = true;
             Call(null, typeof(UCPlanHallManagerItem), "Publish", Editor(view).CurrentHall, "计划内容", true, true);
@@ -491,6 +498,11 @@ namespace JiHuaClient.Tests
             Assert.Equal("周报", session.SessionName);
             Assert.Equal("本周计划已发布", session.Messages.Single().Message);
             Assert.Equal(new[] { "boss", "w1" }, session.UserRefs.Select(r => r.DisplayName).OrderBy(n => n));
+
+            // a ticked hall member that the dialog's list lacks (as for a system hall's) is added to it, ticked
+            var listed = new System.ComponentModel.BindingList<Member>();
+            IMCpCommonHelper.UpdateMemberCheckedInfo(listed, new List<Member> { new Member { UserID = Rows(view).Single(m => m.UserName == "w3").UserID } });
+            Assert.Equal("w3|B厅|True", string.Join(",", listed.Select(m => m.UserName + "|" + m.PlanHallNames + "|" + m.IsCheck)));
         }
 
         private static void Press(Control button)
@@ -760,6 +772,44 @@ namespace JiHuaClient.Tests
             Click(item, "tmsDeleteMember_Click");
             PumpUntil(() => JiHuaApp.Cache.MyHalls.Single().UserRefs.Count == 0, "the member is removed");
             Assert.Empty(ArrayOf(StoredHall(hall.PlanChannelHallID)["UserRefs"]));
+        }
+
+        [Fact]
+        public void EditorShowsTheHallsStageCountKeepsTypedTimesAndComputesAPopularityPlan()
+        {
+            SignIn("agent6", EnumUserType.Agent, true, lotteryCode: LotteryInfo.ShortNameCode.CQSSC);
+            LoadDraws(60);
+            var item = Show(new UCPlanHallManagerItem());
+            var planRef = new PlanChannelHallRef { RefID = 1, PlanChannelName = "人气计划", PlanComputeType = "人气", PlanComputePosition = "万位", ResultNumberCount = 2, StageRangeCount = 3, Expression = "F0+F1", IsCheck = "Y", LastBeginStageNumber = "5" };
+            var hall = new PlanChannelHall { PlanChannelHallName = "参数厅", LastStageCount = 40, OnceDisplayNumber = 5, PlanRefs = new List<PlanChannelHallRef> { planRef } };
+            item.Init(hall);
+            Assert.Equal("40", Find<Control>(item, "txtOther").Text);
+            Find<Control>(item, "txtAutoOpenTime").Text = "08:30";
+            Call(item, "txtAutoOpenTime_LostFocus", null, EventArgs.Empty);
+            Call(item, "SetUIValueToEntity");
+            Assert.Equal(40, hall.LastStageCount);
+            Assert.Equal(DateTime.Today.AddHours(8).AddMinutes(30), hall.AutoOpenTime);
+
+            // a popularity plan keeps no item: the plan's begin stage stays as stored
+            var results = UCPlanHallManagerItem.ComputePlan(hall, hall.PlanRefs, new System.Text.StringBuilder(), new System.Text.StringBuilder(), 40);
+            Assert.Empty(results.Single().Items);
+        }
+
+        [Fact]
+        public void AHostsAutoPublishTimerStopsWithTheManager()
+        {
+            SignIn("host6", EnumUserType.Host, true);
+            JoinOwnRoom("六号团队");
+            LoadDraws(30);
+            var hall = CreateHall("自动厅");
+            hall.PlanPublishStrategy = "5";
+            Assert.True(Proxy.CustomService("UpdateCPPlanHall", hall, null, null, false).Result.Success);
+            var planRef = new PlanChannelHallRef { PlanChannelHallID = hall.PlanChannelHallID, PlanChannelName = "万位", PlanComputeType = "定位", PlanComputePosition = "第1位", ResultNumberCount = 2, StageRangeCount = 3, Expression = "F0+F1", IsCheck = "Y" };
+            Assert.True(Proxy.CustomService("AddCPHallRef", planRef, null, null, false).Result.Success);
+            var view = Show(new UCPlanHallManager());
+            PumpUntil(() => Field<System.Threading.Timer>(view, "fiveMinuteTimer") != null, "the five-minute timer runs");
+            host.Dispose();
+            Assert.Null(Field<System.Threading.Timer>(view, "fiveMinuteTimer"));
         }
 
         [Fact]
