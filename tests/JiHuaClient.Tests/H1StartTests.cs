@@ -281,6 +281,24 @@ namespace JiHuaClient.Tests
         }
 
         [Fact]
+        public void OtherSiteDrawsOfTheAccountsLotteryComeFromTheDomainWhenTheAddressFails()
+        {
+            SignIn("h1other", false);
+            JiHuaBusiness.IsForOtherSite = true;
+            JiHuaApp.Cache.LoginIp = "127.0.0.1:1";
+            JiHuaApp.Cache.LoginDomainName = server.Url;
+            try
+            {
+                Open();
+                Assert.Equal(2, JiHuaApp.Cache.HistoryStages.Count);
+            }
+            finally
+            {
+                JiHuaBusiness.IsForOtherSite = false;
+            }
+        }
+
+        [Fact]
         public void AppMessagesReachTheViewsTheyName()
         {
             var account = SignIn("h1bus", false);

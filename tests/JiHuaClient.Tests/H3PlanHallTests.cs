@@ -377,6 +377,18 @@ namespace JiHuaClient.Tests
             Assert.Equal("1", Field<LabelEx>(later, "lbSumPublishCount").Text);
             later.RecordPublish(false);
             Assert.Equal(new[] { "2", "1" }, new[] { Field<LabelEx>(later, "lbSumPublishCount").Text, Field<LabelEx>(later, "lbManualPublishCount").Text });
+            // a timer thread's count lets go of the lock without waiting for the busy UI thread, which may want it
+            new Thread(() => later.RecordPublish(false)) { IsBackground = true }.Start();
+            var end = DateTime.Now.AddSeconds(30);
+            while (Field<int>(later, "autoPublishCount") < 2)
+            {
+                Assert.True(DateTime.Now < end, "timed out: the timer thread counts");
+                Thread.Sleep(10);
+            }
+            object recordLock = typeof(UCPlanHallManager).GetField("recordLock", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            Assert.True(Monitor.TryEnter(recordLock, 30000), "the UI thread gets the count lock");
+            Monitor.Exit(recordLock);
+            PumpUntil(() => Field<LabelEx>(later, "lbSumPublishCount").Text == "3", "the labels follow");
 
             // the paid gate: an expired account publishes nothing
             JiHuaApp.Cache.UserInfo.IsExpire = true;
