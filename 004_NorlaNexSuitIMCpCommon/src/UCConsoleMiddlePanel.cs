@@ -1051,6 +1051,11 @@ namespace NorlaNex.Suit.IM.CpCommon
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                IM.App.GetNeedRecPicture -= new GetNeedRecPictureAction(App_GetNeedRecPicture);
+                IM.App.ReciveRoomMsgComplated -= new ReciveRoomMsgHandler(App_ReciveRoomMsgComplated);
+            }
             base.Dispose(disposing);
         }
 
