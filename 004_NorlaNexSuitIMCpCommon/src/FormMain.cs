@@ -406,7 +406,16 @@ namespace NorlaNex.Suit.IM.CpCommon
                         }
                         else
                         {
-                            doSuccessLotteryData(e);
+                            try
+                            {
+                                doSuccessLotteryData(e);
+                            }
+                            catch
+                            {
+                                // A reply that cannot be read ends the load too; the proxy logs the error.
+                                isLoadingHistory = false;
+                                throw;
+                            }
                         }
                         break;
                     default:
