@@ -672,6 +672,26 @@ namespace JiHuaClient.Tests
             Assert.Empty(Tree(manager, "treeViewHallList").Nodes);
         }
 
+        [Fact]
+        public void PlanHallViewerOutsideARoomLetsTheHallsBeRefreshed()
+        {
+            SignIn("loner", EnumUserType.Host, true);
+            Call(null, typeof(App), "Stop");
+            var view = Show(new UCPlanHall());
+            var sent = new List<string>();
+            EventHandler<AppEventArgs> seen = (o, e) => sent.Add(e.MessString);
+            JiHuaApp.Cache.ProcessMessage += seen;
+            try
+            {
+                Call(view, "tsmRefrsh_Click", null, EventArgs.Empty);
+                Assert.Contains("刷新大厅时重置", sent);
+            }
+            finally
+            {
+                JiHuaApp.Cache.ProcessMessage -= seen;
+            }
+        }
+
         /// <summary>A click on the grid's cell, as the grid raises it.</summary>
         private static void ClickCell(Control view, string column, int row)
         {
