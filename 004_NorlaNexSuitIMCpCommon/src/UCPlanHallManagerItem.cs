@@ -698,13 +698,6 @@ namespace NorlaNex.Suit.IM.CpCommon
             {
                 GJAction action = null;
                 List<string> list = new List<string>();
-                // A refresh while a chain runs starts a new chain: the running builder stops, and
-                // what it still reports is dropped, so only the current builder feeds its chain.
-                if (buider != null)
-                {
-                    buider.StopBuid();
-                    buider = null;
-                }
                 if (buider == null)
                 {
                     action = () =>
@@ -740,7 +733,6 @@ namespace NorlaNex.Suit.IM.CpCommon
                     {
                         CommonHelper.BeginInvoke(new GJAction(() =>
                         {
-                            if (sender != buider) return;
                             list.Add(e.Expression);
                             if (buider != null)
                             {
@@ -755,7 +747,6 @@ namespace NorlaNex.Suit.IM.CpCommon
                         {
                             CommonHelper.BeginInvoke(new GJAction(() =>
                             {
-                                if (sender != buider) return;
                                 // If a pass finishes without a match, the entry is the literal
                                 // "null". That plan then goes through the synchronous compute in
                                 // ComputeCheckPlan.
