@@ -2,7 +2,7 @@
 // check added draws and to generate random ones. Each rule is what the product's plan computer for the code
 // (PlanComputerHelper.CreateComputer) computes on: the codes it gives the 11选5 computer draw five distinct balls 1-11.
 // The codes are the values of the product's LotteryInfo.ShortNameCode
-// (002_NorlanexLotteryEntity/src/LotteryInfo.cs): keep both lists the same.
+// (Norlanex.Lottery.Entity/LotteryInfo.cs): keep both lists the same.
 using System;
 using System.Collections.Generic;
 using System.Linq;
