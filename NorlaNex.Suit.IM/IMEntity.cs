@@ -2,7 +2,7 @@ namespace NorlaNex.Suit.IM
 {
     /// <summary>
     /// Back-end action keys of the team applies (ClientService.Proxy.CustomServiceAsync), the keys the back end
-    /// (and its stand-in) serves.
+    /// serves.
     /// </summary>
     public static class IMEntity
     {
