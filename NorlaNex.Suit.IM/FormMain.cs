@@ -117,7 +117,7 @@ namespace NorlaNex.Suit.IM
                 return;
             }
             lbRoom.Text = string.Format("{0}({1})", room.RoomName, room.RoomCode);
-            var users = room.Users.Values.OrderBy(u => u.UserID == room.CreateUserID ? 0 : 1).ThenBy(u => (int)u.ShowType >= 100 ? 1 : 0);
+            var users = room.Users.Values.OrderBy(u => u.UserID == room.CreateUserID ? 0 : 1).ThenBy(u => u.ShowType >= Core.Enmu.ShowType.OffLine ? 1 : 0);
             foreach (exUser user in users)
             {
                 ListViewItem item = new ListViewItem(user.GetDisplayName()) { Tag = user.UserID };
