@@ -88,9 +88,8 @@ namespace NorlaNex.Suit.IM.Controls
             btnFace.DropDownItems.Clear();
             foreach (string key in faces.Images.Keys)
             {
-                string k = key;
-                ToolStripMenuItem item = new ToolStripMenuItem("", faces.Images[k]) { ToolTipText = k, ImageScaling = ToolStripItemImageScaling.None };
-                item.Click += (s, e) => InsertFace(k);
+                ToolStripMenuItem item = new ToolStripMenuItem("", faces.Images[key]) { ToolTipText = key, ImageScaling = ToolStripItemImageScaling.None };
+                item.Click += (s, e) => InsertFace(key);
                 btnFace.DropDownItems.Add(item);
             }
             btnFace.Enabled = btnFace.DropDownItems.Count > 0;
