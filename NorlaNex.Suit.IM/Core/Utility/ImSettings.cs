@@ -19,12 +19,12 @@ namespace NorlaNex.Suit.IM.Core.Utility
             string ip = ConfigurationManager.AppSettings[ipKey];
             string port = ConfigurationManager.AppSettings[portKey];
             IPAddress address;
-            int p;
+            int portNumber;
             if (string.IsNullOrEmpty(ip) || !IPAddress.TryParse(ip, out address))
                 address = IPAddress.Loopback;
-            if (!int.TryParse(port, NumberStyles.Integer, CultureInfo.InvariantCulture, out p) || p <= 0 || p > 65535)
-                p = defaultPort;
-            return new IPEndPoint(address, p);
+            if (!int.TryParse(port, NumberStyles.Integer, CultureInfo.InvariantCulture, out portNumber) || portNumber <= 0 || portNumber > IPEndPoint.MaxPort)
+                portNumber = defaultPort;
+            return new IPEndPoint(address, portNumber);
         }
 
         public static bool ReadBool(string key)
