@@ -128,9 +128,9 @@ namespace NorlaNex.Suit.IM.Core.ClientService
         private void OnClosed(ImConnection link)
         {
             if (link != conn) return;
-            bool was = loggedIn;
+            bool wasLoggedIn = loggedIn;
             loggedIn = false;
-            if (was)
+            if (wasLoggedIn)
                 ConnectStateChanged?.Invoke(this, new ConnectStateChangedEventArgs(false));
         }
 
@@ -247,14 +247,14 @@ namespace NorlaNex.Suit.IM.Core.ClientService
         private void OnShowType(IMSimpleActionInfo action)
         {
             int userId = int.Parse(action.Args1, CultureInfo.InvariantCulture);
-            ShowType st = (ShowType)int.Parse(action.Args2, CultureInfo.InvariantCulture);
+            ShowType showType = (ShowType)int.Parse(action.Args2, CultureInfo.InvariantCulture);
             exUser user;
             if (Room != null && Room.Users.TryGetValue(userId, out user))
-                user.ShowType = st;
+                user.ShowType = showType;
             if (userId == UserID)
             {
-                if (UserInfo != null) UserInfo.ShowType = st;
-                ShowTypeChanged?.Invoke(this, new ShowTypeEventArgs(st, ""));
+                if (UserInfo != null) UserInfo.ShowType = showType;
+                ShowTypeChanged?.Invoke(this, new ShowTypeEventArgs(showType, ""));
             }
         }
 
