@@ -59,7 +59,7 @@ namespace NorlaNex.Suit.IM.Core.Protocol
                 Type t;
                 if (!types.TryGetValue(root.Name.LocalName, out t))
                     return null;
-                object obj = Activator.CreateInstance(t);
+                object instance = Activator.CreateInstance(t);
                 foreach (PropertyInfo p in Properties(t))
                 {
                     XElement e = root.Element(p.Name);
@@ -74,12 +74,12 @@ namespace NorlaNex.Suit.IM.Core.Protocol
                                 values[(string)v.Attribute("k")] = v.Value;
                             groups[(string)item.Attribute("key")] = values;
                         }
-                        p.SetValue(obj, groups, null);
+                        p.SetValue(instance, groups, null);
                     }
                     else
-                        p.SetValue(obj, FromText(e.Value, p.PropertyType), null);
+                        p.SetValue(instance, FromText(e.Value, p.PropertyType), null);
                 }
-                return obj;
+                return instance;
             }
             catch (Exception)
             {
