@@ -31,8 +31,7 @@ namespace NorlaNex.Suit.IM.Core.ClientService
     /// 图片上传: uploads one picture file to the image server (request "PutImage" over the IM wire format)
     /// and raises fileTransmitted once the server has stored it. A file name without a folder is looked up
     /// in Global.PictureFolder. The upload starts in the constructor; fileTransmitted also reaches a handler
-    /// added after the upload
-    /// ended; it runs on the upload's worker thread. Download fetches a picture by its MD5.
+    /// added after the upload ended; it runs on the upload's worker thread. Download fetches a picture by its MD5.
     /// </summary>
     public class ImageFileClient : IDisposable
     {
