@@ -19,7 +19,7 @@ namespace Norlanex.Suit.Controls
 
         public static GraphicsPath CreatePath(Rectangle rect, int radius, Tools.RoundStyle style)
         {
-            return CreatePath(rect, radius, (ControlRoundStyle)(int)style);
+            return CreatePath(rect, radius, (ControlRoundStyle)style);
         }
 
         private static GraphicsPath CreatePath(Rectangle rect, int radius, bool tl, bool tr, bool br, bool bl)
