@@ -23,7 +23,7 @@ namespace Norlanex.Suit.Controls.PaintItems
             Color color = handler.GetBackColor(args.State, args.BaseColor, args.Enabled, args.Selected);
             Graphics g = args.Graphics;
             using (new AntiAliasGraphics(g))
-            using (GraphicsPath path = GraphicsPathHelper.CreatePath(rect, args.Radius, (ControlRoundStyle)(int)args.RoundStyle))
+            using (GraphicsPath path = GraphicsPathHelper.CreatePath(rect, args.Radius, (ControlRoundStyle)args.RoundStyle))
             {
                 using (var brush = new SolidBrush(color))
                     g.FillPath(brush, path);
@@ -52,7 +52,7 @@ namespace Norlanex.Suit.Controls.PaintItems
             Rectangle rect = args.ClientRectangle;
             if (rect.Width <= 0 || rect.Height <= 0)
                 return;
-            ControlStateBrushHandlerBase handler = (ControlStateBrushHandlerBase)args.BrushHandler ?? DefaultHandler;
+            ControlStateBrushHandlerBase handler = args.BrushHandler ?? DefaultHandler;
             Color color = handler.GetBackColor(args.State, args.BaseColor, args.Enabled, args.Selected);
             Graphics g = args.Graphics;
             using (new AntiAliasGraphics(g))
