@@ -77,11 +77,11 @@ namespace Norlanex.Suit.Controls
 
         internal void Draw(Graphics g)
         {
-            Rectangle b = Bounds;
+            Rectangle bounds = Bounds;
             Image back = IsSelect ? SelectBackImage : (IsHover ? HoverBackImage : null);
             if (back != null)
-                g.DrawImage(back, new Rectangle(b.X + BackImageOffSet.Width, b.Y + BackImageOffSet.Height, b.Width, b.Height));
-            Rectangle inner = new Rectangle(b.X + Padding.Left, b.Y + Padding.Top, b.Width - Padding.Horizontal, b.Height - Padding.Vertical);
+                g.DrawImage(back, new Rectangle(bounds.X + BackImageOffSet.Width, bounds.Y + BackImageOffSet.Height, bounds.Width, bounds.Height));
+            Rectangle inner = new Rectangle(bounds.X + Padding.Left, bounds.Y + Padding.Top, bounds.Width - Padding.Horizontal, bounds.Height - Padding.Vertical);
             int textTop = inner.Y;
             if (Icon != null)
             {
@@ -91,7 +91,7 @@ namespace Norlanex.Suit.Controls
             }
             if (!string.IsNullOrEmpty(Text))
             {
-                var textRect = new Rectangle(b.X, textTop, b.Width, Math.Max(0, inner.Bottom - textTop));
+                var textRect = new Rectangle(bounds.X, textTop, bounds.Width, Math.Max(0, inner.Bottom - textTop));
                 TextRenderer.DrawText(g, Text, TextFont ?? owner.Font, textRect, TextColor,
                     TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine | TextFormatFlags.EndEllipsis);
             }
