@@ -20,11 +20,11 @@ namespace Norlanex.Suit.Utilities.Selectors
             }
         }
 
-        public T SingleOrDefault<T>(Delegate coditionFunc, params object[] args)
+        public T SingleOrDefault<T>(Delegate conditionFunc, params object[] args)
         {
             // A null result cast to a value type T throws; a mismatched type throws
             // InvalidCastException.
-            object result = coditionFunc.DynamicInvoke(args);
+            object result = conditionFunc.DynamicInvoke(args);
 
             return (T)result;
         }

@@ -7,7 +7,7 @@ namespace Norlanex.Suit.Utilities.Selectors;
 public interface ICollectionSelector
 {
     /// <summary>
-    /// args are forwarded to coditionFunc; may be null or empty.
+    /// args are forwarded to conditionFunc; may be null or empty.
     /// </summary>
-    T? SingleOrDefault<T>(Delegate coditionFunc, params object[]? args);
+    T? SingleOrDefault<T>(Delegate conditionFunc, params object[]? args);
 }
