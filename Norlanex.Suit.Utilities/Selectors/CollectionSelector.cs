@@ -24,9 +24,7 @@ namespace Norlanex.Suit.Utilities.Selectors
         {
             // A null result cast to a value type T throws; a mismatched type throws
             // InvalidCastException.
-            object result = conditionFunc.DynamicInvoke(args);
-
-            return (T)result;
+            return (T)conditionFunc.DynamicInvoke(args);
         }
     }
 }
