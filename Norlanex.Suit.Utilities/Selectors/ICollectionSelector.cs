@@ -9,5 +9,5 @@ public interface ICollectionSelector
     /// <summary>
     /// args are forwarded to conditionFunc; may be null or empty.
     /// </summary>
-    T? SingleOrDefault<T>(Delegate conditionFunc, params object[]? args);
+    T SingleOrDefault<T>(Delegate conditionFunc, params object[] args);
 }
