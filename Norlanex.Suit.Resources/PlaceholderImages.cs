@@ -49,21 +49,21 @@ namespace Norlanex.Suit.Resources
             int maskBytes = ((size + 31) / 32 * 4) * size;
             int imageBytes = 40 + pixelBytes + maskBytes;
             var stream = new MemoryStream();
-            var w = new BinaryWriter(stream);
+            var writer = new BinaryWriter(stream);
             // ICONDIR
-            w.Write((short)0); w.Write((short)1); w.Write((short)1);
+            writer.Write((short)0); writer.Write((short)1); writer.Write((short)1);
             // ICONDIRENTRY
-            w.Write((byte)size); w.Write((byte)size); w.Write((byte)0); w.Write((byte)0);
-            w.Write((short)1); w.Write((short)32); w.Write(imageBytes); w.Write(22);
+            writer.Write((byte)size); writer.Write((byte)size); writer.Write((byte)0); writer.Write((byte)0);
+            writer.Write((short)1); writer.Write((short)32); writer.Write(imageBytes); writer.Write(22);
             // BITMAPINFOHEADER (height counts the colour and the mask rows)
-            w.Write(40); w.Write(size); w.Write(size * 2); w.Write((short)1); w.Write((short)32);
-            w.Write(0); w.Write(pixelBytes + maskBytes); w.Write(0); w.Write(0); w.Write(0); w.Write(0);
-            w.Write(new byte[pixelBytes]);
+            writer.Write(40); writer.Write(size); writer.Write(size * 2); writer.Write((short)1); writer.Write((short)32);
+            writer.Write(0); writer.Write(pixelBytes + maskBytes); writer.Write(0); writer.Write(0); writer.Write(0); writer.Write(0);
+            writer.Write(new byte[pixelBytes]);
             var mask = new byte[maskBytes];
             for (int i = 0; i < mask.Length; i++)
                 mask[i] = 0xFF;
-            w.Write(mask);
-            w.Flush();
+            writer.Write(mask);
+            writer.Flush();
             return stream.ToArray();
         }
     }
