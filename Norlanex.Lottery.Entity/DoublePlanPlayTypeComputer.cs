@@ -30,27 +30,27 @@ namespace Norlanex.Lottery.Entity
 
         public abstract List<string> AllTypes { get; }
 
-        public abstract List<string> GetPosition(string palyType);
+        public abstract List<string> GetPosition(string playType);
 
         public abstract List<string> GetChoseNumbers(string playType, string position);
 
-        public abstract double GetDefaultPeiLv(string palyType, string position);
+        public abstract double GetDefaultPeiLv(string playType, string position);
 
         /// <summary>
         /// A subscribed GetPeiLv handler replaces the defaults entirely. With several subscribers,
         /// only the last one's return value is used. With none, GetDefaultPeiLv decides.
         /// </summary>
-        protected double OnGetPeiLv(string palyType, string position)
+        protected double OnGetPeiLv(string playType, string position)
         {
             // A subscribed handler fully replaces the default odds. If several handlers are
             // attached, only the last one's return value is used. The default applies only while
             // no handler is attached.
             if (GetPeiLv != null)
-                return GetPeiLv(palyType, position);
-            return GetDefaultPeiLv(palyType, position);
+                return GetPeiLv(playType, position);
+            return GetDefaultPeiLv(playType, position);
         }
 
-        public delegate double PeiLvAciont(string palyType, string position);
+        public delegate double PeiLvAciont(string playType, string position);
 
         /// <summary>
         /// Handlers receive the same play type and position that OnGetPeiLv was given.
@@ -101,10 +101,10 @@ namespace Norlanex.Lottery.Entity
             return numbers;
         }
 
-        public override List<string> GetPosition(string palyType)
+        public override List<string> GetPosition(string playType)
         {
             List<string> numbers = new List<string>();
-            switch (palyType)
+            switch (playType)
             {
                 case DaXiao:
                 case DanShuang:
@@ -120,9 +120,9 @@ namespace Norlanex.Lottery.Entity
         /// Odds depend only on the play type and ignore the position. Any unrecognised type falls
         /// back to 9.
         /// </summary>
-        public override double GetDefaultPeiLv(string palyType, string position)
+        public override double GetDefaultPeiLv(string playType, string position)
         {
-            switch (palyType)
+            switch (playType)
             {
                 case DaXiao:
                 case DanShuang:
@@ -189,10 +189,10 @@ namespace Norlanex.Lottery.Entity
             return numbers;
         }
 
-        public override List<string> GetPosition(string palyType)
+        public override List<string> GetPosition(string playType)
         {
             List<string> numbers = new List<string>();
-            switch (palyType)
+            switch (playType)
             {
                 case DaXiao:
                 case DanShuang:
@@ -207,9 +207,9 @@ namespace Norlanex.Lottery.Entity
             return numbers;
         }
 
-        public override double GetDefaultPeiLv(string palyType, string position)
+        public override double GetDefaultPeiLv(string playType, string position)
         {
-            switch (palyType)
+            switch (playType)
             {
                 case DaXiao:
                 case DanShuang:
@@ -268,10 +268,10 @@ namespace Norlanex.Lottery.Entity
             return numbers;
         }
 
-        public override List<string> GetPosition(string palyType)
+        public override List<string> GetPosition(string playType)
         {
             List<string> numbers = new List<string>();
-            switch (palyType)
+            switch (playType)
             {
                 case DaXiao:
                 case DanShuang:
@@ -287,9 +287,9 @@ namespace Norlanex.Lottery.Entity
             return numbers;
         }
 
-        public override double GetDefaultPeiLv(string palyType, string position)
+        public override double GetDefaultPeiLv(string playType, string position)
         {
-            switch (palyType)
+            switch (playType)
             {
                 case DaXiao:
                 case DanShuang:

@@ -58,10 +58,10 @@ namespace Norlanex.Lottery.Entity
 
             return result;
         }
-        public  override List<string> GetPosition(string palyType)
+        public  override List<string> GetPosition(string playType)
         {
             var result = new List<string>();
-            switch (palyType)
+            switch (playType)
             {
                 case DoublePlanPlayTypeComputer.DaSmall:
                 case DoublePlanPlayTypeComputer.DanShuang:
@@ -79,9 +79,9 @@ namespace Norlanex.Lottery.Entity
         /// <summary>
         /// Position is ignored. Any play type not listed falls through to odds of 9.
         /// </summary>
-        public override double GetDefaultPeiLv(string palyType, string position)
+        public override double GetDefaultPeiLv(string playType, string position)
         {
-            switch (palyType)
+            switch (playType)
             {
                 case DoublePlanPlayTypeComputer.DaSmall:
                 case DoublePlanPlayTypeComputer.DanShuang:

@@ -91,10 +91,10 @@ namespace Norlanex.Lottery.Entity
         /// 大小, 单双 and 定位 use the ten finishing ranks. 冠亚大小 instead lists five combined options as
         /// its positions. Other types get an empty list.
         /// </summary>
-        public override List<string> GetPosition(string palyType)
+        public override List<string> GetPosition(string playType)
         {
             List<string> list = new List<string>();
-            switch (palyType)
+            switch (playType)
             {
                 case "大小":
                 case "单双":
@@ -133,9 +133,9 @@ namespace Norlanex.Lottery.Entity
         /// Position is not consulted, so 冠亚和 under 定位 also gets 9.6. 大小, 单双 and 冠亚大小 get 1.96, and
         /// any other type gets 9.
         /// </summary>
-        public override double GetDefaultPeiLv(string palyType, string position)
+        public override double GetDefaultPeiLv(string playType, string position)
         {
-            switch (palyType)
+            switch (playType)
             {
                 case "大小":
                 case "单双":

@@ -71,10 +71,10 @@ namespace Norlanex.Lottery.Entity
         /// <summary>
         /// All three play types share the same five positions. Any other type gets an empty list.
         /// </summary>
-        public override List<string> GetPosition(string palyType)
+        public override List<string> GetPosition(string playType)
         {
             List<string> list = new List<string>();
-            switch (palyType)
+            switch (playType)
             {
                 case "红球":
                 case "蓝球":
@@ -97,9 +97,9 @@ namespace Norlanex.Lottery.Entity
         /// Position does not affect the default. 大小 and 单双 get 1.96, 蓝球 gets 9.6, and every other
         /// type, including unknown ones, gets 9.
         /// </summary>
-        public override double GetDefaultPeiLv(string palyType, string position)
+        public override double GetDefaultPeiLv(string playType, string position)
         {
-            switch (palyType)
+            switch (playType)
             {
                 case "大小":
                 case "单双":

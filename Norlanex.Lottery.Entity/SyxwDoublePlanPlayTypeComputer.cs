@@ -81,10 +81,10 @@ namespace Norlanex.Lottery.Entity
         /// 大小, 单双 and 定位 share five positions, 第一位 to 第五位. 龙虎 has a single position named the same
         /// as the type. Any other type gets an empty list.
         /// </summary>
-        public override List<string> GetPosition(string palyType)
+        public override List<string> GetPosition(string playType)
         {
             List<string> list = new List<string>();
-            switch (palyType)
+            switch (playType)
             {
                 case "大小":
                 case "单双":
@@ -114,9 +114,9 @@ namespace Norlanex.Lottery.Entity
         /// Position is ignored. 大小, 单双 and 龙虎 get 1.96, 定位 gets 7.5, and every other type,
         /// including unknown ones, gets 9.
         /// </summary>
-        public override double GetDefaultPeiLv(string palyType, string position)
+        public override double GetDefaultPeiLv(string playType, string position)
         {
-            switch (palyType)
+            switch (playType)
             {
                 case "大小":
                 case "单双":
