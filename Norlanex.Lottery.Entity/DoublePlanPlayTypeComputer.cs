@@ -103,17 +103,17 @@ namespace Norlanex.Lottery.Entity
 
         public override List<string> GetPosition(string playType)
         {
-            List<string> numbers = new List<string>();
+            List<string> positions = new List<string>();
             switch (playType)
             {
                 case DaXiao:
                 case DanShuang:
                 case DingWei:
-                    numbers = new List<string>() { "第一位", "第二位", "第三位", "第四位", "第五位" };
+                    positions = new List<string>() { "第一位", "第二位", "第三位", "第四位", "第五位" };
                     break;
             }
 
-            return numbers;
+            return positions;
         }
 
         /// <summary>
@@ -191,20 +191,20 @@ namespace Norlanex.Lottery.Entity
 
         public override List<string> GetPosition(string playType)
         {
-            List<string> numbers = new List<string>();
+            List<string> positions = new List<string>();
             switch (playType)
             {
                 case DaXiao:
                 case DanShuang:
                 case LongHu:
-                    numbers = new List<string>() { "冠军", "亚军", "季军", "第4名", "第5名", "第6名", "第7名", "第8名", "第9名", "第10名" };
+                    positions = new List<string>() { "冠军", "亚军", "季军", "第4名", "第5名", "第6名", "第7名", "第8名", "第9名", "第10名" };
                     break;
                 case DingWei:
-                    numbers = new List<string>() { "冠亚和", "第一名", "第二名", "第三名", "第四名" };
+                    positions = new List<string>() { "冠亚和", "第一名", "第二名", "第三名", "第四名" };
                     break;
             }
 
-            return numbers;
+            return positions;
         }
 
         public override double GetDefaultPeiLv(string playType, string position)
@@ -270,21 +270,21 @@ namespace Norlanex.Lottery.Entity
 
         public override List<string> GetPosition(string playType)
         {
-            List<string> numbers = new List<string>();
+            List<string> positions = new List<string>();
             switch (playType)
             {
                 case DaXiao:
                 case DanShuang:
                 case DingWei:
-                    numbers = new List<string>() { "第一位", "第二位", "第三位", "第四位", "第五位", };
+                    positions = new List<string>() { "第一位", "第二位", "第三位", "第四位", "第五位", };
                     break;
                 case LongHu:
                     // 龙虎 offers a single position, unlike the five positions for the other types.
-                    numbers = new List<string>() { "第一位" };
+                    positions = new List<string>() { "第一位" };
                     break;
             }
 
-            return numbers;
+            return positions;
         }
 
         public override double GetDefaultPeiLv(string playType, string position)
