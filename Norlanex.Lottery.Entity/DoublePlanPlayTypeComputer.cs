@@ -42,9 +42,6 @@ namespace Norlanex.Lottery.Entity
         /// </summary>
         protected double OnGetPeiLv(string playType, string position)
         {
-            // A subscribed handler fully replaces the default odds. If several handlers are
-            // attached, only the last one's return value is used. The default applies only while
-            // no handler is attached.
             if (GetPeiLv != null)
                 return GetPeiLv(playType, position);
             return GetDefaultPeiLv(playType, position);
