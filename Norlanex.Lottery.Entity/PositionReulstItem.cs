@@ -3,6 +3,6 @@ namespace Norlanex.Lottery.Entity {
     /// Plan result that also carries one predicted position; nothing here checks its range.
     /// </summary>
     public class PositionReulstItem : PlanResultItem {
-        public int Pisition { get; set; }
+        public int Position { get; set; }
     }
 }
