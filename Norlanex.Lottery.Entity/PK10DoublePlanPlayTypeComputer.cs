@@ -35,34 +35,31 @@ namespace Norlanex.Lottery.Entity
             {
                 case "大小":
                     {
-                        List<string> listTemp = new List<string>();
-                        listTemp.Add("大");
-                        listTemp.Add("小");
-                        list = listTemp;
+                        list = new List<string>();
+                        list.Add("大");
+                        list.Add("小");
                     }
                     break;
                 case "冠亚大小":
                     {
-                        List<string> listTemp = new List<string>();
-                        listTemp.Add("冠大");
-                        listTemp.Add("冠小");
-                        list = listTemp;
+                        list = new List<string>();
+                        list.Add("冠大");
+                        list.Add("冠小");
                     }
                     break;
                 case "定位":
                     {
-                        List<string> listTemp = new List<string>();
-                        listTemp.Add("01");
-                        listTemp.Add("02");
-                        listTemp.Add("03");
-                        listTemp.Add("04");
-                        listTemp.Add("05");
-                        listTemp.Add("06");
-                        listTemp.Add("07");
-                        listTemp.Add("08");
-                        listTemp.Add("09");
-                        listTemp.Add("10");
-                        list = listTemp;
+                        list = new List<string>();
+                        list.Add("01");
+                        list.Add("02");
+                        list.Add("03");
+                        list.Add("04");
+                        list.Add("05");
+                        list.Add("06");
+                        list.Add("07");
+                        list.Add("08");
+                        list.Add("09");
+                        list.Add("10");
                         // For the 冠亚和 position, the ten numbers are replaced with the sums 3
                         // through 19. The loop stops before 20, which gives 17 options.
                         if (position == "冠亚和")
@@ -77,10 +74,9 @@ namespace Norlanex.Lottery.Entity
                     break;
                 case LongHu:
                     {
-                        List<string> listTemp = new List<string>();
-                        listTemp.Add("龙");
-                        listTemp.Add("虎");
-                        list = listTemp;
+                        list = new List<string>();
+                        list.Add("龙");
+                        list.Add("虎");
                     }
                     break;
             }
@@ -100,29 +96,27 @@ namespace Norlanex.Lottery.Entity
                 case "单双":
                 case "定位":
                     {
-                        List<string> listTemp = new List<string>();
-                        listTemp.Add("冠军");
-                        listTemp.Add("亚军");
-                        listTemp.Add("第三名");
-                        listTemp.Add("第四名");
-                        listTemp.Add("第五名");
-                        listTemp.Add("第六名");
-                        listTemp.Add("第七名");
-                        listTemp.Add("第八名");
-                        listTemp.Add("第九名");
-                        listTemp.Add("第十名");
-                        list = listTemp;
+                        list = new List<string>();
+                        list.Add("冠军");
+                        list.Add("亚军");
+                        list.Add("第三名");
+                        list.Add("第四名");
+                        list.Add("第五名");
+                        list.Add("第六名");
+                        list.Add("第七名");
+                        list.Add("第八名");
+                        list.Add("第九名");
+                        list.Add("第十名");
                     }
                     break;
                 case "冠亚大小":
                     {
-                        List<string> listTemp = new List<string>();
-                        listTemp.Add("冠亚和");
-                        listTemp.Add("冠亚大小");
-                        listTemp.Add("冠亚小大");
-                        listTemp.Add("冠亚单双");
-                        listTemp.Add("冠亚双单");
-                        list = listTemp;
+                        list = new List<string>();
+                        list.Add("冠亚和");
+                        list.Add("冠亚大小");
+                        list.Add("冠亚小大");
+                        list.Add("冠亚单双");
+                        list.Add("冠亚双单");
                     }
                     break;
             }

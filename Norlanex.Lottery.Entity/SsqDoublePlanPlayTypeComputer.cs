@@ -34,34 +34,31 @@ namespace Norlanex.Lottery.Entity
             {
                 case "大小":
                     {
-                        List<string> listTemp = new List<string>();
-                        listTemp.Add("大");
-                        listTemp.Add("小");
-                        list = listTemp;
+                        list = new List<string>();
+                        list.Add("大");
+                        list.Add("小");
                     }
                     break;
                 case "单双":
                     {
-                        List<string> listTemp = new List<string>();
-                        listTemp.Add("单");
-                        listTemp.Add("双");
-                        list = listTemp;
+                        list = new List<string>();
+                        list.Add("单");
+                        list.Add("双");
                     }
                     break;
                 case "红球":
                     {
-                        List<string> listTemp = new List<string>();
-                        listTemp.Add("01");
-                        listTemp.Add("02");
-                        listTemp.Add("03");
-                        listTemp.Add("04");
-                        listTemp.Add("05");
-                        listTemp.Add("06");
-                        listTemp.Add("07");
-                        listTemp.Add("08");
-                        listTemp.Add("09");
-                        listTemp.Add("10");
-                        list = listTemp;
+                        list = new List<string>();
+                        list.Add("01");
+                        list.Add("02");
+                        list.Add("03");
+                        list.Add("04");
+                        list.Add("05");
+                        list.Add("06");
+                        list.Add("07");
+                        list.Add("08");
+                        list.Add("09");
+                        list.Add("10");
                     }
                     break;
             }
@@ -80,13 +77,12 @@ namespace Norlanex.Lottery.Entity
                 case "蓝球":
                 case "加码":
                     {
-                        List<string> listTemp = new List<string>();
-                        listTemp.Add("1");
-                        listTemp.Add("2");
-                        listTemp.Add("3");
-                        listTemp.Add("4");
-                        listTemp.Add("5");
-                        list = listTemp;
+                        list = new List<string>();
+                        list.Add("1");
+                        list.Add("2");
+                        list.Add("3");
+                        list.Add("4");
+                        list.Add("5");
                     }
                     break;
             }

@@ -34,43 +34,39 @@ namespace Norlanex.Lottery.Entity
             {
                 case "大小":
                     {
-                        List<string> listTemp = new List<string>();
-                        listTemp.Add("大");
-                        listTemp.Add("小");
-                        list = listTemp;
+                        list = new List<string>();
+                        list.Add("大");
+                        list.Add("小");
                     }
                     break;
                 case "单双":
                     {
-                        List<string> listTemp = new List<string>();
-                        listTemp.Add("单");
-                        listTemp.Add("双");
-                        list = listTemp;
+                        list = new List<string>();
+                        list.Add("单");
+                        list.Add("双");
                     }
                     break;
                 case "定位":
                     {
-                        List<string> listTemp = new List<string>();
-                        listTemp.Add("01");
-                        listTemp.Add("02");
-                        listTemp.Add("03");
-                        listTemp.Add("04");
-                        listTemp.Add("05");
-                        listTemp.Add("06");
-                        listTemp.Add("07");
-                        listTemp.Add("08");
-                        listTemp.Add("09");
-                        listTemp.Add("10");
-                        listTemp.Add("11");
-                        list = listTemp;
+                        list = new List<string>();
+                        list.Add("01");
+                        list.Add("02");
+                        list.Add("03");
+                        list.Add("04");
+                        list.Add("05");
+                        list.Add("06");
+                        list.Add("07");
+                        list.Add("08");
+                        list.Add("09");
+                        list.Add("10");
+                        list.Add("11");
                     }
                     break;
                 case "龙虎":
                     {
-                        List<string> listTemp = new List<string>();
-                        listTemp.Add("龙");
-                        listTemp.Add("虎");
-                        list = listTemp;
+                        list = new List<string>();
+                        list.Add("龙");
+                        list.Add("虎");
                     }
                     break;
             }
@@ -90,20 +86,18 @@ namespace Norlanex.Lottery.Entity
                 case "单双":
                 case "定位":
                     {
-                        List<string> listTemp = new List<string>();
-                        listTemp.Add("第一位");
-                        listTemp.Add("第二位");
-                        listTemp.Add("第三位");
-                        listTemp.Add("第四位");
-                        listTemp.Add("第五位");
-                        list = listTemp;
+                        list = new List<string>();
+                        list.Add("第一位");
+                        list.Add("第二位");
+                        list.Add("第三位");
+                        list.Add("第四位");
+                        list.Add("第五位");
                     }
                     break;
                 case "龙虎":
                     {
-                        List<string> listTemp = new List<string>();
-                        listTemp.Add("龙虎");
-                        list = listTemp;
+                        list = new List<string>();
+                        list.Add("龙虎");
                     }
                     break;
             }
