@@ -644,7 +644,7 @@ namespace NorlaNex.Suit.IM.CpCommon
         {
             // A null argument reads SqliteDbFactory.ConnectString at call time. Assigning that
             // static property later therefore redirects every factory created through
-            // DataAccessBase.FucDbFactory.
+            // DataAccessBase.FuncDbFactory.
             DbFactory factory = new SqliteDbFactory(connectstring ?? SqliteDbFactory.ConnectString);
             return factory;
         }
@@ -660,7 +660,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             try
             {
                 //复制这个出来的时候的默认SQL
-                DataAccessBase.FucDbFactory = CreateDbFactory;
+                DataAccessBase.FuncDbFactory = CreateDbFactory;
                 string connstr = "Data Source={0}";
                 connstr = connstr.Replace(@"Data\user{0}.s3db", CoreCache.Instance.RootPath);
                 //创建一个目标连接字符

@@ -19,7 +19,7 @@ namespace Norlanex.JiHua.Common
 
         private static DbFactory CreateDbFactory()
         {
-            return DataAccessBase.FucDbFactory(null);
+            return DataAccessBase.FuncDbFactory(null);
         }
 
         /// <summary>

@@ -53,7 +53,7 @@ namespace JiHuaClient.Tests
             string db = Path.Combine(folder, "Data", "user.s3db");
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "src.s3db"), db);
             CoreCache.Instance.RootPath = folder;
-            DataAccessBase.FucDbFactory = s => new SqliteDbFactory(s ?? SqliteDbFactory.ConnectString);
+            DataAccessBase.FuncDbFactory = s => new SqliteDbFactory(s ?? SqliteDbFactory.ConnectString);
             SqliteDbFactory.ConnectString = "Data Source=" + db;
             NorlaNex.Suit.IM.Core.Data.SQLiteDBHelper.connectionString = SqliteDbFactory.ConnectString;
             server = new BackEndServer(Path.Combine(folder, "backend"));

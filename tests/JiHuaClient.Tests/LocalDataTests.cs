@@ -63,7 +63,7 @@ namespace JiHuaClient.Tests
             string connstr = "Data Source={0}";
             try
             {
-                DataAccessBase.FucDbFactory = s => new SqliteDbFactory(s ?? SqliteDbFactory.ConnectString);
+                DataAccessBase.FuncDbFactory = s => new SqliteDbFactory(s ?? SqliteDbFactory.ConnectString);
                 if (File.Exists(UserDb))
                 {
                     SqliteDbFactory.ConnectString = string.Format(connstr, @"Data\src.s3db");
@@ -118,7 +118,7 @@ namespace JiHuaClient.Tests
 
         private static bool TableExists(string name)
         {
-            using (DbFactory db = DataAccessBase.FucDbFactory(null))
+            using (DbFactory db = DataAccessBase.FuncDbFactory(null))
             {
                 return db.ExecuteScalar("SELECT 1 FROM sqlite_master WHERE type = 'table' AND name = @p0", name) != null;
             }

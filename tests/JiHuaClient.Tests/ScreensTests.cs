@@ -249,7 +249,7 @@ namespace JiHuaClient.Tests
         {
             string db = Path.Combine(folder, "user.s3db");
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "src.s3db"), db);
-            DataAccessBase.FucDbFactory = c => new SqliteDbFactory(c ?? SqliteDbFactory.ConnectString);
+            DataAccessBase.FuncDbFactory = c => new SqliteDbFactory(c ?? SqliteDbFactory.ConnectString);
             SqliteDbFactory.ConnectString = "Data Source=" + db;
             JiHuaApp.Cache.ProductCode = "ssc";
             JiHuaApp.Cache.UserID = 7;
