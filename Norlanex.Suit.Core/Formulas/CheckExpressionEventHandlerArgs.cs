@@ -33,12 +33,12 @@ namespace Norlanex.Suit.Core.Formulas
             get { return m_Result; }
             set { m_Result = value; }
         }
-        private FormulaSearchConditionCollection m_Coditions;
+        private FormulaSearchConditionCollection m_Conditions;
 
-        public FormulaSearchConditionCollection Coditions
+        public FormulaSearchConditionCollection Conditions
         {
-            get { return m_Coditions; }
-            set { m_Coditions = value; }
+            get { return m_Conditions; }
+            set { m_Conditions = value; }
         }
 
         /// <summary>
@@ -47,7 +47,7 @@ namespace Norlanex.Suit.Core.Formulas
         public CheckExpressionEventHandlerArgs(FormulaSearchConditionCollection conditions, PlanComputeResult result)
         {
             Result = result;
-            Coditions = conditions;
+            Conditions = conditions;
         }
     }
 }

@@ -216,7 +216,7 @@ namespace Norlanex.Suit.Core.Formulas
         /// </summary>
         private void CheckConditions(object sender, CheckExpressionEventHandlerArgs e)
         {
-            e.IsPass = (MaxContinueNumber <= 0 || e.Result.MaxContinueFailCount <= MaxContinueNumber) && e.Coditions.Check(e.Result);
+            e.IsPass = (MaxContinueNumber <= 0 || e.Result.MaxContinueFailCount <= MaxContinueNumber) && e.Conditions.Check(e.Result);
         }
 
         protected virtual void OnCheckExpression(CheckExpressionEventHandlerArgs e)
