@@ -152,7 +152,7 @@ namespace Norlanex.Suit.Core.Plans
                     constNumberVariables = new List<IntComputeVariable>();
                     for (int i = 0; i < LotteryOpenNumberCount; i++)
                     {
-                        constNumberVariables.Add(new IntComputeVariable("F" + i, "{" + GetPostionNameByIndex(i) + "}", i));
+                        constNumberVariables.Add(new IntComputeVariable("F" + i, "{" + GetPositionNameByIndex(i) + "}", i));
                     }
                 }
                 return constNumberVariables;
@@ -421,7 +421,7 @@ namespace Norlanex.Suit.Core.Plans
             var indexes = new List<int>();
             for (int i = 0; i < LotteryOpenNumberCount; i++)
             {
-                var names = new List<string>() { GetPostionNameByIndex(i) };
+                var names = new List<string>() { GetPositionNameByIndex(i) };
                 foreach (var variable in ConstNumberVariables.Where(v => v.OpenValueIndex == i))
                 {
                     names.Add(variable.Name.Trim('{', '}'));
@@ -668,7 +668,7 @@ namespace Norlanex.Suit.Core.Plans
         }
 
         /// <summary>位置名称：第1位, 第2位 ...</summary>
-        public virtual string GetPostionNameByIndex(int position)
+        public virtual string GetPositionNameByIndex(int position)
         {
             return "第" + (position + 1) + "位";
         }

@@ -216,7 +216,7 @@ namespace Norlanex.Suit.Core.Plans
         /// </summary>
         /// <param name="position">位置</param>
         /// <returns>位置名称</returns>
-        public override string GetPostionNameByIndex(int position)
+        public override string GetPositionNameByIndex(int position)
         {
             if (position == 0) return "一位";
             if (position == 1) return "二位";

@@ -474,7 +474,7 @@ namespace Norlanex.Suit.Core.Plans
 		/// <summary>
 		/// Only indexes 0 to 9 have names; anything else gives an empty string.
 		/// </summary>
-		public override string GetPostionNameByIndex(int position)
+		public override string GetPositionNameByIndex(int position)
 		{
 			if (position == 0) { return "第一名"; }
 			if (position == 1) { return "第二名"; }

@@ -161,7 +161,7 @@ namespace Norlanex.Suit.Core.Plans
             return new List<string>();
         }
 
-        public override string GetPostionNameByIndex(int position)
+        public override string GetPositionNameByIndex(int position)
         {
             if (position == 0) return "万";
             if (position == 1) return "千";
