@@ -171,11 +171,11 @@ namespace Norlanex.Suit.Core.Plans
 		/// <summary>
 		/// 获取分析号码的原始数值列表
 		/// </summary>
-		/// <param name="preSstage">预分析对应的数据阶段</param>
+		/// <param name="preStage">预分析对应的数据阶段</param>
 		/// <param name="sourceList">号码分布区间,如1-5,6-10这种区间</param>
 		/// <param name="norepeatList">每一组不同的分布</param>
 		/// <returns></returns>
-		protected override List<int> GetPredictiveValueListForMultiGroup(PlanComputeStage preSstage, List<int> sourceList, List<int> norepeatList)
+		protected override List<int> GetPredictiveValueListForMultiGroup(PlanComputeStage preStage, List<int> sourceList, List<int> norepeatList)
 		{
 			if (ComputeArgs.PlanComputePosition == "冠亚和值")
 			{
@@ -184,20 +184,20 @@ namespace Norlanex.Suit.Core.Plans
 				ComputeArgs.PlanPlayType = "定位不重复";
 				//保证补码不重复，如果重复增1
 				var results = new List<int>();
-				var temp = base.GetPredictiveValueListForMultiGroup(preSstage, sourceList, norepeatList);
+				var temp = base.GetPredictiveValueListForMultiGroup(preStage, sourceList, norepeatList);
 				for (int i = 0; i < temp.Count; i++)
 				{
 					// Each group's value is added to the open value at the same index. If that sum
 					// is already taken, the open value at the mirrored index 9 - i is tried, then
 					// the fallback list. This relies on at most ten groups against ten open
 					// values.
-					var max = processGuanYanHeValue(temp[i] + preSstage.StageOpenValueList[i]);
+					var max = processGuanYanHeValue(temp[i] + preStage.StageOpenValueList[i]);
 					if (!results.Contains(max))
 					{
 						results.Add(max);
 						continue;
 					}
-					max = processGuanYanHeValue(temp[i] + preSstage.StageOpenValueList[9 - i]);
+					max = processGuanYanHeValue(temp[i] + preStage.StageOpenValueList[9 - i]);
 					if (!results.Contains(max))
 					{
 						results.Add(max);
@@ -214,7 +214,7 @@ namespace Norlanex.Suit.Core.Plans
 				}
 				return results;
 			}
-			return base.GetPredictiveValueListForMultiGroup(preSstage, sourceList, norepeatList);
+			return base.GetPredictiveValueListForMultiGroup(preStage, sourceList, norepeatList);
 		}
 		protected override void OnProcessPredictiveValueList(List<int> predictiveValue)
 		{
