@@ -144,7 +144,7 @@ namespace Norlanex.Suit.Core.Plans
 			{
 				// For example, 3 and 8 give 11. Sums of 0 and 1 are remapped.
 				var value = predictiveValue[0] + predictiveValue[1];
-				value = processGuanYanHeValue(value);
+				value = processGuanYaHeValue(value);
 				predictiveValue = new List<int>() { value };
 			}
 			return predictiveValue;
@@ -154,7 +154,7 @@ namespace Norlanex.Suit.Core.Plans
 		/// Maps a raw sum of 0 to 9 and 1 to 10; every other value passes through unchanged, so 0 →
 		/// 9, 1 → 10 and 7 → 7.
 		/// </summary>
-		private static int processGuanYanHeValue(int value)
+		private static int processGuanYaHeValue(int value)
 		{
 			if (value == 0) { value = 9; }
 			if (value == 1) { value = 10; }
@@ -191,13 +191,13 @@ namespace Norlanex.Suit.Core.Plans
 					// is already taken, the open value at the mirrored index 9 - i is tried, then
 					// the fallback list. This relies on at most ten groups against ten open
 					// values.
-					var max = processGuanYanHeValue(temp[i] + preStage.StageOpenValueList[i]);
+					var max = processGuanYaHeValue(temp[i] + preStage.StageOpenValueList[i]);
 					if (!results.Contains(max))
 					{
 						results.Add(max);
 						continue;
 					}
-					max = processGuanYanHeValue(temp[i] + preStage.StageOpenValueList[9 - i]);
+					max = processGuanYaHeValue(temp[i] + preStage.StageOpenValueList[9 - i]);
 					if (!results.Contains(max))
 					{
 						results.Add(max);
