@@ -184,23 +184,23 @@ namespace Norlanex.Suit.Core.Plans
 				ComputeArgs.PlanPlayType = "定位不重复";
 				//保证补码不重复，如果重复增1
 				var results = new List<int>();
-				var temp = base.GetPredictiveValueListForMultiGroup(preStage, sourceList, norepeatList);
-				for (int i = 0; i < temp.Count; i++)
+				var groupValues = base.GetPredictiveValueListForMultiGroup(preStage, sourceList, norepeatList);
+				for (int i = 0; i < groupValues.Count; i++)
 				{
 					// Each group's value is added to the open value at the same index. If that sum
 					// is already taken, the open value at the mirrored index 9 - i is tried, then
 					// the fallback list. This relies on at most ten groups against ten open
 					// values.
-					var max = processGuanYaHeValue(temp[i] + preStage.StageOpenValueList[i]);
-					if (!results.Contains(max))
+					var sum = processGuanYaHeValue(groupValues[i] + preStage.StageOpenValueList[i]);
+					if (!results.Contains(sum))
 					{
-						results.Add(max);
+						results.Add(sum);
 						continue;
 					}
-					max = processGuanYaHeValue(temp[i] + preStage.StageOpenValueList[9 - i]);
-					if (!results.Contains(max))
+					sum = processGuanYaHeValue(groupValues[i] + preStage.StageOpenValueList[9 - i]);
+					if (!results.Contains(sum))
 					{
-						results.Add(max);
+						results.Add(sum);
 						continue;
 					}
 					foreach (var item in moreGuanYaHe)
