@@ -238,18 +238,17 @@ namespace Norlanex.Suit.Core.Plans
 		/// <returns></returns>
 		public override int[] getSourceNumbersForMatch(List<int> predictiveValue, PlanComputeStage stage)
 		{
-			// Here position holds the number of open values. "最大多球序" takes the last five, so at
-			// least five are needed.
-			var position = stage.StageOpenValueList.Count;
-			var array = stage.StageOpenValueList;
+			// "最大多球序" takes the last five open values, so at least five are needed.
+			var count = stage.StageOpenValueList.Count;
+			var openValues = stage.StageOpenValueList;
 			switch (ComputeArgs.PlanComputePosition)
 			{
 				case "冠亚和值":
-					return new int[] { array[0] + array[1] };
+					return new int[] { openValues[0] + openValues[1] };
 				case "最小多球序":
-					return new int[] { array[0], array[1], array[2], array[3], array[4] };
+					return new int[] { openValues[0], openValues[1], openValues[2], openValues[3], openValues[4] };
 				case "最大多球序":
-					return new int[] { array[position - 5], array[position - 4], array[position - 3], array[position - 2], array[position - 1] };
+					return new int[] { openValues[count - 5], openValues[count - 4], openValues[count - 3], openValues[count - 2], openValues[count - 1] };
 				default:
 					return base.getSourceNumbersForMatch(predictiveValue, stage);
 			}
@@ -260,15 +259,15 @@ namespace Norlanex.Suit.Core.Plans
 		{
 			if (ComputeArgs.PlanComputeType == "精确分析" || ComputeArgs.PlanComputeType == "精确分布")
 			{
-				var array = stage.StageOpenValueList;
+				var openValues = stage.StageOpenValueList;
 				// Exact types compare only the first PlanPlayTypeInt open values, so the stage
 				// must hold at least that many.
-				var position = new int[ComputeArgs.PlanPlayTypeInt];
+				var sources = new int[ComputeArgs.PlanPlayTypeInt];
 				for (int i = 0; i < ComputeArgs.PlanPlayTypeInt; i++)
 				{
-					position[i] = array[i];
+					sources[i] = openValues[i];
 				}
-				return this.OnMatchPredictiveValue(predictiveValue, position);
+				return this.OnMatchPredictiveValue(predictiveValue, sources);
 			}
 			else
 			{
