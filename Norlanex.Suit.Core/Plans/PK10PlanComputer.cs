@@ -445,7 +445,7 @@ namespace Norlanex.Suit.Core.Plans
 				case "定位质合":
 					return this.OnEachComputeDisplayText(predictiveValue, delegate(int value)
 					{
-						var flag = "质";
+						var label = "质";
 						bool isZhi = true;
 						for (int i = 2; i < value; i++)
 						{
@@ -457,9 +457,9 @@ namespace Norlanex.Suit.Core.Plans
 						}
 						if (!isZhi)
 						{
-							flag = "合";
+							label = "合";
 						}
-						return flag;
+						return label;
 					}, "质合");
 
 
