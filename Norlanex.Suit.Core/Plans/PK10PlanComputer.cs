@@ -387,9 +387,7 @@ namespace Norlanex.Suit.Core.Plans
 
 		protected override List<string> ComputeDingMaTouZhuResult(List<int> predictiveValue, PlanComputeStage stage)
 		{
-			var results = new List<string>();
-
-			return results;
+			return new List<string>();
 		}
 		#endregion
 
