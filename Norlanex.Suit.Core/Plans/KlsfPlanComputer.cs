@@ -73,16 +73,16 @@ namespace Norlanex.Suit.Core.Plans
         }
         protected override string OnHandleStageNumber(int number)
         {
-            string temp = number.ToString();
+            string stageNumber = number.ToString();
             // Stage number 0 maps to StageNumberComputeCount, e.g. "84" when no daily count is
             // set.
-            if (temp == "0")
+            if (stageNumber == "0")
                 return this.StageNumberComputeCount.ToString();
             // Single digits are padded to two characters, e.g. 7 gives "07"; longer numbers are
             // kept as they are.
-            if (temp.Length == 1)
-                return "0" + temp;
-            return temp;
+            if (stageNumber.Length == 1)
+                return "0" + stageNumber;
+            return stageNumber;
         }
 
         #endregion
