@@ -139,12 +139,12 @@ namespace Norlanex.Suit.Core.Plans
                 List<int> stageOpenNumber = stage.StageOpenValueList;
                 // Copies the first PlanPlayTypeInt open values, so the stage must hold at least
                 // that many or indexing throws; dragon/tiger reads two of them.
-                int[] allStages=new int[this.ComputeArgs.PlanPlayTypeInt];
+                int[] sources=new int[this.ComputeArgs.PlanPlayTypeInt];
                 for (int i = 0; i < this.ComputeArgs.PlanPlayTypeInt; i++)
                 {
-                    allStages[i] = stageOpenNumber[i];
+                    sources[i] = stageOpenNumber[i];
                 }
-                return this.OnMatchPredictiveValue(predictiveValue,allStages);
+                return this.OnMatchPredictiveValue(predictiveValue,sources);
             }  
             else
                 return base.MatchPredictiveValue(predictiveValue, stage);
