@@ -236,7 +236,7 @@ namespace Norlanex.Suit.Core.Plans
                 if (decided < 0 && drawn == range)
                 {
                     decided = begin + range - 1;
-                    outcome = known ? (bool?)isShaMa : null;
+                    outcome = known ? isShaMa : null;
                 }
                 if (decided < 0)
                 {
