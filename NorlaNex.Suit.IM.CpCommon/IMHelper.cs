@@ -15,7 +15,7 @@ namespace NorlaNex.Suit.IM.CpCommon
         /// <summary>
         /// Holds the chat main form for the rest of the session. Calling Start again replaces it.
         /// </summary>
-        static IM.FormMain imMianForm;
+        static IM.FormMain imMainForm;
 
         public static bool HasDlUser
         {
@@ -45,16 +45,16 @@ namespace NorlaNex.Suit.IM.CpCommon
 
             // The session fields, user and permission table are all written before the form is
             // constructed, so the form sees the values for this session from the start.
-            imMianForm = new IM.FormMain();
+            imMainForm = new IM.FormMain();
             // The unqualified MessageBoxHelper resolves in this namespace, and the right side is
             // fully qualified, so dialogs from both helpers share one icon.
             MessageBoxHelper.Provider.Icon = Norlanex.JiHua.Common.MessageBoxHelper.Provider.Icon;
             // When the form is not to be shown at login, its load handler is called directly with
             // null sender and args, so the load logic runs while no window is visible.
             if (IM.App.IsShowWhenLogined)
-                imMianForm.Show();
+                imMainForm.Show();
             else
-                imMianForm.FormMain_Load(null, null);
+                imMainForm.FormMain_Load(null, null);
         }
 
         /// <summary>

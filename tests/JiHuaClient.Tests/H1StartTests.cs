@@ -60,7 +60,7 @@ namespace JiHuaClient.Tests
         {
             // the IM first, without the views' handlers (they stay subscribed to the IM's static events)
             DropHandlers(typeof(ImApp), null, d => d.Target is Control);
-            var imWindow = typeof(IMHelper).GetField("imMianForm", BindingFlags.NonPublic | BindingFlags.Static);
+            var imWindow = typeof(IMHelper).GetField("imMainForm", BindingFlags.NonPublic | BindingFlags.Static);
             (imWindow.GetValue(null) as Form)?.Dispose();
             imWindow.SetValue(null, null);
             foreach (var form in forms)

@@ -165,7 +165,7 @@ namespace JiHuaClient.Tests
             var account = TestUi.SignIn(server, name, type, agentEdition, paid, "CQSSC", owner);
             ResetImRights();
             IMHelper.Start();
-            imWindow = (NorlaNex.Suit.IM.FormMain)typeof(IMHelper).GetField("imMianForm", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+            imWindow = (NorlaNex.Suit.IM.FormMain)typeof(IMHelper).GetField("imMainForm", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
             PumpUntil(() => App.Session != null && App.Session.Connected && App.UserInfo != null, name + " signs in to the IM");
             return account;
         }
