@@ -88,7 +88,7 @@ namespace NorlaNex.Suit.IM.CpCommon
         /// <summary>
         /// QQ设置模块按钮
         /// </summary>
-        private ImageBoxItem qqseetingBox;
+        private ImageBoxItem qqSettingBox;
 
         /// <summary>
         /// 双盘跟单模块按钮
@@ -141,7 +141,7 @@ namespace NorlaNex.Suit.IM.CpCommon
         /// <summary>
         /// 程序管理模块
         /// </summary>
-        private UCAppManager uCAppManager;
+        private UCAppManager ucAppManager;
 
         /// <summary>
         /// 缩量彩种模块
@@ -1536,14 +1536,14 @@ namespace NorlaNex.Suit.IM.CpCommon
                     break;
                 //--程序功能管理
                 case AppModuleEnum.AppManager:
-                    if (uCAppManager == null)
+                    if (ucAppManager == null)
                     {
-                        uCAppManager = new UCAppManager();
-                        uCAppManager.Dock = DockStyle.Fill;
-                        this.Controls.Add(uCAppManager);
+                        ucAppManager = new UCAppManager();
+                        ucAppManager.Dock = DockStyle.Fill;
+                        this.Controls.Add(ucAppManager);
                         isNewUc = true;
                     }
-                    controlToShow = uCAppManager;
+                    controlToShow = ucAppManager;
                     boxItem = this.appManagerBox;
                     break;
                 //--双盘跟单
@@ -1559,7 +1559,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                     boxItem = this.doublePlanBox;
                     break;
                 case AppModuleEnum.AppQQTrust:
-                    boxItem = this.qqseetingBox;
+                    boxItem = this.qqSettingBox;
                     break;
                 case AppModuleEnum.AppQQShortData:
                     boxItem = this.openDataBox;
@@ -1569,13 +1569,13 @@ namespace NorlaNex.Suit.IM.CpCommon
             {
                 // The message, apply, QQ setting and open-data buttons open windows, not views.
                 // They never take the selection, and the current button stays selected.
-                if (boxItem == item && boxItem != messageItemBox && boxItem != applyRecordBox && boxItem != qqseetingBox && boxItem != openDataBox)
+                if (boxItem == item && boxItem != messageItemBox && boxItem != applyRecordBox && boxItem != qqSettingBox && boxItem != openDataBox)
                 {
                     item.IsSelect = true;
                     this.currentBoxItem = item;
                 }else
                 {
-                    if (boxItem == messageItemBox || boxItem == applyRecordBox || boxItem == qqseetingBox || boxItem == openDataBox)
+                    if (boxItem == messageItemBox || boxItem == applyRecordBox || boxItem == qqSettingBox || boxItem == openDataBox)
                     {
                         if (item == currentBoxItem)
                         {
@@ -1597,7 +1597,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             {
                 IM.App.ShowRoomMessageRecordForm("apply");
             }
-            else if (boxItem == this.qqseetingBox && homeControl != null)
+            else if (boxItem == this.qqSettingBox && homeControl != null)
             {
                 homeControl.ShowQQunSettingForm();
             }
@@ -1807,8 +1807,8 @@ namespace NorlaNex.Suit.IM.CpCommon
                     break;
                 case AppModuleEnum.AppQQTrust:
                     icon = Resources.personqun32x32;
-                    this.qqseetingBox = moduleControlController.GetLeftBoxItem();
-                    imagebox = qqseetingBox;
+                    this.qqSettingBox = moduleControlController.GetLeftBoxItem();
+                    imagebox = qqSettingBox;
                     break;
                 case AppModuleEnum.AppOA:
                     icon = Resources.computer32x32;

@@ -231,7 +231,7 @@ namespace JiHuaClient.Tests
             Assert.True(Field<Control>(form, "ucDoublePlan").Visible);
             Assert.False(Field<Control>(form, "homeControl").Visible);
             Click(form, "程序管理");
-            Assert.True(Field<Control>(form, "uCAppManager").Visible);
+            Assert.True(Field<Control>(form, "ucAppManager").Visible);
             Assert.False(Field<Control>(form, "ucDoublePlan").Visible);
             Assert.Equal("程序管理", Field<ImageBoxItem>(form, "currentBoxItem").Text);
 
