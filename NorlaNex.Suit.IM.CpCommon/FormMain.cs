@@ -168,7 +168,7 @@ namespace NorlaNex.Suit.IM.CpCommon
         /// <summary>
         /// 检测登录的状态
         /// </summary>
-        private object historyStage;
+        private object historyState;
 
         /// <summary>
         /// 是否正在加载历史数据
@@ -193,7 +193,7 @@ namespace NorlaNex.Suit.IM.CpCommon
         /// <summary>
         /// 改时间对应状态
         /// </summary>
-        private object checkStage;
+        private object checkState;
 
         /// <summary>
         /// 控制是否执行了加载后 LoadAfterData
@@ -264,9 +264,9 @@ namespace NorlaNex.Suit.IM.CpCommon
             state = new object();
             // These objects serve only as identity tokens, compared by reference to match timer
             // ticks and request results.
-            historyStage = new object();
+            historyState = new object();
             clockState = new object();
-            checkStage = new object();
+            checkState = new object();
             // Initial value. While it is unchanged, requests send an empty classid.
             lastDataId = "580000";
 
@@ -645,8 +645,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             // A null argument reads SqliteDbFactory.ConnectString at call time. Assigning that
             // static property later therefore redirects every factory created through
             // DataAccessBase.FuncDbFactory.
-            DbFactory factory = new SqliteDbFactory(connectstring ?? SqliteDbFactory.ConnectString);
-            return factory;
+            return new SqliteDbFactory(connectstring ?? SqliteDbFactory.ConnectString);
         }
 
         /// <summary>
@@ -835,7 +834,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             }
             isDoAfterLoadHistoryData = true;
             //执行延迟动作
-            GJAction a = new GJAction(() =>
+            GJAction action = new GJAction(() =>
             {
                 if (JiHuaApp.Cache.UserType != "Download")
                 {
@@ -850,7 +849,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                     JiHuaApp.Cache.MyHalls = JiHuaBusiness.Cache.GetMyHalls(JiHuaApp.Cache.UserID, false);
                 }
                 //载入默认的项目管理界面
-                ShowUcControl((AppModuleEnum.MainControl));
+                ShowUcControl(AppModuleEnum.MainControl);
 
                 if (JiHuaApp.Cache.HistoryStages != null && JiHuaApp.Cache.HistoryStages.Count > 0)
                 {
@@ -867,13 +866,13 @@ namespace NorlaNex.Suit.IM.CpCommon
                 // and period.
                 if (checkTimer == null && JiHuaApp.Cache.UserType != "Download")
                 {
-                    checkTimer = new System.Threading.Timer(new System.Threading.TimerCallback(TimerCheckCallback), checkStage, JiHuaApp.Cache.UserCheckTickTime, JiHuaApp.Cache.UserCheckTickTime);
+                    checkTimer = new System.Threading.Timer(new System.Threading.TimerCallback(TimerCheckCallback), checkState, JiHuaApp.Cache.UserCheckTickTime, JiHuaApp.Cache.UserCheckTickTime);
                 }
                 doDelayInitData();
             });
             // The whole setup runs on the UI thread, because it creates controls and changes the
             // form.
-            CommonHelper.Invoke(a, this);
+            CommonHelper.Invoke(action, this);
         }
         /// <summary>
         /// 延时初始化
@@ -881,7 +880,7 @@ namespace NorlaNex.Suit.IM.CpCommon
         private void doDelayInitData()
         {
             //执行延迟动作
-            GJAction a = new GJAction(() =>
+            GJAction action = new GJAction(() =>
             {
                 if (JiHuaApp.Cache.UserType == "User" || JiHuaApp.Cache.UserType == "DzUser")
                 {
@@ -894,7 +893,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                     IMHelper.Start();
                 }
             });
-            CommonHelper.DelayAction(this, a, 1);
+            CommonHelper.DelayAction(this, action, 1);
         }
         /// <summary>
         /// 自己发起的推送请求
@@ -941,7 +940,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             }
             else
             {
-                GJAction a = new GJAction(() =>
+                GJAction action = new GJAction(() =>
                 {
                     if (lastPublishEventArgs == null || e.IsAll)
                     {
@@ -981,7 +980,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                     homeControl.RefreshRecords(hallIdStrs, records);
                     isMySelfPublishing = false;
                 });
-                CommonHelper.Invoke(a, homeControl);
+                CommonHelper.Invoke(action, homeControl);
             }
         }
         /// <summary>
@@ -1011,7 +1010,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                 }
                 // The handler removes itself after its first matching response.
                 Norlanex.JiHua.Common.ClientService.Proxy.CustomServiceRequestCompleted -= handler;
-                GJAction a = new GJAction(() =>
+                GJAction action = new GJAction(() =>
                 {
                     if (Norlanex.JiHua.Common.CommonHelper.ShowHttpResultMessage(e1, true))
                     {
@@ -1029,7 +1028,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                                             switch (cnode.GetAttribute("ckey"))
                                             {
                                                 case "ckekljservice":
-                                                    JiHuaBusiness.Cache.UpdateHalls(((Room)IM.App.Room).CreateUserID, e1.GetResult<List<PlanChannelHall>>(data), cnode.GetAttribute("LastUpdateTick"));
+                                                    JiHuaBusiness.Cache.UpdateHalls(IM.App.Room.CreateUserID, e1.GetResult<List<PlanChannelHall>>(data), cnode.GetAttribute("LastUpdateTick"));
                                                     if (homeControl != null)
                                                     {
                                                         homeControl.RefreshData();
@@ -1047,12 +1046,12 @@ namespace NorlaNex.Suit.IM.CpCommon
                         }
                     }
                 });
-                Norlanex.JiHua.Common.CommonHelper.BeginInvoke(a, true);
+                Norlanex.JiHua.Common.CommonHelper.BeginInvoke(action, true);
             };
             Norlanex.JiHua.Common.ClientService.Proxy.CustomServiceRequestCompleted += handler;
             string keyword = "", value = "";
             // The check is sent only for a room whose creator ID is above 0 and not 1.
-            if (IM.App.Room != null && ((Room)IM.App.Room).CreateUserID > 0 && ((Room)IM.App.Room).CreateUserID != 1)
+            if (IM.App.Room != null && IM.App.Room.CreateUserID > 0 && IM.App.Room.CreateUserID != 1)
             {
                 VersionInfo lastServerApp = JiHuaBusiness.Cache.GetVersionInfoFromCache(JiHuaApp.Cache.UserID, "server", true);
                 if (actionName == "checkSystemUpdate")
@@ -1146,7 +1145,7 @@ namespace NorlaNex.Suit.IM.CpCommon
         {
             // Messages can arrive from any thread. All handling runs on the UI thread, and errors
             // are logged with the message fields.
-            GJAction a = new GJAction(() =>
+            GJAction action = new GJAction(() =>
             {
                 try
                 {
@@ -1188,7 +1187,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                                 {//登录后返回传来的参数进行处理相关的命令事件
                                     // Data is turned into a string, with null becoming "". An
                                     // empty action name is ignored.
-                                    string actionName = ((e.Data ?? "") + "").ToString();
+                                    string actionName = (e.Data ?? "") + "";
                                     if (!string.IsNullOrEmpty(actionName))
                                     {
                                         this.doCheckLogin(actionName);
@@ -1212,17 +1211,17 @@ namespace NorlaNex.Suit.IM.CpCommon
                                         }
                                         else
                                         {
-                                            KeyValuePair<int, DateTime> kp = (KeyValuePair<int, DateTime>)e.Data;
+                                            KeyValuePair<int, DateTime> hallTime = (KeyValuePair<int, DateTime>)e.Data;
                                             for (int i = 0; i < lastPublishEventArgs.Records.Count; i++)
                                             {
                                                 PlanChannelHallRecord record = lastPublishEventArgs.Records[i];
-                                                if (record.PlanChannelHallID == kp.Key)
+                                                if (record.PlanChannelHallID == hallTime.Key)
                                                 {
-                                                    if (CommonHelper.IsBigTime(record.CreateTime, kp.Value) || kp.Value == DateTime.MinValue)
+                                                    if (CommonHelper.IsBigTime(record.CreateTime, hallTime.Value) || hallTime.Value == DateTime.MinValue)
                                                     {
                                                         if (homeControl != null)
                                                         {
-                                                            homeControl.RefreshRecords(new List<string>() { kp.Key.ToString() }, new List<PlanChannelHallRecord>() { record });
+                                                            homeControl.RefreshRecords(new List<string>() { hallTime.Key.ToString() }, new List<PlanChannelHallRecord>() { record });
                                                         }
                                                     }
                                                     break;
@@ -1267,10 +1266,10 @@ namespace NorlaNex.Suit.IM.CpCommon
                             {//修正大厅信息
                                 if (JiHuaApp.Cache.UserInfo.IsRoomExpire && IM.App.Room != null)
                                 {
-                                    JiHuaApp.Cache.UserInfo.IsRoomExpire = ((Room)IM.App.Room).IsExpire;
-                                    JiHuaApp.Cache.UserInfo.RoomUserID = ((Room)IM.App.Room).CreateUserID;
+                                    JiHuaApp.Cache.UserInfo.IsRoomExpire = IM.App.Room.IsExpire;
+                                    JiHuaApp.Cache.UserInfo.RoomUserID = IM.App.Room.CreateUserID;
                                 }
-                                homeControl.LoadHallDatas(((Room)IM.App.Room).Descript);
+                                homeControl.LoadHallDatas(IM.App.Room.Descript);
                             }
                             break;
                         case AppMessType.ReloadData:
@@ -1312,7 +1311,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                 }
             });
 
-            Norlanex.JiHua.Common.CommonHelper.BeginInvoke(this, a, true);
+            Norlanex.JiHua.Common.CommonHelper.BeginInvoke(this, action, true);
         }
 
         #endregion
