@@ -100,7 +100,7 @@ namespace NorlaNex.Suit.IM.CpCommon
 
                 // The event is raised even when no hall produced a record, so handlers must accept
                 // an empty Records list.
-                MyselfPublishCompelated((Object)null, new PublishEventArgs() { IsAll = isAll, HallIds = idList, Records = records, });
+                MyselfPublishCompelated(null, new PublishEventArgs() { IsAll = isAll, HallIds = idList, Records = records, });
             }
             catch (Exception ex)
             {
@@ -200,10 +200,10 @@ namespace NorlaNex.Suit.IM.CpCommon
         /// <summary>
         /// This does nothing when the double-plan panel was not created in the constructor.
         /// </summary>
-        internal void UpdateDoublePlanInfo(DoublePlan plan,BindingList<DoublePlanRowData> _dataList)
+        internal void UpdateDoublePlanInfo(DoublePlan plan,BindingList<DoublePlanRowData> dataList)
         {
             if (this.ucDoublePlan == null) return;
-            this.ucDoublePlan.UpdatePlanInfo(plan, _dataList);
+            this.ucDoublePlan.UpdatePlanInfo(plan, dataList);
         }
 
         void ucConsoleMiddlePanel_CurrentHallChanged(object sender, EventArgs e)
@@ -222,9 +222,9 @@ namespace NorlaNex.Suit.IM.CpCommon
                 return;
             this.ucConsoleShowPlanPanel.UpdatePlanChannelHall(this.CurrentHall);
 
-            List<Int32> hallId = new List<Int32>();
-            hallId.Add(this.CurrentHall.PlanChannelHallID);
-            PublishByMyself(hallId, "10");
+            List<Int32> hallIds = new List<Int32>();
+            hallIds.Add(this.CurrentHall.PlanChannelHallID);
+            PublishByMyself(hallIds, "10");
         }
 
         /// <summary>
@@ -287,21 +287,21 @@ namespace NorlaNex.Suit.IM.CpCommon
                     continue;
 
                 // Appends "计划" to the hall name unless the name already contains it.
-                var t = h.PlanChannelHallName + (h.PlanChannelHallName.Contains("计划") ? "" : "计划");
+                var title = h.PlanChannelHallName + (h.PlanChannelHallName.Contains("计划") ? "" : "计划");
                 // With IsOnlySendOpenValue "Y", shareContent is sent instead of the full plan
                 // text.
-                var s = t + "<br>" + (setting.IsOnlySendOpenValue == "Y" ? shareContent.ToString() : ftContent.ToString());
+                var text = title + "<br>" + (setting.IsOnlySendOpenValue == "Y" ? shareContent.ToString() : ftContent.ToString());
                 if (setting.IsAttachContent == "Y" && !String.IsNullOrEmpty(setting.AttachContent))
                 {
                     // Position "B" appends the extra content after the plan; any other value puts
                     // it before.
                     if (setting.AttachContentPosition == "B")
                     {
-                        s = s + "<br>" + setting.AttachContent;
+                        text = text + "<br>" + setting.AttachContent;
                     }
                     else
                     {
-                        s = setting.AttachContent + "<br>" + s;
+                        text = setting.AttachContent + "<br>" + text;
                     }
                 }
                 if (setting.SendFormat == "T")
@@ -315,49 +315,49 @@ namespace NorlaNex.Suit.IM.CpCommon
                             RecordDirectory = setting.RecordDirectory,
                             QQunInfoList = new List<QQunInfo>() { setting.QQunInfoList[selectHalls.IndexOf(h.PlanChannelHallName)] }
                         };
-                        DoublePlanHelper.Instance.SenPlanTextToQQun(newSetting, s);
+                        DoublePlanHelper.Instance.SenPlanTextToQQun(newSetting, text);
                     }
                     else
-                        DoublePlanHelper.Instance.SenPlanTextToQQun(setting, s);
+                        DoublePlanHelper.Instance.SenPlanTextToQQun(setting, text);
                     continue;
                 }
 
-                Bitmap nulImg = new Bitmap(20, 20);
-                Graphics g = Graphics.FromImage(nulImg);
+                Bitmap measureImage = new Bitmap(20, 20);
+                Graphics g = Graphics.FromImage(measureImage);
 
                 // The scratch bitmap exists only to provide a Graphics for measuring. Text wraps
                 // at 420 px.
-                SizeF shareContentSize = g.MeasureString(s, this.Font, 420);
+                SizeF shareContentSize = g.MeasureString(text, this.Font, 420);
 
                 // The extra 20 px of width covers the 10 px left inset used when drawing. The +1
                 // height covers the truncating int cast: a measured size of 300.6x50.4 gives a
                 // 320x51 image.
-                Bitmap sharem = new Bitmap((int)shareContentSize.Width + 20, (int)shareContentSize.Height + 1);
-                using (Graphics sg = Graphics.FromImage(sharem))
+                Bitmap shareImage = new Bitmap((int)shareContentSize.Width + 20, (int)shareContentSize.Height + 1);
+                using (Graphics sg = Graphics.FromImage(shareImage))
                 {
                     sg.Clear(Color.LightYellow);
-                    Rectangle tr = new Rectangle(10, 0, sharem.Width, sharem.Height);
-                    TextRenderer.DrawText(sg, s, this.Font, tr, SystemColors.ControlDarkDark, TextFormatFlags.EndEllipsis | TextFormatFlags.VerticalCenter);
+                    Rectangle tr = new Rectangle(10, 0, shareImage.Width, shareImage.Height);
+                    TextRenderer.DrawText(sg, text, this.Font, tr, SystemColors.ControlDarkDark, TextFormatFlags.EndEllipsis | TextFormatFlags.VerticalCenter);
                 }
 
                 // The image is copied to the clipboard so that it stays after the app exits,
                 // retrying 3 times at 100 ms intervals. Clipboard calls need an STA thread.
-                System.Windows.Forms.Clipboard.SetDataObject(sharem, true, 3, 100);
+                System.Windows.Forms.Clipboard.SetDataObject(shareImage, true, 3, 100);
 
                 if ((setting.SendPlanMode ?? "").Contains("A"))
                     DoublePlanHelper.Instance.SenPlanImageToQQun(new QQunGroupSetting()
                     {
                         RecordDirectory = setting.RecordDirectory,
                         QQunInfoList = new List<QQunInfo>() { setting.QQunInfoList[selectHalls.IndexOf(h.PlanChannelHallName)] }
-                    }, sharem);
+                    }, shareImage);
                 else
-                    DoublePlanHelper.Instance.SenPlanImageToQQun(setting, sharem);
+                    DoublePlanHelper.Instance.SenPlanImageToQQun(setting, shareImage);
 
                 g.Dispose();
                 g = null;
-                nulImg.Dispose();
-                nulImg = null;
-                sharem.Dispose();
+                measureImage.Dispose();
+                measureImage = null;
+                shareImage.Dispose();
             }
         }
 
@@ -410,14 +410,14 @@ namespace NorlaNex.Suit.IM.CpCommon
         /// <param name="isQ"></param>
         public void LoadData(Boolean isQ = true)
         {
-            if (IM.App.Room == null || ((Room)IM.App.Room).CreateUserID <= 0)
+            if (IM.App.Room == null || IM.App.Room.CreateUserID <= 0)
                 return;
             // The cached version is sent so the server can answer relative to what is already
             // held. When nothing is cached, a fixed default version string is sent instead.
-            VersionInfo lastVersion = JiHuaBusiness.Cache.GetVersionInfoFromCache(((Room)IM.App.Room).CreateUserID, "PlanChannelHall", true);
-            GJAction closeAciton = null;
+            VersionInfo lastVersion = JiHuaBusiness.Cache.GetVersionInfoFromCache(IM.App.Room.CreateUserID, "PlanChannelHall", true);
+            GJAction closeAction = null;
             if (!isQ)
-                closeAciton = CommonHelper.ShowProcessDialog("正在载入方案频道,请稍候...", false);
+                closeAction = CommonHelper.ShowProcessDialog("正在载入方案频道,请稍候...", false);
             Object state = new Object();
 
             EventHandler<JiHuaHttpRequestResultEventArgs> handler = null;
@@ -429,8 +429,8 @@ namespace NorlaNex.Suit.IM.CpCommon
                 if (e1.State != state)
                     return;
                 ClientService.Proxy.GetRoomPlanHallsRequestCompleted -= handler;
-                if (closeAciton != null)
-                    CommonHelper.BeginInvoke(closeAciton, true);
+                if (closeAction != null)
+                    CommonHelper.BeginInvoke(closeAction, true);
                 if (!CommonHelper.CheckHttpResult(e1))
                     return;
                 GJAction action = delegate ()
@@ -438,7 +438,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                     if (!CommonHelper.CheckHttpResult(e1))
                         return;
                     // Updates the hall cache and refreshes the UI on the UI thread.
-                    JiHuaBusiness.Cache.UpdateHalls(((Room)IM.App.Room).CreateUserID, e1.GetResult<List<PlanChannelHall>>(), e1.GetVersion());
+                    JiHuaBusiness.Cache.UpdateHalls(IM.App.Room.CreateUserID, e1.GetResult<List<PlanChannelHall>>(), e1.GetVersion());
                     JiHuaApp.Cache.SendMessage(this, AppModuleEnum.Account, AppMessType.Ret, "RefreshButton", AppModuleEnum.Common, null);
                     this.RefreshData();
                 };
@@ -637,13 +637,13 @@ namespace NorlaNex.Suit.IM.CpCommon
             // shown.
             if (records.Count > 0 && CurrentHall != null)
             {
-                var rs = new List<PlanChannelHallRecord>();
+                var hallRecords = new List<PlanChannelHallRecord>();
                 foreach (var item in records)
                 {
                     if (item.PlanChannelHallID == CurrentHall.PlanChannelHallID)
-                        rs.Add(item);
+                        hallRecords.Add(item);
                 }
-                this.ucConsoleShowPlanPanel.SetNewRecords(CurrentHall, rs, false);
+                this.ucConsoleShowPlanPanel.SetNewRecords(CurrentHall, hallRecords, false);
             }
         }
 
@@ -723,42 +723,37 @@ namespace NorlaNex.Suit.IM.CpCommon
         /// </summary>
         public void UpdateHistoryData()
         {
-            Action work = null;
             try
             {
                 if (JiHuaApp.Cache.HistoryStages != null)
                 {
-                    if (work == null)
+                    Action work = delegate()
                     {
-                        work = delegate()
+                        // Copies history under the shared lock so the cached list is not
+                        // changed while being copied. The first entry is shown as the last
+                        // stage.
+                        lock (JiHuaApp.historylock)
                         {
-                            // Copies history under the shared lock so the cached list is not
-                            // changed while being copied. The first entry is shown as the last
-                            // stage.
-                            lock (JiHuaApp.historylock)
+                            data.Clear();
+                            foreach (var item in JiHuaApp.Cache.HistoryStages)
                             {
-                                data.Clear();
-                                foreach (var item in JiHuaApp.Cache.HistoryStages)
-                                {
-                                    data.Add(item);
-                                }
-                                if (data.Count > 0)
-                                {
-                                    this.ucConsoleOpenInfo.InitLastStage(data[0]);
-                                }
+                                data.Add(item);
                             }
-                            // Runs outside the lock. Each history update also refreshes the
-                            // current hall and attempts an automatic group send.
-                            this.UpdateHallAndResult();
-                            this.SendPlanToQQun(true);
-                        };
-                    }
-                    Action actHistory = work;
+                            if (data.Count > 0)
+                            {
+                                this.ucConsoleOpenInfo.InitLastStage(data[0]);
+                            }
+                        }
+                        // Runs outside the lock. Each history update also refreshes the
+                        // current hall and attempts an automatic group send.
+                        this.UpdateHallAndResult();
+                        this.SendPlanToQQun(true);
+                    };
                     // Runs the work on the UI thread, blocking until it finishes.
                     if (this.InvokeRequired)
-                        this.Invoke(actHistory);
+                        this.Invoke(work);
                     else
-                        actHistory();
+                        work();
                 }
             }
             catch (Exception ex)
