@@ -43,15 +43,15 @@ namespace NorlaNex.Suit.IM.CpCommon
         /// A new list is built on every update, and the grid is rebound to it.
         /// </summary>
         BindingList<HallInfo> alldtHalls;
-        BindingList<HallInfo> alldtFovariteHalls; 
+        BindingList<HallInfo> alldtFavoriteHalls; 
             
         EventHandler CurrentHallChangedEventHandle;
 
         ExtTabControlExpesion tbExpesion;
         Color normalBackColor;
-        Color hoveBackColor;
+        Color hoverBackColor;
         Font normalFont;
-        Font hoveFont;
+        Font hoverFont;
         #endregion
 
         #region 公共属性
@@ -75,9 +75,9 @@ namespace NorlaNex.Suit.IM.CpCommon
         public UCConsoleMiddlePanel()
         {
             normalBackColor = BrushHelper.ToColor("#FFFBFF");
-            hoveBackColor = BrushHelper.ToColor("#FFE0C0");
+            hoverBackColor = BrushHelper.ToColor("#FFE0C0");
             normalFont = new Font("微软雅黑", 9);
-            hoveFont = new Font("微软雅黑", 9, FontStyle.Bold);
+            hoverFont = new Font("微软雅黑", 9, FontStyle.Bold);
             InitializeComponent();
             //解决控件闪烁问题
             SetStyle(ControlStyles.UserPaint | ControlStyles.ResizeRedraw
@@ -211,8 +211,8 @@ namespace NorlaNex.Suit.IM.CpCommon
                     if (hallTemp != null && hallTemp == this.CurrentHall)
                     {
 
-                        dtAllPlan.Rows[e.RowIndex].Cells[e.ColumnIndex].Style.BackColor = hoveBackColor;
-                        dtAllPlan.Rows[e.RowIndex].Cells[e.ColumnIndex].Style.Font = hoveFont;
+                        dtAllPlan.Rows[e.RowIndex].Cells[e.ColumnIndex].Style.BackColor = hoverBackColor;
+                        dtAllPlan.Rows[e.RowIndex].Cells[e.ColumnIndex].Style.Font = hoverFont;
                         dtAllPlan.Rows[e.RowIndex].Cells[e.ColumnIndex].Style.ForeColor = System.Drawing.Color.OrangeRed;
                         return;
 
@@ -239,8 +239,8 @@ namespace NorlaNex.Suit.IM.CpCommon
                 if (hallTemp != null)
                 {
                     dtAllPlan.Cursor = Cursors.Hand;
-                    dtAllPlan.Rows[e.RowIndex].Cells[e.ColumnIndex].Style.BackColor = hoveBackColor;
-                    dtAllPlan.Rows[e.RowIndex].Cells[e.ColumnIndex].Style.Font = hoveFont;
+                    dtAllPlan.Rows[e.RowIndex].Cells[e.ColumnIndex].Style.BackColor = hoverBackColor;
+                    dtAllPlan.Rows[e.RowIndex].Cells[e.ColumnIndex].Style.Font = hoverFont;
                     dtAllPlan.Rows[e.RowIndex].Cells[e.ColumnIndex].Style.ForeColor = System.Drawing.Color.OrangeRed;
                     return;
                 }
@@ -262,8 +262,8 @@ namespace NorlaNex.Suit.IM.CpCommon
                     if (hallTemp != null && hallTemp == this.CurrentHall)
                     {
 
-                        dtFPlan.Rows[e.RowIndex].Cells[e.ColumnIndex].Style.BackColor = hoveBackColor;
-                        dtFPlan.Rows[e.RowIndex].Cells[e.ColumnIndex].Style.Font = hoveFont;
+                        dtFPlan.Rows[e.RowIndex].Cells[e.ColumnIndex].Style.BackColor = hoverBackColor;
+                        dtFPlan.Rows[e.RowIndex].Cells[e.ColumnIndex].Style.Font = hoverFont;
                         dtFPlan.Rows[e.RowIndex].Cells[e.ColumnIndex].Style.ForeColor = System.Drawing.Color.OrangeRed;
                         return;
                     }
@@ -289,8 +289,8 @@ namespace NorlaNex.Suit.IM.CpCommon
                 if (hallTemp != null)
                 {
                     dtFPlan.Cursor = Cursors.Hand;
-                    dtFPlan.Rows[e.RowIndex].Cells[e.ColumnIndex].Style.BackColor = hoveBackColor;
-                    dtFPlan.Rows[e.RowIndex].Cells[e.ColumnIndex].Style.Font = hoveFont;
+                    dtFPlan.Rows[e.RowIndex].Cells[e.ColumnIndex].Style.BackColor = hoverBackColor;
+                    dtFPlan.Rows[e.RowIndex].Cells[e.ColumnIndex].Style.Font = hoverFont;
                     dtFPlan.Rows[e.RowIndex].Cells[e.ColumnIndex].Style.ForeColor = System.Drawing.Color.OrangeRed;
                     return;
                 }
@@ -319,7 +319,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                 return;
 
             // Temporary members of the room cannot post, even when the IM permission check passes.
-            if (((Room)IM.App.Room).TemporaryUserIds.Contains(JiHuaApp.Cache.UserID))
+            if (IM.App.Room.TemporaryUserIds.Contains(JiHuaApp.Cache.UserID))
             {
                 CommonHelper.ShowRemindMessage("您是临时会员,没有此权限!");
                 return;
@@ -328,7 +328,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             Message.MessageType = MessageType.chatMessage;
             Message.from = JiHuaApp.Cache.UserID.ToString();
             Message.UserID = JiHuaApp.Cache.UserID;
-            Message.to = ((Room)IM.App.Room).RoomID.ToString();
+            Message.to = IM.App.Room.RoomID.ToString();
             IM.App.OnSendMsgToGroup(Message, IM.App.Room);
             MsgToRichTextBox(Message, true);
             //如果需要发图片
@@ -343,12 +343,12 @@ namespace NorlaNex.Suit.IM.CpCommon
                         // The upload name is the user id, "--", the MD5 and ".bmp". For user 1024
                         // that is "1024--", then the 32 characters, then ".bmp".
                         string fileName = JiHuaApp.Cache.UserID + "--" + pic.MD5 + ".bmp";
-                        ImageFileClient c = new ImageFileClient(Global.ImageServerEP, fileName);
-                        c.fileTransmitted += (sender1, e) =>
+                        ImageFileClient client = new ImageFileClient(Global.ImageServerEP, fileName);
+                        client.fileTransmitted += (sender1, e) =>
                         {
                             Core.Protocol.ImageFileMsg imageFileMsg = new Core.Protocol.ImageFileMsg();
                             imageFileMsg.from = JiHuaApp.Cache.UserID.ToString();
-                            imageFileMsg.to = ((Room)IM.App.Room).RoomID.ToString();
+                            imageFileMsg.to = IM.App.Room.RoomID.ToString();
                             imageFileMsg.MessageType = MessageType.chatMessage;
                             // The message carries no name. The MD5, extension and length come from
                             // the transmitted file's info.
@@ -375,7 +375,7 @@ namespace NorlaNex.Suit.IM.CpCommon
         /// <param name="IsSend"></param>
         private void MsgToRichTextBox(Core.Protocol.Message msg, bool IsSend)
         {
-            string title = ((User)IM.App.UserInfo).GetDisplayName();
+            string title = IM.App.UserInfo.GetDisplayName();
             this.MsgToRichTextBox(msg, IsSend, title);
         }
 
@@ -415,7 +415,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             return null;
         }
 
-        private void setNoramlCellStyle(DataGridViewEx dt, int columnIndex, int rowIndex)
+        private void setNormalCellStyle(DataGridViewEx dt, int columnIndex, int rowIndex)
         {
             dt.Rows[rowIndex].Cells[columnIndex].Selected = false;
             dt.Rows[rowIndex].Cells[columnIndex].Style.BackColor = normalBackColor;
@@ -426,8 +426,8 @@ namespace NorlaNex.Suit.IM.CpCommon
         private void setSelectCellStyle(DataGridViewEx dt, int columnIndex, int rowIndex)
         {
             dt.Rows[rowIndex].Cells[columnIndex].Selected = true;
-            dt.Rows[rowIndex].Cells[columnIndex].Style.BackColor = hoveBackColor;
-            dt.Rows[rowIndex].Cells[columnIndex].Style.Font = hoveFont;
+            dt.Rows[rowIndex].Cells[columnIndex].Style.BackColor = hoverBackColor;
+            dt.Rows[rowIndex].Cells[columnIndex].Style.Font = hoverFont;
             dt.Rows[rowIndex].Cells[columnIndex].Style.ForeColor = System.Drawing.Color.OrangeRed;
         }
 
@@ -439,14 +439,14 @@ namespace NorlaNex.Suit.IM.CpCommon
         private void InvalidateCell(DataGridViewEx dt, PlanChannelHall hall)
         {
             if (hall == null) return;
-            bool IsNor = !(hall == this.CurrentHall);
+            bool isNormal = !(hall == this.CurrentHall);
             BindingList<HallInfo> dts = dt.DataSource as BindingList<HallInfo>;
             if (dts == null) return;
             for (int i = 0; i < dts.Count; i++)
             {
                 if (dts[i].FirstId == hall.PlanChannelHallID)
                 {
-                    if (IsNor) setNoramlCellStyle(dt, 0, i);
+                    if (isNormal) setNormalCellStyle(dt, 0, i);
                     else
                         setSelectCellStyle(dt, 0, i);
                     dt.InvalidateCell(0, i);
@@ -454,7 +454,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                 }
                 else if (dts[i].SecondId == hall.PlanChannelHallID)
                 {
-                    if (IsNor) setNoramlCellStyle(dt, 1, i);
+                    if (isNormal) setNormalCellStyle(dt, 1, i);
                     else
                         setSelectCellStyle(dt, 1, i);
                     dt.InvalidateCell(1, i);
@@ -462,7 +462,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                 }
                 else if (dts[i].ThirdId == hall.PlanChannelHallID)
                 {
-                    if (IsNor) setNoramlCellStyle(dt, 2, i);
+                    if (isNormal) setNormalCellStyle(dt, 2, i);
                     else
                         setSelectCellStyle(dt, 2, i);
                     dt.InvalidateCell(2, i);
@@ -675,7 +675,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                 {
                     for (int columnindex = 0; columnindex < dtAllPlan.ColumnCount; columnindex++)
                     {
-                        setNoramlCellStyle(dtAllPlan, columnindex, rowIndex1);
+                        setNormalCellStyle(dtAllPlan, columnindex, rowIndex1);
                     }
                 }
                 // rowIndex is -1 when the current hall is not among the filtered halls.
@@ -701,7 +701,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                     filterHalls.Add(h);
                 }
             }
-            alldtFovariteHalls = new BindingList<HallInfo>();
+            alldtFavoriteHalls = new BindingList<HallInfo>();
             int colIndex = 0;
             int rowIndex = -1;
             int i = 0;
@@ -709,7 +709,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             {
                 HallInfo info = new HallInfo();
                 PlanChannelHall hall = filterHalls[j];
-                alldtFovariteHalls.Add(info);
+                alldtFavoriteHalls.Add(info);
                 info.FirstId = hall.PlanChannelHallID;
                 info.Text1 = hall.PlanChannelHallName;
                 // CurrentHall is dereferenced for every favourite, so it must not be null whenever
@@ -748,15 +748,15 @@ namespace NorlaNex.Suit.IM.CpCommon
                 dtFPlan.ColumnHeadersVisible = false;
 
                 dtFPlan.DataSource = null;
-                dtFPlan.DataSource = alldtFovariteHalls;
-                for (int rowIndex1 = 0; rowIndex1 < alldtFovariteHalls.Count; rowIndex1++)
+                dtFPlan.DataSource = alldtFavoriteHalls;
+                for (int rowIndex1 = 0; rowIndex1 < alldtFavoriteHalls.Count; rowIndex1++)
                 {
                     for (int columnindex = 0; columnindex < dtFPlan.ColumnCount; columnindex++)
                     {
-                        setNoramlCellStyle(dtFPlan, columnindex, rowIndex1);
+                        setNormalCellStyle(dtFPlan, columnindex, rowIndex1);
                     }
                 }
-                if (rowIndex < alldtFovariteHalls.Count && rowIndex > -1)
+                if (rowIndex < alldtFavoriteHalls.Count && rowIndex > -1)
                 {
                     setSelectCellStyle(dtFPlan, colIndex, rowIndex);
                 }
@@ -826,12 +826,12 @@ namespace NorlaNex.Suit.IM.CpCommon
         /// </summary>
         public void LoadData(bool isQ=true,string version=null)
         {
-            if (IM.App.Room == null || ((Room)IM.App.Room).CreateUserID <= 0)
+            if (IM.App.Room == null || IM.App.Room.CreateUserID <= 0)
                 return;
-            VersionInfo  versionInfo=JiHuaBusiness.Cache.GetVersionInfoFromCache(((Room)IM.App.Room).CreateUserID,IMDataType.hall,true);
-            GJAction aa = null;
+            VersionInfo  versionInfo=JiHuaBusiness.Cache.GetVersionInfoFromCache(IM.App.Room.CreateUserID,IMDataType.hall,true);
+            GJAction closeAction = null;
             if (!isQ)
-                aa=CommonHelper.ShowProcessDialog("正在同步方案大厅...", false);
+                closeAction=CommonHelper.ShowProcessDialog("正在同步方案大厅...", false);
             // The proxy event is shared by every request, so each call tags its request with a
             // fresh object and ignores completions that carry another state.
             object state = new object();
@@ -844,8 +844,8 @@ namespace NorlaNex.Suit.IM.CpCommon
                 ClientService.Proxy.GetRoomPlanHallsRequestCompleted -= handler;
                 // The dialog is closed before the result is checked, so it also closes when the
                 // request failed.
-                if (aa != null)
-                    CommonHelper.BeginInvoke(aa, true);
+                if (closeAction != null)
+                    CommonHelper.BeginInvoke(closeAction, true);
                 if (!CommonHelper.CheckHttpResult(e1))
                 {
                     return;
@@ -855,7 +855,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                     if (!CommonHelper.CheckHttpResult(e1)) return;
                     // Caches the halls with the version the server returned, then notifies the
                     // ChatRoomPlan module.
-                    JiHuaBusiness.Cache.UpdateHalls(((Room)IM.App.Room).CreateUserID, e1.GetResult<List<PlanChannelHall>>(), e1.GetVersion());
+                    JiHuaBusiness.Cache.UpdateHalls(IM.App.Room.CreateUserID, e1.GetResult<List<PlanChannelHall>>(), e1.GetVersion());
                     JiHuaApp.Cache.SendMessage(this, AppModuleEnum.ChatRoomConsole, AppMessType.Set_Current_user, "更新我关注的方案", AppModuleEnum.ChatRoomPlan, null);
                 };
                 CommonHelper.BeginInvoke(action,true);
@@ -970,13 +970,13 @@ namespace NorlaNex.Suit.IM.CpCommon
             // state object is handled, after which the handler unsubscribes and closes the dialog.
             // The list is reloaded only when the result passes CheckHttpResult.
             object state = new object();
-            GJAction closeAciton = CommonHelper.ShowProcessDialog("正在删除方案...", false);
+            GJAction closeAction = CommonHelper.ShowProcessDialog("正在删除方案...", false);
             EventHandler<JiHuaHttpRequestResultEventArgs> handler = null;
             handler = (sender1, e1) =>
             {
                 if (e1.State != state) return;
                 ClientService.Proxy.CustomServiceRequestCompleted -= handler;
-                CommonHelper.BeginInvoke(closeAciton, true);
+                CommonHelper.BeginInvoke(closeAction, true);
                 GJAction action = () =>
                 {
                     if (!CommonHelper.CheckHttpResult(e1)) return;
