@@ -42,17 +42,17 @@ namespace NorlaNex.Suit.IM.CpCommon
         void App_ShowTypeChanged(object sender, NorlaNex.Suit.IM.Core.Controls.ShowType.ShowTypeEventArgs e)
         {
             // Only acts when this panel sits directly inside a UCConsolePlatform.
-            UCConsolePlatform ucpf = this.Parent as UCConsolePlatform;
-            if (ucpf != null)
+            UCConsolePlatform platform = this.Parent as UCConsolePlatform;
+            if (platform != null)
             {
-                ucpf.UpdateHallAndResult();
+                platform.UpdateHallAndResult();
             }
         }
         void App_PublishPlanComplated(IMSimpleActionInfo action)
         {
             // Only completions for the room that is currently open are handled. Args2 carries the
             // hall ID as sent by panel_OperatorClick, and Args3 carries the plan content.
-            if (IM.App.Room != null && ((NorlaNex.Suit.IM.Core.Organization.Room)IM.App.Room).RoomCode == action.Args1)
+            if (IM.App.Room != null && IM.App.Room.RoomCode == action.Args1)
             {
                 Dictionary<string, string> dicValue = action.GetResponseValue("Plan");
                 PlanChannelHallRecord record = new PlanChannelHallRecord();
@@ -100,15 +100,15 @@ namespace NorlaNex.Suit.IM.CpCommon
             catch { }
 
             // TrimEnd drops the "\r\n" that SetPlanResultText appends after each message.
-            NorlaNex.Suit.IM.Core.Protocol.Message obj = new NorlaNex.Suit.IM.Core.Protocol.Message();
+            NorlaNex.Suit.IM.Core.Protocol.Message message = new NorlaNex.Suit.IM.Core.Protocol.Message();
 
             //不带换行符
-            obj.Content = this.txtPlanResult.Text.TrimEnd();
-            obj.Font = this.txtPlanResult.Font;
-            obj.Color = this.txtPlanResult.ForeColor;
-            obj.ImageInfo = this.txtPlanResult.GetImageInfo();
-            obj.MessageType = NorlaNex.Suit.IM.Core.Enmu.MessageType.TextMessage;
-            return obj;
+            message.Content = this.txtPlanResult.Text.TrimEnd();
+            message.Font = this.txtPlanResult.Font;
+            message.Color = this.txtPlanResult.ForeColor;
+            message.ImageInfo = this.txtPlanResult.GetImageInfo();
+            message.MessageType = NorlaNex.Suit.IM.Core.Enmu.MessageType.TextMessage;
+            return message;
         }
         private void panel_OperatorClick(object sender, EventArgs e)
         {
@@ -140,18 +140,18 @@ namespace NorlaNex.Suit.IM.CpCommon
             {
                 return;
             }
-            else if (JiHuaApp.Cache.UserType != "1" && !((Core.Organization.Room)IM.App.Room).SubManagerUserIds.Contains(JiHuaApp.Cache.UserID))
+            else if (JiHuaApp.Cache.UserType != "1" && !IM.App.Room.SubManagerUserIds.Contains(JiHuaApp.Cache.UserID))
             {
                 CommonHelper.ShowNotP("只有群主或管理员才有权限发布计划!", true);
                 return;
             }
-            else if (((Core.Organization.Room)IM.App.Room).CreateUserID != JiHuaApp.Cache.UserID && !((Core.Organization.Room)IM.App.Room).SubManagerUserIds.Contains(JiHuaApp.Cache.UserID))
+            else if (IM.App.Room.CreateUserID != JiHuaApp.Cache.UserID && !IM.App.Room.SubManagerUserIds.Contains(JiHuaApp.Cache.UserID))
             {
                 CommonHelper.ShowRemindMessage("您不是该群主，不能发布计划!", 2000);
                 return;
             }
 
-            if (((Core.Organization.Room)IM.App.Room).CreateUserID != currentHall.CreateUserID)
+            if (IM.App.Room.CreateUserID != currentHall.CreateUserID)
             {
                 CommonHelper.ShowRemindMessage(string.Format("[{0}] 内容只有店主才能发布！", this.currentHall.PlanChannelHallName), 2000);
                 return;
@@ -188,7 +188,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                     this.cacheItem = DynamicItem.GetDynamicItem(ele);
                     DateTime oldCacheDate = DateTime.Now;
                     // Missing properties are added so the item keeps the same four properties that
-                    // ClearChaheItem creates.
+                    // ClearCacheItem creates.
                     if (this.cacheItem.Properties.Contains("ReadCount"))
                     {
                         this.cacheItem.TryGetValue<int>("ReadCount", out this.TodayReadCount);
@@ -244,29 +244,29 @@ namespace NorlaNex.Suit.IM.CpCommon
                     else if (!string.IsNullOrEmpty(xmlPlans))
                     {
                         XmlElement xmlEle = FileHelper.LoadXmlElementFromCacheString(xmlPlans);
-                        DynamicItemList l = new DynamicItemList(xmlEle, "Plans", new List<string>() { "Plan" }, false);
+                        DynamicItemList planList = new DynamicItemList(xmlEle, "Plans", new List<string>() { "Plan" }, false);
                         List<int> cacheIds = new List<int>();
-                        foreach (DynamicItem item in l)
+                        foreach (DynamicItem item in planList)
                         {
-                            PlanChannelHallRecord r = new PlanChannelHallRecord();
-                            r.RecordID = item.GetValue<int>("RecordID", 0);
+                            PlanChannelHallRecord record = new PlanChannelHallRecord();
+                            record.RecordID = item.GetValue<int>("RecordID", 0);
                             // For duplicate RecordIDs the first one wins. Records without a
                             // RecordID read as 0, so only the first of those survives.
-                            if (!cacheIds.Contains(r.RecordID))
+                            if (!cacheIds.Contains(record.RecordID))
                             {
-                                cacheIds.Add(r.RecordID);
-                                r.RecordContent = item.GetStringValue("RecordContent");
-                                r.PlanChannelHallID = item.GetValue<int>("PlanChannelHallID", 0);
-                                r.CreateTime = item.GetValue<DateTime>("CreateTime", DateTime.Now);
-                                r.CreateUserID = item.GetValue<int>("CreateUserID", 0);
-                                newRecords.Add(r);
+                                cacheIds.Add(record.RecordID);
+                                record.RecordContent = item.GetStringValue("RecordContent");
+                                record.PlanChannelHallID = item.GetValue<int>("PlanChannelHallID", 0);
+                                record.CreateTime = item.GetValue<DateTime>("CreateTime", DateTime.Now);
+                                record.CreateUserID = item.GetValue<int>("CreateUserID", 0);
+                                newRecords.Add(record);
                             }
                         }
                     }
                 }
                 else
                 {
-                    this.ClearChaheItem();
+                    this.ClearCacheItem();
                 }
                 this.cacheItem.Name = "RoomPlanHallResultCache";
                 // Reports the first cached record's CreateTime, or DateTime.MinValue when none was
@@ -291,12 +291,12 @@ namespace NorlaNex.Suit.IM.CpCommon
             {
                 // Any failure while reading drops the in-memory cache and deletes the file, so the
                 // next load starts empty.
-                this.ClearChaheItem();
+                this.ClearCacheItem();
                 FileHelper.DeleteFile(CacheDataFilePath);
             }
         }
 
-        private void ClearChaheItem()
+        private void ClearCacheItem()
         {
             this.cacheItem = new DynamicItem();
 
@@ -395,23 +395,23 @@ namespace NorlaNex.Suit.IM.CpCommon
                 {
 
                     //如果是会员则把旧的结果删除，只显示最新的一条
-                    PlanChannelHallRecord temp = null;
+                    PlanChannelHallRecord newest = null;
                     if (this.Records.Count > 1)
                     {
                         //把最新的那个保留
-                        temp = this.Records[0];
+                        newest = this.Records[0];
                         for (int i = 1; i < this.Records.Count; i++)
                         {
                             // Keeps the highest RecordID. An entry with ID 0 is always replaced by
                             // the next one, so IDs [0, 5, 3] keep 5 and an all-zero list keeps its
                             // last entry.
-                            if (temp.RecordID < this.Records[i].RecordID || temp.RecordID == 0)
+                            if (newest.RecordID < this.Records[i].RecordID || newest.RecordID == 0)
                             {
-                                temp = this.Records[i];
+                                newest = this.Records[i];
                             }
                         }
                         this.Records.Clear();
-                        this.Records.Add(temp);
+                        this.Records.Add(newest);
                     }
                     //如果是会员并且存在历史记录则不提示
                     bool noNotice = JiHuaApp.Cache.UserType == "DLUSER" && this.Records.Count > 0;
@@ -429,15 +429,15 @@ namespace NorlaNex.Suit.IM.CpCommon
 
                             if (!fromCache && !noNotice)
                             {
-                                // temp is non-null only when Records held more than one entry
+                                // newest is non-null only when Records held more than one entry
                                 // before the trim. With zero or one prior record, every
                                 // accepted live record raises TodayReadCount. With more than
                                 // one, MaxRecordId already equals a non-zero record.RecordID
                                 // here, so only an ID 0 record whose CreateTime IsBigTime than
-                                // temp's raises it.
-                                if (temp == null || this.MaxRecordId < record.RecordID
-                                    || (temp != null && record.RecordID == 0
-                                    && CommonHelper.IsBigTime(record.CreateTime, temp.CreateTime)))
+                                // newest's raises it.
+                                if (newest == null || this.MaxRecordId < record.RecordID
+                                    || (newest != null && record.RecordID == 0
+                                    && CommonHelper.IsBigTime(record.CreateTime, newest.CreateTime)))
                                 {
 
                                     //当recordid大于maxrecordid，才增加一个proCount
@@ -514,12 +514,12 @@ namespace NorlaNex.Suit.IM.CpCommon
 
             if (JiHuaApp.Cache.UserType != "DLUSER")
             {
-                string permiss = CommonHelper.GetCheckIMPermissionMessage(false, true, true);
+                string permissionMessage = CommonHelper.GetCheckIMPermissionMessage(false, true, true);
                 // For users other than "DLUSER", a non-empty permission message replaces the plan,
                 // except in halls whose CreateUserID is 1.
-                if (!string.IsNullOrEmpty(permiss) && this.currentHall.CreateUserID != 1)
+                if (!string.IsNullOrEmpty(permissionMessage) && this.currentHall.CreateUserID != 1)
                 {
-                    this.txtPlanResult.Text = permiss;
+                    this.txtPlanResult.Text = permissionMessage;
                     return;
                 }
 
@@ -627,16 +627,16 @@ namespace NorlaNex.Suit.IM.CpCommon
                 if (msg.ImageInfo != "")
                 {
                     #region 处理图片
-                    string[] crs = msg.ImageInfo.Split('|');
+                    string[] imageInfos = msg.ImageInfo.Split('|');
                     int hasAddLength = 0;
                     int index = 0;
                     int last = 0;
                     // ImageInfo entries are "index,name" separated by '|'. The segment after the
                     // last '|' is never read as an image, so the string is expected to end with
                     // '|'.
-                    for (int i = 0; i < crs.Length - 1; i++)
+                    for (int i = 0; i < imageInfos.Length - 1; i++)
                     {
-                        string[] infos = crs[i].Split(',');
+                        string[] infos = imageInfos[i].Split(',');
                         index = Convert.ToInt32(infos[0]);
                         // Each ImageInfo index counts every earlier image as one position in the
                         // text-plus-image stream, so only index - hasAddLength characters of
