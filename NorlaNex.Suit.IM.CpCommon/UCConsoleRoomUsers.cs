@@ -57,13 +57,13 @@ namespace NorlaNex.Suit.IM.CpCommon
 			// assistant manager, 2 online, 3 away (muted), 4 offline. Keep all three in step.
 			imageList1.Images.Add(NorlaNex.Suit.IM.Properties.Resources.icon_owner19x19, Color.Transparent);
 			imageList1.Images.Add(NorlaNex.Suit.IM.Properties.Resources.icon_admin19x19, Color.Transparent);
-			NorlaNex.Suit.IM.Core.Controls.ShowType type = new NorlaNex.Suit.IM.Core.Controls.ShowType();
-			imageList1.Images.Add(type.GetItemImage(ShowType.Online), Color.Transparent);
-			imageList1.Images.Add(type.GetItemImage(ShowType.Away), Color.Transparent);
+			NorlaNex.Suit.IM.Core.Controls.ShowType showType = new NorlaNex.Suit.IM.Core.Controls.ShowType();
+			imageList1.Images.Add(showType.GetItemImage(ShowType.Online), Color.Transparent);
+			imageList1.Images.Add(showType.GetItemImage(ShowType.Away), Color.Transparent);
 			imageList1.Images.Add(NorlaNex.Suit.IM.Properties.Resources.icon_useroffline16x16, Color.Transparent);
 			TsmCreateUser.Image = NorlaNex.Suit.UICommon.Properties.Resources.add24_24;
-			tsmCancelNotalk.Image = type.GetItemImage(ShowType.Online);
-			tsmNoTalkUser.Image = type.GetItemImage(ShowType.Away);
+			tsmCancelNotalk.Image = showType.GetItemImage(ShowType.Online);
+			tsmNoTalkUser.Image = showType.GetItemImage(ShowType.Away);
 			tsmSubManager.Image = NorlaNex.Suit.IM.Properties.Resources.icon_admin19x19;
 			TsmDelUser.Image = NorlaNex.Suit.UICommon.Properties.Resources.delete24_24;
 			TsmShowUserVcard.Image = NorlaNex.Suit.UICommon.Properties.Resources.info24_24;
@@ -158,7 +158,7 @@ namespace NorlaNex.Suit.IM.CpCommon
 					JiHuaApp.Cache.MainForm.Invalidate(); //刷新整个界面
 				}
 				listView.Items.Clear();
-				exUser creaeter = null;
+				exUser creator = null;
 				exUser self = null;
 				List<int> addedUsers = new List<int>();
 				foreach (var user in IM.App.Room.Users.Values)
@@ -172,7 +172,7 @@ namespace NorlaNex.Suit.IM.CpCommon
 					if (user.UserID == IM.App.Room.CreateUserID)
 					{
 						addedUsers.Add(user.UserID);
-						creaeter = user;
+						creator = user;
 						continue;
 					}
 					// Offline members are held back here and appended by the second pass, so they
@@ -186,8 +186,8 @@ namespace NorlaNex.Suit.IM.CpCommon
 				// up on top with self second, whatever their online state.
 				if (self != null)
 					AddUserInListView(self, true);
-				if (creaeter != null)
-					AddUserInListView(creaeter, true);
+				if (creator != null)
+					AddUserInListView(creator, true);
 				// Second pass adds everyone not yet listed, which by now is only the offline
 				// members.
 				foreach (var user in IM.App.Room.Users.Values)
@@ -241,7 +241,7 @@ namespace NorlaNex.Suit.IM.CpCommon
 		{
 			int count = 0;
 			foreach (var item in IM.App.Room.Users.Values)
-				if ((int)item.ShowType < 100)
+				if (item.ShowType < ShowType.OffLine)
 					count++;
 			panel.Text = "在线人数：" + count.ToString() + "/" + IM.App.Room.Users.Count.ToString() + "人";
 		}
@@ -256,7 +256,7 @@ namespace NorlaNex.Suit.IM.CpCommon
 				item.ImageIndex = 0;
 				item.StateImageIndex = 0;
 			}
-			else if ((int)user.ShowType >= 100)
+			else if (user.ShowType >= ShowType.OffLine)
 			{
 				item.ImageIndex = 4;
 				item.StateImageIndex = 4;
@@ -283,11 +283,11 @@ namespace NorlaNex.Suit.IM.CpCommon
 			foreach (ListViewItem item in listView.Items)
 			{
 				var user = item.Tag as exUser;
-				if (user.IsNotNull() && (item.Tag as exUser).UserName == username)
+				if (user.IsNotNull() && user.UserName == username)
 				{
 					if (IM.App.Room.CreateUserID == user.UserID)
 						return imageList1.Images[0];
-					if ((int)user.ShowType >= 100)
+					if (user.ShowType >= ShowType.OffLine)
 						return imageList1.Images[4];
 					if (IM.App.Room.SubManagerUserIds.Contains(user.UserID))
 						return imageList1.Images[1];
