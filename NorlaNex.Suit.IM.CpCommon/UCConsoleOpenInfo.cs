@@ -90,32 +90,32 @@ namespace NorlaNex.Suit.IM.CpCommon
             if (JiHuaApp.Cache.LotteryCode == "b104")//Lotto649,作为特殊情况处理
             {
                 titleLeftController.ItemSpace = 5;
-                var ret5 = new PlanComputeStage();
-                ret5.FullStageNumber = 0;
-                ret5.OpenTime = DateTime.MinValue;
-                ret5.StageOpenFullValue = "01,02,03,04,05,06";
+                var placeholder = new PlanComputeStage();
+                placeholder.FullStageNumber = 0;
+                placeholder.OpenTime = DateTime.MinValue;
+                placeholder.StageOpenFullValue = "01,02,03,04,05,06";
 
-                InitLastStage(ret5);
+                InitLastStage(placeholder);
             }
             else if (JiHuaApp.Cache.ProductCode.Contains("k3"))
             {
                 titleLeftController.ItemSpace = 5;
-                var ret5 = new PlanComputeStage();
-                ret5.FullStageNumber = 0;
-                ret5.OpenTime = DateTime.MinValue;
-                ret5.StageOpenFullValue = "1,2,3";
+                var placeholder = new PlanComputeStage();
+                placeholder.FullStageNumber = 0;
+                placeholder.OpenTime = DateTime.MinValue;
+                placeholder.StageOpenFullValue = "1,2,3";
 
-                InitLastStage(ret5);
+                InitLastStage(placeholder);
             }
             else
             {
                 titleLeftController.ItemSpace = 8;
-                var ret5 = new PlanComputeStage();
-                ret5.FullStageNumber = 0;
-                ret5.OpenTime = DateTime.MinValue;
-                ret5.StageOpenFullValue = "0,0,0,0,0";
+                var placeholder = new PlanComputeStage();
+                placeholder.FullStageNumber = 0;
+                placeholder.OpenTime = DateTime.MinValue;
+                placeholder.StageOpenFullValue = "0,0,0,0,0";
 
-                InitLastStage(ret5);
+                InitLastStage(placeholder);
             }
             // UpdateData reads lastStage, so it must run after InitLastStage.
             if (App.Room != null)
@@ -216,24 +216,24 @@ namespace NorlaNex.Suit.IM.CpCommon
             }
             // Event handlers may run off the UI thread, so all control updates are posted with
             // BeginInvoke.
-            GJAction ret = () =>
+            GJAction refresh = () =>
             {
                 this.panel.Text = JiHuaApp.Cache.LotteryName + "（第" + string.Format("{0}期", lastStage.FullStageNumber.ToString()) + "）";
                 string label = "房　　间";
                 string roomCode = "";
 
-                string kw2Value = "";
+                string unitText = "";
                 if (App.Room != null && !string.IsNullOrEmpty(App.Room.RoomCode))
                 {
                     roomCode = App.Room.RoomCode;
                     var dal = new Norlanex.Suit.Lottery.DataAccess.UserSettingDal();
                     var setting = dal.SingleOrDefaultSetting(JiHuaApp.Cache.UserID, JiHuaApp.Cache.ProductCode, "LOTTERY", "HELPER");
-                    int testInt = 0;
+                    int savedCreatorId = 0;
                     // The owner is saved only when the setting is missing, not numeric, or
                     // different from the room creator, so repeated updates for the same room send
                     // no change message.
-                    if (setting == null || !int.TryParse(setting.SettingValue ?? "", out testInt) ||
-                        testInt != App.Room.CreateUserID)
+                    if (setting == null || !int.TryParse(setting.SettingValue ?? "", out savedCreatorId) ||
+                        savedCreatorId != App.Room.CreateUserID)
                     {
                         dal.InsertOrUpdate(JiHuaApp.Cache.UserID, JiHuaApp.Cache.ProductCode, "LOTTERY", App.Room.CreateUserID.ToString(), "HELPER");
                         //通知更改加载数据
@@ -250,11 +250,11 @@ namespace NorlaNex.Suit.IM.CpCommon
                 }
                 // The unit text is shown only when there is no room code to show.
                 this.keyRoomInfo.DanWeiVisible = string.IsNullOrEmpty(roomCode);   
-                this.keyRoomInfo.DanWeiText = kw2Value;
+                this.keyRoomInfo.DanWeiText = unitText;
                 this.keyRoomInfo.ValueText = roomCode;
                 this.keyRoomInfo.Title = label;
             };
-            BeginInvoke(ret);
+            BeginInvoke(refresh);
         }
         protected override void OnPaint(PaintEventArgs e)
         {
