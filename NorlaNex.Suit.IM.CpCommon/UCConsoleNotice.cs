@@ -55,8 +55,7 @@ namespace NorlaNex.Suit.IM.CpCommon
 
         void panel_OperatorClick(object sender, EventArgs e)
         {
-            string msg;
-            msg = string.Format("【管理】{0}按指引设置，才能在诸多方案中稳赢。", JiHuaApp.Cache.BName);
+            string msg = string.Format("【管理】{0}按指引设置，才能在诸多方案中稳赢。", JiHuaApp.Cache.BName);
             // The second message replaces the default only when IMHelper.HasDlUser is false.
             if (!IMHelper.HasDlUser)
             {
