@@ -231,7 +231,7 @@ namespace NorlaNex.Suit.IM.CpCommon
         /// 发送信息到Q群
         /// </summary>
         /// <param name="isAuto"></param>
-        internal void SendPlanToQQun(Boolean isAuto, Boolean frmSettingForm = false)
+        internal void SendPlanToQQun(Boolean isAuto, Boolean fromSettingForm = false)
         {
             // Only System and Owner users send to groups; every other user type returns at once.
             if (JiHuaApp.Cache.UserType != "System" && JiHuaApp.Cache.UserType != "Owner")
@@ -242,7 +242,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             {
                 // When settings are missing, only a manual call opens the settings form. Calls
                 // that come from the form itself, or from automatic sends, just return.
-                if (!isAuto && !frmSettingForm)
+                if (!isAuto && !fromSettingForm)
                     ShowQQunSettingForm();
 
                 return;
