@@ -84,13 +84,12 @@ namespace NorlaNex.Suit.IM.CpCommon
         }
         private NorlaNex.Suit.IM.Core.Protocol.Message GetSendMsg()
         {
-            object ret = null;
             try
             {
                 // Reuses the Message currently shown, so the publish dialog starts from it.
                 // Plain-text content falls through to a new message built from the box.
                 string info = Encoding.UTF8.GetString(Convert.FromBase64String(preText));
-                ret = Factory.CreateInstanceObject(info);
+                object ret = Factory.CreateInstanceObject(info);
                 NorlaNex.Suit.IM.Core.Protocol.Message msg = ret as NorlaNex.Suit.IM.Core.Protocol.Message;
                 if (msg != null)
                 {
