@@ -1076,13 +1076,13 @@ namespace NorlaNex.Suit.IM.CpCommon
                 EventHandler handler = null;
                 handler = (sender, e) =>
                 {
-                    compute.ComputeComplated -= new EventHandler(handler);
+                    compute.ComputeCompleted -= new EventHandler(handler);
                     tagCompute = false;
                     hallRef.Expression = compute.Expression;
                 };
-                compute.ComputeComplated += new EventHandler(handler);
+                compute.ComputeCompleted += new EventHandler(handler);
                 compute.Compute(hallRef, null, lastStageCount, 3);
-                // This polls every 100 ms and pumps messages until ComputeComplated fires. UI
+                // This polls every 100 ms and pumps messages until ComputeCompleted fires. UI
                 // events can run during the wait, and the handler unsubscribes itself so a
                 // repeated compute does not fire it twice.
                 while (tagCompute)

@@ -9,7 +9,7 @@ using Norlanex.Suit.Utilities.Args;
 namespace Norlanex.JiHua.Common
 {
     /// <summary>
-    /// 计划公式计算：finds a formula for a plan that has none, with FormulaBuider, and raises ComputeComplated
+    /// 计划公式计算：finds a formula for a plan that has none, with FormulaBuider, and raises ComputeCompleted
     /// (on the thread that called Compute when it has a synchronization context, e.g. the UI thread) with
     /// Expression set.
     /// </summary>
@@ -26,7 +26,7 @@ namespace Norlanex.JiHua.Common
         public string Expression { get; private set; }
 
         /// <summary>公式计算完成</summary>
-        public event EventHandler ComputeComplated;
+        public event EventHandler ComputeCompleted;
 
         /// <summary>
         /// Starts the search for hallRef's plan over the newest lastStageCount stages of JiHuaApp.Cache.HistoryStages.
@@ -74,11 +74,11 @@ namespace Norlanex.JiHua.Common
                 Expression = expression;
                 if (context != null)
                 {
-                    context.Post(state => OnComputeComplated(), null);
+                    context.Post(state => OnComputeCompleted(), null);
                 }
                 else
                 {
-                    OnComputeComplated();
+                    OnComputeCompleted();
                 }
             };
             builder.CheckExpression += (sender, e) =>
@@ -106,9 +106,9 @@ namespace Norlanex.JiHua.Common
             builder.StartBuidAsync(conditions, true);
         }
 
-        protected virtual void OnComputeComplated()
+        protected virtual void OnComputeCompleted()
         {
-            var handler = ComputeComplated;
+            var handler = ComputeCompleted;
             if (handler != null)
             {
                 handler(this, EventArgs.Empty);

@@ -264,11 +264,11 @@ namespace Norlanex.JiHua.Common
                 System.EventHandler handler = null;
                 handler = new System.EventHandler(delegate(object sender, EventArgs e)
                     {
-                        compute.ComputeComplated -= handler;
+                        compute.ComputeCompleted -= handler;
                         tagCompute = false;
                         hallRef.Expression = compute.Expression;
                     });
-                compute.ComputeComplated += handler;
+                compute.ComputeCompleted += handler;
                 compute.Compute(hallRef,null,lastStageCount);
                 // The handler runs on this same UI thread, so DoEvents must keep pumping messages
                 // until it clears tagCompute. Without that pump the loop never ends. The handler

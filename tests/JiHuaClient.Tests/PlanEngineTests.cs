@@ -243,7 +243,7 @@ namespace JiHuaClient.Tests
                 {
                     var compute = new ComputeFormulaHelper();
                     int raisedOn = -1;
-                    compute.ComputeComplated += (s, e) => raisedOn = Thread.CurrentThread.ManagedThreadId;
+                    compute.ComputeCompleted += (s, e) => raisedOn = Thread.CurrentThread.ManagedThreadId;
                     compute.Compute(hallRef, conditions, 20, 1);
                     var until = DateTime.Now.AddSeconds(60);
                     while (raisedOn == -1 && DateTime.Now < until)
