@@ -315,10 +315,10 @@ namespace NorlaNex.Suit.IM.CpCommon
                             RecordDirectory = setting.RecordDirectory,
                             QQunInfoList = new List<QQunInfo>() { setting.QQunInfoList[selectHalls.IndexOf(h.PlanChannelHallName)] }
                         };
-                        DoublePlanHelper.Instance.SenPlanTextToQQun(newSetting, text);
+                        DoublePlanHelper.Instance.SendPlanTextToQQun(newSetting, text);
                     }
                     else
-                        DoublePlanHelper.Instance.SenPlanTextToQQun(setting, text);
+                        DoublePlanHelper.Instance.SendPlanTextToQQun(setting, text);
                     continue;
                 }
 
@@ -345,13 +345,13 @@ namespace NorlaNex.Suit.IM.CpCommon
                 System.Windows.Forms.Clipboard.SetDataObject(shareImage, true, 3, 100);
 
                 if ((setting.SendPlanMode ?? "").Contains("A"))
-                    DoublePlanHelper.Instance.SenPlanImageToQQun(new QQunGroupSetting()
+                    DoublePlanHelper.Instance.SendPlanImageToQQun(new QQunGroupSetting()
                     {
                         RecordDirectory = setting.RecordDirectory,
                         QQunInfoList = new List<QQunInfo>() { setting.QQunInfoList[selectHalls.IndexOf(h.PlanChannelHallName)] }
                     }, shareImage);
                 else
-                    DoublePlanHelper.Instance.SenPlanImageToQQun(setting, shareImage);
+                    DoublePlanHelper.Instance.SendPlanImageToQQun(setting, shareImage);
 
                 g.Dispose();
                 g = null;

@@ -45,7 +45,7 @@ namespace Norlanex.JiHua.Common
         /// <summary>
         /// 把文字发送到设置中的每个群；计划文字中的 &lt;br&gt; 换成换行。返回送达的群数
         /// </summary>
-        public int SenPlanTextToQQun(QQunGroupSetting setting, string text)
+        public int SendPlanTextToQQun(QQunGroupSetting setting, string text)
         {
             string plain = Regex.Replace(text ?? "", @"<br\s*/?>", "\r\n", RegexOptions.IgnoreCase);
             return SendToGroups(setting, "text", Encoding.UTF8.GetBytes(plain), "文字 " + plain.Length + " 字");
@@ -54,7 +54,7 @@ namespace Norlanex.JiHua.Common
         /// <summary>
         /// 把图片（PNG）发送到设置中的每个群。返回送达的群数
         /// </summary>
-        public int SenPlanImageToQQun(QQunGroupSetting setting, Bitmap img)
+        public int SendPlanImageToQQun(QQunGroupSetting setting, Bitmap img)
         {
             byte[] png;
             using (var stream = new MemoryStream())

@@ -255,7 +255,7 @@ namespace Norlanex.JiHua.Common
             int sent;
             if (setting.SendFormat == "T")
             {
-                sent = DoublePlanHelper.Instance.SenPlanTextToQQun(setting, string.Join("<br>", lines.ToArray()));
+                sent = DoublePlanHelper.Instance.SendPlanTextToQQun(setting, string.Join("<br>", lines.ToArray()));
             }
             else
             {
@@ -273,7 +273,7 @@ namespace Norlanex.JiHua.Common
                         g.Clear(Color.LightYellow);
                         TextRenderer.DrawText(g, text, this.Font, new Rectangle(10, 5, size.Width + 10, size.Height), SystemColors.ControlDarkDark, TextFormatFlags.WordBreak);
                     }
-                    sent = DoublePlanHelper.Instance.SenPlanImageToQQun(setting, image);
+                    sent = DoublePlanHelper.Instance.SendPlanImageToQQun(setting, image);
                 }
             }
             CommonHelper.ShowRemindMessage(sent > 0 ? "已发送到" + sent + "个QQ群" : "发送失败，请检查QQ是否已经启动！", 2000);

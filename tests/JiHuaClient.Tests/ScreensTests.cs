@@ -90,10 +90,10 @@ namespace JiHuaClient.Tests
                 setting.QQunInfoList.Add(new QQunInfo { QunName = "计划一群" });
                 setting.QQunInfoList.Add(new QQunInfo { QunName = "计划二群" });
 
-                Assert.Equal(2, DoublePlanHelper.Instance.SenPlanTextToQQun(setting, "重庆计划<br>第1期 大"));
+                Assert.Equal(2, DoublePlanHelper.Instance.SendPlanTextToQQun(setting, "重庆计划<br>第1期 大"));
                 using (var image = new Bitmap(40, 20))
                 {
-                    Assert.Equal(2, DoublePlanHelper.Instance.SenPlanImageToQQun(setting, image));
+                    Assert.Equal(2, DoublePlanHelper.Instance.SendPlanImageToQQun(setting, image));
                 }
 
                 foreach (var qun in setting.QQunInfoList)
@@ -117,7 +117,7 @@ namespace JiHuaClient.Tests
             var setting = new QQunGroupSetting { RecordDirectory = Path.Combine(folder, "record") };
             setting.QQunInfoList.Add(new QQunInfo { QunName = "计划一群" });
 
-            Assert.Equal(0, DoublePlanHelper.Instance.SenPlanTextToQQun(setting, "计划"));
+            Assert.Equal(0, DoublePlanHelper.Instance.SendPlanTextToQQun(setting, "计划"));
             Assert.Contains("失败", File.ReadAllText(Path.Combine(setting.RecordDirectory, DoublePlanHelper.RecordFileName)));
         }
 
