@@ -54,7 +54,7 @@ namespace Norlanex.JiHua.Common
             lbOpenFailCountTitle.Visible = e.NewType == 2;
             txtOpenAfterFailCount.Visible = e.NewType == 2;
             lbOpenFailCountWei.Visible = e.NewType == 2;
-            UcPlan.checkCoditionInfo();
+            UcPlan.checkConditionInfo();
         }
 
         /// <summary>
@@ -67,7 +67,7 @@ namespace Norlanex.JiHua.Common
             if (int.TryParse(txtOpenAfterFailCount.Text.Trim(), out count))
             {
                 UcPlan.Current.OpenAfterFailCount = count;
-                UcPlan.checkCoditionInfo();
+                UcPlan.checkConditionInfo();
             }
         }
 
@@ -76,13 +76,13 @@ namespace Norlanex.JiHua.Common
             // The flag is stored as one of two strings, not a bool. Init compares against a string
             // to restore the check state.
             UcPlan.Current.IsPauseAfterFail = chkIsPauseAfterFail.Checked ? StringTable.eF0YZf0gO(18394) : StringTable.eF0YZf0gO(18388);
-            UcPlan.checkCoditionInfo();
+            UcPlan.checkConditionInfo();
         }
 
         private void chkIsPauseNotInCycle_CheckedChanged(object sender, EventArgs e)
         {
             UcPlan.Current.IsPauseNotInCycle = chkIsPauseNotInCycle.Checked ? StringTable.eF0YZf0gO(18406) : StringTable.eF0YZf0gO(18400);
-            UcPlan.checkCoditionInfo();
+            UcPlan.checkConditionInfo();
         }
     }
 }

@@ -53,7 +53,7 @@ namespace Norlanex.JiHua.Common
                 this.cmbPlayType.SelectedIndex = 0;
             }
             this.ucDoubleStrategy.Init(this);
-            checkCoditionInfo();
+            checkConditionInfo();
         }
 
         /// <summary>正在编辑的计划</summary>
@@ -98,7 +98,7 @@ namespace Norlanex.JiHua.Common
             this.chkNumbers.Items.AddRange(computer.GetChoseNumbers(Current.PlayType, Current.Position).ToArray());
             Current.FixedNumbers = "";
             isLoadingControls = false;
-            checkCoditionInfo();
+            checkConditionInfo();
         }
 
         private void chkNumbers_ItemCheck(object sender, ItemCheckEventArgs e)
@@ -117,7 +117,7 @@ namespace Norlanex.JiHua.Common
                 }
             }
             Current.FixedNumbers = string.Join(",", numbers.ToArray());
-            checkCoditionInfo();
+            checkConditionInfo();
         }
 
         private void cmbCycle_SelectedIndexChanged(object sender, EventArgs e)
@@ -127,7 +127,7 @@ namespace Norlanex.JiHua.Common
                 return;
             }
             Current.PlanCycle = cycle.GetPlanCycle(this.cmbCycle.SelectedItem as string);
-            checkCoditionInfo();
+            checkConditionInfo();
         }
 
         private void txtMoney_TextChanged(object sender, EventArgs e)
@@ -141,13 +141,13 @@ namespace Norlanex.JiHua.Common
             Current.OneNoteMoney = double.TryParse(this.txtOneNoteMoney.Text.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out money) ? money : 0;
             Current.NoteCount = int.TryParse(this.txtNoteCount.Text.Trim(), out noteCount) ? noteCount : 0;
             Current.PeiLv = double.TryParse(this.txtPeiLv.Text.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out peiLv) ? peiLv : 0;
-            checkCoditionInfo();
+            checkConditionInfo();
         }
 
         /// <summary>
         /// 检查正在编辑的计划：完整时把它作为 OldPlan 并重新计算表格；不完整时显示原因，表格保持上一次的计划
         /// </summary>
-        public void checkCoditionInfo()
+        public void checkConditionInfo()
         {
             string info = DoublePlanRows.CheckPlan(Current);
             this.lbCheckInfo.Text = info;
