@@ -245,7 +245,7 @@ namespace Norlanex.JiHua.Common
                 CommonHelper.ShowRemindMessage("请先设置双盘跟单的计划！", 2000);
                 return;
             }
-            QQunGroupSetting setting = new QQunGroupSettingDal().SingleOrDefaultByName(StringEncry.MD5Encry("QQunGroupSetting"), JiHuaApp.Cache.ProductCode, JiHuaApp.Cache.UserID);
+            QQunGroupSetting setting = new QQunGroupSettingDal().SingleOrDefaultByName(StringEncry.MD5Encry(FormQQunSetting.SettingName), JiHuaApp.Cache.ProductCode, JiHuaApp.Cache.UserID);
             if (setting == null || setting.QQunInfoList == null || setting.QQunInfoList.Count == 0)
             {
                 CommonHelper.ShowRemindMessage("请先在QQ设置中添加QQ群！", 2000);
