@@ -238,7 +238,7 @@ namespace Norlanex.JiHua.Common
             this.data = new System.ComponentModel.BindingList<RowLotteryHistoryData>();
             InitializeComponent();
             this.Icon = Norlanex.Suit.Utilities.MessageBoxHelper.Provider.Icon;
-            this.Load += UCLotteryHistoryData_Load;
+            this.Load += FormLotteryHistoryData_Load;
             // Two colour stops form a mirrored gradient, darker to lighter and back, for normal
             // rows.
             dtGrid.NormalCellBackBrushMap = new LinearGradientBrushMap("", 2, null);//设置背景画刷为线性填充
@@ -364,7 +364,7 @@ namespace Norlanex.JiHua.Common
             }
         }
 
-        private void UCLotteryHistoryData_Load(object sender, EventArgs e)
+        private void FormLotteryHistoryData_Load(object sender, EventArgs e)
         {
             UpdateHistoryData();//更新历史数据
         }
@@ -382,7 +382,7 @@ namespace Norlanex.JiHua.Common
                     // Refreshes can arrive from non-UI threads, so the rebuild is marshalled onto
                     // the UI thread before the grid is touched.
                     if (this.InvokeRequired)
-                        this.Invoke(new GJAction(fi));
+                        this.Invoke(new GJAction(SetDataSource));
                     else
                     {
                         SetDataSource();
@@ -467,10 +467,5 @@ namespace Norlanex.JiHua.Common
             }
         }
         #endregion
-
-        private void fi()
-        {
-            SetDataSource();
-        }
     }
 }
