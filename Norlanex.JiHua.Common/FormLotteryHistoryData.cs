@@ -442,11 +442,11 @@ namespace Norlanex.JiHua.Common
                                 // The last-two and last-three checks index from the end, so this
                                 // branch needs at least three numbers. Fewer numbers throw, which
                                 // ends the whole refresh.
-                                int i = item.StageOpenValueList.Count;
+                                int count = item.StageOpenValueList.Count;
                                 //前二形态
                                 if (item.StageOpenValueList[0] == item.StageOpenValueList[1])
                                     row.QianErXingTai = "${0}41对子";
-                                if (item.StageOpenValueList[i - 1] == item.StageOpenValueList[i - 2])
+                                if (item.StageOpenValueList[count - 1] == item.StageOpenValueList[count - 2])
                                     row.HouErXingTai = "${0}41对子";
 
                                 //前三形态
@@ -455,9 +455,9 @@ namespace Norlanex.JiHua.Common
                            || (item.StageOpenValueList[1] != item.StageOpenValueList[0] && item.StageOpenValueList[1] == item.StageOpenValueList[2]))
                                     row.QianSanXingTai = "${0}41对子";
                                 // Same exactly-two rule for the last three numbers.
-                                if ((item.StageOpenValueList[i - 1] == item.StageOpenValueList[i - 2] && item.StageOpenValueList[i - 1] != item.StageOpenValueList[i - 3])
-                                || (item.StageOpenValueList[i - 1] != item.StageOpenValueList[i - 2] && item.StageOpenValueList[i - 1] == item.StageOpenValueList[i - 3])
-                                || (item.StageOpenValueList[i - 2] != item.StageOpenValueList[i - 1] && item.StageOpenValueList[i - 2] == item.StageOpenValueList[i - 3]))
+                                if ((item.StageOpenValueList[count - 1] == item.StageOpenValueList[count - 2] && item.StageOpenValueList[count - 1] != item.StageOpenValueList[count - 3])
+                                || (item.StageOpenValueList[count - 1] != item.StageOpenValueList[count - 2] && item.StageOpenValueList[count - 1] == item.StageOpenValueList[count - 3])
+                                || (item.StageOpenValueList[count - 2] != item.StageOpenValueList[count - 1] && item.StageOpenValueList[count - 2] == item.StageOpenValueList[count - 3]))
                                     row.HouSanXingTai = "${0}41对子";
                             }
                             break;
