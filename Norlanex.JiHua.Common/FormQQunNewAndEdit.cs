@@ -71,11 +71,11 @@ namespace Norlanex.JiHua.Common
                     CommonHelper.ShowRemindMessage(Language.StrQunNameChangeIsNull, 3000);
                     return ;
                 }
-                foreach (QQunInfo info2 in this.Setting.QQunInfoList)
+                foreach (QQunInfo other in this.Setting.QQunInfoList)
                 {
                     // The reference check skips the entry being renamed, so it is never counted as
                     // its own duplicate. Names are compared after trimming and are case-sensitive.
-                    if((info2 != this.QunInfo) && (info2.QunName == this.txtQunName.Text.Trim()))
+                    if((other != this.QunInfo) && (other.QunName == this.txtQunName.Text.Trim()))
                     {
                         CommonHelper.ShowRemindMessage(Language.StrQunNameLoopEdit, 3000);
                         return ;
@@ -88,20 +88,20 @@ namespace Norlanex.JiHua.Common
             }
             else
             {
-                foreach (QQunInfo info2 in this.Setting.QQunInfoList)
+                foreach (QQunInfo other in this.Setting.QQunInfoList)
                 {
                     // In add mode QunInfo is still null unless a caller set it, so this reference
                     // check excludes nothing and any equal stored name is rejected.
-                    if ((info2 != this.QunInfo) && (info2.QunName == this.txtQunName.Text.Trim()))
+                    if ((other != this.QunInfo) && (other.QunName == this.txtQunName.Text.Trim()))
                     {
                         CommonHelper.ShowRemindMessage(Language.StrQunNameLoop, 3000);
                         return;
                     }
                 }
-                QQunInfo info3 = new QQunInfo();
-                info3.QQGroupName = this.Setting.QQGroupName;
-                info3.QunName = this.txtQunName.Text.Trim();
-                this.QunInfo = info3;
+                QQunInfo newInfo = new QQunInfo();
+                newInfo.QQGroupName = this.Setting.QQGroupName;
+                newInfo.QunName = this.txtQunName.Text.Trim();
+                this.QunInfo = newInfo;
                 // The new entry is appended before OK is returned, so the caller finds it in both
                 // Setting.QQunInfoList and QunInfo.
                 this.Setting.QQunInfoList.Add(this.QunInfo);
