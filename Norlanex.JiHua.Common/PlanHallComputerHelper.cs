@@ -35,9 +35,9 @@ namespace Norlanex.JiHua.Common
                 {
                     #region 只要有1个自动计划满足，他就add
                     bool istagAdd = false;
-                    foreach (PlanChannelHallRef PlanChannelName in hall.PlanRefs)
+                    foreach (PlanChannelHallRef planRef in hall.PlanRefs)
                     {
-                        if (PlanChannelName.IsCheck == "Y")//只要有一个自动计划满足，就进行加入
+                        if (planRef.IsCheck == "Y")//只要有一个自动计划满足，就进行加入
                         { istagAdd = true; break; }
                     }
                     if (istagAdd)
@@ -233,10 +233,10 @@ namespace Norlanex.JiHua.Common
         /// This returns the 1-based position of the stage in HistoryStages, so a match at index 0
         /// gives 1. Without a match, the given count is returned unchanged.
         /// </summary>
-        private static int getlastStageCount(string LastBeginStageNumber,int lastStageCount) {
+        private static int getlastStageCount(string lastBeginStageNumber,int lastStageCount) {
             int count = JiHuaApp.Cache.HistoryStages.Count;
             for (int i = 0; i < count; i++) {
-                if (JiHuaApp.Cache.HistoryStages[i].FullStageNumber.ToString() == LastBeginStageNumber) {
+                if (JiHuaApp.Cache.HistoryStages[i].FullStageNumber.ToString() == lastBeginStageNumber) {
                     return i + 1;
                 }
             }
