@@ -81,28 +81,28 @@ namespace Norlanex.JiHua.Common
                 // start. If the history is shorter, an empty list is sent.
                 if (plancfgvals.Count == 0 && JiHuaApp.Cache.HistoryStages.Count >= olastStageCount) {
                     jobj["isclear"] = true;
-                    int begingagenum = JiHuaApp.Cache.HistoryStages[olastStageCount - 1].FullStageNumber;
+                    int beginStageNumber = JiHuaApp.Cache.HistoryStages[olastStageCount - 1].FullStageNumber;
                     foreach (PlanChannelHallRef refs in hall.PlanRefs) {
-                        plancfgvals.Add(refs.RefID, begingagenum);
+                        plancfgvals.Add(refs.RefID, beginStageNumber);
                     }
                 }
                 jobj["productcode"] = JiHuaApp.Cache.ProductCode;
                 jobj["lotterycode"] = JiHuaApp.Cache.LotteryCode;
                 jobj["planchannelhallid"] = hall.PlanChannelHallID;
                 jobj["version"] = JiHuaApp.Cache.Version;
-                string param3 = "";
+                string beginStages = "";
                 foreach (int refid in plancfgvals.Keys)
                 {
-                    if (string.IsNullOrEmpty(param3))
-                        param3 = refid.ToString() + "-" + plancfgvals[refid].ToString();
+                    if (string.IsNullOrEmpty(beginStages))
+                        beginStages = refid.ToString() + "-" + plancfgvals[refid].ToString();
                     else
-                        param3 = param3 + "|" + refid.ToString() + "-" + plancfgvals[refid].ToString();
+                        beginStages = beginStages + "|" + refid.ToString() + "-" + plancfgvals[refid].ToString();
                 }
-                jobj["beginstages"] = param3;
+                jobj["beginstages"] = beginStages;
                 JiHuaHttpRequestResultEventArgs result = ClientService.Proxy.CustomService<string>("getplanbeginstages", jobj.ToString(), null, null, false);
                 jobj = Norlanex.Suit.Utilities.Helpers.JsonHelper.GetJObject(result.KeyValues["CustomResult"]);
-                param3 = Norlanex.Suit.Utilities.Helpers.JsonHelper.GetValue<string>(jobj, "values", null);
-                Dictionary<int, int> servervalues = getClientBeginStageValues(param3);
+                beginStages = Norlanex.Suit.Utilities.Helpers.JsonHelper.GetValue<string>(jobj, "values", null);
+                Dictionary<int, int> servervalues = getClientBeginStageValues(beginStages);
                 // Local storage takes the server values when they differ, or when it had nothing
                 // before.
                 if (needUpdateBeginStage(plancfgvals, servervalues) || needUpdateClientvalues) {
@@ -288,11 +288,11 @@ namespace Norlanex.JiHua.Common
             //进行计划计算
             PlanComputeResult result = computer.Compute(hallRef.Expression, lastStageCount);
 
-            string ResultNumber = result.OpeningStageNumber;
+            string openingStageNumber = result.OpeningStageNumber;
 
             result.PlanName = hallRef.PlanChannelName;
 
-            PlanResultCollection nresult = new PlanResultCollection();
+            PlanResultCollection keptItems = new PlanResultCollection();
             // Every plan after the first is set off by the hall's separator in both buffers.
             if (icount > 1)
             {
@@ -322,7 +322,7 @@ namespace Norlanex.JiHua.Common
 
                 if (hallRef.PlanComputeType != "实时统计")
                 {
-                    nresult.Add(result.Items[j]);
+                    keptItems.Add(result.Items[j]);
                     //1:把计划号，计划名，开奖偷偷，匹配偷偷，匹配期数 加到计划内容中
                     sbFullPlan.Append(string.Format("{0}-{1}", resultItem.BeginStageNumber, resultItem.EndStageNumber));
                     //match  code
@@ -334,7 +334,7 @@ namespace Norlanex.JiHua.Common
                     }
                     else
                     {
-                        matchdisplayresult = string.Format(" 开奖:{0}", ResultNumber, resultItem.MatchSerialNumber);
+                        matchdisplayresult = string.Format(" 开奖:{0}", openingStageNumber, resultItem.MatchSerialNumber);
                         sbJustPlanResult.Append(string.Format("{0}-{1}", resultItem.BeginStageNumber, resultItem.EndStageNumber));
                         //match  code
                         sbJustPlanResult.Append(hallRef.PlanChannelName);
@@ -353,7 +353,7 @@ namespace Norlanex.JiHua.Common
                 if (!resultItem.IsOpened)
                 {
                     if (hallRef.PlanComputeType == "实时统计")
-                        nresult.Add(result.Items[j]);
+                        keptItems.Add(result.Items[j]);
 
 
                     if (hallRef.ShowNoteResult == "1")
@@ -384,23 +384,23 @@ namespace Norlanex.JiHua.Common
                         else
                         {
                             StringBuilder attachBuffer = new StringBuilder();
-                            int icountNew = 10;
-                            // This sets how many note codes go on one line. Every icountNew codes
+                            int codesPerLine = 10;
+                            // This sets how many note codes go on one line. Every codesPerLine codes
                             // start a new line in the plan text and a ';' group in AttachData,
                             // with 10 as the default.
                             switch (args.PlanPlayType)
                             {
                                 case "时时彩":
-                                    icountNew = 20;
+                                    codesPerLine = 20;
                                     break;
                                 case "三分彩":
-                                    icountNew = 15;
+                                    codesPerLine = 15;
                                     break;
                                 case "百分彩":
-                                    icountNew = 12;
+                                    codesPerLine = 12;
                                     break;
                                 case "五分彩":
-                                    icountNew = 10;
+                                    codesPerLine = 10;
                                     break;
                                 default:
                                     break;
@@ -408,7 +408,7 @@ namespace Norlanex.JiHua.Common
                             for (int ik = 0; ik < count; ik++)
                             {
                                 string codes = touzhuList[ik];
-                                if (ik != 0 && ik % icountNew == 0) { sbFullPlan.Append("\n"); attachBuffer.Append(";"); }
+                                if (ik != 0 && ik % codesPerLine == 0) { sbFullPlan.Append("\n"); attachBuffer.Append(";"); }
 
                                 sbFullPlan.Append(codes);
                                 sbFullPlan.Append("-");
@@ -423,7 +423,7 @@ namespace Norlanex.JiHua.Common
             // Items is replaced by the filtered list. Ordinary plans keep every shown item. "实时统计"
             // plans keep only the unopened ones. Callers and the return index below see this
             // reduced list.
-            result.Items = nresult;
+            result.Items = keptItems;
             resultList.Add(result);
             // With no item kept the plan's stored begin stage stays.
             if (result.Items.Count == 0)
