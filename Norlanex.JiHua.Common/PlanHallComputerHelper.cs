@@ -153,12 +153,12 @@ namespace Norlanex.JiHua.Common
         /// <param name="hall">要计算的大厅</param>
         /// <param name="needComputes">要计算的计划列表</param>
         /// <param name="sbFullPlan">转换成要发布的计划内容的buffer</param>
-        /// <param name="sbJustOnlyReslut">计划的结果 QQ群计划发布时</param>
+        /// <param name="sbJustOnlyResult">计划的结果 QQ群计划发布时</param>
         /// <param name="isAuto">是否是自动计算计划</param>
         /// <param name="isHistoryDataRemove">是否是计算历史数据的计划</param>
         /// <param name="lastStageCount">最后几期计划开始计算</param>
         /// <returns>计划计算结果列表</returns>
-       public static List<PlanComputeResult> ComputePlan(PlanChannelHall hall, List<PlanChannelHallRef> needComputes, StringBuilder sbFullPlan, StringBuilder sbJustOnlyReslut, int lastStageCount, bool isAuto = false, bool isHistoryDataRemove = false)
+       public static List<PlanComputeResult> ComputePlan(PlanChannelHall hall, List<PlanChannelHallRef> needComputes, StringBuilder sbFullPlan, StringBuilder sbJustOnlyResult, int lastStageCount, bool isAuto = false, bool isHistoryDataRemove = false)
         {
             List<PlanComputeResult> resultList = new List<PlanComputeResult>();
 
@@ -189,8 +189,8 @@ namespace Norlanex.JiHua.Common
                     lastStageCount = lastStageCountfirst;
                 }
             }
-            if (sbJustOnlyReslut == null)
-                sbJustOnlyReslut = new StringBuilder();
+            if (sbJustOnlyResult == null)
+                sbJustOnlyResult = new StringBuilder();
             int icount = 0;
 
             Dictionary<int, int> valuesdict = new Dictionary<int, int>();
@@ -201,7 +201,7 @@ namespace Norlanex.JiHua.Common
                 icount++;
                 // After a successful sync, each plan starts from its own stored stage. Otherwise
                 // every plan uses the shared lastStageCount.
-                int resultBeginStageNumber = ComputeCheckPlan(hall, resultList, sbFullPlan, sbJustOnlyReslut, icount, item, hasUpdateCfgVals?getlastStageCount(item.LastBeginStageNumber,lastStageCount):lastStageCount, isHistoryDataRemove);
+                int resultBeginStageNumber = ComputeCheckPlan(hall, resultList, sbFullPlan, sbJustOnlyResult, icount, item, hasUpdateCfgVals?getlastStageCount(item.LastBeginStageNumber,lastStageCount):lastStageCount, isHistoryDataRemove);
                 valuesdict.Add(item.RefID, resultBeginStageNumber);
                 if (!needUpdateCfgVals) {
                     // Storage is rewritten only when some plan's new begin stage differs from its
