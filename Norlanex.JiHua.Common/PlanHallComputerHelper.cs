@@ -100,7 +100,7 @@ namespace Norlanex.JiHua.Common
                 }
                 jobj["beginstages"] = beginStages;
                 JiHuaHttpRequestResultEventArgs result = ClientService.Proxy.CustomService<string>("getplanbeginstages", jobj.ToString(), null, null, false);
-                jobj = Norlanex.Suit.Utilities.Helpers.JsonHelper.GetJObject(result.KeyValues["CustomResult"]);
+                jobj = Norlanex.Suit.Utilities.Helpers.JsonHelper.GetJObject(result.KeyValues[ClientService.ServiceWire.ResultKey]);
                 beginStages = Norlanex.Suit.Utilities.Helpers.JsonHelper.GetValue<string>(jobj, "values", null);
                 Dictionary<int, int> servervalues = getClientBeginStageValues(beginStages);
                 // Local storage takes the server values when they differ, or when it had nothing
