@@ -73,7 +73,7 @@ namespace Norlanex.JiHua.Common
             "冠军", "亚军", "季军", "第4名", "第5名", "第6名", "第7名", "第8名", "第9名", "第10名",
         };
 
-        private static readonly string[] rankNames2 = { "第一名", "第二名", "第三名", "第四名" };
+        private static readonly string[] dingWeiRankNames = { "第一名", "第二名", "第三名", "第四名" };
 
         /// <summary>位置在开奖号码中的下标；"冠亚和" 为 -2；不认识的位置为 -1</summary>
         public static int PositionIndex(string position)
@@ -89,7 +89,7 @@ namespace Norlanex.JiHua.Common
             }
             if (index < 0)
             {
-                index = Array.IndexOf(rankNames2, position);
+                index = Array.IndexOf(dingWeiRankNames, position);
             }
             return index;
         }
