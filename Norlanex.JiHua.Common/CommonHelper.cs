@@ -131,7 +131,7 @@ namespace Norlanex.JiHua.Common
             {
                 pendingTimers.Add(timer);
             }
-            timer.Change(delay, TimeSpan.FromMilliseconds(-1));
+            timer.Change(delay, Timeout.InfiniteTimeSpan);
         }
 
         /// <summary>
