@@ -263,7 +263,7 @@ namespace Norlanex.JiHua.Common
         {
             // Ten-position games swap the four shape columns for the sum and five comparison
             // columns.
-            if (JiHuaApp.Cache.LotteryCode == "SSC" || JiHuaApp.Cache.LotteryCode == "SSCHK")
+            if (JiHuaApp.Cache.LotteryCode == LotteryInfo.ShortNameCode.BJPK10 || JiHuaApp.Cache.LotteryCode == LotteryInfo.ShortNameCode.Lunar)
             {
                 this.colFullStageNumber.Width = 70;
                 this.colStageOpenFullValue.Width = 200;
@@ -350,7 +350,7 @@ namespace Norlanex.JiHua.Common
         private void dtGrid_CellContentPaint(object sender, DataGridViewCellPaintingEventArgs e)
         {
             // Ten-position games keep default painting for their added sum and comparison columns.
-            if (JiHuaApp.Cache.LotteryCode == "SSC" || JiHuaApp.Cache.LotteryCode == "SSCHK")
+            if (JiHuaApp.Cache.LotteryCode == LotteryInfo.ShortNameCode.BJPK10 || JiHuaApp.Cache.LotteryCode == LotteryInfo.ShortNameCode.Lunar)
             {
                 return; // 不处理时时彩
             }
@@ -418,8 +418,8 @@ namespace Norlanex.JiHua.Common
 
                     switch (JiHuaApp.Cache.LotteryCode)
                     {
-                        case "SSC":
-                        case "SSCHK":
+                        case LotteryInfo.ShortNameCode.BJPK10:
+                        case LotteryInfo.ShortNameCode.Lunar:
                             {
                                 // Sum of the first two numbers, with two labels chosen by fixed
                                 // thresholds. For example, 7 and 5 give 12, which is above 11, so
