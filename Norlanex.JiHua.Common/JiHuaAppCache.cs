@@ -222,11 +222,11 @@ namespace Norlanex.JiHua.Common
         {
             switch (UserType)
             {
-                case "User":
+                case EnumUserType.Host:
                     return HasDlUser ? "大厅" : "个人";
-                case "Download":
+                case EnumUserType.Guest:
                     return "试玩";
-                case "DzUser":
+                case EnumUserType.Agent:
                     return "代理";
                 default:
                     return HasDlUser ? "" : UserType;
