@@ -222,11 +222,11 @@ namespace Norlanex.JiHua.Common
         {
             switch (UserType)
             {
-                case EnumUserType.Host:
+                case "User":
                     return HasDlUser ? "大厅" : "个人";
-                case EnumUserType.Guest:
+                case "Download":
                     return "试玩";
-                case EnumUserType.Agent:
+                case "DzUser":
                     return "代理";
                 default:
                     return HasDlUser ? "" : UserType;
