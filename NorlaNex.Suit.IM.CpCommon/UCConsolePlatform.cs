@@ -237,7 +237,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             if (JiHuaApp.Cache.UserType != "System" && JiHuaApp.Cache.UserType != "Owner")
                 return;
 
-            QQunGroupSetting setting = new QQunGroupSettingDal().SingleOrDefaultByName(StringEncry.MD5Encry("QQunGroupSetting"), JiHuaApp.Cache.ProductCode, JiHuaApp.Cache.UserID);
+            QQunGroupSetting setting = new QQunGroupSettingDal().SingleOrDefaultByName(StringEncry.MD5Encry(FormQQunSetting.SettingName), JiHuaApp.Cache.ProductCode, JiHuaApp.Cache.UserID);
             if (setting == null || setting.QQunInfoList == null || setting.QQunInfoList.Count == 0 || String.IsNullOrEmpty(setting.SendPlanList))
             {
                 // When settings are missing, only a manual call opens the settings form. Calls
