@@ -71,7 +71,7 @@ namespace NorlaNex.Suit.IM.CpCommon
 
             if (IM.App.Room != null && IM.App.Room.CreateUserID > 0)
             {
-                var temp0 = JiHuaBusiness.Cache.GetVersionInfoFromCache(IM.App.Room.CreateUserID, "ChannelHalls", true);
+                var versionInfo = JiHuaBusiness.Cache.GetVersionInfoFromCache(IM.App.Room.CreateUserID, "ChannelHalls", true);
 
                 ClientService.Proxy.GetRoomPlanHallsRequestCompleted += Proxy_GetPlanHallsRequestCompleted;
                 // Set before the hall request is started, and only when one is. It is cleared in
@@ -79,7 +79,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                 // tab only shows a reminder.
                 isLoading = true;
                 // Sends the cached "ChannelHalls" version, or "0" when no version is cached.
-                ClientService.Proxy.GetRoomPlanHallsAsync(this.objState, temp0 == null ? "0" : temp0.VersionValue, false);
+                ClientService.Proxy.GetRoomPlanHallsAsync(this.objState, versionInfo == null ? "0" : versionInfo.VersionValue, false);
             }
 
             UpdateHistoryData();
@@ -326,10 +326,10 @@ namespace NorlaNex.Suit.IM.CpCommon
                 {
 
                     //检查方案大厅是否已经被创建者移除了
-                    var Controlitem = tabPage.Controls[0] as UCPlanHallItem;
-                    if (halls.ContainsKey(Controlitem.PlanChannelHallID))
+                    var hallItem = tabPage.Controls[0] as UCPlanHallItem;
+                    if (halls.ContainsKey(hallItem.PlanChannelHallID))
                     {
-                        Controlitem.Init(halls[Controlitem.PlanChannelHallID]);
+                        hallItem.Init(halls[hallItem.PlanChannelHallID]);
                     }
                     else
                     {                        
@@ -339,7 +339,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                         if (sb.Length != 0)
                             sb.Append("、");
 
-                        sb.Append(Controlitem.PlanChannelHallName).Append("(").Append(Controlitem.PlanChannelHallID).Append(")");
+                        sb.Append(hallItem.PlanChannelHallName).Append("(").Append(hallItem.PlanChannelHallID).Append(")");
                         this.tabControl.TabPages.Remove(tabPage);
                         // The removal shifts the next tab down into index i, so the index is
                         // stepped back to avoid skipping it.
@@ -377,14 +377,14 @@ namespace NorlaNex.Suit.IM.CpCommon
 
                 if (halls.ContainsKey(item.PlanChannelHallID))
                 {
-                    PlanChannelHall temp0 = halls[item.PlanChannelHallID];
+                    PlanChannelHall hall = halls[item.PlanChannelHallID];
                     var text = string.Format("{0}({1})",
-                    temp0.PlanChannelHallName, temp0.PlanChannelHallID);
+                    hall.PlanChannelHallName, hall.PlanChannelHallID);
                     if (node.Text != text)
                     {
                         node.Text = text;
                     }
-                    node.Tag = temp0;
+                    node.Tag = hall;
                     // Removing the matched hall from the dictionary leaves only halls with no node
                     // yet, so the loop after the UpdateNode calls adds just those. This consumes
                     // the dictionary, which is why it is rebuilt before the open tabs are checked.
@@ -510,11 +510,10 @@ namespace NorlaNex.Suit.IM.CpCommon
                     CommonHelper.ShowRemindMessage(string.Format("你最多只能同时打开{0}个方案大厅页面", JiHuaApp.Cache.MaxOpenTabPageCount), 2000);
                     return;
                 }
-                UCPlanHallItem item0 = null;
-                item0 = new UCPlanHallItem();
-                item0.Dock = DockStyle.Fill;
+                UCPlanHallItem hallItem = new UCPlanHallItem();
+                hallItem.Dock = DockStyle.Fill;
                 TabPageEx tabPage = new TabPageEx();
-                tabPage.Controls.Add(item0);
+                tabPage.Controls.Add(hallItem);
 
                 tabPage.ToolTipText = CurrentHall.PlanChannelHallName;
                 tabPage.Text = CurrentHall.PlanChannelHallName;
@@ -527,7 +526,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                 
                 // The tab is already in TabPages, so the LoadRecord call below includes this
                 // hall's id.
-                item0.Init(CurrentHall);
+                hallItem.Init(CurrentHall);
                 
                 LoadRecord();
 
@@ -591,7 +590,7 @@ namespace NorlaNex.Suit.IM.CpCommon
         {
             if (records.Count > 0)
             {
-                Dictionary<String, UCPlanHallItem> fierhallids = new Dictionary<String, UCPlanHallItem>(); 
+                Dictionary<String, UCPlanHallItem> requestedHallItems = new Dictionary<String, UCPlanHallItem>(); 
                 UCPlanHallItem uc = null;
                 foreach (TabPage item in this.tabControl.TabPages)
                 {
@@ -603,26 +602,26 @@ namespace NorlaNex.Suit.IM.CpCommon
                         // open the same hall twice, so each key is added once.
                         if (hallids.Contains(uc.PlanChannelHallID.ToString()))
                         {
-                            fierhallids.Add(uc.PlanChannelHallID.ToString(), uc);
+                            requestedHallItems.Add(uc.PlanChannelHallID.ToString(), uc);
                         }
                     }
                 }
                 
-                List<PlanChannelHallRecord> temp0;
-                foreach (string hallid in fierhallids.Keys)
+                List<PlanChannelHallRecord> hallRecords;
+                foreach (string hallid in requestedHallItems.Keys)
                 {
-                    temp0 = new List<PlanChannelHallRecord>();
+                    hallRecords = new List<PlanChannelHallRecord>();
                     foreach (var item in records)
                     {
                         if (item.PlanChannelHallID.ToString() == hallid)
                         {
-                            temp0.Add(item);
+                            hallRecords.Add(item);
                         }
                     }
                     
                     // A hall with no records in this reply keeps the records it already shows.
-                    if(temp0.Count > 0)
-                        fierhallids[hallid].SetNewRecords(temp0, false);
+                    if(hallRecords.Count > 0)
+                        requestedHallItems[hallid].SetNewRecords(hallRecords, false);
                 }
 
             }
