@@ -41,7 +41,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             data = new BindingList<PlanComputeStage>();
             SetStyles();
             this.SetStyle(ControlStyles.UserPaint | ControlStyles.ResizeRedraw | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
-            treeViewHallList.NodeMouseClick += new TreeNodeMouseClickEventHandler(treeViewNormList_NodeMouseClick);
+            treeViewHallList.NodeMouseClick += new TreeNodeMouseClickEventHandler(treeViewHallList_NodeMouseClick);
             this.Load += new EventHandler(UCPlanHall_Load);
         }
         /// <summary>
@@ -360,7 +360,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             {
                 // Simulates a left click, which selects the hall's tab if it is already open or
                 // opens a new one.
-                treeViewNormList_NodeMouseClick(treeViewHallList, new TreeNodeMouseClickEventArgs(selectNode,
+                treeViewHallList_NodeMouseClick(treeViewHallList, new TreeNodeMouseClickEventArgs(selectNode,
                 MouseButtons.Left, 1, 0, 0));
             }
 
@@ -486,7 +486,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             return openhallids;
         }
 
-        private void treeViewNormList_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
+        private void treeViewHallList_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
         {
             if (e.Node.Tag is PlanChannelHall)
             {

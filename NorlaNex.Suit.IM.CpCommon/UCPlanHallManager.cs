@@ -515,7 +515,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                     selectedNode = selectedNode == null ? treeViewHallList.Nodes[0] : selectedNode;
                     // The click is simulated so the selected hall's tab opens or comes to the
                     // front. If the previous hall is gone, the first node is used.
-                    treeViewNormList_NodeMouseClick(treeViewHallList, new TreeNodeMouseClickEventArgs(selectedNode, MouseButtons.Left, 1, 0, 0));
+                    treeViewHallList_NodeMouseClick(treeViewHallList, new TreeNodeMouseClickEventArgs(selectedNode, MouseButtons.Left, 1, 0, 0));
                     treeViewHallList.SelectedNode = selectedNode;
                 }
                 else
@@ -688,7 +688,7 @@ namespace NorlaNex.Suit.IM.CpCommon
 
             this.DoubleBuffered = true;
 
-            treeViewHallList.NodeMouseClick += new TreeNodeMouseClickEventHandler(this.treeViewNormList_NodeMouseClick);
+            treeViewHallList.NodeMouseClick += new TreeNodeMouseClickEventHandler(this.treeViewHallList_NodeMouseClick);
         }
 
         /// <summary>
@@ -714,7 +714,7 @@ namespace NorlaNex.Suit.IM.CpCommon
         /// <summary>
         /// 左侧树状菜单点击事件
         /// </summary>
-        private void treeViewNormList_NodeMouseClick(object sender, System.Windows.Forms.TreeNodeMouseClickEventArgs e)
+        private void treeViewHallList_NodeMouseClick(object sender, System.Windows.Forms.TreeNodeMouseClickEventArgs e)
         {
             if (e.Node.Tag is PlanChannelHall)
             {

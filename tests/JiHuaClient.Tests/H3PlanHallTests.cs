@@ -237,7 +237,7 @@ namespace JiHuaClient.Tests
             Assert.Equal(new[] { "早盘厅", "晚盘厅" }, tree.Nodes.Cast<TreeNode>().Select(n => ((PlanChannelHall)n.Tag).PlanChannelHallName));
 
             var second = (PlanChannelHall)tree.Nodes[1].Tag;
-            Call(view, "treeViewNormList_NodeMouseClick", tree, new TreeNodeMouseClickEventArgs(tree.Nodes[1], MouseButtons.Left, 1, 0, 0));
+            Call(view, "treeViewHallList_NodeMouseClick", tree, new TreeNodeMouseClickEventArgs(tree.Nodes[1], MouseButtons.Left, 1, 0, 0));
             WhenDialog<FormHallRename>(d => true, d =>
             {
                 Find<TextBox>(d, "txtName").Text = "夜盘厅";
@@ -361,13 +361,13 @@ namespace JiHuaClient.Tests
             PumpUntil(() => tree.Nodes.Count == 2, "both halls listed");
             var tabs = Find<TabControl>(view, "tabControl");
             JiHuaApp.Cache.MaxOpenTabPageCount = 1;
-            Call(view, "treeViewNormList_NodeMouseClick", tree, new TreeNodeMouseClickEventArgs(tree.Nodes[1], MouseButtons.Left, 1, 0, 0));
+            Call(view, "treeViewHallList_NodeMouseClick", tree, new TreeNodeMouseClickEventArgs(tree.Nodes[1], MouseButtons.Left, 1, 0, 0));
             Assert.Equal(1, tabs.TabCount);
             JiHuaApp.Cache.MaxOpenTabPageCount = 2;
-            Call(view, "treeViewNormList_NodeMouseClick", tree, new TreeNodeMouseClickEventArgs(tree.Nodes[1], MouseButtons.Left, 1, 0, 0));
+            Call(view, "treeViewHallList_NodeMouseClick", tree, new TreeNodeMouseClickEventArgs(tree.Nodes[1], MouseButtons.Left, 1, 0, 0));
             Assert.Equal(2, tabs.TabCount);
             // clicking an open hall selects its tab, at the limit too
-            Call(view, "treeViewNormList_NodeMouseClick", tree, new TreeNodeMouseClickEventArgs(tree.Nodes[0], MouseButtons.Left, 1, 0, 0));
+            Call(view, "treeViewHallList_NodeMouseClick", tree, new TreeNodeMouseClickEventArgs(tree.Nodes[0], MouseButtons.Left, 1, 0, 0));
             Assert.Equal(2, tabs.TabCount);
             Assert.Equal("甲厅", Editor(view).CurrentHall.PlanChannelHallName);
 
@@ -628,10 +628,10 @@ namespace JiHuaClient.Tests
 
             // the tab limit, then the second hall
             var sysNode = tree.Nodes[0].Nodes[0];
-            Call(view, "treeViewNormList_NodeMouseClick", tree, new TreeNodeMouseClickEventArgs(sysNode, MouseButtons.Left, 1, 0, 0));
+            Call(view, "treeViewHallList_NodeMouseClick", tree, new TreeNodeMouseClickEventArgs(sysNode, MouseButtons.Left, 1, 0, 0));
             Assert.Equal(1, tabs.TabCount);
             JiHuaApp.Cache.MaxOpenTabPageCount = 5;
-            Call(view, "treeViewNormList_NodeMouseClick", tree, new TreeNodeMouseClickEventArgs(sysNode, MouseButtons.Left, 1, 0, 0));
+            Call(view, "treeViewHallList_NodeMouseClick", tree, new TreeNodeMouseClickEventArgs(sysNode, MouseButtons.Left, 1, 0, 0));
             var second = OpenHall(view);
             Assert.Equal(sysHall.PlanChannelHallID, second.PlanChannelHallID);
             PumpUntil(() => Find<RichTextBox>(second, "txtPlanResult").Text == "系统计划", "the system hall's record");
