@@ -221,7 +221,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                 {
                     // There is no cache file yet. This builds an empty cache item and resets the
                     // record list schema.
-                    ClearChaheItem();
+                    ClearCacheItem();
                 }
                 cacheItem.Name = "PlanChannelHallItem";
                 // Other modules are told the CreateTime of the first cached record, or
@@ -238,12 +238,12 @@ namespace NorlaNex.Suit.IM.CpCommon
             }
             catch
             {
-                ClearChaheItem();
+                ClearCacheItem();
                 Norlanex.Suit.Utilities.Helpers.FileHelper.DeleteFile(this.CacheDataFilePath); //清除
             }
         }
         //清理CacheItem
-        private void ClearChaheItem()
+        private void ClearCacheItem()
         {
             this.cacheItem = new DynamicItem();
             this.cacheItem.Name = "PlanChannelHallItem";
@@ -378,20 +378,20 @@ namespace NorlaNex.Suit.IM.CpCommon
                         this.list.DataItemPath = "PlanRecordList";
                         this.list.Clear();
                         List<int> recordIds = new List<int>();
-                        foreach (var record2 in this.Records)
+                        foreach (var record in this.Records)
                         {
                             var item = new DynamicItem(this.list.Properties);
                             item.Name = "row";
-                            item["RecordID"] = record2.RecordID;
+                            item["RecordID"] = record.RecordID;
                             // A duplicate RecordID still gets an item built, but only its first
                             // occurrence is added to the list.
-                            if (!recordIds.Contains(record2.RecordID))
+                            if (!recordIds.Contains(record.RecordID))
                             {
-                                recordIds.Add(record2.RecordID);
-                                item["RecordContent"] = record2.RecordContent;
-                                item["PlanChannelHallID"] = record2.PlanChannelHallID;
-                                item["CreateTime"] = record2.CreateTime;
-                                item["CreateUserID"] = record2.CreateUserID;
+                                recordIds.Add(record.RecordID);
+                                item["RecordContent"] = record.RecordContent;
+                                item["PlanChannelHallID"] = record.PlanChannelHallID;
+                                item["CreateTime"] = record.CreateTime;
+                                item["CreateUserID"] = record.CreateUserID;
                                 this.list.Add(item);
                             }
 
