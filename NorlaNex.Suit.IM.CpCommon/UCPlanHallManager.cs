@@ -381,8 +381,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             for (int i = 0; i < JiHuaApp.Cache.MyHalls.Count; i++)
             {
                 PlanChannelHall hall = JiHuaApp.Cache.MyHalls[i];
-                // Any value other than false passes, so an unset flag counts as enabled if the
-                // property is nullable. The strategy must match the caller's string exactly, such
+                // Any value other than "N" passes, so an unset flag counts as enabled. The strategy must match the caller's string exactly, such
                 // as "5" or "10".
                 if (hall.IsOpenAutoPublish != "N" && hall.PlanPublishStrategy == planPublishStrategy)//运行开启自动发布 并且满足发布策略的才可以发布
                 {
@@ -420,11 +419,11 @@ namespace NorlaNex.Suit.IM.CpCommon
             VersionInfo version = JiHuaBusiness.Cache.GetVersionInfoFromCache(IM.App.Room.CreateUserID, "MyHalls", true);
             object state = new object();
 
-            GJAction closeAciton = null;
+            GJAction closeAction = null;
             // The progress dialog is shown only when isQ is false.
             if (!isQ)
             {
-                closeAciton = CommonHelper.ShowProcessDialog("正在加载计划厅数据,请稍候...", false);
+                closeAction = CommonHelper.ShowProcessDialog("正在加载计划厅数据,请稍候...", false);
             }
             EventHandler<JiHuaHttpRequestResultEventArgs> handler = null;
             ClientService.Proxy.GetRoomPlanHallsRequestCompleted += (handler = (sender1, e1) =>
@@ -438,11 +437,11 @@ namespace NorlaNex.Suit.IM.CpCommon
                 // The handler unsubscribes on its first match, so it runs once and does not pile
                 // up across reloads.
                 ClientService.Proxy.GetRoomPlanHallsRequestCompleted -= handler; //取消加载事件
-                if (closeAciton != null)
+                if (closeAction != null)
                 {
                     // The dialog is closed before the result is checked, so it also closes on
                     // failure.
-                    CommonHelper.BeginInvoke(closeAciton);
+                    CommonHelper.BeginInvoke(closeAction);
                 }
                 if (CommonHelper.CheckHttpResult(e1, checkInfo: false))
                 {
@@ -564,8 +563,8 @@ namespace NorlaNex.Suit.IM.CpCommon
                 {
                     // Each strategy has its own timer. It runs while at least one hall qualifies
                     // and is stopped when none do, so every refresh re-evaluates both.
-                    List<PlanChannelHall> halls = GetCanAutoPublishHalls("5");
-                    if (halls.Count > 0)
+                    List<PlanChannelHall> fiveMinuteHalls = GetCanAutoPublishHalls("5");
+                    if (fiveMinuteHalls.Count > 0)
                     {
                         StartFive();
                     }
@@ -573,8 +572,8 @@ namespace NorlaNex.Suit.IM.CpCommon
                     {
                         StopFive();
                     }
-                    List<PlanChannelHall> anyHalls = GetCanAutoPublishHalls("10");
-                    if (anyHalls.Count > 0)
+                    List<PlanChannelHall> tenMinuteHalls = GetCanAutoPublishHalls("10");
+                    if (tenMinuteHalls.Count > 0)
                     {
                         StartTen();
                     }
@@ -602,9 +601,9 @@ namespace NorlaNex.Suit.IM.CpCommon
             if (isFiveMinuteOpen == false)
             {
                 Object state = new object();
-                TimerCallback tcb = (stageobj) =>
+                TimerCallback tcb = (timerState) =>
                 {
-                    if (stageobj != state)
+                    if (timerState != state)
                         return;
                     // A tick with a lost session is skipped, but the timer keeps running and tries
                     // again on the next period.
@@ -642,9 +641,9 @@ namespace NorlaNex.Suit.IM.CpCommon
             if (isTenMinuteOpen == false)
             {
                 Object state = new object();
-                TimerCallback tcb = (stageobj) =>
+                TimerCallback tcb = (timerState) =>
                 {
-                    if (stageobj != state)
+                    if (timerState != state)
                         return;
                     if (JiHuaApp.Cache.IsUserLostSession)
                         return;
@@ -738,8 +737,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                     CommonHelper.ShowRemindMessage(string.Format("最大只能打开【{0}】个标签页，请先关闭其他标签页！", JiHuaApp.Cache.MaxOpenTabPageCount), 2000);
                     return;
                 }
-                UCPlanHallManagerItem itemUC = null;
-                itemUC = new UCPlanHallManagerItem();
+                UCPlanHallManagerItem itemUC = new UCPlanHallManagerItem();
                 itemUC.Dock = DockStyle.Fill;
                 itemUC.Init(CurrentHall);
                 TabPageEx page = new TabPageEx();
@@ -751,10 +749,6 @@ namespace NorlaNex.Suit.IM.CpCommon
                 // Registering the page name makes its close box visible.
                 tabControl.VisibleCloseBoxTabPages.Add(new VisibleCloseBoxTabPage(page.Name));
                 tabControl.SelectedExtTab = page;
-                if (tabControl.Visible == false)
-                {
-                    tabControl.Visible = true;
-                }
                 if (!tabControl.Visible)
                 {
                     tabControl.Visible = true;
@@ -788,7 +782,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                 return;
             }
             object state = new object();
-            GJAction closeAciton = CommonHelper.ShowProcessDialog("正在处理请稍候...", false);
+            GJAction closeAction = CommonHelper.ShowProcessDialog("正在处理请稍候...", false);
             EventHandler<JiHuaHttpRequestResultEventArgs> handler = null;
             ClientService.Proxy.CustomServiceRequestCompleted += (handler = (sender1, e1) =>
             {
@@ -798,7 +792,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                 }
                 ClientService.Proxy.CustomServiceRequestCompleted -= handler; //取消加载事件
                 // The process dialog is closed whatever the result.
-                CommonHelper.BeginInvoke(closeAciton);
+                CommonHelper.BeginInvoke(closeAction);
                 GJAction action = new GJAction(() =>
                 {
                     if (CommonHelper.CheckHttpResult(e1, checkInfo: false))
