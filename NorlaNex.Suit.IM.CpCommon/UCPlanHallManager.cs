@@ -73,7 +73,7 @@ namespace NorlaNex.Suit.IM.CpCommon
         /// <summary>
         /// 计划发布完毕后
         /// </summary>
-        public static event EventHandler<PublishEventArgs> MyselfPublishCompelated;
+        public static event EventHandler<PublishEventArgs> MyselfPublishCompleted;
 
         public UCPlanHallManager()
         {
@@ -267,7 +267,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             {
                 // With no subscriber nothing is computed, because the results would have no
                 // receiver.
-                if (MyselfPublishCompelated == null)
+                if (MyselfPublishCompleted == null)
                 {
                     return;
                 }
@@ -318,7 +318,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                 }
                 // The sender is null because this method is static. AutoPublish passes the
                 // instance instead.
-                MyselfPublishCompelated(null, new PublishEventArgs { IsAll = isAll, HallIds = idList, Records = records });
+                MyselfPublishCompleted(null, new PublishEventArgs { IsAll = isAll, HallIds = idList, Records = records });
             }
             catch (Exception ex)
             {
@@ -333,7 +333,7 @@ namespace NorlaNex.Suit.IM.CpCommon
         {
             try
             {
-                if (MyselfPublishCompelated == null)
+                if (MyselfPublishCompleted == null)
                 {
                     return;
                 }
@@ -363,7 +363,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                     idList.Add(hall.PlanChannelHallID);
                 }
                 // Always reported as IsAll, because timer publishing covers every eligible hall.
-                MyselfPublishCompelated(this, new PublishEventArgs { IsAll = true, HallIds = idList, Records = records });
+                MyselfPublishCompleted(this, new PublishEventArgs { IsAll = true, HallIds = idList, Records = records });
             }
             catch (Exception ex)
             {
