@@ -25,15 +25,15 @@ using System.Windows.Forms;
 using Norlanex.Suit.Utilities.Helpers;
 namespace NorlaNex.Suit.IM.CpCommon
 { 
+    /// <summary>
+    /// This panel edits one plan room. It lists the plans as check boxes, computes and formats
+    /// their results, and publishes or saves them. It also manages members through the web
+    /// service.
+    /// </summary>
     public partial class UCPlanHallManagerItem : UserControl
     {
-        /// <summary>
-        /// This panel edits one plan room. It lists the plans as check boxes, computes and formats
-        /// their results, and publishes or saves them. It also manages members through the web
-        /// service.
-        /// </summary>
         private ButtonEx btnAdd;
-        private FormulaBuider buider;
+        private FormulaBuider formulaBuilder;
         public UCPlanHallManagerItem()
         {
             InitializeComponent();
@@ -131,10 +131,10 @@ namespace NorlaNex.Suit.IM.CpCommon
             this.treeViewMember.Nodes.Clear();
             foreach (var item in CurrentHall.UserRefs)
             {
-                TreeNode z = new TreeNode();
-                z.Text = item.User.UserName;
-                z.Tag = item;
-                this.treeViewMember.Nodes.Add(z);
+                TreeNode node = new TreeNode();
+                node.Text = item.User.UserName;
+                node.Tag = item;
+                this.treeViewMember.Nodes.Add(node);
             }
             this.treeViewMember.ExpandAll();
             this.richTextBox.Text = CurrentHall.HallProclamation;
@@ -388,7 +388,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                 {
                     object state = new object();
                     PlanChannelHallRef hallRef = new PlanChannelHallRef();
-                    GJAction closeAciton = CommonHelper.ShowProcessDialog("正在添加计划...", false);
+                    GJAction closeAction = CommonHelper.ShowProcessDialog("正在添加计划...", false);
                     EventHandler<JiHuaHttpRequestResultEventArgs> handler = null;
                     handler = (sender1, e1) =>
                     {
@@ -397,11 +397,10 @@ namespace NorlaNex.Suit.IM.CpCommon
                         // unsubscribes itself.
                         if (e1.State != state) { return; }
                         ClientService.Proxy.CustomServiceRequestCompleted -= handler;
-                        CommonHelper.BeginInvoke(closeAciton);
+                        CommonHelper.BeginInvoke(closeAction);
                         if (CommonHelper.ShowHttpResultMessage(e1, false))
                         {
-                            GJAction a = null;
-                            CommonHelper.BeginInvoke(a ?? (a = () =>
+                            CommonHelper.BeginInvoke(new GJAction(() =>
                             {
                                 hallRef.RefID = int.Parse(e1.KeyValues["NewHallRefID"]);
                                 // The ref is inserted first in the model, but its box is appended
@@ -448,17 +447,16 @@ namespace NorlaNex.Suit.IM.CpCommon
             CheckBoxEx chk = sender as CheckBoxEx;
             PlanChannelHallRef hallRef = chk.Tag as PlanChannelHallRef;
             object state = new object();
-            GJAction closeAciton = CommonHelper.ShowProcessDialog("正在删除计划...", false);
+            GJAction closeAction = CommonHelper.ShowProcessDialog("正在删除计划...", false);
             EventHandler<JiHuaHttpRequestResultEventArgs> handler = null;
             handler = (sender1, e1) =>
             {
                 if (e1.State != state) { return; }
                 ClientService.Proxy.CustomServiceRequestCompleted -= handler;
-                CommonHelper.BeginInvoke(closeAciton);
+                CommonHelper.BeginInvoke(closeAction);
                 if (CommonHelper.ShowHttpResultMessage(e1, false))
                 {
-                    GJAction a = null;
-                    CommonHelper.BeginInvoke(a ?? (a = () =>
+                    CommonHelper.BeginInvoke(new GJAction(() =>
                     {
                         // The plan is removed from the model and the panel only after the server
                         // confirms deletion.
@@ -626,10 +624,10 @@ namespace NorlaNex.Suit.IM.CpCommon
                 return;
             }
             object state = new object();
-            GJAction closeAciton = null;
+            GJAction closeAction = null;
             if (!isQ)
             {
-                closeAciton = CommonHelper.ShowProcessDialog("正在发布计划...", false);
+                closeAction = CommonHelper.ShowProcessDialog("正在发布计划...", false);
             }
             EventHandler<JiHuaHttpRequestResultEventArgs> handler = null;
             handler = (sender1, e1) =>
@@ -637,7 +635,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                 if (e1.State != state) { return; }
                 if (!isQ)
                 {
-                    CommonHelper.BeginInvoke(closeAciton);
+                    CommonHelper.BeginInvoke(closeAction);
                 }
                 ClientService.Proxy.CustomServiceRequestCompleted -= handler;
                 // Quiet calls only check the result, while manual calls also show its message.
@@ -698,7 +696,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             {
                 GJAction action = null;
                 List<string> list = new List<string>();
-                if (buider == null)
+                if (formulaBuilder == null)
                 {
                     action = () =>
                     {
@@ -717,31 +715,31 @@ namespace NorlaNex.Suit.IM.CpCommon
                             this.ComputeCheckPlan(closeAction, needComputes);
                             // The builder is cleared after a chain finishes, so the next refresh
                             // creates a new one with fresh handlers.
-                            this.buider = null;
+                            this.formulaBuilder = null;
                             return;
                         }
-                        buider.StartBuidAsync(needMapExps[list.Count], false);
+                        formulaBuilder.StartBuidAsync(needMapExps[list.Count], false);
                     };
-                    buider = new FormulaBuider()
+                    formulaBuilder = new FormulaBuider()
                     {
                         MaxBuidCommandCount = 10,
                         MaxConstValue = 100,
                         MaxSumComplexOperatorCount = 5,
                         MaxContinueNumber = 3
                     };
-                    buider.FormulaBuidCompleted += new EventHandler<FormulaBuiderResult>((sender, e) =>
+                    formulaBuilder.FormulaBuidCompleted += new EventHandler<FormulaBuiderResult>((sender, e) =>
                     {
                         CommonHelper.BeginInvoke(new GJAction(() =>
                         {
                             list.Add(e.Expression);
-                            if (buider != null)
+                            if (formulaBuilder != null)
                             {
-                                buider.StopBuid();
+                                formulaBuilder.StopBuid();
                             }
                             action();
                         }), false);
                     });
-                    buider.BuidThreadExecuting += new EventHandler<Norlanex.Suit.Utilities.Args.ThreadExecutingEventArgs>((sender, e) =>
+                    formulaBuilder.BuidThreadExecuting += new EventHandler<Norlanex.Suit.Utilities.Args.ThreadExecutingEventArgs>((sender, e) =>
                     {
                         if (e.NoticeType == Norlanex.Suit.Utilities.Args.ExecutingNoticeType.OnceComputeCompleted)
                         {
@@ -751,9 +749,9 @@ namespace NorlaNex.Suit.IM.CpCommon
                                 // "null". That plan then goes through the synchronous compute in
                                 // ComputeCheckPlan.
                                 list.Add("null");
-                                if (buider != null)
+                                if (formulaBuilder != null)
                                 {
-                                    buider.StopBuid();
+                                    formulaBuilder.StopBuid();
                                 }
                                 action();
                             }), false);
@@ -762,7 +760,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                 }
                 CommonHelper.Invoke(new GJAction(() =>
                 {
-                    buider.StartBuidAsync(needMapExps[list.Count], false);
+                    formulaBuilder.StartBuidAsync(needMapExps[list.Count], false);
                 }), null);
                 return;
             }
@@ -843,7 +841,7 @@ namespace NorlaNex.Suit.IM.CpCommon
         /// onto hall.PlanRefs. It returns false when nothing usable results. The service call is
         /// synchronous.
         /// </summary>
-        private static bool getBeginStageNumber(PlanChannelHall hall, int olastStageCount)
+        private static bool getBeginStageNumber(PlanChannelHall hall, int lastStageCount)
         {
             try
             {
@@ -851,14 +849,14 @@ namespace NorlaNex.Suit.IM.CpCommon
                 JObject jo = new JObject();
                 bool isFirst = clientvalues.Count == 0;
                 // If nothing is stored locally and history is long enough, every ref is seeded
-                // with the stage at position olastStageCount. The request is marked isInit.
-                if (clientvalues.Count == 0 && JiHuaApp.Cache.HistoryStages.Count >= olastStageCount)
+                // with the stage at position lastStageCount. The request is marked isInit.
+                if (clientvalues.Count == 0 && JiHuaApp.Cache.HistoryStages.Count >= lastStageCount)
                 {
                     jo["isInit"] = true;
-                    var stage = JiHuaApp.Cache.HistoryStages[olastStageCount - 1].FullStageNumber;
-                    foreach (var a in hall.PlanRefs)
+                    var stage = JiHuaApp.Cache.HistoryStages[lastStageCount - 1].FullStageNumber;
+                    foreach (var planRef in hall.PlanRefs)
                     {
-                        clientvalues.Add(a.RefID, stage);
+                        clientvalues.Add(planRef.RefID, stage);
                     }
                 }
                 jo["procuctCode"] = JiHuaApp.Cache.ProductCode;
@@ -886,13 +884,13 @@ namespace NorlaNex.Suit.IM.CpCommon
                 values = JsonHelper.GetValue<string>(jo, "valus", null);
                 // The reply text is split on "|" and "-" and read as alternating ref ID and stage
                 // tokens.
-                var vs = getClientBeginStageValues(values);
+                var serverValues = getClientBeginStageValues(values);
                 // The local store is overwritten only when the server differs on a matching key
                 // set, or on the first sync.
-                if (needUpdateBeginStage(clientvalues, vs) || isFirst)
+                if (needUpdateBeginStage(clientvalues, serverValues) || isFirst)
                 {
                     dalc.UpdateBeginStages(hall.PlanChannelHallID.ToString(),
-            JiHuaApp.Cache.ProductCode, JiHuaApp.Cache.LotteryCode, vs);
+            JiHuaApp.Cache.ProductCode, JiHuaApp.Cache.LotteryCode, serverValues);
                 }
                 clientvalues = dalc.getBeginStages(hall.PlanChannelHallID,
                     JiHuaApp.Cache.ProductCode, JiHuaApp.Cache.LotteryCode);
@@ -945,13 +943,13 @@ namespace NorlaNex.Suit.IM.CpCommon
         /// </summary>
         private static void updateRefBeginStages(PlanChannelHall hall, Dictionary<int, int> clientvals)
         {
-            foreach (var a in hall.PlanRefs)
+            foreach (var planRef in hall.PlanRefs)
             {
                 foreach (var k in clientvals.Keys)
                 {
-                    if (k == a.RefID)
+                    if (k == planRef.RefID)
                     {
-                        a.LastBeginStageNumber = clientvals[k].ToString();
+                        planRef.LastBeginStageNumber = clientvals[k].ToString();
                         break;
                     }
                 }
@@ -969,8 +967,8 @@ namespace NorlaNex.Suit.IM.CpCommon
             List<PlanComputeResult> resultList = new List<PlanComputeResult>();
             // Per-plan begin stages from the server are used only when history removal is off and
             // the sync succeeds. Otherwise a single hall-wide begin stage applies to every plan.
-            bool duzhuflag = !isHistoryDataRemove && getBeginStageNumber(hall, lastStageCount);
-            if (!duzhuflag)
+            bool hasRefBeginStages = !isHistoryDataRemove && getBeginStageNumber(hall, lastStageCount);
+            if (!hasRefBeginStages)
             {
                 int originlastStageCount = lastStageCount;
                 if (hall.LastBeginStageNumber != null)
@@ -1005,41 +1003,41 @@ namespace NorlaNex.Suit.IM.CpCommon
                 sbJustOnlyReslut = new StringBuilder();
             }
             int chkCount = 0;
-            Dictionary<int, int> kvs = new Dictionary<int, int>();
-            bool flag = false;
+            Dictionary<int, int> beginStages = new Dictionary<int, int>();
+            bool needUpdateBeginStages = false;
             foreach (var item in needComputes)     //遍历要计算的计划
             {
                 chkCount++;
                 // With per-plan stages, each plan gets its own window size from its
                 // LastBeginStageNumber. The returned begin stage is then compared with the stored
                 // one.
-                int v = ComputeCheckPlan(hall, resultList, sbFullPlan, sbJustOnlyReslut, chkCount, item, duzhuflag ? getlastStageCount(item.LastBeginStageNumber, lastStageCount) : lastStageCount, isHistoryDataRemove);
-                kvs.Add(item.RefID, v);
-                if (duzhuflag && v.ToString() != item.LastBeginStageNumber)
+                int beginStage = ComputeCheckPlan(hall, resultList, sbFullPlan, sbJustOnlyReslut, chkCount, item, hasRefBeginStages ? getlastStageCount(item.LastBeginStageNumber, lastStageCount) : lastStageCount, isHistoryDataRemove);
+                beginStages.Add(item.RefID, beginStage);
+                if (hasRefBeginStages && beginStage.ToString() != item.LastBeginStageNumber)
                 {
-                    flag = true;
+                    needUpdateBeginStages = true;
                 }
             }
             // If any plan's begin stage moved, the whole map is rewritten for every PlanRef. Refs
             // that were not computed keep their stored value.
-            if (flag)
+            if (needUpdateBeginStages)
             {
-                var list = new Dictionary<int, int>();
-                foreach (var b in hall.PlanRefs)
+                var refBeginStages = new Dictionary<int, int>();
+                foreach (var planRef in hall.PlanRefs)
                 {
-                    if (kvs.ContainsKey(b.RefID))
+                    if (beginStages.ContainsKey(planRef.RefID))
                     {
-                        list.Add(b.RefID, kvs[b.RefID]);
+                        refBeginStages.Add(planRef.RefID, beginStages[planRef.RefID]);
                     }
                     else
                     {
                         // LastBeginStageNumber must hold a whole number here, or int.Parse throws.
-                        list.Add(b.RefID, int.Parse(b.LastBeginStageNumber));
+                        refBeginStages.Add(planRef.RefID, int.Parse(planRef.LastBeginStageNumber));
                     }
                 }
-                updateRefBeginStages(hall, list);
+                updateRefBeginStages(hall, refBeginStages);
                 dalc.UpdateBeginStages(hall.PlanChannelHallID.ToString(),
-            JiHuaApp.Cache.ProductCode, JiHuaApp.Cache.LotteryCode, list);
+            JiHuaApp.Cache.ProductCode, JiHuaApp.Cache.LotteryCode, refBeginStages);
             }
             return resultList;
         }
@@ -1047,12 +1045,12 @@ namespace NorlaNex.Suit.IM.CpCommon
         /// This returns the 1-based index of the matching stage in HistoryStages, which is the
         /// window size that reaches back to it. If no stage matches, it returns the fallback.
         /// </summary>
-        private static int getlastStageCount(string LastBeginStageNumber,int lastStageCount)
+        private static int getlastStageCount(string lastBeginStageNumber,int lastStageCount)
         {
             int count = JiHuaApp.Cache.HistoryStages.Count;
             for (int i= 0;i<count;i++)
             {
-                if (JiHuaApp.Cache.HistoryStages[i].FullStageNumber.ToString() == LastBeginStageNumber)
+                if (JiHuaApp.Cache.HistoryStages[i].FullStageNumber.ToString() == lastBeginStageNumber)
                 {
                     return i + 1;
                 }
@@ -1065,14 +1063,12 @@ namespace NorlaNex.Suit.IM.CpCommon
         /// <returns>起始期号</returns>
         private static int ComputeCheckPlan(PlanChannelHall hall, List<PlanComputeResult> resultList, StringBuilder sbFullPlan, StringBuilder sbJustPlanResult, int icount, PlanChannelHallRef hallRef, int lastStageCount, bool isHistoryDataRemove = false)
         {
-            #region
             // A plan saved with the literal expression "null" has no formula yet. One is computed
             // first, and this call blocks until that finishes.
             if (hallRef.Expression == "null")
             {
-                ComputeFormulaHelper compute = null;
+                ComputeFormulaHelper compute = new ComputeFormulaHelper();
                 bool tagCompute = true;
-                compute = new ComputeFormulaHelper();
                 EventHandler handler = null;
                 handler = (sender, e) =>
                 {
@@ -1093,9 +1089,9 @@ namespace NorlaNex.Suit.IM.CpCommon
             }
             PlanComputeArgs args = CreatePlanComputeArgs(hallRef);
             BasePlanComputer computer = PlanComputerHelper.CreateComputer(args);
-            PlanComputeResult val = computer.Compute(hallRef.Expression, lastStageCount);
-            string originalBeginStageNumber = val.OpeningStageNumber;
-            val.PlanName = hallRef.PlanChannelName;
+            PlanComputeResult result = computer.Compute(hallRef.Expression, lastStageCount);
+            string originalBeginStageNumber = result.OpeningStageNumber;
+            result.PlanName = hallRef.PlanChannelName;
             PlanResultCollection resultCollection = new PlanResultCollection();
             // The second and later plans are preceded by a divider line and the hall's separator,
             // so the first plan never gets one.
@@ -1109,25 +1105,25 @@ namespace NorlaNex.Suit.IM.CpCommon
             // than one extra item. With 15 items and 10 rows, j starts at 5 and items 5 to 14 are
             // shown. With 11 items, 11 > 11 is false, so all 11 are shown.
             int j = 0;
-            if (val.Items.Count > hall.OnceDisplayNumber + 1)
+            if (result.Items.Count > hall.OnceDisplayNumber + 1)
             {
-                j = val.Items.Count - hall.OnceDisplayNumber;
+                j = result.Items.Count - hall.OnceDisplayNumber;
             }
             // This suppresses the leading line break before the very first item of the first plan.
             // "考倒" plans never get line breaks between items.
-            bool flag = icount > 1;
-            for (; j < val.Items.Count; j++)
+            bool needsLineBreak = icount > 1;
+            for (; j < result.Items.Count; j++)
             {
-                if (flag && hallRef.PlanComputeType != "考倒")
+                if (needsLineBreak && hallRef.PlanComputeType != "考倒")
                 {
                     sbFullPlan.Append(@"
 ");
                 }
-                flag = true;
-                var item = val.Items[j];
+                needsLineBreak = true;
+                var item = result.Items[j];
                 if (hallRef.PlanComputeType != "人气")
                 {
-                    resultCollection.Add(val.Items[j]);
+                    resultCollection.Add(result.Items[j]);
                     sbFullPlan.Append(string.Format("【{0}-{1}】", item.BeginStageNumber, item.EndStageNumber));
                     sbFullPlan.Append(hallRef.PlanChannelName);
                     string stageString =@"";
@@ -1144,13 +1140,13 @@ namespace NorlaNex.Suit.IM.CpCommon
                         // Unless CanShowRoomPlan or history removal applies, the last three items
                         // (j > Count - 4) show "******" instead of their value. With 10 items,
                         // indexes 7, 8 and 9 are masked.
-                        sbJustPlanResult.Append("").Append((isHistoryDataRemove || CommonHelper.CanShowRoomPlan() || (j <= val.Items.Count - 4)) ? item.DisplayValue : "******").Append("");
+                        sbJustPlanResult.Append("").Append((isHistoryDataRemove || CommonHelper.CanShowRoomPlan() || (j <= result.Items.Count - 4)) ? item.DisplayValue : "******").Append("");
                     }
                     sbFullPlan.Append(stageString);
-                    sbFullPlan.Append("").Append((isHistoryDataRemove || CommonHelper.CanShowRoomPlan() || (j <= val.Items.Count - 4)) ? item.DisplayValue : "******").Append("");
+                    sbFullPlan.Append("").Append((isHistoryDataRemove || CommonHelper.CanShowRoomPlan() || (j <= result.Items.Count - 4)) ? item.DisplayValue : "******").Append("");
                     // The item's own DisplayValue is masked as well, so callers reading the
                     // returned results see the same masking as the text.
-                    if (!isHistoryDataRemove && !CommonHelper.CanShowRoomPlan() && j > val.Items.Count - 4)
+                    if (!isHistoryDataRemove && !CommonHelper.CanShowRoomPlan() && j > result.Items.Count - 4)
                     {
                         item.DisplayValue = "******";
                     }
@@ -1159,12 +1155,12 @@ namespace NorlaNex.Suit.IM.CpCommon
                 {
                     if (hallRef.PlanComputeType == "考倒")
                     {
-                        resultCollection.Add(val.Items[j]);
+                        resultCollection.Add(result.Items[j]);
                     }
                     if (hallRef.ShowNoteResult == "Y")
                     {
                         item.AttachData = "";
-                        List<string> alreadyTouZhuResultList = val.TouZhuResultList == null ? new List<string>() : val.TouZhuResultList;
+                        List<string> alreadyTouZhuResultList = result.TouZhuResultList == null ? new List<string>() : result.TouZhuResultList;
                         int count = alreadyTouZhuResultList.Count;
                         sbFullPlan.Append("").Append(hallRef.PlanChannelName);
                         sbJustPlanResult.Append("").Append(hallRef.PlanChannelName);
@@ -1181,23 +1177,23 @@ namespace NorlaNex.Suit.IM.CpCommon
                         if (isHistoryDataRemove || CommonHelper.CanShowRoomPlan())
                         {
                             StringBuilder sbAttachData = new StringBuilder();
-                            int addcount = 10;
+                            int numbersPerLine = 10;
                             // These are the numbers per line, by play type: "1-10" gives 20, "2-8"
                             // gives 15, "3-7" gives 12, and anything else gives 10.
                             switch (args.PlanPlayType)
                             {
                                 case "1-10":
-                                    addcount = 20;
+                                    numbersPerLine = 20;
                                     break;
                                 case "2-8":
-                                    addcount = 15;
+                                    numbersPerLine = 15;
                                     break;
                                 case "3-7":
-                                    addcount = 12;
+                                    numbersPerLine = 12;
                                     break;
                                 case "5-5":
                                 default:
-                                    addcount = 10;
+                                    numbersPerLine = 10;
                                     break;
                             }
                             int k = 0;
@@ -1205,10 +1201,10 @@ namespace NorlaNex.Suit.IM.CpCommon
                             {
 
                                 var s = alreadyTouZhuResultList[i];
-                                // A break goes before every addcount-th number. With addcount 15,
+                                // A break goes before every numbersPerLine-th number. With numbersPerLine 15,
                                 // numbers 16 and 31 start a new line in the full text and a new
                                 // comma-separated group in AttachData.
-                                if (k != 0 && k % addcount == 0)
+                                if (k != 0 && k % numbersPerLine == 0)
                                 {
                                     sbFullPlan.Append(@"
 ");
@@ -1233,11 +1229,11 @@ namespace NorlaNex.Suit.IM.CpCommon
             }
             // From here on, Items holds only the items kept in resultCollection, not everything
             // the computer returned. The return value below indexes this filtered list.
-            val.Items = resultCollection;
-            resultList.Add(val);
+            result.Items = resultCollection;
+            resultList.Add(result);
             // With no item kept ("人气" plans, or no items computed) the plan's stored begin stage
             // stays.
-            if (val.Items.Count == 0)
+            if (result.Items.Count == 0)
             {
                 int stored;
                 return int.TryParse(hallRef.LastBeginStageNumber, out stored) ? stored : 0;
@@ -1245,12 +1241,11 @@ namespace NorlaNex.Suit.IM.CpCommon
             // This returns the begin stage of the item about 100 stages back from the end.
             // Otherwise it returns the first kept item. With StageRangeCount 3 and 40 items, 120 >
             // 103, so it returns Items[40 - 33] = Items[7].
-            if (args.StageRangeCount * val.Items.Count > 100 + args.StageRangeCount)
+            if (args.StageRangeCount * result.Items.Count > 100 + args.StageRangeCount)
             {
-                return val.Items[val.Items.Count - 100 / args.StageRangeCount].BeginFullStageNumber;
+                return result.Items[result.Items.Count - 100 / args.StageRangeCount].BeginFullStageNumber;
             }
-            return val.Items[0].BeginFullStageNumber;
-            #endregion
+            return result.Items[0].BeginFullStageNumber;
         }
         /// <summary>
         /// 创建计划计算参数
@@ -1304,13 +1299,13 @@ namespace NorlaNex.Suit.IM.CpCommon
         public static void Save(PlanChannelHall hall)
         {
             object state = new object();
-            GJAction closeAciton = CommonHelper.ShowProcessDialog("正在保存计划...", false);
+            GJAction closeAction = CommonHelper.ShowProcessDialog("正在保存计划...", false);
             EventHandler<JiHuaHttpRequestResultEventArgs> handler = null;
             handler = (sender1, e1) =>
             {
                 if (e1.State != state) { return; }
                 ClientService.Proxy.CustomServiceRequestCompleted -= handler;
-                CommonHelper.BeginInvoke(closeAciton);
+                CommonHelper.BeginInvoke(closeAction);
                 CommonHelper.ShowHttpResultMessage(e1, false);
             };
             ClientService.Proxy.CustomServiceRequestCompleted += handler;
@@ -1330,7 +1325,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             }
             List<int> hallIds = new List<int>();
             hallIds.Add(CurrentHall.PlanChannelHallID);
-            using (FormAssignHalls f = new FormAssignHalls(hallIds, (User)null))
+            using (FormAssignHalls f = new FormAssignHalls(hallIds, null))
             {
                 if (f.ShowDialog() == DialogResult.OK)
                 {
@@ -1344,11 +1339,11 @@ namespace NorlaNex.Suit.IM.CpCommon
             {
                 return;
             }
-            VersionInfo v = JiHuaBusiness.Cache.GetVersionInfoFromCache(IM.App.Room.CreateUserID, "CpHallVersion");
-            GJAction closeAciton = null;
+            VersionInfo version = JiHuaBusiness.Cache.GetVersionInfoFromCache(IM.App.Room.CreateUserID, "CpHallVersion");
+            GJAction closeAction = null;
             if (!isQ)
             {
-                closeAciton = CommonHelper.ShowProcessDialog("正在获取计划房间...", false);
+                closeAction = CommonHelper.ShowProcessDialog("正在获取计划房间...", false);
             }
             object state = new object();
             EventHandler<JiHuaHttpRequestResultEventArgs> handler = null;
@@ -1356,14 +1351,13 @@ namespace NorlaNex.Suit.IM.CpCommon
             {
                 if (e1.State != state) { return; }
                 ClientService.Proxy.GetRoomPlanHallsRequestCompleted -= handler;
-                if (closeAciton != null)
+                if (closeAction != null)
                 {
-                    CommonHelper.BeginInvoke(closeAciton);
+                    CommonHelper.BeginInvoke(closeAction);
                 }
                 if (CommonHelper.CheckHttpResult(e1, null))
                 {
-                    GJAction a = null;
-                    CommonHelper.BeginInvoke(a ?? (a = () =>
+                    CommonHelper.BeginInvoke(new GJAction(() =>
                     {
                         // The result is checked again on the UI thread before the cache is updated
                         // and the change is broadcast.
@@ -1378,25 +1372,25 @@ namespace NorlaNex.Suit.IM.CpCommon
             };
             ClientService.Proxy.GetRoomPlanHallsRequestCompleted += handler;
             // The cached version value is sent, or an empty string when none is cached.
-            ClientService.Proxy.GetRoomPlanHallsAsync(state, v == null ? "" : v.VersionValue, false);
+            ClientService.Proxy.GetRoomPlanHallsAsync(state, version == null ? "" : version.VersionValue, false);
         }
         private void tmsDeleteMember_Click(object sender, EventArgs e)
         {
-            PlanChannelHallUserRef usserRef = this.treeViewMember.SelectedNode == null ?
+            PlanChannelHallUserRef userRef = this.treeViewMember.SelectedNode == null ?
                 null : this.treeViewMember.SelectedNode.Tag as PlanChannelHallUserRef;
-            if (usserRef == null)
+            if (userRef == null)
             {
                 CommonHelper.ShowRemindMessage("请先选择要删除的节点.", 2000);
                 return;
             }
             // The logged-in user can never remove themselves from the room.
-            if (usserRef.User.UserID == JiHuaApp.Cache.UserID)
+            if (userRef.User.UserID == JiHuaApp.Cache.UserID)
             {
                 CommonHelper.ShowRemindMessage("不能删除当前登录用户.", 2000);
                 return;
             }
             User user = new User();
-            user.UserID = usserRef.User.UserID;
+            user.UserID = userRef.User.UserID;
             object state = new object();
             EventHandler<JiHuaHttpRequestResultEventArgs> handler = null;
             handler = (sender1, e1) =>
