@@ -41,7 +41,7 @@ namespace NorlaNex.Suit.IM.CpCommon
         {
             try
             {
-                // Created before anything can fail. GetMaxReadIds and RefrshData then find a list
+                // Created before anything can fail. GetMaxReadIds and RefreshData then find a list
                 // even when the file is missing or unreadable.
                 allmessageSessions = new List<MessageSession>();
                 XmlElement element = FileHelper.LoadXmlElementFromCacheFile(CacheDataFilePath);
@@ -70,20 +70,20 @@ namespace NorlaNex.Suit.IM.CpCommon
                         element = FileHelper.LoadXmlElementFromCacheString(messageStr);
                         if (element != null)
                         {
-                            foreach (DynamicItem item2 in new DynamicItemList(element, "/Name", new List<string> { "name" }))
+                            foreach (DynamicItem messageItem in new DynamicItemList(element, "/Name", new List<string> { "name" }))
                             {
                                 MessageDetail detail = new MessageDetail();
-                                detail.CreateTime = item2.GetValue<DateTime>("CreateTime", DateTime.Now);
-                                detail.CreateUserID = item2.GetValue<int>("CreateUserID", 0);
-                                detail.DisplayIndex = item2.GetValue<int>("DisplayIndex", 0);
-                                detail.LotteryTypeID = item2.GetValue<string>("LotteryTypeID", "");
-                                detail.UpdateUserID = item2.GetValue<int>("UpdateUserID", 0);
-                                detail.DisplayName = item2.GetValue<string>("DisplayName", "");
-                                detail.Message = item2.GetValue<string>("Message", "");
-                                detail.MessageState = item2.GetValue<string>("MessageState", "");
-                                detail.SenderID = item2.GetValue<int>("SenderID", 0);
-                                detail.DetailID = item2.GetValue<int>("DetailID", 0);
-                                detail.SessionID = item2.GetValue<int>("SessionID", 0);
+                                detail.CreateTime = messageItem.GetValue<DateTime>("CreateTime", DateTime.Now);
+                                detail.CreateUserID = messageItem.GetValue<int>("CreateUserID", 0);
+                                detail.DisplayIndex = messageItem.GetValue<int>("DisplayIndex", 0);
+                                detail.LotteryTypeID = messageItem.GetValue<string>("LotteryTypeID", "");
+                                detail.UpdateUserID = messageItem.GetValue<int>("UpdateUserID", 0);
+                                detail.DisplayName = messageItem.GetValue<string>("DisplayName", "");
+                                detail.Message = messageItem.GetValue<string>("Message", "");
+                                detail.MessageState = messageItem.GetValue<string>("MessageState", "");
+                                detail.SenderID = messageItem.GetValue<int>("SenderID", 0);
+                                detail.DetailID = messageItem.GetValue<int>("DetailID", 0);
+                                detail.SessionID = messageItem.GetValue<int>("SessionID", 0);
                                 messageSession.Messages.Add(detail);
                             }
                         }
@@ -92,19 +92,19 @@ namespace NorlaNex.Suit.IM.CpCommon
                         element = FileHelper.LoadXmlElementFromCacheString(userRefsStr);
                         if (element != null)
                         {
-                            foreach (DynamicItem item2 in new DynamicItemList(element, "/Name", new List<string> { "name" }))
+                            foreach (DynamicItem userRefItem in new DynamicItemList(element, "/Name", new List<string> { "name" }))
                             {
                                 MessageSessionUserRef userRef = new MessageSessionUserRef();
-                                userRef.CreateTime = item2.GetValue<DateTime>("CreateTime", DateTime.Now);
-                                userRef.CreateUserID = item2.GetValue<int>("CreateUserID", 0);
-                                userRef.DisplayIndex = item2.GetValue<int>("DisplayIndex", 0);
-                                userRef.LotteryTypeID = item2.GetValue<string>("LotteryTypeID", "");
-                                userRef.RefID = item2.GetValue<int>("RefID", 0);
-                                userRef.DisplayName = item2.GetValue<string>("DisplayName", "");
-                                userRef.UserState = item2.GetValue<string>("UserState", "");
-                                userRef.SenderID = item2.GetValue<int>("SenderID", 0);
-                                userRef.MaxReadDetailID = item2.GetValue<int>("MaxReadDetailID", 0);
-                                userRef.SessionID = item2.GetValue<int>("SessionID", 0);
+                                userRef.CreateTime = userRefItem.GetValue<DateTime>("CreateTime", DateTime.Now);
+                                userRef.CreateUserID = userRefItem.GetValue<int>("CreateUserID", 0);
+                                userRef.DisplayIndex = userRefItem.GetValue<int>("DisplayIndex", 0);
+                                userRef.LotteryTypeID = userRefItem.GetValue<string>("LotteryTypeID", "");
+                                userRef.RefID = userRefItem.GetValue<int>("RefID", 0);
+                                userRef.DisplayName = userRefItem.GetValue<string>("DisplayName", "");
+                                userRef.UserState = userRefItem.GetValue<string>("UserState", "");
+                                userRef.SenderID = userRefItem.GetValue<int>("SenderID", 0);
+                                userRef.MaxReadDetailID = userRefItem.GetValue<int>("MaxReadDetailID", 0);
+                                userRef.SessionID = userRefItem.GetValue<int>("SessionID", 0);
                                 messageSession.UserRefs.Add(userRef);
                             }
                         }
@@ -270,10 +270,10 @@ namespace NorlaNex.Suit.IM.CpCommon
             }
             // Stays null for quiet loads (isQ true). Only a non-quiet load shows the progress
             // dialog and has to close it.
-            GJAction closeAciton = null;
+            GJAction closeAction = null;
             if (!isQ)
             {
-                closeAciton = CommonHelper.ShowProcessDialog("加载数据中...", false);
+                closeAction = CommonHelper.ShowProcessDialog("加载数据中...", false);
             }
             object state = new object();
             EventHandler<JiHuaHttpRequestResultEventArgs> handler = null;
@@ -289,7 +289,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                 // the next LoadData to run.
                 isLoading = false;
 
-                GJAction action2 = () =>
+                GJAction showContent = () =>
                 {
                     if (!rtxtMessage.Visible)
                     {
@@ -302,14 +302,14 @@ namespace NorlaNex.Suit.IM.CpCommon
                 };
                 // rtxtMessage and panelHallMember start hidden in the designer. They are shown
                 // after the first response, whatever its outcome.
-                CommonHelper.BeginInvoke(panelHallMember, action2, true);
+                CommonHelper.BeginInvoke(panelHallMember, showContent, true);
 
                 // The handler unsubscribes itself. Each call adds a fresh handler, and one left
                 // attached would keep reacting to later completions.
                 ClientService.Proxy.CustomServiceRequestCompleted -= handler;
-                if (closeAciton != null)
+                if (closeAction != null)
                 {
-                    CommonHelper.BeginInvoke(closeAciton, true);
+                    CommonHelper.BeginInvoke(closeAction, true);
                 }
                 if (CommonHelper.CheckIgnoreResult(e1))
                 {
@@ -317,12 +317,12 @@ namespace NorlaNex.Suit.IM.CpCommon
                 }
                 if (CommonHelper.CheckHttpResult(e1))
                 {
-                    GJAction action3 = () =>
+                    GJAction refresh = () =>
                     {
                         List<MessageSession> messageSessions = e1.GetResult<List<MessageSession>>();
-                        RefrshData(messageSessions);
+                        RefreshData(messageSessions);
                     };
-                    CommonHelper.BeginInvoke(action3, true);
+                    CommonHelper.BeginInvoke(refresh, true);
                 }
             };
             ClientService.Proxy.CustomServiceRequestCompleted += handler;
@@ -344,7 +344,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                 {
                     sessionIds.Add(allmessageSessions[i].SessionID.ToString());
                     // The DetailID of the last element in Messages is the value reported to the
-                    // service. RefrshData compares against the same element, so both places must
+                    // service. RefreshData compares against the same element, so both places must
                     // keep that ordering rule.
                     maxIds.Add(allmessageSessions[i].Messages[allmessageSessions[i].Messages.Count - 1].DetailID.ToString());
                 }
@@ -360,7 +360,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             return "";
         }
 
-        void RefrshData(List<MessageSession> messageSessions)
+        void RefreshData(List<MessageSession> messageSessions)
         {
             List<int> needUpdates = new List<int>();
             bool isNeedUpdate = false;
@@ -391,9 +391,9 @@ namespace NorlaNex.Suit.IM.CpCommon
                                 if (detail.DetailID > currMessageDetailId)
                                 {
                                     bool isContains = false;
-                                    foreach (MessageDetail detail2 in allmessageSessions[j].Messages)
+                                    foreach (MessageDetail cachedDetail in allmessageSessions[j].Messages)
                                     {
-                                        if (detail2.DetailID == detail.DetailID)
+                                        if (cachedDetail.DetailID == detail.DetailID)
                                         {
                                             isContains = true;
                                             break;
@@ -440,7 +440,7 @@ namespace NorlaNex.Suit.IM.CpCommon
 
             if (isNeedUpdate || needUpdates.Count > 0 || dtGrid.DataSource != allmessageSessions)
             {
-                GJAction action3 = () =>
+                GJAction rebind = () =>
                 {
                     // The grid is bound to a fresh BindingList copy, never to allmessageSessions
                     // directly. Clearing DataSource first forces the rows to rebuild even when the
@@ -481,11 +481,11 @@ namespace NorlaNex.Suit.IM.CpCommon
                 };
                 if (dtGrid.InvokeRequired)
                 {
-                    dtGrid.Invoke(action3);
+                    dtGrid.Invoke(rebind);
                 }
                 else
                 {
-                    action3();
+                    rebind();
                 }
             }
         }
@@ -715,13 +715,13 @@ namespace NorlaNex.Suit.IM.CpCommon
                 if (CommonHelper.CheckHttpResult(e1))
                 {
                     // The session is removed locally and the selection cleared before the cached
-                    // list itself goes to RefrshData. That rebinds and picks the first remaining
+                    // list itself goes to RefreshData. That rebinds and picks the first remaining
                     // session without waiting for the service.
                     if (allmessageSessions.Contains(currMessageSession))
                     {
                         allmessageSessions.Remove(currMessageSession);
                         currMessageSession = null;
-                        RefrshData(allmessageSessions);
+                        RefreshData(allmessageSessions);
                     }
                     // Reloads afterwards so any change from the service is merged in.
                     LoadData();
