@@ -126,7 +126,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             this.DoubleBuffered = true;
 
             dtGrid.CellMouseClick += new DataGridViewCellMouseEventHandler(dtGrid_CellMouseClick);
-            dtGrid.CellContentPaint += new NorlaNex.Suit.Controls.DataGridViewExs.EventCellContentPaintHandler(dtGrid_CellContentPaint);
+            dtGrid.CellContentPaint += new Norlanex.Suit.Controls.DataGridViewExs.EventCellContentPaintHandler(dtGrid_CellContentPaint);
 
             // The cache is loaded before the first request, so GetMaxReadIds can report what is
             // already held locally.
@@ -237,7 +237,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                     Rectangle rect = new Rectangle(e.CellBounds.X + 20, e.CellBounds.Y, 10 + (int)size.Width, 4 + (int)size.Height);
                     using (Font bold = new Font(e.CellStyle.Font, FontStyle.Bold))
                     {
-                        TextRenderer.DrawText(e.Graphics, data.SessionName, bold, rect, NorlaNex.Suit.Controls.ColorHelper.DeepContentColor, TextFormatFlags.EndEllipsis | TextFormatFlags.VerticalCenter);
+                        TextRenderer.DrawText(e.Graphics, data.SessionName, bold, rect, Norlanex.Suit.Controls.ColorHelper.DeepContentColor, TextFormatFlags.EndEllipsis | TextFormatFlags.VerticalCenter);
                     }
 
                     string text = data.CreateTime.ToShortTimeString();
@@ -245,14 +245,14 @@ namespace NorlaNex.Suit.IM.CpCommon
                     // Time of day only, right-aligned with a 3px margin from the cell's right
                     // edge.
                     rect = new Rectangle(e.CellBounds.Right - 3 - (int)size.Width, e.CellBounds.Y, 4 + (int)size.Width, 4 + (int)size.Height);
-                    TextRenderer.DrawText(e.Graphics, text, e.CellStyle.Font, rect, NorlaNex.Suit.Controls.ColorHelper.LightGrayContentColor, TextFormatFlags.EndEllipsis |  TextFormatFlags.Right | TextFormatFlags.VerticalCenter);
+                    TextRenderer.DrawText(e.Graphics, text, e.CellStyle.Font, rect, Norlanex.Suit.Controls.ColorHelper.LightGrayContentColor, TextFormatFlags.EndEllipsis |  TextFormatFlags.Right | TextFormatFlags.VerticalCenter);
 
                     if (data.Messages.Count > 0)
                     {
                         // Second line, 15px below the top, previews Messages[0] as "name : text".
                         // It is skipped for a session with no messages.
                         rect = new Rectangle(e.CellBounds.X + 20, e.CellBounds.Y + 15, e.CellBounds.Width - 20, e.CellBounds.Height - 20);
-                        TextRenderer.DrawText(e.Graphics, data.Messages[0].DisplayName + " : " + data.Messages[0].Message, e.CellStyle.Font, rect, NorlaNex.Suit.Controls.ColorHelper.LightGrayContentColor, TextFormatFlags.EndEllipsis | TextFormatFlags.VerticalCenter);
+                        TextRenderer.DrawText(e.Graphics, data.Messages[0].DisplayName + " : " + data.Messages[0].Message, e.CellStyle.Font, rect, Norlanex.Suit.Controls.ColorHelper.LightGrayContentColor, TextFormatFlags.EndEllipsis | TextFormatFlags.VerticalCenter);
                     }
 
                     // Marks the paint as done so the grid does not also draw its own content for
@@ -751,24 +751,24 @@ namespace NorlaNex.Suit.IM.CpCommon
             this.components = new System.ComponentModel.Container();
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle1 = new System.Windows.Forms.DataGridViewCellStyle();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(UCMessageBox));
-            this.lbRemind = new NorlaNex.Suit.Controls.LabelEx(this.components);
-            this.lbMemberTitle = new NorlaNex.Suit.Controls.LabelEx(this.components);
-            this.panelHallMember = new NorlaNex.Suit.Controls.PanelEx();
-            this.treeViewMember = new NorlaNex.Suit.Controls.TreeViewEx();
-            this.btnSend = new NorlaNex.Suit.Controls.ButtonEx();
-            this.labelEx1 = new NorlaNex.Suit.Controls.LabelEx(this.components);
-            this.rtxtMyMessage = new NorlaNex.Suit.Controls.RichTextBoxEx();
-            this.lbMessageTitle = new NorlaNex.Suit.Controls.LabelEx(this.components);
-            this.rtxtMessage = new NorlaNex.Suit.Controls.RichTextBoxEx();
-            this.menuStrip = new NorlaNex.Suit.Controls.MenuStripEx();
+            this.lbRemind = new Norlanex.Suit.Controls.LabelEx(this.components);
+            this.lbMemberTitle = new Norlanex.Suit.Controls.LabelEx(this.components);
+            this.panelHallMember = new Norlanex.Suit.Controls.PanelEx();
+            this.treeViewMember = new Norlanex.Suit.Controls.TreeViewEx();
+            this.btnSend = new Norlanex.Suit.Controls.ButtonEx();
+            this.labelEx1 = new Norlanex.Suit.Controls.LabelEx(this.components);
+            this.rtxtMyMessage = new Norlanex.Suit.Controls.RichTextBoxEx();
+            this.lbMessageTitle = new Norlanex.Suit.Controls.LabelEx(this.components);
+            this.rtxtMessage = new Norlanex.Suit.Controls.RichTextBoxEx();
+            this.menuStrip = new Norlanex.Suit.Controls.MenuStripEx();
             this.tsmAdd = new System.Windows.Forms.ToolStripMenuItem();
             this.tsmRemove = new System.Windows.Forms.ToolStripMenuItem();
             this.tmsRefrsh = new System.Windows.Forms.ToolStripMenuItem();
-            this.dtGrid = new NorlaNex.Suit.Controls.DataGridViewExs.DataGridViewEx();
+            this.dtGrid = new Norlanex.Suit.Controls.DataGridViewExs.DataGridViewEx();
             this.colMessageSession = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.pageControl = new NorlaNex.Suit.Controls.PageControlEx();
-            this.operateButton = new NorlaNex.Suit.Controls.OperateButtonEx();
-            this.operateButtonEx1 = new NorlaNex.Suit.Controls.OperateButtonEx();
+            this.pageControl = new Norlanex.Suit.Controls.PageControlEx();
+            this.operateButton = new Norlanex.Suit.Controls.OperateButtonEx();
+            this.operateButtonEx1 = new Norlanex.Suit.Controls.OperateButtonEx();
             this.ucStageSearchBar1 = new Norlanex.JiHua.Common.UcStageSearchBar();
             this.panelHallMember.SuspendLayout();
             this.menuStrip.SuspendLayout();
@@ -808,7 +808,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             this.panelHallMember.BackgroundColor2 = System.Drawing.Color.Empty;
             this.panelHallMember.BackgroundColor3 = System.Drawing.Color.Empty;
             this.panelHallMember.BorderColor = System.Drawing.Color.Empty;
-            this.panelHallMember.BorderStyle = NorlaNex.Suit.Controls.ControlBorderStyle.None;
+            this.panelHallMember.BorderStyle = Norlanex.Suit.Controls.ControlBorderStyle.None;
             this.panelHallMember.Controls.Add(this.treeViewMember);
             this.panelHallMember.FixedWidth = 0;
             this.panelHallMember.InnerBorderColor = System.Drawing.Color.Empty;
@@ -818,7 +818,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             this.panelHallMember.Location = new System.Drawing.Point(763, 54);
             this.panelHallMember.Name = "panelHallMember";
             this.panelHallMember.Radius = 0;
-            this.panelHallMember.RoundStyle = NorlaNex.Suit.Controls.ControlRoundStyle.None;
+            this.panelHallMember.RoundStyle = Norlanex.Suit.Controls.ControlRoundStyle.None;
             this.panelHallMember.Size = new System.Drawing.Size(179, 462);
             this.panelHallMember.TabIndex = 60;
             this.panelHallMember.Visible = false;
@@ -846,7 +846,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             this.btnSend.IsPaintTextWhenAway = false;
             this.btnSend.Location = new System.Drawing.Point(682, 490);
             this.btnSend.Name = "btnSend";
-            this.btnSend.RenderStyle = NorlaNex.Suit.Controls.ControlRenderStyle.Office;
+            this.btnSend.RenderStyle = Norlanex.Suit.Controls.ControlRenderStyle.Office;
             this.btnSend.Size = new System.Drawing.Size(75, 26);
             this.btnSend.TabIndex = 45;
             this.btnSend.Text = "发送";
@@ -1001,7 +1001,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             this.operateButton.BackgroundColor3 = System.Drawing.Color.Empty;
             this.operateButton.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("operateButton.BackgroundImage")));
             this.operateButton.BorderColor = System.Drawing.Color.Empty;
-            this.operateButton.BorderStyle = NorlaNex.Suit.Controls.ControlBorderStyle.None;
+            this.operateButton.BorderStyle = Norlanex.Suit.Controls.ControlBorderStyle.None;
             this.operateButton.FixedWidth = 0;
             this.operateButton.InnerBorderColor = System.Drawing.Color.Empty;
             this.operateButton.IsHasFixedWidth = false;
@@ -1010,7 +1010,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             this.operateButton.Location = new System.Drawing.Point(1426, 39);
             this.operateButton.Name = "operateButton";
             this.operateButton.Radius = 0;
-            this.operateButton.RoundStyle = NorlaNex.Suit.Controls.ControlRoundStyle.None;
+            this.operateButton.RoundStyle = Norlanex.Suit.Controls.ControlRoundStyle.None;
             this.operateButton.Size = new System.Drawing.Size(313, 45);
             this.operateButton.TabIndex = 11;
             // 
@@ -1021,7 +1021,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             this.operateButtonEx1.BackgroundColor2 = System.Drawing.Color.Empty;
             this.operateButtonEx1.BackgroundColor3 = System.Drawing.Color.Empty;
             this.operateButtonEx1.BorderColor = System.Drawing.Color.Empty;
-            this.operateButtonEx1.BorderStyle = NorlaNex.Suit.Controls.ControlBorderStyle.None;
+            this.operateButtonEx1.BorderStyle = Norlanex.Suit.Controls.ControlBorderStyle.None;
             this.operateButtonEx1.FixedWidth = 0;
             this.operateButtonEx1.InnerBorderColor = System.Drawing.Color.Empty;
             this.operateButtonEx1.IsHasFixedWidth = false;
@@ -1073,23 +1073,23 @@ namespace NorlaNex.Suit.IM.CpCommon
         }
 
         private System.ComponentModel.IContainer components = null;
-        private NorlaNex.Suit.Controls.OperateButtonEx operateButtonEx1;
-        private NorlaNex.Suit.Controls.OperateButtonEx operateButton;
-        private NorlaNex.Suit.Controls.PageControlEx pageControl;
+        private Norlanex.Suit.Controls.OperateButtonEx operateButtonEx1;
+        private Norlanex.Suit.Controls.OperateButtonEx operateButton;
+        private Norlanex.Suit.Controls.PageControlEx pageControl;
         private Norlanex.JiHua.Common.UcStageSearchBar ucStageSearchBar1;
-        private NorlaNex.Suit.Controls.DataGridViewExs.DataGridViewEx dtGrid;
-        private NorlaNex.Suit.Controls.MenuStripEx menuStrip;
+        private Norlanex.Suit.Controls.DataGridViewExs.DataGridViewEx dtGrid;
+        private Norlanex.Suit.Controls.MenuStripEx menuStrip;
         private System.Windows.Forms.ToolStripMenuItem tsmAdd;
         private System.Windows.Forms.ToolStripMenuItem tmsRefrsh;
-        private NorlaNex.Suit.Controls.RichTextBoxEx rtxtMessage;
-        private NorlaNex.Suit.Controls.LabelEx lbMessageTitle;
-        private NorlaNex.Suit.Controls.RichTextBoxEx rtxtMyMessage;
-        private NorlaNex.Suit.Controls.LabelEx labelEx1;
-        private NorlaNex.Suit.Controls.ButtonEx btnSend;
-        private NorlaNex.Suit.Controls.LabelEx lbMemberTitle;
-        private NorlaNex.Suit.Controls.PanelEx panelHallMember;
-        private NorlaNex.Suit.Controls.TreeViewEx treeViewMember;
-        private NorlaNex.Suit.Controls.LabelEx lbRemind;
+        private Norlanex.Suit.Controls.RichTextBoxEx rtxtMessage;
+        private Norlanex.Suit.Controls.LabelEx lbMessageTitle;
+        private Norlanex.Suit.Controls.RichTextBoxEx rtxtMyMessage;
+        private Norlanex.Suit.Controls.LabelEx labelEx1;
+        private Norlanex.Suit.Controls.ButtonEx btnSend;
+        private Norlanex.Suit.Controls.LabelEx lbMemberTitle;
+        private Norlanex.Suit.Controls.PanelEx panelHallMember;
+        private Norlanex.Suit.Controls.TreeViewEx treeViewMember;
+        private Norlanex.Suit.Controls.LabelEx lbRemind;
         private System.Windows.Forms.ToolStripMenuItem tsmRemove;
         private System.Windows.Forms.DataGridViewTextBoxColumn colMessageSession;
     }
