@@ -38,9 +38,9 @@ namespace NorlaNex.Suit.IM.CpCommon
         private ToolStripMenuItem tsmAddMember;
         private ToolStripMenuItem tsmRemoveUser;
         private DataGridViewCheckBoxColumn colCheck;
-        private DataGridViewTextBoxColumn colRemark;
+        private DataGridViewTextBoxColumn colUserName;
         private DataGridViewTextBoxColumn colDisplayName;
-        private DataGridViewTextBoxColumn colHollName;
+        private DataGridViewTextBoxColumn colHallName;
         private DataGridViewButtonColumn colProcess;
 
         public UCMemberManager()
@@ -123,8 +123,8 @@ namespace NorlaNex.Suit.IM.CpCommon
                     // 80x20 button at (X+10, Y+3).
                     var rect = new Rectangle(e.CellBounds.X + 10, e.CellBounds.Y + 3, e.CellBounds.Width - 20, e.CellBounds.Height - 6);
                     // Hover state is taken from the mouse position at paint time.
-                    var es = e.CellBounds.Contains(dtGrid.PointToClient(Control.MousePosition)) ? ControlMouseState.Moved : ControlMouseState.Normal;
-                    var pb = new PaintBackgroundArgs<ControlStateBrushHandlerBase>(es, rect, e.Graphics, 6, Color.Green, this.Enabled, false, 0, GuanjiaEffectStyles.Glass3, GuanjiaRoundStyle.All, null);
+                    var mouseState = e.CellBounds.Contains(dtGrid.PointToClient(Control.MousePosition)) ? ControlMouseState.Moved : ControlMouseState.Normal;
+                    var pb = new PaintBackgroundArgs<ControlStateBrushHandlerBase>(mouseState, rect, e.Graphics, 6, Color.Green, this.Enabled, false, 0, GuanjiaEffectStyles.Glass3, GuanjiaRoundStyle.All, null);
                     PaintBackgroundHelper.PaintButtonBackground(pb);
                     TextRenderer.DrawText(e.Graphics, "联系", e.CellStyle.Font, e.CellBounds, Color.White, TextFormatFlags.EndEllipsis | TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
                     // Marks the cell as painted so the default button drawing does not overwrite
@@ -170,7 +170,7 @@ namespace NorlaNex.Suit.IM.CpCommon
 
         public void LoadData()
         {
-            var closeAciton = CommonHelper.ShowProcessDialog("正在获取部门成员信息...");
+            var closeAction = CommonHelper.ShowProcessDialog("正在获取部门成员信息...");
             // Each call creates a new state object, so if LoadData calls overlap, each handler
             // reacts only to its own reply.
             var stateMember = new object();
@@ -183,7 +183,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                 // itself on the first match, so it runs only once.
                 if (e2.State != stateMember) return;
                 ClientService.Proxy.CustomServiceRequestCompleted -= memberhandler;
-                CommonHelper.BeginInvoke(closeAciton, true);
+                CommonHelper.BeginInvoke(closeAction, true);
                 if (CommonHelper.CheckHttpResult(e2))
                 {
                     // MyMembers is replaced only when the result passes the check. On failure the
@@ -194,7 +194,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                     {
                         if (load != memberLoads) return;
                         JiHuaApp.Cache.MyMembers = e2.GetResult<List<User>>();
-                        RefshData();
+                        RefreshData();
                     }));
                 }
             });
@@ -202,27 +202,27 @@ namespace NorlaNex.Suit.IM.CpCommon
             ClientService.Proxy.CustomServiceAsync<string>("GetOfficeMemberAndHalls", "", stateMember);
         }
 
-        void RefshData()
+        void RefreshData()
         {
             // Rebuilds the rows from the cached halls, then from MyMembers. Each member's hall
             // fields are comma-joined, one entry per hall. Example: a user in halls 3 ("A") and 7
             // ("B") gets PlanHallIds "3,7", PlanHallNames "A,B" and two RefIDs in UserRefIds.
             data.Clear();
             List<int> ids = new List<int>();
-            foreach (PlanChannelHall h in JiHuaApp.Cache.MyHalls)
+            foreach (PlanChannelHall hall in JiHuaApp.Cache.MyHalls)
             {
                 // System halls are skipped for every user whose UserID is not 1.
-                if (h.PlanChannelHallType == PlanChannelHallType.SystemHall && JiHuaApp.Cache.UserID != 1) continue;
-                foreach (PlanChannelHallUserRef f in h.UserRefs)
+                if (hall.PlanChannelHallType == PlanChannelHallType.SystemHall && JiHuaApp.Cache.UserID != 1) continue;
+                foreach (PlanChannelHallUserRef userRef in hall.UserRefs)
                 {
                     bool isNew = true;
                     for (int i = 0; i < data.Count; i++)
                     {
-                        if (data[i].UserID == f.User.UserID)
+                        if (data[i].UserID == userRef.User.UserID)
                         {
-                            data[i].PlanHallIds += "," + h.PlanChannelHallID.ToString();
-                            data[i].PlanHallNames += "," + h.PlanChannelHallName;
-                            data[i].UserRefIds += "," + f.RefID.ToString();
+                            data[i].PlanHallIds += "," + hall.PlanChannelHallID.ToString();
+                            data[i].PlanHallNames += "," + hall.PlanChannelHallName;
+                            data[i].UserRefIds += "," + userRef.RefID.ToString();
                             isNew = false;
                             ids.Add(data[i].UserID);
                             break;
@@ -230,16 +230,16 @@ namespace NorlaNex.Suit.IM.CpCommon
                     }
                     // A member is only added from a hall the current user created. Once added,
                     // that member's later halls are appended whatever their creator.
-                    if (isNew && h.CreateUserID == JiHuaApp.Cache.UserID)
+                    if (isNew && hall.CreateUserID == JiHuaApp.Cache.UserID)
                     {
                         Member m = new Member();
-                        m.UserID = f.User.UserID;
+                        m.UserID = userRef.User.UserID;
                         ids.Add(m.UserID);
-                        m.UserName = f.User.UserName;
-                        m.UserRefIds = f.RefID.ToString();
-                        m.DisplayName = f.DisplayName;
-                        m.PlanHallIds = h.PlanChannelHallID.ToString();
-                        m.PlanHallNames = h.PlanChannelHallName;
+                        m.UserName = userRef.User.UserName;
+                        m.UserRefIds = userRef.RefID.ToString();
+                        m.DisplayName = userRef.DisplayName;
+                        m.PlanHallIds = hall.PlanChannelHallID.ToString();
+                        m.PlanHallNames = hall.PlanChannelHallName;
                         data.Add(m);
                     }
                 }
@@ -266,7 +266,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                     }
                 }
             }
-            // RefshData can be reached from the request completion callback, so binding is
+            // RefreshData can be reached from the request completion callback, so binding is
             // marshalled to the UI thread when needed.
             if (dtGrid.InvokeRequired)
             {
@@ -386,16 +386,16 @@ namespace NorlaNex.Suit.IM.CpCommon
         public void LoadHallData(bool isQ = true)
         {
             if (IM.App.Room == null || IM.App.Room.CreateUserID <= 0) return;
-            var ver = JiHuaBusiness.Cache.GetVersionInfoFromCache(IM.App.Room.CreateUserID, "RoomHalls", true);
-            GJAction closeAciton = null;
-            if (!isQ) closeAciton = CommonHelper.ShowProcessDialog("正在同步信息成员和大厅信息...");
+            var version = JiHuaBusiness.Cache.GetVersionInfoFromCache(IM.App.Room.CreateUserID, "RoomHalls", true);
+            GJAction closeAction = null;
+            if (!isQ) closeAction = CommonHelper.ShowProcessDialog("正在同步信息成员和大厅信息...");
             var state = new object();
             EventHandler<JiHuaHttpRequestResultEventArgs> handler = null;
-            handler = delegate(object e, JiHuaHttpRequestResultEventArgs e1)
+            handler = delegate(object sender1, JiHuaHttpRequestResultEventArgs e1)
             {
                 if (e1.State != state) return;
                 ClientService.Proxy.GetRoomPlanHallsRequestCompleted -= handler;
-                if (closeAciton != null) CommonHelper.BeginInvoke(closeAciton, true);
+                if (closeAction != null) CommonHelper.BeginInvoke(closeAction, true);
                 if (CommonHelper.CheckHttpResult(e1))
                 {
                     // The hall cache update and refresh message run through BeginInvoke, after the
@@ -411,7 +411,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             };
             ClientService.Proxy.GetRoomPlanHallsRequestCompleted += handler;
             // Sends "0" as the version when nothing is cached for this room.
-            ClientService.Proxy.GetRoomPlanHallsAsync(state, ver == null ? "0" : ver.VersionValue);
+            ClientService.Proxy.GetRoomPlanHallsAsync(state, version == null ? "0" : version.VersionValue);
         }
 
         private void tsmRemoveUser_Click(object sender, EventArgs e)
@@ -421,39 +421,39 @@ namespace NorlaNex.Suit.IM.CpCommon
                 CommonHelper.ShowNotP("你不是该" + JiHuaApp.Cache.getClientTypeName() + "的管理员，不能移除成员!");
                 return;
             }
-            List<Member> ms = new List<Member>();
+            List<Member> members = new List<Member>();
             string names = "";
             foreach (DataGridViewRow dr in dtGrid.Rows)
             {
                 if (dr.Cells[colCheck.Name].Value != null && (bool)dr.Cells[colCheck.Name].Value)
                 {
                     var m = dr.DataBoundItem as Member;
-                    ms.Add(m);
+                    members.Add(m);
                     if (names != "") names += ",";
                     names += m.UserName;
                 }
             }
-            if (ms.Count == 0)
+            if (members.Count == 0)
             {
                 CommonHelper.ShowRemindMessage("请选成员！", 2000);
                 return;
             }
             // Only one member can be removed or reassigned at a time; the later code reads only
-            // ms[0].
-            if (ms.Count > 1)
+            // members[0].
+            if (members.Count > 1)
             {
                 CommonHelper.ShowRemindMessage("一次只能操作一个成员！", 2000);
                 return;
             }
             // An admin cannot remove their own account.
-            if (ms[0].UserID == JiHuaApp.Cache.UserID)
+            if (members[0].UserID == JiHuaApp.Cache.UserID)
             {
                 CommonHelper.ShowRemindMessage("不能移除自己！", 2000);
                 return;
             }
             {
                 var user = new User();
-                user.UserID = ms[0].UserID;
+                user.UserID = members[0].UserID;
                 var state = new object();
                 EventHandler<JiHuaHttpRequestResultEventArgs> handler = null;
                 handler = (sender1, e1) =>
@@ -478,36 +478,36 @@ namespace NorlaNex.Suit.IM.CpCommon
                 CommonHelper.ShowNotP("你不是该" + JiHuaApp.Cache.getClientTypeName() + "的管理员，不能修改成员分配大厅!");
                 return;
             }
-            List<Member> ms = new List<Member>();
+            List<Member> members = new List<Member>();
             string names = "";
             foreach (DataGridViewRow dr in dtGrid.Rows)
             {
                 if (dr.Cells[colCheck.Name].Value != null && (bool)dr.Cells[colCheck.Name].Value)
                 {
                     var m = dr.DataBoundItem as Member;
-                    ms.Add(m);
+                    members.Add(m);
                     if (names != "") names += ",";
                     names += m.UserName;
                 }
             }
-            if (ms.Count == 0)
+            if (members.Count == 0)
             {
                 CommonHelper.ShowRemindMessage("请选成员！", 2000);
                 return;
             }
-            if (ms.Count > 1)
+            if (members.Count > 1)
             {
                 CommonHelper.ShowRemindMessage("一次只能操作一个成员！", 2000);
                 return;
             }
-            if (ms[0].UserID == JiHuaApp.Cache.UserID)
+            if (members[0].UserID == JiHuaApp.Cache.UserID)
             {
                 CommonHelper.ShowRemindMessage("不能对自己进行此操作！", 2000);
                 return;
             }
             // Passes the member's current halls to the form, e.g. "3,7" becomes [3, 7].
-            var hallids = ms[0].PlanHallIds.ToList<int>(',');
-            using (var frm = new FormAssignHalls(hallids, ms[0]))
+            var hallids = members[0].PlanHallIds.ToList<int>(',');
+            using (var frm = new FormAssignHalls(hallids, members[0]))
             {
                 if (frm.ShowDialog() == DialogResult.OK)
                 {
@@ -524,29 +524,29 @@ namespace NorlaNex.Suit.IM.CpCommon
                 CommonHelper.ShowNotP("你不是该" + JiHuaApp.Cache.getClientTypeName() + "的管理员，不能取消成员的大厅管理!");
                 return;
             }
-            List<Member> ms = new List<Member>();
+            List<Member> members = new List<Member>();
             string names = "";
             foreach (DataGridViewRow dr in dtGrid.Rows)
             {
                 if (dr.Cells[colCheck.Name].Value != null && (bool)dr.Cells[colCheck.Name].Value)
                 {
                     var m = dr.DataBoundItem as Member;
-                    ms.Add(m);
+                    members.Add(m);
                     if (names != "") names += ",";
                     names += m.UserName;
                 }
             }
-            if (ms.Count == 0)
+            if (members.Count == 0)
             {
                 CommonHelper.ShowRemindMessage("请选成员！", 2000);
                 return;
             }
-            if (ms.Count > 1)
+            if (members.Count > 1)
             {
                 CommonHelper.ShowRemindMessage("一次只能操作一个成员！", 2000);
                 return;
             }
-            if (ms[0].UserID == JiHuaApp.Cache.UserID)
+            if (members[0].UserID == JiHuaApp.Cache.UserID)
             {
                 CommonHelper.ShowRemindMessage("不能对自己进行此操作！", 2000);
                 return;
@@ -565,7 +565,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             };
             ClientService.Proxy.CustomServiceRequestCompleted += handler;
             // Only the user id is sent; no hall list goes with the request.
-            ClientService.Proxy.CustomServiceAsync<int>("RemoveHallAssign", ms[0].UserID, state);
+            ClientService.Proxy.CustomServiceAsync<int>("RemoveHallAssign", members[0].UserID, state);
         }
 
         protected override void Dispose(bool disposing)
@@ -586,9 +586,9 @@ namespace NorlaNex.Suit.IM.CpCommon
             this.operateButtonEx1 = new Norlanex.Suit.Controls.OperateButtonEx();
             this.dtGrid = new Norlanex.Suit.Controls.DataGridViewExs.DataGridViewEx();
             this.colCheck = new System.Windows.Forms.DataGridViewCheckBoxColumn();
-            this.colRemark = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.colUserName = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.colDisplayName = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.colHollName = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.colHallName = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.colProcess = new System.Windows.Forms.DataGridViewButtonColumn();
             this.menuStrip = new Norlanex.Suit.Controls.MenuStripEx();
             this.tsmSelectAll = new System.Windows.Forms.ToolStripMenuItem();
@@ -671,9 +671,9 @@ namespace NorlaNex.Suit.IM.CpCommon
             this.dtGrid.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.DisableResizing;
             this.dtGrid.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
             this.colCheck,
-            this.colRemark,
+            this.colUserName,
             this.colDisplayName,
-            this.colHollName,
+            this.colHallName,
             this.colProcess});
             dataGridViewCellStyle1.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
             dataGridViewCellStyle1.BackColor = System.Drawing.SystemColors.Window;
@@ -703,13 +703,13 @@ namespace NorlaNex.Suit.IM.CpCommon
             this.colCheck.TrueValue = "";
             this.colCheck.Width = 40;
             // 
-            // colRemark
+            // colUserName
             // 
-            this.colRemark.DataPropertyName = "UserName";
-            this.colRemark.HeaderText = "用户帐号";
-            this.colRemark.Name = "colRemark";
-            this.colRemark.ReadOnly = true;
-            this.colRemark.Resizable = System.Windows.Forms.DataGridViewTriState.True;
+            this.colUserName.DataPropertyName = "UserName";
+            this.colUserName.HeaderText = "用户帐号";
+            this.colUserName.Name = "colUserName";
+            this.colUserName.ReadOnly = true;
+            this.colUserName.Resizable = System.Windows.Forms.DataGridViewTriState.True;
             // 
             // colDisplayName
             // 
@@ -718,13 +718,13 @@ namespace NorlaNex.Suit.IM.CpCommon
             this.colDisplayName.Name = "colDisplayName";
             this.colDisplayName.ReadOnly = true;
             // 
-            // colHollName
+            // colHallName
             // 
-            this.colHollName.DataPropertyName = "PlanHallNames";
-            this.colHollName.HeaderText = "管理的大厅";
-            this.colHollName.Name = "colHollName";
-            this.colHollName.ReadOnly = true;
-            this.colHollName.Width = 350;
+            this.colHallName.DataPropertyName = "PlanHallNames";
+            this.colHallName.HeaderText = "管理的大厅";
+            this.colHallName.Name = "colHallName";
+            this.colHallName.ReadOnly = true;
+            this.colHallName.Width = 350;
             // 
             // colProcess
             // 
