@@ -56,8 +56,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             {
                 tsmAdd.Visible = false;
                 tsmDelete.Visible = true;
-                System.Threading.TimerCallback cb = null;
-                cb = (sender) =>
+                System.Threading.TimerCallback cb = (sender) =>
                 {
                     if (JiHuaApp.Cache.IsUserLostSession)
                         return;
@@ -73,16 +72,15 @@ namespace NorlaNex.Suit.IM.CpCommon
         {
             if (e.ColumnIndex > -1 && e.RowIndex > -1 && dtGrid.Columns[e.ColumnIndex] == colProcess)
             {
-                HallApply hs = dtGrid.Rows[e.RowIndex].DataBoundItem as HallApply;
+                HallApply apply = dtGrid.Rows[e.RowIndex].DataBoundItem as HallApply;
                 // The same state and creator checks decide whether the paint handler draws the
                 // accept button, so a click only acts where a button is shown.
-                if (hs != null && hs.ApplyState == "S" && hs.CreateUserID != JiHuaApp.Cache.UserID)
+                if (apply != null && apply.ApplyState == "S" && apply.CreateUserID != JiHuaApp.Cache.UserID)
                 {
                     //接受邀请则如果超过用户可建立的最大计划数，则提示要去购买
-                    int maxPlan;
                     // ServiceState is read as the number of rooms the user may join. A negative
                     // value is treated as 0, so every accept is refused.
-                    maxPlan = int.Parse(JiHuaApp.Cache.UserInfo.ServiceState);
+                    int maxPlan = int.Parse(JiHuaApp.Cache.UserInfo.ServiceState);
                     if (maxPlan < 0)
                     {
                         maxPlan = 0;
@@ -95,7 +93,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                         return;
                     }
 
-                    GJAction closeAciton = CommonHelper.ShowProcessDialog("正在接受邀请，请稍候...", false);
+                    GJAction closeAction = CommonHelper.ShowProcessDialog("正在接受邀请，请稍候...", false);
                     object state = new object();
                     EventHandler<JiHuaHttpRequestResultEventArgs> handler = null;
                     // The reply to accepting an invitation is a fresh list of records, which
@@ -111,19 +109,19 @@ namespace NorlaNex.Suit.IM.CpCommon
                             // it runs once per request. It was declared as null first so the
                             // lambda can refer to itself here.
                             ClientService.Proxy.CustomServiceRequestCompleted -= handler;
-                            CommonHelper.BeginInvoke(closeAciton);
+                            CommonHelper.BeginInvoke(closeAction);
                             if (CommonHelper.CheckHttpResult(e1))
                             {
-                                GJAction aciton = () =>
+                                GJAction action = () =>
                                 {
                                     List<HallApply> applys = e1.GetResult<List<HallApply>>();
                                     dtGrid.DataSource = applys;
                                 };
-                                CommonHelper.BeginInvoke(aciton);
+                                CommonHelper.BeginInvoke(action);
                             }
                         };
                     ClientService.Proxy.CustomServiceRequestCompleted += handler;
-                    ClientService.Proxy.CustomServiceAsync(IMEntity.SERVICE_SYSTEM, hs.ApplyID, state);
+                    ClientService.Proxy.CustomServiceAsync(IMEntity.SERVICE_SYSTEM, apply.ApplyID, state);
                 }
             }
         }
@@ -132,20 +130,19 @@ namespace NorlaNex.Suit.IM.CpCommon
         {
             if (e.ColumnIndex > -1 && e.RowIndex > -1)
             {
-                HallApply hs = dtGrid.Rows[e.RowIndex].DataBoundItem as HallApply;
-                if (hs == null)
+                HallApply apply = dtGrid.Rows[e.RowIndex].DataBoundItem as HallApply;
+                if (apply == null)
                     return;
                 // Every cell in the accept column is marked handled, so the stock button is never
                 // drawn. A custom button is drawn only for user type "H" on a record in state "S"
                 // that another user created.
                 if (dtGrid.Columns[e.ColumnIndex] == colProcess)
                 {
-                    if (JiHuaApp.Cache.UserType == "H" && hs.ApplyState == "S" && hs.CreateUserID != JiHuaApp.Cache.UserID)
+                    if (JiHuaApp.Cache.UserType == "H" && apply.ApplyState == "S" && apply.CreateUserID != JiHuaApp.Cache.UserID)
                     {
-                        Rectangle r = e.CellBounds;
                         // The button is inset 10 px on each side and 3 px top and bottom, so a
                         // 120×26 cell gives a 100×20 button.
-                        Rectangle rect = new Rectangle(r.X + 10, e.CellBounds.Y + 3, e.CellBounds.Width - 20, e.CellBounds.Height - 6);
+                        Rectangle rect = new Rectangle(e.CellBounds.X + 10, e.CellBounds.Y + 3, e.CellBounds.Width - 20, e.CellBounds.Height - 6);
                         // The hover look depends on whether the cursor is inside this cell at
                         // paint time.
                         ControlMouseState state = e.CellBounds.Contains(dtGrid.PointToClient(MousePosition)) ? ControlMouseState.PointAnimation : ControlMouseState.Normal;
@@ -186,7 +183,7 @@ namespace NorlaNex.Suit.IM.CpCommon
         /// </summary>
         public void LoadData()
         {
-            GJAction closeAciton = CommonHelper.ShowProcessDialog("正在加载申请记录，请稍候...", false);
+            GJAction closeAction = CommonHelper.ShowProcessDialog("正在加载申请记录，请稍候...", false);
             object state = new object();
             EventHandler<JiHuaHttpRequestResultEventArgs> handler = null;
             handler = (sender1, e1) =>
@@ -194,7 +191,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                     if (e1.State != state)
                         return;
                     ClientService.Proxy.CustomServiceRequestCompleted -= handler;
-                    CommonHelper.BeginInvoke(closeAciton);
+                    CommonHelper.BeginInvoke(closeAction);
                     // The grid is only rebound when CheckHttpResult passes. Otherwise the old rows
                     // stay.
                     if (CommonHelper.CheckHttpResult(e1))
@@ -244,20 +241,20 @@ namespace NorlaNex.Suit.IM.CpCommon
             // If any selected record is not in state "S", nothing is deleted.
             foreach (DataGridViewRow row in dtGrid.SelectedRows)
             {
-                var his = row.DataBoundItem as HallApply;
-                if (his.ApplyState != "S")
+                var apply = row.DataBoundItem as HallApply;
+                if (apply.ApplyState != "S")
                 {
                     CommonHelper.ShowRemindMessage("只有待审核的申请可以删除,请重新选择！", 2000);
                     return;
                 }
-                list.Add(his.ApplyID.ToString());
+                list.Add(apply.ApplyID.ToString());
             }
             if (list.Count == 0)
             {
                 CommonHelper.ShowRemindMessage("没有要删除的项，请重试！", 2000);
                 return;
             }
-            GJAction closeAciton = CommonHelper.ShowProcessDialog("正在删除，请稍候...", false);
+            GJAction closeAction = CommonHelper.ShowProcessDialog("正在删除，请稍候...", false);
             object state = new object();
             EventHandler<JiHuaHttpRequestResultEventArgs> handler = null;
             handler = (sender1, e1) =>
@@ -265,7 +262,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                 if (e1.State != state)
                     return;
                 ClientService.Proxy.CustomServiceRequestCompleted -= handler;
-                CommonHelper.BeginInvoke(closeAciton);
+                CommonHelper.BeginInvoke(closeAction);
                 if (CommonHelper.CheckHttpResult(e1))
                 {
                     GJAction action = () =>
