@@ -45,7 +45,7 @@ namespace NorlaNex.Suit.IM.CpCommon
         /// </summary>
         public FormMessageSend()
         {
-            // Created before InitializeComponent and RefshData, which fill it and bind the grid to
+            // Created before InitializeComponent and RefreshData, which fill it and bind the grid to
             // it.
             this.data = new BindingList<Member>();
 
@@ -63,7 +63,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             this.dtGrid.CellContentPaint += new EventCellContentPaintHandler(this.dtGrid_CellContentPaint);
             this.dtGrid.CellClick += new DataGridViewCellEventHandler(this.dtGrid_CellClick);
 
-            this.RefshData();
+            this.RefreshData();
         }
 
         void dtGrid_CellClick(object sender, DataGridViewCellEventArgs e)
@@ -106,7 +106,7 @@ namespace NorlaNex.Suit.IM.CpCommon
         /// <summary>
         /// 获取HallMember
         /// </summary>
-        private void RefshData()
+        private void RefreshData()
         {
             this.data.Clear();
             // 添加UserId，用来鉴别是否重复的user
@@ -183,7 +183,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                 }
             }
 
-            // RefshData may be called off the UI thread, so rebinding is marshalled to the grid's
+            // RefreshData may be called off the UI thread, so rebinding is marshalled to the grid's
             // thread.
             if (this.dtGrid.InvokeRequired)
             {
