@@ -35,17 +35,17 @@ namespace NorlaNex.Suit.IM.CpCommon
             CommonHelper.SetTextIntValue(txtHallNumber, "0");
         }
 
-        public FormHallSearch(bool isadd)
+        public FormHallSearch(bool isAdd)
         {
             this.InitializeComponent();
-            this.isAdd = isadd;
+            this.isAdd = isAdd;
             this.Icon = Norlanex.JiHua.Common.ImageReader.AppIcon;
 
             this.btnAdd.Enabled = false;
 
             this.IsHiddenBottomLine = true;
             this.IsProcessBrush = false;
-            if (isadd)
+            if (isAdd)
             {
                 this.btnSearch.Visible = false;
                 // Fills the space of the hidden search button: 17 + 285 = 302, close to its right
@@ -69,9 +69,9 @@ namespace NorlaNex.Suit.IM.CpCommon
             // waits for the new answer.
             this.results = null;
             this.btnAdd.Enabled = false;
-            var closeAciton = CommonHelper.ShowProcessDialog("正在加载团队信息", false);
-            string cbhandlerMess = null;
-            string txt = this.txtHallNumber.Text.Trim();
+            var closeAction = CommonHelper.ShowProcessDialog("正在加载团队信息", false);
+            string statusMessage = null;
+            string hallNumber = this.txtHallNumber.Text.Trim();
             // Declared as null before the lambda is assigned so that the lambda can refer to
             // itself when unsubscribing.
             IMSimpleActionEventHandler handler = null;
@@ -82,7 +82,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                 // and handlers from repeated clicks do not pile up.
                 App.SearchRoomByNewUserComplated -= handler;
 
-                CommonHelper.BeginInvoke(closeAciton, true);
+                CommonHelper.BeginInvoke(closeAction, true);
 
                 CommonHelper.BeginInvoke(delegate
                 {
@@ -111,19 +111,19 @@ namespace NorlaNex.Suit.IM.CpCommon
                     {
                         this.btnAdd.Enabled = false;
                         this.lbDes.ForeColor = Color.OrangeRed;
-                        this.lbDes.Text = string.Format("团队[{0}]不存在,无法加入", txt);
+                        this.lbDes.Text = string.Format("团队[{0}]不存在,无法加入", hallNumber);
                     }
                     else
                     {
                         this.btnAdd.Enabled = false;
                         this.lbDes.ForeColor = Color.OrangeRed;
-                        cbhandlerMess = "";
+                        statusMessage = "";
                         if (this.results.ContainsKey("statusMessage"))
                         {
-                            cbhandlerMess = this.results["statusMessage"];
+                            statusMessage = this.results["statusMessage"];
                         }
                         // A missing or empty statusMessage falls back to the not-found text.
-                        this.lbDes.Text = string.IsNullOrEmpty(cbhandlerMess) ? string.Format("团队[{0}]不存在,无法加入", txt) : cbhandlerMess;
+                        this.lbDes.Text = string.IsNullOrEmpty(statusMessage) ? string.Format("团队[{0}]不存在,无法加入", hallNumber) : statusMessage;
                     }
                 }, true);
             };
@@ -132,7 +132,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             // SearchRoomByNewUserAsync is not missed.
             App.SearchRoomByNewUserComplated += handler;
 
-            App.SearchRoomByNewUserAsync(txt);
+            App.SearchRoomByNewUserAsync(hallNumber);
         }
 
         private void btnAdd_Click(object sender, EventArgs e)
