@@ -95,9 +95,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                 treeViewHallList.Height = treeViewHallList.Height + menuStrip.Height;
                 menuStrip.Visible = false;
             }
-            // The literal equals SystemStateImageKey, so the image can be looked up through the
-            // constant.
-            treeViewHallList.NodeImageList.Add("SystemStateImageKey", ResourceImage16x16.icon_treeViewIsSystem);
+            treeViewHallList.NodeImageList.Add(SystemStateImageKey, ResourceImage16x16.icon_treeViewIsSystem);
             treeViewHallList.TreeViewNodePainting += new EventHandler<TreeViewNodePaintingEventArgs>(OnTreeViewNodePainting);
             panelTreeContainer.BackColor = ControlColorFactory.BackColor;
             SetStyles();
