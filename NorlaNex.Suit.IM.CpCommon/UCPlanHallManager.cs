@@ -296,8 +296,8 @@ namespace NorlaNex.Suit.IM.CpCommon
                             continue;
                         }
                         StringBuilder builder = new StringBuilder();
-                        StringBuilder issueDateSb = new StringBuilder();
-                        UCPlanHallManagerItem.ComputePlan(hall, refs, builder, issueDateSb, hall.LastStageCount, true, false);
+                        StringBuilder sbJustPlanResult = new StringBuilder();
+                        UCPlanHallManagerItem.ComputePlan(hall, refs, builder, sbJustPlanResult, hall.LastStageCount, true, false);
                         // A hall whose computed plan text is empty is skipped. It gets no record,
                         // and in the all-halls case no id either.
                         if (builder.Length == 0)
@@ -353,10 +353,10 @@ namespace NorlaNex.Suit.IM.CpCommon
                         continue;
                     }
                     StringBuilder builder = new StringBuilder();
-                    StringBuilder issueDateSb = new StringBuilder();
+                    StringBuilder sbJustPlanResult = new StringBuilder();
                     // Unlike PublishByMyself, a record and an id are added here even when
                     // ComputePlan leaves the builder empty, and no suffix is appended.
-                    UCPlanHallManagerItem.ComputePlan(hall, refs, builder, issueDateSb, hall.LastStageCount, true, false);
+                    UCPlanHallManagerItem.ComputePlan(hall, refs, builder, sbJustPlanResult, hall.LastStageCount, true, false);
                     records.Add(new PlanChannelHallRecord { CreateTime = DateTime.Now, CreateUserID = hall.CreateUserID, PlanChannelHallID = hall.PlanChannelHallID, LotteryTypeID = hall.LotteryTypeID, RecordContent = builder.ToString() });
                     idList.Add(hall.PlanChannelHallID);
                 }
