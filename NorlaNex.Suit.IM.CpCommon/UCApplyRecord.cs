@@ -78,9 +78,10 @@ namespace NorlaNex.Suit.IM.CpCommon
                 if (apply != null && apply.ApplyState == "S" && apply.CreateUserID != JiHuaApp.Cache.UserID)
                 {
                     //接受邀请则如果超过用户可建立的最大计划数，则提示要去购买
+                    int maxPlan;
                     // ServiceState is read as the number of rooms the user may join. A negative
                     // value is treated as 0, so every accept is refused.
-                    int maxPlan = int.Parse(JiHuaApp.Cache.UserInfo.ServiceState);
+                    maxPlan = int.Parse(JiHuaApp.Cache.UserInfo.ServiceState);
                     if (maxPlan < 0)
                     {
                         maxPlan = 0;
