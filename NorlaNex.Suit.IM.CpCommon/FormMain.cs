@@ -287,9 +287,9 @@ namespace NorlaNex.Suit.IM.CpCommon
 
             IsProcessBrush = false;
 
-            // MyselfPublishCompelated is a static event, so this form receives publish results
+            // MyselfPublishCompleted is a static event, so this form receives publish results
             // from any console platform.
-            IM.CpCommon.UCConsolePlatform.MyselfPublishCompelated += new EventHandler<PublishEventArgs>(UCConsolePlatform_MyselfPublishCompelated);
+            IM.CpCommon.UCConsolePlatform.MyselfPublishCompleted += new EventHandler<PublishEventArgs>(UCConsolePlatform_MyselfPublishCompleted);
 
             Norlanex.JiHua.Common.JiHuaApp.Cache.ProcessMessage += new EventHandler<AppEventArgs>(AppCache_ProcessMessage);
             Norlanex.JiHua.Common.ClientService.Proxy.CustomServiceRequestCompleted += new EventHandler<JiHuaHttpRequestResultEventArgs>(OnClockServiceRequestCompleted);
@@ -902,7 +902,7 @@ namespace NorlaNex.Suit.IM.CpCommon
         internal void MySelfPublishAsync(List<int> idList)
         {
             // One publish at a time. The flag is cleared in
-            // UCConsolePlatform_MyselfPublishCompelated.
+            // UCConsolePlatform_MyselfPublishCompleted.
             if (isMySelfPublishing)
             {
                 return;
@@ -926,7 +926,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             isMySelfPublishing = true;
             UCConsolePlatform.PublishByMyself(idList, "0");
         }
-        private void UCConsolePlatform_MyselfPublishCompelated(object sender, PublishEventArgs e)
+        private void UCConsolePlatform_MyselfPublishCompleted(object sender, PublishEventArgs e)
         {
             // Without a home view the result is only kept. A full (IsAll) result replaces the kept
             // one, and a partial one is dropped unless nothing was kept yet.

@@ -37,7 +37,7 @@ namespace NorlaNex.Suit.IM.CpCommon
         /// <summary>
         /// 创建自己发布完成方案事件
         /// </summary>
-        public static event EventHandler<PublishEventArgs> MyselfPublishCompelated;
+        public static event EventHandler<PublishEventArgs> MyselfPublishCompleted;
 
         /// <summary>
         /// 创建自己发布完成方案
@@ -48,7 +48,7 @@ namespace NorlaNex.Suit.IM.CpCommon
         {
             try
             {
-                if (MyselfPublishCompelated == null)
+                if (MyselfPublishCompleted == null)
                     return;
                 List<PlanChannelHallRecord> records = new List<PlanChannelHallRecord>();
                 List<PlanChannelHall> halls = GetCanAutoPublishHalls(planPublishStrategy);
@@ -100,7 +100,7 @@ namespace NorlaNex.Suit.IM.CpCommon
 
                 // The event is raised even when no hall produced a record, so handlers must accept
                 // an empty Records list.
-                MyselfPublishCompelated(null, new PublishEventArgs() { IsAll = isAll, HallIds = idList, Records = records, });
+                MyselfPublishCompleted(null, new PublishEventArgs() { IsAll = isAll, HallIds = idList, Records = records, });
             }
             catch (Exception ex)
             {
@@ -582,7 +582,7 @@ namespace NorlaNex.Suit.IM.CpCommon
         {
             try
             {
-                if (MyselfPublishCompelated == null)
+                if (MyselfPublishCompleted == null)
                     return;
                 List<PlanChannelHallRecord> records = new List<PlanChannelHallRecord>();
                 List<PlanChannelHall> halls = GetCanAutoPublishHalls(planPublishStrategy);
@@ -617,7 +617,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                     hallIds.Add(item.PlanChannelHallID);
                 }
 
-                MyselfPublishCompelated(this, new PublishEventArgs() { IsAll = true, HallIds = hallIds, Records = records, });
+                MyselfPublishCompleted(this, new PublishEventArgs() { IsAll = true, HallIds = hallIds, Records = records, });
             }
             catch (Exception ex)
             {

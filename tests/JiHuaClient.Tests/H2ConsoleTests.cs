@@ -262,7 +262,7 @@ namespace JiHuaClient.Tests
             JiHuaApp.Cache.LastStage = stages[0];
         }
 
-        /// <summary>FormMain's part of a publish: the result goes to the home view (UCConsolePlatform_MyselfPublishCompelated).</summary>
+        /// <summary>FormMain's part of a publish: the result goes to the home view (UCConsolePlatform_MyselfPublishCompleted).</summary>
         private EventHandler<PublishEventArgs> ResultsTo(Func<UCConsolePlatform> view, List<PublishEventArgs> seen)
         {
             return (o, e) =>
@@ -519,7 +519,7 @@ namespace JiHuaClient.Tests
             UCConsolePlatform view = null;
             var seen = new List<PublishEventArgs>();
             var toView = ResultsTo(() => view, seen);
-            UCConsolePlatform.MyselfPublishCompelated += toView;
+            UCConsolePlatform.MyselfPublishCompleted += toView;
             try
             {
                 view = new UCConsolePlatform { Dock = DockStyle.Fill };
@@ -581,7 +581,7 @@ namespace JiHuaClient.Tests
             }
             finally
             {
-                UCConsolePlatform.MyselfPublishCompelated -= toView;
+                UCConsolePlatform.MyselfPublishCompleted -= toView;
                 if (view != null)
                 {
                     Call(view, "StopFive");
@@ -615,7 +615,7 @@ namespace JiHuaClient.Tests
             UCConsolePlatform view = null;
             var seen = new List<PublishEventArgs>();
             var toView = ResultsTo(() => view, seen);
-            UCConsolePlatform.MyselfPublishCompelated += toView;
+            UCConsolePlatform.MyselfPublishCompleted += toView;
             try
             {
                 view = new UCConsolePlatform { Dock = DockStyle.Fill };
@@ -649,7 +649,7 @@ namespace JiHuaClient.Tests
             }
             finally
             {
-                UCConsolePlatform.MyselfPublishCompelated -= toView;
+                UCConsolePlatform.MyselfPublishCompleted -= toView;
             }
         }
 
