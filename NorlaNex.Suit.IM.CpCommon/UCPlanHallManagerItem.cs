@@ -959,7 +959,7 @@ namespace NorlaNex.Suit.IM.CpCommon
         /// 计算计划
         /// </summary>
         /// <returns>返回计划原始值</returns>
-        public static List<PlanComputeResult> ComputePlan(PlanChannelHall hall, List<PlanChannelHallRef> needComputes, StringBuilder sbFullPlan, StringBuilder sbJustOnlyReslut, int lastStageCount, bool isAuto = false, bool isHistoryDataRemove = false)
+        public static List<PlanComputeResult> ComputePlan(PlanChannelHall hall, List<PlanChannelHallRef> needComputes, StringBuilder sbFullPlan, StringBuilder sbJustOnlyResult, int lastStageCount, bool isAuto = false, bool isHistoryDataRemove = false)
         {
             // This computes every plan in needComputes in order and appends their text to the
             // builders. It returns the raw results. For each plan it also keeps the stage where
@@ -998,9 +998,9 @@ namespace NorlaNex.Suit.IM.CpCommon
                     lastStageCount = originlastStageCount;
                 }
             }
-            if (sbJustOnlyReslut == null)
+            if (sbJustOnlyResult == null)
             {
-                sbJustOnlyReslut = new StringBuilder();
+                sbJustOnlyResult = new StringBuilder();
             }
             int chkCount = 0;
             Dictionary<int, int> beginStages = new Dictionary<int, int>();
@@ -1011,7 +1011,7 @@ namespace NorlaNex.Suit.IM.CpCommon
                 // With per-plan stages, each plan gets its own window size from its
                 // LastBeginStageNumber. The returned begin stage is then compared with the stored
                 // one.
-                int beginStage = ComputeCheckPlan(hall, resultList, sbFullPlan, sbJustOnlyReslut, chkCount, item, hasRefBeginStages ? getlastStageCount(item.LastBeginStageNumber, lastStageCount) : lastStageCount, isHistoryDataRemove);
+                int beginStage = ComputeCheckPlan(hall, resultList, sbFullPlan, sbJustOnlyResult, chkCount, item, hasRefBeginStages ? getlastStageCount(item.LastBeginStageNumber, lastStageCount) : lastStageCount, isHistoryDataRemove);
                 beginStages.Add(item.RefID, beginStage);
                 if (hasRefBeginStages && beginStage.ToString() != item.LastBeginStageNumber)
                 {
