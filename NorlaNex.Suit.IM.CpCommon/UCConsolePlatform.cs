@@ -109,9 +109,10 @@ namespace NorlaNex.Suit.IM.CpCommon
         }
 
         /// <summary>
-        /// Builds the halls eligible for one publish run. A hall is kept only if its auto-publish
-        /// is not switched off ("N"), its PlanPublishStrategy is null or equals the requested
-        /// strategy ("5" or "10"), and at least one of its PlanRefs has IsCheck "Y".
+        /// Builds the halls eligible for one publish run. A hall is kept only if it is not
+        /// published automatically (IsOpenAutoPublish "Y"), its PlanPublishStrategy is null or
+        /// equals the requested strategy ("5" or "10"), and at least one of its PlanRefs has
+        /// IsCheck "Y".
         /// </summary>
         private static List<PlanChannelHall> GetCanAutoPublishHalls(String planPublishStrategy)
         {
@@ -119,7 +120,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             for (int i = 0; i < JiHuaApp.Cache.MyHalls.Count; i++)
             {
                 PlanChannelHall item = JiHuaApp.Cache.MyHalls[i];
-                if (item.IsOpenAutoPublish == "N")
+                if (item.IsOpenAutoPublish == "Y")
                     continue;
 
                 // A hall with a null strategy matches every strategy, so it is included in both

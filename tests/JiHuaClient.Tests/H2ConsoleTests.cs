@@ -236,8 +236,8 @@ namespace JiHuaClient.Tests
             Assert.True(reply.Result.Success, reply.Result.Message);
         }
 
-        /// <summary>A hall of the signed-in user with one checked plan over the first digit (as the hall editor saves it).</summary>
-        private static int AddPlannedHall(string name, string autoPublish = null, string strategy = null)
+        /// <summary>A hall of the signed-in user with one checked plan over the first digit (auto-publish "N" unless asked, as the hall editor saves it).</summary>
+        private static int AddPlannedHall(string name, string autoPublish = "N", string strategy = null)
         {
             var reply = Proxy.CustomService("AddCPPlanHall", new PlanChannelHall { PlanChannelHallName = name, LotteryTypeID = "CQSSC", LastStageCount = 20, OnceDisplayNumber = 5, PlanSeparator = "----", PlanRemindMessage = "仅供参考", IsOpenAutoPublish = autoPublish, PlanPublishStrategy = strategy }, null, null, false);
             Assert.True(reply.Result.Success, reply.Result.Message);
@@ -547,14 +547,14 @@ namespace JiHuaClient.Tests
                 Call(editor, "tsmSave_Click", null, EventArgs.Empty);
                 PumpUntil(() => server.Store.Read(s => (string)s.Halls.Single(h => (int)h["PlanChannelHallID"] == hallId)["PlanPublishStrategy"]) == "5", "saved with 五分钟");
 
-                // a paid Member: both auto-publish timers start at once; the five-minute run publishes the never-saved
-                // hall and the one switched on with 五分钟, the ten-minute run only the never-saved one; the hall the
-                // editor saved (auto-publish off, as it saves it for this account) in neither
+                // a paid Member: both auto-publish timers start at once; the five-minute run publishes the hall the
+                // editor saved with 五分钟 and the one with no strategy, the ten-minute run only the latter; the hall
+                // published automatically ("Y") in neither
                 view.RefreshData();
                 PumpUntil(() => seen.Count(e => e.IsAll) == 2, "auto-publish (both timers' first runs)");
                 var runs = seen.Where(e => e.IsAll).Select(e => e.Records.Select(r => r.PlanChannelHallID).OrderBy(i => i).ToArray()).OrderBy(a => a.Length).ToList();
                 Assert.Equal(new[] { otherId }, runs[0]);
-                Assert.Equal(new[] { otherId, onId }.OrderBy(i => i), runs[1]);
+                Assert.Equal(new[] { hallId, otherId }.OrderBy(i => i), runs[1]);
                 Assert.NotNull(Field(view, "fiveMinuteTimer"));
                 Assert.NotNull(Field(view, "tenMinuteTimer"));
 
