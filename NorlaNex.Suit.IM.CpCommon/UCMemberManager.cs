@@ -207,7 +207,9 @@ namespace NorlaNex.Suit.IM.CpCommon
             // Rebuilds the rows from the cached halls, then from MyMembers. Each member's hall
             // fields are comma-joined, one entry per hall. Example: a user in halls 3 ("A") and 7
             // ("B") gets PlanHallIds "3,7", PlanHallNames "A,B" and two RefIDs in UserRefIds.
-            data.Clear();
+            // The rows go into a new list: the grid's binding keeps the current row of the list it
+            // was bound to, and a bound list emptied in place would be rebound past its end.
+            data = new List<Member>();
             List<int> ids = new List<int>();
             foreach (PlanChannelHall hall in JiHuaApp.Cache.MyHalls)
             {
@@ -272,8 +274,7 @@ namespace NorlaNex.Suit.IM.CpCommon
             {
                 dtGrid.Invoke(new GJAction(() =>
                 {
-                    // The same list instance is reassigned, so clearing DataSource first forces
-                    // the grid to rebind and show the rebuilt rows.
+                    // The grid lets go of the old list before it binds the rebuilt one.
                     dtGrid.DataSource = null;
                     dtGrid.DataSource = data;
                     checkNotP();

@@ -490,9 +490,14 @@ namespace JiHuaClient.Tests
             PumpUntil(() => JiHuaApp.Cache.MyHalls.Any(h => h.UserRefs.Count == 1), "halls reloaded");
             Refresh(view);
             PumpUntil(() => Rows(view).Any(m => m.UserName == "w3" && m.PlanHallNames == "B厅"), "w3 is added");
+            // with the last row current: the shorter list that comes back is listed, on 刷新 too
             Tick(view, "w2");
+            var grid = Find<DataGridView>(view, "dtGrid");
+            grid.CurrentCell = grid.Rows[grid.Rows.Count - 1].Cells["colUserName"];
             Click(view, "tsmRemoveUser_Click");
             PumpUntil(() => Rows(view).All(m => m.UserName != "w2"), "w2 is removed");
+            Refresh(view);
+            Assert.Equal("boss,w1,w3", string.Join(",", Rows(view).Select(m => m.UserName).OrderBy(n => n)));
 
             // 发送消息 to the ticked member: the dialog opens with w1 ticked
             Tick(view, "w1");
