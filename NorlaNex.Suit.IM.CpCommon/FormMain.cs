@@ -1294,6 +1294,12 @@ namespace NorlaNex.Suit.IM.CpCommon
                                 JiHuaApp.Cache.SendMessage(sender, e.Target, e.MessType, e.MessString, e.Source, null);
                             }
                             break;
+                        case AppMessType.Normal:
+                            if (e.Target == AppModuleEnum.Main && e.MessString == "PublishPlanSuccess" && planHallManager != null)
+                            {
+                                planHallManager.RecordPublish((bool)e.Data);
+                            }
+                            break;
                         case AppMessType.Command:
                             if (e.Target == AppModuleEnum.MainControl && e.MessString == "UpdateHistoryData")
                             {

@@ -397,6 +397,16 @@ namespace JiHuaClient.Tests
             var shown = (Control)Field<Control>(Field<UCConsolePlatform>(form, "homeControl"), "ucConsoleShowPlanPanel").Controls.Find("txtPlanResult", true).Single();
             PumpUntil(() => shown.Text.Contains("仅供参考"), "the current hall's record shown");
             Assert.Contains("----", shown.Text);
+
+            // each plan the hall manager publishes is counted by the manager this window holds (its "PublishPlanSuccess")
+            JiHuaApp.Cache.SendMessage(this, AppModuleEnum.PlanHallManager, AppMessType.ChangeControl, "", AppModuleEnum.MainControl);
+            PumpUntil(() => Field<Control>(form, "planHallManager") != null, "the hall manager created");
+            var count = Field<LabelEx>(Field<Control>(form, "planHallManager"), "lbSumPublishCount");
+            foreach (var expected in new[] { "1", "2" })
+            {
+                Call(null, typeof(UCPlanHallManagerItem), "Publish", JiHuaApp.Cache.MyHalls[0], shown.Text, true, true);
+                PumpUntil(() => count.Text == expected, "the publish counted");
+            }
         }
 
         [Fact]
